@@ -1,0 +1,11 @@
+namespace Valvaren.Hrs.DomainObjects
+{
+    /// <summary>
+    /// HounsfieldUnits is used for CT volumes; everything else is Unspecified.
+    /// </summary>
+    public enum RescaleType
+    {
+        Unspecified,
+        HounsfieldUnits
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace Valvaren.Hrs
+{
+    /// <summary>
+    /// Flags without a zero member; a value of 0 means the provider is shown nowhere.
+    /// </summary>
+    [Flags]
+    public enum MenuProviderModes
+    {
+        ShowInHrsPrefs = 0x0001,
+        ShowInHrsContextMenu = 0x0002,
+        ShowInHrsToolBar = 0x0004
+    }
+}

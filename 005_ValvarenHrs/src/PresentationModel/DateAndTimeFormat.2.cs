@@ -1,0 +1,36 @@
+namespace Valvaren.Hrs.PresentationModel
+{
+	using DO;
+	/// <summary>
+	/// The first member is pinned to zero and the rest follow in order, so reordering changes
+	/// stored numeric values.
+	/// </summary>
+	public enum DateFormatSettings
+	{
+		YyyyMmDd = 0,
+		DdMmYyyy,
+		MmDdYyyy,
+	}
+
+	/// <summary>
+	/// The members ending in P are the variants beside the plain hour formats.
+	/// </summary>
+	public enum TimeFormatSettings
+	{
+		HhMm = 0,
+		HhMmP,
+		HhMmSs,
+		HhMmSsP,
+		LocalTime,
+	}
+
+	public interface IDateAndTimeFormat
+	{
+		DateFormatSettings DFormat { get; }
+		TimeFormatSettings TFormat { get; }
+		/// <summary>
+		/// Separator is kept apart from the date and time format choices.
+		/// </summary>
+		string Separator { get; }
+	}
+}

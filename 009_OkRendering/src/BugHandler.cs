@@ -1,0 +1,12 @@
+namespace Ok.Rendering
+{
+  internal sealed class BugHandler
+  {
+    /// <summary>
+    /// The private constructor means no instances can be created.
+    /// </summary>
+    private BugHandler()
+    {
+    }
+  }
+}

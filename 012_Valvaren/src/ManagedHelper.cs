@@ -1,0 +1,206 @@
+using System;
+using System.Windows;
+using System.Runtime.InteropServices;
+using Valvaren.Hrs;
+using Valvaren.Hrs.PresentationModel;
+using Valvaren.Hrs.UILogic;
+using Valvaren.Hrs.UILogic.KeyViewController;
+using Valvaren.Hrs.CliUtils;
+using Valvaren.Hrs.DomainObjects;
+using Valvaren.Hrs.Core;
+using System.Windows.Threading;
+
+
+/// <summary>
+/// Runs delete-tool work on the UI thread for native code: annotation delete flags, the
+/// saving-images dialog and error dialogs.
+/// </summary>
+internal class ManagedHelper
+{
+    /// <summary>
+    /// Pointer to the native tool that owns this helper; it must outlive the helper since discard
+    /// events are sent back through it.
+    /// </summary>
+    unsafe CValvaRenDeleteImageToolControl* _parent;
+    Guid _sourceGuid;
+    /// <summary>
+    /// True while the modal saving dialog is open, so later calls only update its progress instead
+    /// of opening a second one.
+    /// </summary>
+    bool _bIsOnPendingDerivedImagesDlg;
+
+    public unsafe ManagedHelper(CValvaRenDeleteImageToolControl* parent)
+    {
+        _parent = parent;
+        _sourceGuid = Guid.Empty;
+        _bIsOnPendingDerivedImagesDlg = false;
+    }
+
+    public void UpdateAll3DAnnotations(int studyId, [MarshalAs(UnmanagedType.U1)]bool isDelete)
+    {
+        // Runs synchronously, so the native caller blocks until the annotations are marked.
+        ApplicationThread.Execute(ApplicationThread.InvocationMode.Synchronous, DispatcherPriority.Normal, UpdateAll3DAnnotationsOnSTA, new object[] { studyId, isDelete });
+    }
+
+    public void CloseSavingImagesDlg()
+    {
+        ApplicationThread.Execute(ApplicationThread.InvocationMode.Synchronous, DispatcherPriority.Normal, CloseSavingImagesDlgOnSTA, null);
+    }
+
+    private void Update3DAnnotationOnSTA(object[] A_0)
+    {
+        // Ensure this is run on the STA thread
+        Application.Current.Dispatcher.VerifyAccess();
+
+        // Expects A_0 as [studyId int, modality string, isDelete bool]; any null entry makes the
+        // call do nothing.
+        if (A_0 != null)
+        {
+            object objectIndex = A_0[0];
+            if (objectIndex != null)
+            {
+                object objectModality = A_0[1];
+                if (objectModality != null)
+                {
+                    object objectisDelete = A_0[2];
+                    if (objectisDelete != null)
+                    {
+                        int studyId = (int)objectIndex;
+                        string modality = (string)objectModality;
+                        bool isDelete = (bool)objectisDelete;
+
+                        Root root = Root.GetRoot();
+                        if ((root != null) && (root.ActiveStudyContext != null) && (RootListener.GetRootListener() != null))
+                        {
+                            var kvController = RootListener.GetRootListener().GetKeyViewController(root.ActiveStudyContext);
+                            if (kvController != null)
+                            {
+                                if (isDelete)
+                                {
+                                    // Both branches act on _sourceGuid, which the constructor sets
+                                    // to Guid.Empty.
+                                    kvController.MarkAnnotationAsDeleted(_sourceGuid);
+                                }
+                                else
+                                {
+                                    kvController.MarkAnnotationAsUndeleted(_sourceGuid, studyId, modality);
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+    private void UpdateAll3DAnnotationsOnSTA(object[] A_0)
+    {
+        // Ensure this is run on the STA thread
+        Application.Current.Dispatcher.VerifyAccess();
+
+        // Expects A_0 as [studyId int, isDelete bool]; a null array or entry skips the update.
+        if (A_0 != null)
+        {
+            object objectIndex = A_0[0];
+            if (objectIndex != null)
+            {
+                object objectisDelete = A_0[1];
+                if (objectisDelete != null)
+                {
+                    int studyId = (int)objectIndex;
+                    bool isDelete = (bool)objectisDelete;
+
+                    Root root = Root.GetRoot();
+                    if ((root != null) && (root.ActiveStudyContext != null) && (RootListener.GetRootListener() != null))
+                    {
+                        var kvController = RootListener.GetRootListener().GetKeyViewController(root.ActiveStudyContext);
+                        if (kvController != null)
+                        {
+                            kvController.MarkAllAnnotationsForDeletion(studyId, isDelete);
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+    private unsafe void ShowSavingImagesDlgOnSTA(object[] A_0)
+    {
+        // Ensure this is run on the STA thread
+        Application.Current.Dispatcher.VerifyAccess();
+
+        // Get data
+        string modality = A_0[0] as string;
+        // Arguments are [modality, progress, patientId, patientName, seriesDescription]; the
+        // dialog call takes patientId before progress.
+        string progress = A_0[1] as string;
+        string patientId = A_0[2] as string;
+        string patientName = A_0[3] as string;
+        string seriesDescription = A_0[4] as string;
+
+        if (!_bIsOnPendingDerivedImagesDlg)
+        {
+            // The flag is set before the modal dialog blocks, so calls arriving meanwhile take the
+            // progress branch.
+            _bIsOnPendingDerivedImagesDlg = true;
+            bool proceed = SavingImages.ShowSavingImagesDialog(modality, patientId, progress, patientName, seriesDescription);
+            _bIsOnPendingDerivedImagesDlg = false;
+
+            // Put the result where the ImageManipUIManager can get it
+            if (!proceed)
+            {
+                // A dialog result of false is reported to the native tool as a request to discard
+                // the derived images being saved.
+                NativeMethods.OnProcessEvent(_parent, NativeMethods.CMD_DISCARD_SAVING_DERIVED_IMAGES);
+            }
+        }
+        else
+        {
+            SavingImages.SetProgress(progress);
+        }
+    }
+
+    private void SetProgressOnSTA(object[] A_0)
+    {
+        // Ensure this is run on the STA thread
+        Application.Current.Dispatcher.VerifyAccess();
+
+        string progress = A_0[0] as string;
+
+        SavingImages.SetProgress(progress);
+    }
+
+    private void CloseSavingImagesDlgOnSTA(object[] A_0)
+    {
+        // Closes only when the dialog is open; the flag is cleared either way so the next show
+        // opens a fresh dialog.
+        if (_bIsOnPendingDerivedImagesDlg)
+        {
+            SavingImages.CloseSavingImagesDlg();
+        }
+
+        _bIsOnPendingDerivedImagesDlg = false;
+    }
+
+    private void ShowErrorDialogOnSTA(object[] args)
+    {
+        // Ensure this is run on the STA thread
+        Application.Current.Dispatcher.VerifyAccess();
+
+        // Data
+        string caption = args[0] as string;
+        string message = args[1] as string;
+
+        // Arguments are [caption, message]; the message appears as the second line and the first
+        // line is left empty.
+        var warning = UIFactory.Get("IPresenterWarning") as IPresenterWarning;
+        warning.Caption = caption;
+        warning.Message1 = "";
+        warning.Message2 = message;
+        warning.CheckBoxVisible = false;
+        warning.DoNotShowAgain = false;
+        warning.NavigateUriVisible = false;
+        warning.MessageType = WarningMessageType.ERROR;
+        warning.Execute();
+    }
+}

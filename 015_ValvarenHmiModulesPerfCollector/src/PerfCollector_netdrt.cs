@@ -1,0 +1,3 @@
+namespace Valvaren.Hmi.Modules.PerfCollector
+{
+}

@@ -1,0 +1,7 @@
+namespace Valvaren.Galvoto.Framework.Control
+{
+	/// <summary>
+	/// Asks a text element to take or give up keyboard focus.
+	/// </summary>
+	public delegate void SetTextFocus(bool focus);
+}

@@ -1,0 +1,18 @@
+namespace Valvaren.Galvoto.Framework.Control
+{
+	/// <summary>
+	/// Kinds of input a tool responds to; ImperativeEventTool is driven by commands rather than
+	/// input.
+	/// </summary>
+	public enum ToolType
+	{
+		MouseDrag,
+		MouseDragWithTolerance,
+		MouseBoundedDraggableObject,
+		MouseClick,
+		MouseContextualClickAndMove,
+		MouseContextualDrag,
+		MouseWheel,
+		ImperativeEventTool
+	}
+}

@@ -1,0 +1,15 @@
+using Valvaren.Galvoto.Framework.Primitives;
+
+namespace Valvaren.Galvoto.Framework.Message
+{
+	/// <summary>
+	/// A message is its main payload plus extensions; once frozen, extensions should not be added.
+	/// </summary>
+	public interface IMessage
+	{
+		IMainMessage GenericMainMessage { get; }
+		ImmutableCollection<IMessageExtension> Extensions { get; }
+		bool IsFrozen { get; }
+		void AddExtension(IMessageExtension extension);
+	}
+}

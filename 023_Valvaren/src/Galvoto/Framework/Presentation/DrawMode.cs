@@ -1,0 +1,11 @@
+namespace Valvaren.Galvoto.Framework.Presentation
+{
+	/// <summary>
+	/// Whether overlay drawing is redrawn each time or cached between frames.
+	/// </summary>
+	public enum DrawMode
+	{
+		Uncached,
+		Cached,
+	}
+}

@@ -1,0 +1,12 @@
+using System.Windows.Forms;
+
+namespace Valvaren.Galvoto.Framework.Presentation
+{
+	/// <summary>
+	/// Painted from a Windows Forms paint event.
+	/// </summary>
+	public interface IPaintable
+	{
+		void Paint(PaintEventArgs eventArgs);
+	}
+}

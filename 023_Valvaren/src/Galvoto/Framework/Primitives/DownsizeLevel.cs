@@ -1,0 +1,12 @@
+namespace Valvaren.Galvoto.Framework.Primitives
+{
+	/// <summary>
+	/// Each level cuts the voxel count by eight: halved along each axis.
+	/// </summary>
+	public enum DownsizeLevel
+	{
+		FullVolume,
+		OneEighthVolume,
+		OneSixtyFourthVolume
+	}
+}

@@ -1,0 +1,12 @@
+using Valvaren.Galvoto.Framework.Presentation;
+
+namespace Valvaren.Galvoto.Framework.Primitives.Presentation
+{
+	/// <summary>
+	/// A single shape that draws itself through a draw context.
+	/// </summary>
+	public interface IDrawingPrimitive
+	{
+		void Draw(IDrawContext drawContext);
+	}
+}

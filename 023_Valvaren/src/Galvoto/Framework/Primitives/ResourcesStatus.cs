@@ -1,0 +1,16 @@
+using System;
+
+namespace Valvaren.Galvoto.Framework.Primitives
+{
+	/// <summary>
+	/// Flags: AllAvailable is MprAvailable combined with VRAvailable (1 | 2 = 3).
+	/// </summary>
+	[Flags]
+	public enum ResourcesStatus : int
+	{
+		None = 0,
+		MprAvailable = 1,
+		VRAvailable = 2,
+		AllAvailable = 3,
+	}
+}

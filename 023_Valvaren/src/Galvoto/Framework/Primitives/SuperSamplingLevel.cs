@@ -1,0 +1,12 @@
+namespace Valvaren.Galvoto.Framework.Primitives
+{
+	/// <summary>
+	/// Amount of supersampling used in volume rendering.
+	/// </summary>
+	public enum SuperSamplingLevel
+	{
+		Off,
+		Low,
+		High
+	}
+}

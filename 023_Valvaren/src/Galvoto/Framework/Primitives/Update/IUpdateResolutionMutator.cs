@@ -1,0 +1,10 @@
+namespace Valvaren.Galvoto.Framework.Primitives.Update
+{
+	/// <summary>
+	/// Sets the resolution at which a later update must run.
+	/// </summary>
+	public interface IUpdateResolutionMutator
+	{
+		void SetUpdateResolution(Resolution requiredResolution);
+	}
+}

@@ -1,0 +1,7 @@
+namespace Valvaren.Galvoto.Framework.Services
+{
+	/// <summary>
+	/// Factory for a volume process pool.
+	/// </summary>
+	public delegate IVolumeProcessPool CreateVolumeProcessPool();
+}

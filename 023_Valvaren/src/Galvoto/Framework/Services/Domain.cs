@@ -1,0 +1,11 @@
+namespace Valvaren.Galvoto.Framework.Services
+{
+	/// <summary>
+	/// Segmentation domains that the volume analysis can produce.
+	/// </summary>
+	public enum Domain
+	{
+		NotBody,
+		Bone
+	}
+}

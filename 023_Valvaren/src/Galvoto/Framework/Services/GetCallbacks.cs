@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Valvaren.Galvoto.Framework.Services
+{
+	/// <summary>
+	/// Returns the current set of volume event callbacks.
+	/// </summary>
+	public delegate ICollection<IVolumeEvents> GetCallbacks();
+}

@@ -1,0 +1,14 @@
+using Valvaren.Galvoto.Framework.ViewControl;
+using Valvaren.Galvoto.Shared;
+using System.ComponentModel;
+
+namespace Valvaren.Galvoto.Framework.Services 
+{
+	/// <summary>
+	/// User settings that raise change notifications.
+	/// </summary>
+	public interface IApplicationSettings : INotifyPropertyChanged
+	{
+		bool DoNotAskMeAgainApplyRegistration { get; set; }
+	}
+}

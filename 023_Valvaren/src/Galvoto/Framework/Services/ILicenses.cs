@@ -1,0 +1,10 @@
+namespace Valvaren.Galvoto.Framework.Services
+{
+	/// <summary>
+	/// Licenses checked by features at run time.
+	/// </summary>
+	public interface ILicenses
+	{
+		bool HasMprLicense { get; }
+	}
+}

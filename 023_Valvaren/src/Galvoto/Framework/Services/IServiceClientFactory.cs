@@ -1,0 +1,13 @@
+using System.ServiceModel;
+using System.ServiceModel.Channels;
+
+namespace Valvaren.Galvoto.Framework.Services
+{
+	/// <summary>
+	/// Creates clients for the derived image service.
+	/// </summary>
+	public interface IServiceClientFactory
+	{
+		IDerivedImageChannel CreateDerivedImageServiceClient(Binding binding, EndpointAddress endpointAddress);
+	}
+}

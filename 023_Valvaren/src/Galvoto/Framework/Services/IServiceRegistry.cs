@@ -1,0 +1,15 @@
+using System;
+
+namespace Valvaren.Galvoto.Framework.Services
+{
+	/// <summary>
+	/// Registers this service; Shutdown fires when the registry asks it to stop.
+	/// </summary>
+	public interface IServiceRegistry
+	{
+		void AddService();
+		bool IsAlive();
+
+		event EventHandler<EventArgs> Shutdown;
+	}
+}

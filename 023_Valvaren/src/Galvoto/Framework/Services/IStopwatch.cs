@@ -1,0 +1,13 @@
+namespace Valvaren.Galvoto.Framework.Services
+{
+	/// <summary>
+	/// Measures time in segments between BeginMeasurement and EndMeasurement.
+	/// </summary>
+	public interface IStopwatch
+	{
+		void BeginMeasurement();
+		void Start();
+		void Stop();
+		void EndMeasurement();
+	}
+}

@@ -1,0 +1,12 @@
+using Ok.Rendering;
+
+namespace Valvaren.Galvoto.Framework.Services
+{
+	/// <summary>
+	/// Segmentation results; TryGetValue returns false if a domain is not computed yet.
+	/// </summary>
+	public interface IVolumeAnalysisResults
+	{
+		bool TryGetValue(Domain key, out BitVolume value);
+	}
+}

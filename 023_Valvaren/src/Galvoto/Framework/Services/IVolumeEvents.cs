@@ -1,0 +1,13 @@
+using System.ServiceModel;
+
+namespace Valvaren.Galvoto.Framework.Services
+{
+	/// <summary>
+	/// Callback carrying the names of states that changed.
+	/// </summary>
+	public interface IVolumeEvents
+    {
+		[OperationContract(IsOneWay = true)]
+		void NotifyStatesChanged(string[] stateNames);
+    }
+}

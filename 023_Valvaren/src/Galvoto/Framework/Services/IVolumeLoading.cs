@@ -1,0 +1,21 @@
+using Valvaren.Galvoto.Framework.Primitives;
+using Valvaren.Galvoto.Services.Client;
+
+namespace Valvaren.Galvoto.Framework.Services
+{
+	/// <summary>
+	/// Collects a volume's images before it is built.
+	/// </summary>
+	public interface IVolumeLoading
+	{
+		/// <summary>
+		/// Returns whether the information was accepted.
+		/// </summary>
+		bool SetVolumeInformation(VolumeInformation volumeInformation);
+		void AddImage(Image image);
+		void ClearImages();
+
+		VolumeServiceState State { get; }
+		VolumeInformation Information { get; }
+	}
+}

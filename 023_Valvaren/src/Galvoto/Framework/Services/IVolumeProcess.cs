@@ -1,0 +1,14 @@
+using System;
+
+namespace Valvaren.Galvoto.Framework.Services
+{
+	/// <summary>
+	/// A volume service process with its session channel and memory usage.
+	/// </summary>
+	public interface IVolumeProcess : IDisposable
+	{
+		void SetCallback(IVolumeEvents callbackObject);
+		IVolumeServiceSessionClient VolumeServiceSessionChannel { get; }
+		MemoryUsage MemoryUsage { get; }
+	}
+}

@@ -1,0 +1,35 @@
+using System.Diagnostics.CodeAnalysis;
+using Valvaren.Hrs.Framework.Cache;
+
+
+namespace Valvaren.Hrs.Framework.Services.Cache {
+    /// <summary>
+    /// Typed view over four positional inputs; each property reads the input at its own index, so
+    /// order of addition decides which value each returns.
+    /// </summary>
+    public sealed class ComputedStateInputTuple<TInput0, TInput1, TInput2, TInput3> : ComputedStateInputTuple {
+        public TInput0 Input0 {
+            get {
+                return (TInput0)InputAt(0);
+            }
+        }
+
+        public TInput1 Input1 {
+            get {
+                return (TInput1)InputAt(1);
+            }
+        }
+
+        public TInput2 Input2 {
+            get {
+                return (TInput2)InputAt(2);
+            }
+        }
+
+        public TInput3 Input3 {
+            get {
+                return (TInput3)InputAt(3);
+            }
+        }
+    }
+}

@@ -1,0 +1,24 @@
+using System.Diagnostics.CodeAnalysis;
+using Valvaren.Hrs.Framework.Cache;
+
+
+namespace Valvaren.Hrs.Framework.Services.Cache {
+    /// <summary>
+    /// Typed view over the first two positional inputs of the base tuple; the index of each
+    /// property must match the order in which inputs were added.
+    /// </summary>
+    public sealed class ComputedStateInputTuple<TInput0, TInput1> : ComputedStateInputTuple {
+        public TInput0 Input0 {
+            get {
+                // An invalid cast is thrown if the stored input is not a TInput0.
+                return (TInput0)InputAt(0);
+            }
+        }
+
+        public TInput1 Input1 {
+            get {
+                return (TInput1)InputAt(1);
+            }
+        }
+    }
+}

@@ -1,0 +1,26 @@
+#region Using Directives
+
+
+using Valvaren.Hrs.UILogic.Presenters;
+
+#endregion Using Directives
+
+namespace Valvaren.Hrs.UILogic.Presenters
+{
+    /// <summary>
+    /// Interface for the show all View for Patient Default Presets
+    /// </summary>
+    public interface IViewPreset3DShowAll
+    {
+        /// <summary>
+        /// Initialize the View with the appropriate Presenter.
+        /// </summary>
+        /// <param name="presenter">Reference to the Presenter using this View.</param>
+        void Initialize(IPresenterPreset3DShowAll presenter);
+
+        /// <summary>
+        /// Executes this View.
+        /// </summary>
+        void Execute();
+    }
+}
