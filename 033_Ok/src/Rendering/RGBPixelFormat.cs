@@ -47,6 +47,23 @@ namespace Ok.Rendering {
             }
         }
 
+        /// <summary>
+        /// Puts an 8-bit channel into its field, keeping the channel's top bits where the field
+        /// is narrower than 8 bits (the 15/16-bit packings).
+        /// </summary>
+        private static uint Pack(byte value, uint mask, byte shift) {
+            uint field = mask >> shift;
+            return field == 0 ? 0 : ((uint)(value * field / 0xFF) << shift) & mask;
+        }
+
+        /// <summary>
+        /// Reads a channel out of its field, scaled back to 0x00 - 0xFF.
+        /// </summary>
+        private static byte Unpack(int color, uint mask, byte shift) {
+            uint field = mask >> shift;
+            return field == 0 ? (byte)0 : (byte)((((uint)color & mask) >> shift) * 0xFF / field);
+        }
+
         #endregion
 
         #region instance private data members
@@ -251,11 +268,9 @@ namespace Ok.Rendering {
         /// instance can accept as RGB color.
         /// </returns>
         public int PackColor(byte red, byte green, byte blue) {
-            // Bytes are shifted but not scaled: in RGB16, red 0xFF shifted 11 and masked with
-            // 0xF800 keeps only the low five bits, 0x1F.
-            return (int)((red << m_red_shift) & m_red_mask |
-                (green << m_green_shift) & m_green_mask |
-                (blue << m_blue_shift) & m_blue_mask);
+            return (int)(Pack(red, m_red_mask, m_red_shift) |
+                Pack(green, m_green_mask, m_green_shift) |
+                Pack(blue, m_blue_mask, m_blue_shift));
         }
 
         /// <summary>
@@ -292,10 +307,10 @@ namespace Ok.Rendering {
         /// </returns>
         public int PackColor(byte red, byte green, byte blue, byte alpha) {
             // For layouts without alpha the zero alpha mask drops the alpha argument entirely.
-            return (int)((red << m_red_shift) & m_red_mask |
-                (green << m_green_shift) & m_green_mask |
-                (blue << m_blue_shift) & m_blue_mask |
-                (alpha << m_alpha_shift) & m_alpha_mask);
+            return (int)(Pack(red, m_red_mask, m_red_shift) |
+                Pack(green, m_green_mask, m_green_shift) |
+                Pack(blue, m_blue_mask, m_blue_shift) |
+                Pack(alpha, m_alpha_mask, m_alpha_shift));
         }
 
         /// <summary>
@@ -338,10 +353,9 @@ namespace Ok.Rendering {
         [SuppressMessage("Microsoft.Design", "CA1021:AvoidOutParameters", MessageId = "2#")]
         [SuppressMessage("Microsoft.Design", "CA1021:AvoidOutParameters", MessageId = "1#")]
         public void UnpackColor(int color, out byte red, out byte green, out byte blue) {
-            // Values come back unscaled: an RGB16 green field gives 0 to 63, not 0 to 255.
-            red = (byte)((color & m_red_mask) >> m_red_shift);
-            green = (byte)((color & m_green_mask) >> m_green_shift);
-            blue = (byte)((color & m_blue_mask) >> m_blue_shift);
+            red = Unpack(color, m_red_mask, m_red_shift);
+            green = Unpack(color, m_green_mask, m_green_shift);
+            blue = Unpack(color, m_blue_mask, m_blue_shift);
         }
 
         /// <summary>
@@ -372,9 +386,9 @@ namespace Ok.Rendering {
 
             // For 32-bit layouts the top channel lands in the int sign bit; masking as uint before
             // the shift keeps it a plain 0 to 255.
-            red = (byte)((color & m_red_mask) >> m_red_shift);
-            green = (byte)((color & m_green_mask) >> m_green_shift);
-            blue = (byte)((color & m_blue_mask) >> m_blue_shift);
+            red = Unpack(color, m_red_mask, m_red_shift);
+            green = Unpack(color, m_green_mask, m_green_shift);
+            blue = Unpack(color, m_blue_mask, m_blue_shift);
 
             // A format with no alpha channel reports full opacity rather than zero.
             if(m_alpha_mask == 0) {
