@@ -1,4 +1,5 @@
 using System;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
@@ -17,6 +18,11 @@ namespace Valvaren.Hmi.Modules.PerfCollector
         /// </summary>
         public string RenterixPerfCollectorCreated = @"\RenterixPerfCollectorCreated";
         private const string RenterixPerfCollector = @"\RenterixPerfCollector";
+        /// <summary>
+        /// The collector's address: the RenterixPerfCollectorUri application setting, else the
+        /// contracts' BaseUri. Read by Connect.
+        /// </summary>
+        public string RenterixPerfCollectorUri = ConfigurationManager.AppSettings["RenterixPerfCollectorUri"] ?? NamespaceConstants.BaseUri;
 
         /// <summary>
         /// Null until Connect succeeds and again after Disconnect. Every forwarding method returns
@@ -152,10 +158,12 @@ namespace Valvaren.Hmi.Modules.PerfCollector
                 }
 
                     
-                NetNamedPipeBinding binding =
-                    new NetNamedPipeBinding(NetNamedPipeSecurityMode.None);
+                // The collector listens at the contracts' BaseUri unless the setting names another
+                // address; the binding follows the address's scheme (net.pipe or net.tcp).
                 EndpointAddress endpointAddress =
-                    new EndpointAddress("net.pipe://localhost/RenterixPerfCollector");
+                    new EndpointAddress(RenterixPerfCollectorUri);
+                System.ServiceModel.Channels.Binding binding = endpointAddress.Uri.Scheme == Uri.UriSchemeNetPipe ?
+                    (System.ServiceModel.Channels.Binding)new NetNamedPipeBinding(NetNamedPipeSecurityMode.None) : new NetTcpBinding(SecurityMode.None);
 
                 // Creating the proxy does not reach the pipe. A missing collector shows up on the
                 // first service call, which each wrapper catches and logs.

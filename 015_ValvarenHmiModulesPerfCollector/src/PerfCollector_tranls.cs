@@ -1,3 +1,4 @@
+using System;
 using Valvaren.Hmi.PerfCollectorServ.Contracts;
 
 namespace Valvaren.Hmi.Modules.PerfCollector
@@ -89,7 +90,7 @@ namespace Valvaren.Hmi.Modules.PerfCollector
                         case (int)PCTTFIActivityType.CreateStudy:
                             switch ((PCTTFIDataType)dataType)
                             {
-                                case PCTTFIDataType.TotalImages:
+                                case PCTTFIDataType.NumImages:
                                     TTFITransaction.NumImages = data;
                                     break;
                                 case PCTTFIDataType.TotalImagesSize:

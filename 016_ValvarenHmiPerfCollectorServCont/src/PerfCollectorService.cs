@@ -61,7 +61,7 @@ namespace Valvaren.Hmi.PerfCollectorServ.Contracts
     };
 
     [DataContract(Namespace = NamespaceConstants.ContractNamespace)]
-    public enum PCTTFIActivities
+    public enum PCTTFIActivityType
     {
         [EnumMember]
         FirstImageLoaded = 0,
@@ -74,7 +74,12 @@ namespace Valvaren.Hmi.PerfCollectorServ.Contracts
         [EnumMember]
         SwitchContext,
         [EnumMember]
-        CloseStudy
+        CloseStudy,
+        // The client's activities, after the others so their numbers stay as they were.
+        [EnumMember]
+        CreateStudy,
+        [EnumMember]
+        FTrimTTFI
     }
 
     // Contract data classes
