@@ -5,7 +5,7 @@ using System.Windows.Media.Effects;
 
 namespace BitmapEffects
 {
-    public class DisabledBitmapEffect : BitmapEffect
+    public partial class DisabledBitmapEffect : BitmapEffect
     {
         // DependencyProperties
         #region Properties

@@ -7,7 +7,7 @@ namespace BitmapEffects
     /// <summary>
     /// Has no settable properties, so there is nothing to push to the native effect.
     /// </summary>
-    public class GrayscaleBitmapEffect : BitmapEffect
+    public partial class GrayscaleBitmapEffect : BitmapEffect
     {
         public new GrayscaleBitmapEffect Clone()
         {
