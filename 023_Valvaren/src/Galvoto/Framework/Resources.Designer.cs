@@ -1,4 +1,4 @@
-namespace Valvaren.Galvoto.Framework {
+namespace Valvaren.Hrs.Framework {
     using System.Reflection;
     
     
@@ -29,7 +29,7 @@ namespace Valvaren.Galvoto.Framework {
         internal static global::System.Resources.ResourceManager ResourceManager {
             get {
                 if (object.ReferenceEquals(resourceMan, null)) {
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Valvaren.Galvoto.Framework.Resources", typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("Valvaren.Hrs.Framework.Resources", typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;

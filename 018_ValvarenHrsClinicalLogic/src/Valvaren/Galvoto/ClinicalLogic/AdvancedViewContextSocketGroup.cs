@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Valvaren.Galvoto.Framework;
-using Valvaren.Galvoto.Framework.Message;
+using Valvaren.Hrs.Framework;
+using Valvaren.Hrs.Framework.Message;
 using Valvaren.Galvoto.PresentationModel;
-using Valvaren.Galvoto.Framework.Tools;
+using Valvaren.Hrs.Framework.Tools;
 using Valvaren.Galvoto.DomainObjects;
 using Valvaren.Galvoto.Common.Policies;
 using Valvaren.Galvoto.Mpr.Message;

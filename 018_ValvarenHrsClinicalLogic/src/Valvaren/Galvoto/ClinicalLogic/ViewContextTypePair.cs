@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using Valvaren.Galvoto.PresentationModel;
-using Valvaren.Galvoto.Framework;
-using Valvaren.Galvoto.Framework.Tools;
+using Valvaren.Hrs.Framework;
+using Valvaren.Hrs.Framework.Tools;
 
 namespace Valvaren.Galvoto.ClinicalLogic
 {

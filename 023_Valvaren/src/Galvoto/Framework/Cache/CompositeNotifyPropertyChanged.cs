@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading;
-using Valvaren.Galvoto.Framework.Tools;
+using Valvaren.Hrs.Framework.Tools;
 
 
-namespace Valvaren.Galvoto.Framework.Cache
+namespace Valvaren.Hrs.Framework.Cache
 {
     /// <summary>
     ///     Raises <see cref="E:System.ComponentModel.INotifyPropertyChanged.PropertyChanged" /> whenever any of its inputs raise

@@ -1,6 +1,6 @@
-using Valvaren.Galvoto.Framework.Primitives;
+using Valvaren.Hrs.Framework.Primitives;
 
-namespace Valvaren.Galvoto.Framework.Cache
+namespace Valvaren.Hrs.Framework.Cache
 {
     public abstract class DerivedState<TValue> : DerivedStateUpdate, IDerivedState<TValue>
     {

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Valvaren.Galvoto.Framework.Primitives;
+using Valvaren.Hrs.Framework.Primitives;
 
-namespace Valvaren.Galvoto.Framework.Cache
+namespace Valvaren.Hrs.Framework.Cache
 {
     public abstract class DerivedStateCache<TValue> : DerivedState<TValue>
     {

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Valvaren.Galvoto.Framework.Detail;
-using Valvaren.Galvoto.Framework.Primitives;
+using Valvaren.Hrs.Framework.Detail;
+using Valvaren.Hrs.Framework.Primitives;
 using Valvaren.Galvoto.Logging;
 
-namespace Valvaren.Galvoto.Framework.Cache
+namespace Valvaren.Hrs.Framework.Cache
 {
     /// <summary>
     ///     Base class for implementing <see cref="IDerivedState" /> objects that are dependent on a number

@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Linq;
-using Valvaren.Galvoto.Framework.Primitives;
-using Valvaren.Galvoto.Framework.Tools;
+using Valvaren.Hrs.Framework.Primitives;
+using Valvaren.Hrs.Framework.Tools;
 
-namespace Valvaren.Galvoto.Framework.Cache
+namespace Valvaren.Hrs.Framework.Cache
 {
 
   /// <summary>

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Valvaren.Galvoto.Logging;
 
-namespace Valvaren.Galvoto.Framework.Cache
+namespace Valvaren.Hrs.Framework.Cache
 {
     /// <summary>
     ///     Base class for implementing <see cref="IState" />. Tracks how long update takes.

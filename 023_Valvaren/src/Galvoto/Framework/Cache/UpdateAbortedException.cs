@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace Valvaren.Galvoto.Framework.Cache
+namespace Valvaren.Hrs.Framework.Cache
 {
 
 	/// <summary>

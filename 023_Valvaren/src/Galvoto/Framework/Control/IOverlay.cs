@@ -1,10 +1,10 @@
-using Valvaren.Galvoto.Framework.Cache;
-using Valvaren.Galvoto.Framework.Presentation;
-using Valvaren.Galvoto.Framework.Primitives.Presentation;
+using Valvaren.Hrs.Framework.Cache;
+using Valvaren.Hrs.Framework.Presentation;
+using Valvaren.Hrs.Framework.Primitives.Presentation;
 using System;
 using System.Collections.Generic;
 
-namespace Valvaren.Galvoto.Framework.Control
+namespace Valvaren.Hrs.Framework.Control
 {
 	/// <summary>
 	/// The overlay publishes its draw lists as derived state and must be disposed by its owner.

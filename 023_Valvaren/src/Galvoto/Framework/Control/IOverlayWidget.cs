@@ -1,7 +1,7 @@
-using Valvaren.Galvoto.Framework.Cache;
-using Valvaren.Galvoto.Framework.Primitives.Presentation;
+using Valvaren.Hrs.Framework.Cache;
+using Valvaren.Hrs.Framework.Primitives.Presentation;
 
-namespace Valvaren.Galvoto.Framework.Control
+namespace Valvaren.Hrs.Framework.Control
 {
 	/// <summary>
 	/// A widget inside an overlay that publishes its own draw lists.

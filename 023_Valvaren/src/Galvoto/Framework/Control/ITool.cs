@@ -1,6 +1,6 @@
 using System.Windows.Input;
 
-namespace Valvaren.Galvoto.Framework.Control
+namespace Valvaren.Hrs.Framework.Control
 {
 	/// <summary>
 	/// An interactive tool that is driven through a begin, active and end sequence.

@@ -3,14 +3,14 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using JetBrains.Annotations;
-using Valvaren.Galvoto.Framework.Cache;
-using Valvaren.Galvoto.Framework.Message;
-using Valvaren.Galvoto.Framework.Presentation;
-using Valvaren.Galvoto.Framework.Primitives;
-using Valvaren.Galvoto.Framework.Primitives.Presentation;
-using Valvaren.Galvoto.Framework.Util;
+using Valvaren.Hrs.Framework.Cache;
+using Valvaren.Hrs.Framework.Message;
+using Valvaren.Hrs.Framework.Presentation;
+using Valvaren.Hrs.Framework.Primitives;
+using Valvaren.Hrs.Framework.Primitives.Presentation;
+using Valvaren.Hrs.Framework.Util;
 
-namespace Valvaren.Galvoto.Framework.Control
+namespace Valvaren.Hrs.Framework.Control
 {
     [SuppressMessage("Microsoft.Usage", "CA2213:DisposableFieldsShouldBeDisposed", Justification = "Not an error.")]
     public abstract class OverlayBase : DerivedStateCache<ImmutableCollection<IDrawList>>, IOverlay

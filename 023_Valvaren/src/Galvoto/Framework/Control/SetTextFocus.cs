@@ -1,4 +1,4 @@
-namespace Valvaren.Galvoto.Framework.Control
+namespace Valvaren.Hrs.Framework.Control
 {
 	/// <summary>
 	/// Asks a text element to take or give up keyboard focus.

@@ -1,9 +1,9 @@
 using System;
-using Valvaren.Galvoto.Framework.Message;
+using Valvaren.Hrs.Framework.Message;
 using Ok.Control;
 using Ok.Rendering.Runtime;
 
-namespace Valvaren.Galvoto.Framework.Control
+namespace Valvaren.Hrs.Framework.Control
 {
     /// <summary>
     /// Base for interactive tools: every input hook is a no-op, and every key, char and imperative

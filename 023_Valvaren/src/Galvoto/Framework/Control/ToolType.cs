@@ -1,4 +1,4 @@
-namespace Valvaren.Galvoto.Framework.Control
+namespace Valvaren.Hrs.Framework.Control
 {
 	/// <summary>
 	/// Kinds of input a tool responds to; ImperativeEventTool is driven by commands rather than

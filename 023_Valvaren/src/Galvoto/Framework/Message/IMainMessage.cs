@@ -1,4 +1,4 @@
-namespace Valvaren.Galvoto.Framework.Message
+namespace Valvaren.Hrs.Framework.Message
 {
 	/// <summary>
 	/// The core payload of a message, to which extensions can be attached.

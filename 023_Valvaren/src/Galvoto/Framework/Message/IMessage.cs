@@ -1,6 +1,6 @@
-using Valvaren.Galvoto.Framework.Primitives;
+using Valvaren.Hrs.Framework.Primitives;
 
-namespace Valvaren.Galvoto.Framework.Message
+namespace Valvaren.Hrs.Framework.Message
 {
 	/// <summary>
 	/// A message is its main payload plus extensions; once frozen, extensions should not be added.

@@ -1,4 +1,4 @@
-namespace Valvaren.Galvoto.Framework.Message
+namespace Valvaren.Hrs.Framework.Message
 {
 	/// <summary>
 	/// Extra data attached to a message, tagged with the entity that supplied it.

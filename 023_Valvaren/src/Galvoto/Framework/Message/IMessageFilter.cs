@@ -1,4 +1,4 @@
-namespace Valvaren.Galvoto.Framework.Message
+namespace Valvaren.Hrs.Framework.Message
 {
 	/// <summary>
 	/// Decides by source whether a message is accepted.

@@ -1,6 +1,6 @@
 using System;
 
-namespace Valvaren.Galvoto.Framework.Message
+namespace Valvaren.Hrs.Framework.Message
 {
 	public interface IMessageReceiver
 	{

@@ -1,4 +1,4 @@
-namespace Valvaren.Galvoto.Framework.Presentation
+namespace Valvaren.Hrs.Framework.Presentation
 {
 	/// <summary>
 	/// Whether an arc is drawn open or closed back to its start.

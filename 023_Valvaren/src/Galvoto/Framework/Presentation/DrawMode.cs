@@ -1,4 +1,4 @@
-namespace Valvaren.Galvoto.Framework.Presentation
+namespace Valvaren.Hrs.Framework.Presentation
 {
 	/// <summary>
 	/// Whether overlay drawing is redrawn each time or cached between frames.

@@ -1,10 +1,10 @@
-using Valvaren.Galvoto.Framework.Model.Presentation;
-using Valvaren.Galvoto.Framework.Primitives.Presentation;
+using Valvaren.Hrs.Framework.Model.Presentation;
+using Valvaren.Hrs.Framework.Primitives.Presentation;
 using System;
 using System.Collections.Generic;
 using System.Windows.Media;
 
-namespace Valvaren.Galvoto.Framework.Presentation
+namespace Valvaren.Hrs.Framework.Presentation
 {
 	/// <summary>
 	/// Drawing surface for overlay primitives; dispose it when drawing is finished.

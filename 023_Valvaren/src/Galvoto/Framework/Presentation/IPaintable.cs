@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace Valvaren.Galvoto.Framework.Presentation
+namespace Valvaren.Hrs.Framework.Presentation
 {
 	/// <summary>
 	/// Painted from a Windows Forms paint event.

@@ -1,8 +1,8 @@
 using System.Linq;
-using Valvaren.Galvoto.Framework.Model.Presentation;
-using Valvaren.Galvoto.Framework.Primitives.Presentation;
+using Valvaren.Hrs.Framework.Model.Presentation;
+using Valvaren.Hrs.Framework.Primitives.Presentation;
 
-namespace Valvaren.Galvoto.Framework.Presentation
+namespace Valvaren.Hrs.Framework.Presentation
 {
 	/// <summary>
 	/// Measures text so layout can match what IDrawContext draws.

@@ -1,13 +1,13 @@
-using Valvaren.Galvoto.Framework.ViewControl;
-using Valvaren.Galvoto.Framework.Primitives.Presentation;
+using Valvaren.Hrs.Framework.ViewControl;
+using Valvaren.Hrs.Framework.Primitives.Presentation;
 
-namespace Valvaren.Galvoto.Framework.Presentation
+namespace Valvaren.Hrs.Framework.Presentation
 {
 	/// <summary>
 	/// Exposes the hosted view control.
 	/// </summary>
 	public interface IViewControlHost
 	{
-		Valvaren.Galvoto.Framework.ViewControl.IViewControl ViewControl { get; }
+		Valvaren.Hrs.Framework.ViewControl.IViewControl ViewControl { get; }
 	}
 }

@@ -1,9 +1,9 @@
-using Valvaren.Galvoto.Framework.Cache;
-using Valvaren.Galvoto.Framework.Primitives.Presentation;
+using Valvaren.Hrs.Framework.Cache;
+using Valvaren.Hrs.Framework.Primitives.Presentation;
 using System;
 using System.Windows.Media.Imaging;
 
-namespace Valvaren.Galvoto.Framework.Presentation
+namespace Valvaren.Hrs.Framework.Presentation
 {
 	/// <summary>
 	/// Holds the underlay bitmap and the overlay draw lists for one view.

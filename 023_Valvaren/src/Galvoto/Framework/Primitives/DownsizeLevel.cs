@@ -1,4 +1,4 @@
-namespace Valvaren.Galvoto.Framework.Primitives
+namespace Valvaren.Hrs.Framework.Primitives
 {
 	/// <summary>
 	/// Each level cuts the voxel count by eight: halved along each axis.

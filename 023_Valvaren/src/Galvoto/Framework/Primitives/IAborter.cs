@@ -1,6 +1,6 @@
 using System;
 
-namespace Valvaren.Galvoto.Framework.Primitives
+namespace Valvaren.Hrs.Framework.Primitives
 {
 	/// <summary>
 	/// Lets long-running work check for cancellation and its time budget.

@@ -1,6 +1,6 @@
 using System.Linq;
 
-namespace Valvaren.Galvoto.Framework.Primitives
+namespace Valvaren.Hrs.Framework.Primitives
 {
 	/// <summary>
 	/// Represents a generic data buffer representing a row major 2D arrangement of primitive type instances 

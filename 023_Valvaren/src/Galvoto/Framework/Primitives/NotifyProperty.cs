@@ -1,4 +1,4 @@
-namespace Valvaren.Galvoto.Framework.Primitives
+namespace Valvaren.Hrs.Framework.Primitives
 {
     /// <summary>
     ///     Holds the names of property change events used within the framework.

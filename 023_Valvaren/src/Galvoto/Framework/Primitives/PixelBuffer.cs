@@ -1,6 +1,6 @@
 using System;
 
-namespace Valvaren.Galvoto.Framework.Primitives
+namespace Valvaren.Hrs.Framework.Primitives
 {
     /// <summary>
     ///     Represents a basic two-dimensional buffer of pixels.

@@ -1,6 +1,6 @@
 using System;
 
-namespace Valvaren.Galvoto.Framework.Primitives
+namespace Valvaren.Hrs.Framework.Primitives
 {
 	/// <summary>
 	/// Flags: AllAvailable is MprAvailable combined with VRAvailable (1 | 2 = 3).

@@ -1,4 +1,4 @@
-namespace Valvaren.Galvoto.Framework.Primitives
+namespace Valvaren.Hrs.Framework.Primitives
 {
 	/// <summary>
 	/// Amount of supersampling used in volume rendering.

@@ -1,4 +1,4 @@
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Factory for a volume process pool.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Returns the current set of volume event callbacks.

@@ -1,8 +1,8 @@
-using Valvaren.Galvoto.Framework.ViewControl;
+using Valvaren.Hrs.Framework.ViewControl;
 using Valvaren.Galvoto.Shared;
 using System.ComponentModel;
 
-namespace Valvaren.Galvoto.Framework.Services 
+namespace Valvaren.Hrs.Framework.Services 
 {
 	/// <summary>
 	/// User settings that raise change notifications.

@@ -1,8 +1,8 @@
-using Valvaren.Galvoto.Framework.Primitives.Update;
+using Valvaren.Hrs.Framework.Primitives.Update;
 using System;
 using System.Collections.Generic;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Runs update targets on a background thread in cycles.

@@ -1,6 +1,6 @@
 using System;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Defines a generic buffer representing unmanaged memory which is pinned in memory.

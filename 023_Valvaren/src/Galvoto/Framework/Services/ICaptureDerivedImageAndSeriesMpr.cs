@@ -4,12 +4,12 @@ using System.ServiceModel.Web;
 using Valvaren.Galvoto.DomainObjects.Dicom;
 using Valvaren.Galvoto.DomainObjects;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Saves MPR captures as derived images; the result is reported to callbackAddress.
 	/// </summary>
-	[ServiceContract(Namespace = "http://vendor.example/Valvaren.Galvoto.Framework.Services/2008/02")]
+	[ServiceContract(Namespace = "http://vendor.example/Valvaren.Hrs.Framework.Services/2008/02")]
 	public interface ICaptureDerivedImageAndSeriesMpr
 	{
 		/// <summary>

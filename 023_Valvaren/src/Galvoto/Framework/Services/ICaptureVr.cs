@@ -3,14 +3,14 @@ using System.ServiceModel.Channels;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using Valvaren.Galvoto.DomainObjects.Dicom;
-using Valvaren.Galvoto.Framework.Primitives;
+using Valvaren.Hrs.Framework.Primitives;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Captures a volume-rendered view as a derived image, with the overlay combined into it.
 	/// </summary>
-	[ServiceContract(Namespace = "http://vendor.example/Valvaren.Galvoto.Framework.Services/2008/02")]
+	[ServiceContract(Namespace = "http://vendor.example/Valvaren.Hrs.Framework.Services/2008/02")]
 	public interface ICaptureVr
 	{
 		/// <summary>

@@ -4,12 +4,12 @@ using System.ServiceModel.Web;
 using Valvaren.Galvoto.DomainObjects.Dicom;
 using Valvaren.Galvoto.Services.Client;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Controls a volume service session; Connect starts it and must be called first.
 	/// </summary>
-	[ServiceContract(Namespace = "http://vendor.example/Valvaren.Galvoto.Framework.Services/2008/02")]
+	[ServiceContract(Namespace = "http://vendor.example/Valvaren.Hrs.Framework.Services/2008/02")]
 	public interface IControlVolumeServiceSession
 	{
 		[OperationContract(IsInitiating = true)]

@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// A thread pool that can be disposed, with a HasWork query.

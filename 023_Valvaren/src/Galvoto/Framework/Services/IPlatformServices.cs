@@ -1,9 +1,9 @@
 using System;
-using Valvaren.Galvoto.Framework.Presentation;
+using Valvaren.Hrs.Framework.Presentation;
 using System.Windows;
 using System.Threading;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Operating system calls wrapped for testing.

@@ -1,4 +1,4 @@
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Counts events to measure a rate such as frames per second.

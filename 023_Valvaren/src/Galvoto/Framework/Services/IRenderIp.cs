@@ -1,15 +1,15 @@
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using Valvaren.Galvoto.Framework.E;
-using Valvaren.Galvoto.Framework.Primitives;
+using Valvaren.Hrs.Framework.E;
+using Valvaren.Hrs.Framework.Primitives;
 using System.IO;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Renders a projection view and returns its pixels as a stream.
 	/// </summary>
-	[ServiceContract(Namespace = "http://vendor.example/Valvaren.Galvoto.Framework.Services/2008/02")]
+	[ServiceContract(Namespace = "http://vendor.example/Valvaren.Hrs.Framework.Services/2008/02")]
 	public interface IRenderIp
 	{
 		[FaultContract(typeof(VolumeServiceFault))]

@@ -1,15 +1,15 @@
 using System.ServiceModel.Channels;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using Valvaren.Galvoto.Framework.E;
+using Valvaren.Hrs.Framework.E;
 using System.IO;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Renders an MPR slice or slab and returns it as a stream.
 	/// </summary>
-	[ServiceContract(Namespace = "http://vendor.example/Valvaren.Galvoto.Framework.Services/2008/02")]
+	[ServiceContract(Namespace = "http://vendor.example/Valvaren.Hrs.Framework.Services/2008/02")]
 	public interface IRenderMpr
 	{
 		[FaultContract(typeof(VolumeServiceFault))]

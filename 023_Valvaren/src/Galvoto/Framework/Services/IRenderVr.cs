@@ -3,16 +3,16 @@ using System.ServiceModel.Channels;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 using Valvaren.Galvoto.DomainObjects.Dicom;
-using Valvaren.Galvoto.Framework.E;
-using Valvaren.Galvoto.Framework.Primitives;
+using Valvaren.Hrs.Framework.E;
+using Valvaren.Hrs.Framework.Primitives;
 using System.IO;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Renders a volume-rendered view and returns its pixels as a stream.
 	/// </summary>
-	[ServiceContract(Namespace = "http://vendor.example/Valvaren.Galvoto.Framework.Services/2008/02")]
+	[ServiceContract(Namespace = "http://vendor.example/Valvaren.Hrs.Framework.Services/2008/02")]
 	public interface IRenderVr
 	{
 		[OperationContract]

@@ -1,7 +1,7 @@
-using Valvaren.Galvoto.Framework.Primitives;
+using Valvaren.Hrs.Framework.Primitives;
 using System;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Tracks whether MPR and VR resources fit in memory.

@@ -1,7 +1,7 @@
-using Valvaren.Galvoto.Framework.Cache;
+using Valvaren.Hrs.Framework.Cache;
 using System.Windows.Threading;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Raises state change notices on its dispatcher.

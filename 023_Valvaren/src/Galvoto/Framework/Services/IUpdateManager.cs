@@ -1,7 +1,7 @@
-using Valvaren.Galvoto.Framework.Primitives.Update;
+using Valvaren.Hrs.Framework.Primitives.Update;
 using System;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Runs registered targets through update cycles in the foreground and background.

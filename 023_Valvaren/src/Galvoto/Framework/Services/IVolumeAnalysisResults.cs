@@ -1,6 +1,6 @@
 using Ok.Rendering;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Segmentation results; TryGetValue returns false if a domain is not computed yet.

@@ -1,8 +1,8 @@
-using Valvaren.Galvoto.Framework.Services.Segmentation;
+using Valvaren.Hrs.Framework.Services.Segmentation;
 using Ok.Rendering;
 using System;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Creates abortable segmentation tasks.

@@ -1,6 +1,6 @@
 using System.ServiceModel;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Callback carrying the names of states that changed.

@@ -1,7 +1,7 @@
-using Valvaren.Galvoto.Framework.Primitives;
+using Valvaren.Hrs.Framework.Primitives;
 using Valvaren.Galvoto.Services.Client;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Collects a volume's images before it is built.

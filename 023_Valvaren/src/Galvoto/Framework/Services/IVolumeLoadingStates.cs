@@ -3,12 +3,12 @@ using System.ServiceModel.Channels;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Loading progress and data facts for the volume.
 	/// </summary>
-	[ServiceContract(Namespace = "http://vendor.example/Valvaren.Galvoto.Framework.Services/2008/02")]
+	[ServiceContract(Namespace = "http://vendor.example/Valvaren.Hrs.Framework.Services/2008/02")]
 	public interface IVolumeLoadingStates
 	{
 		[OperationContract]

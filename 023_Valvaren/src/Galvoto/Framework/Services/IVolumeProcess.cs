@@ -1,6 +1,6 @@
 using System;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// A volume service process with its session channel and memory usage.

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Threading;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Pool handing out volume services on a dispatcher.

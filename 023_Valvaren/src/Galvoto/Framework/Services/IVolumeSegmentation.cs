@@ -1,11 +1,11 @@
 using Valvaren.Galvoto.DomainObjects;
-using Valvaren.Galvoto.Framework.Primitives;
-using Valvaren.Galvoto.Framework.Services.Segmentation;
+using Valvaren.Hrs.Framework.Primitives;
+using Valvaren.Hrs.Framework.Services.Segmentation;
 using Ok.Rendering;
 using System;
 using System.Collections.Generic;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Runs body and bone segmentation for the loaded volume.

@@ -1,17 +1,17 @@
 using Valvaren.Galvoto.DomainObjects;
-using Valvaren.Galvoto.Framework.Primitives;
+using Valvaren.Hrs.Framework.Primitives;
 using System;
 using System.Collections.Generic;
 using System.ServiceModel.Channels;
 using System.ServiceModel;
 using System.ServiceModel.Web;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
 	/// <summary>
 	/// Segmentation settings sent to the volume service.
 	/// </summary>
-	[ServiceContract(Namespace = "http://vendor.example/Valvaren.Galvoto.Framework.Services/2008/02")]
+	[ServiceContract(Namespace = "http://vendor.example/Valvaren.Hrs.Framework.Services/2008/02")]
 	public interface IVolumeSegmentationService
 	{
 		[FaultContract(typeof(VolumeServiceFault))]

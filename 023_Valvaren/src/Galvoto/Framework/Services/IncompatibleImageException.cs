@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace Valvaren.Galvoto.Framework.Services {
+namespace Valvaren.Hrs.Framework.Services {
   /// <summary>
   /// Derives from Exception directly, so handlers for VolumeServiceAvailabilityException do not
   /// catch it.

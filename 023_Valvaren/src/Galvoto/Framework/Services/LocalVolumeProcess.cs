@@ -5,9 +5,9 @@ using System.IO;
 using System.ServiceModel;
 using System.Threading;
 using log4net;
-using Valvaren.Galvoto.Framework.Tools;
+using Valvaren.Hrs.Framework.Tools;
 
-namespace Valvaren.Galvoto.Framework.Services {
+namespace Valvaren.Hrs.Framework.Services {
   internal class LocalVolumeProcess : IVolumeProcess, IDisposable {
     private Process _serviceProcess;
     private readonly IVolumeServiceHostConfiguration _hostConfiguration;

@@ -10,14 +10,14 @@ using log4net;
 using Valvaren.Galvoto.Core;
 using Valvaren.Galvoto.DomainObjects;
 using Valvaren.Galvoto.DomainObjects.Dicom;
-using Valvaren.Galvoto.Framework.Primitives;
-using Valvaren.Galvoto.Framework.Tools;
+using Valvaren.Hrs.Framework.Primitives;
+using Valvaren.Hrs.Framework.Tools;
 using Valvaren.Galvoto.Interfaces;
 using Valvaren.Galvoto.Services.Client;
 
 using Image = Valvaren.Galvoto.Services.Client.Image;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
     /// <summary>
     /// This class stores volume data internally as 16 bit. The actual original pixel data can be 8 or 16 bit - the image normalizer is used

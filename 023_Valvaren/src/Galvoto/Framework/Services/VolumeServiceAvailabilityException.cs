@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace Valvaren.Galvoto.Framework.Services {
+namespace Valvaren.Hrs.Framework.Services {
   [Serializable]
   public class VolumeServiceAvailabilityException : Exception {
     public VolumeServiceAvailabilityException() {}

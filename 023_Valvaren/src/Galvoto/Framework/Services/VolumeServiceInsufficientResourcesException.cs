@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 
-namespace Valvaren.Galvoto.Framework.Services {
+namespace Valvaren.Hrs.Framework.Services {
   /// <summary>
   /// Derives from VolumeServiceAvailabilityException, so handlers catching that type also catch
   /// resource shortages.

@@ -1,8 +1,8 @@
 using System;
 using Valvaren.Galvoto.DomainObjects.Dicom;
-using Valvaren.Galvoto.Framework.Primitives;
+using Valvaren.Hrs.Framework.Primitives;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
     /// <summary>
     /// The common state associated with the Volume Service.

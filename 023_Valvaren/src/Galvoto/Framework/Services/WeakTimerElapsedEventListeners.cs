@@ -1,7 +1,7 @@
 using System.Timers;
 using System.Windows;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
     /// <summary>
     /// Binds timer Elapsed events to weak listeners, so a subscriber is not kept alive by the timer

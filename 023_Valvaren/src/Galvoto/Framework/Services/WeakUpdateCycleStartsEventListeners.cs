@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 
-namespace Valvaren.Galvoto.Framework.Services
+namespace Valvaren.Hrs.Framework.Services
 {
     /// <summary>
     /// Weak listener set for the start of an update cycle; listeners can be collected while the

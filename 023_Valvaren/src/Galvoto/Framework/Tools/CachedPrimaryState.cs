@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Runtime.Serialization;
 using System.Windows.Threading;
 
-namespace Valvaren.Galvoto.Framework.Tools
+namespace Valvaren.Hrs.Framework.Tools
 {
     using Framework.Cache;
 

@@ -1,4 +1,4 @@
-namespace Valvaren.Galvoto.Framework.Tools
+namespace Valvaren.Hrs.Framework.Tools
 {
     using Framework.Cache;
 

@@ -1,9 +1,9 @@
 using System.Windows;
 using System.Windows.Threading;
-using Valvaren.Galvoto.Framework.Cache;
-using Valvaren.Galvoto.Framework.Services;
+using Valvaren.Hrs.Framework.Cache;
+using Valvaren.Hrs.Framework.Services;
 
-namespace Valvaren.Galvoto.Framework.Tools
+namespace Valvaren.Hrs.Framework.Tools
 {
     /// <summary>
     /// Concrete class for cached read write state. Unlike CachedPrimary state, this class is concrete

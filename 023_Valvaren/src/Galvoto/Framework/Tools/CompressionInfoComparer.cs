@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Valvaren.Galvoto.DomainObjects.Dicom;
 
-namespace Valvaren.Galvoto.Framework.Tools
+namespace Valvaren.Hrs.Framework.Tools
 {
     /// <summary>
     /// Orders worst quality last: any lossy history ranks above none, then a higher compression

@@ -1,7 +1,7 @@
 using System;
 using System.Threading;
 
-namespace Valvaren.Galvoto.Framework.Tools
+namespace Valvaren.Hrs.Framework.Tools
 {
     /// <summary>
     /// Class for helping work with exceptions

@@ -1,6 +1,6 @@
 using System;
 
-namespace Valvaren.Galvoto.Framework.Tools
+namespace Valvaren.Hrs.Framework.Tools
 {
     public class FrequencyCounter
     {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Valvaren.Galvoto.Framework.Tools
+namespace Valvaren.Hrs.Framework.Tools
 {
     public static class GraphExtensionMethods
     {

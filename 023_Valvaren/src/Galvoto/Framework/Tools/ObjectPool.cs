@@ -2,7 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using System.Collections.Generic;
 
-namespace Valvaren.Galvoto.Framework.Tools
+namespace Valvaren.Hrs.Framework.Tools
 {
     /// <summary>
     /// Exception thrown when the object pool runs out of memory

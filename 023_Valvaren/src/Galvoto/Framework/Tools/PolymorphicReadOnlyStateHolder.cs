@@ -1,7 +1,7 @@
 using System.ComponentModel;
-using Valvaren.Galvoto.Framework.Primitives;
+using Valvaren.Hrs.Framework.Primitives;
 
-namespace Valvaren.Galvoto.Framework.Tools
+namespace Valvaren.Hrs.Framework.Tools
 {
     /// <summary>
     /// Exposes a state of a derived type as a state of its base type, forwarding change

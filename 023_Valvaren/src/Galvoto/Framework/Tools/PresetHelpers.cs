@@ -1,9 +1,9 @@
 using System.Collections.Generic;
 using Valvaren.Galvoto.DomainObjects;
-using Valvaren.Galvoto.Framework.Services;
+using Valvaren.Hrs.Framework.Services;
 using Valvaren.Galvoto.PresentationModel;
 
-namespace Valvaren.Galvoto.Framework.Tools
+namespace Valvaren.Hrs.Framework.Tools
 {
     public static class PresetHelpers
     {

@@ -1,4 +1,4 @@
-namespace Valvaren.Galvoto.Framework.Primitives.Presentation
+namespace Valvaren.Hrs.Framework.Primitives.Presentation
 {
 	/// <summary>
 	/// None draws once, OnePass adds emphasis in one pass, TwoPass draws emphasis and normal in

@@ -1,4 +1,4 @@
-namespace Valvaren.Galvoto.Framework.Primitives.Presentation
+namespace Valvaren.Hrs.Framework.Primitives.Presentation
 	{
 	using System;
 	using System.Windows;

@@ -1,7 +1,7 @@
 using Valvaren.Galvoto.Shared.Extensions;
 using System.Collections.Generic;
 
-namespace Valvaren.Galvoto.Framework.Primitives.Presentation
+namespace Valvaren.Hrs.Framework.Primitives.Presentation
 {
 	/// <summary>
 	/// A named list of primitives drawn together; TwoPasses asks for separate emphasis and normal

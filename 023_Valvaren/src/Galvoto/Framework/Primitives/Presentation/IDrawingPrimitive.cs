@@ -1,6 +1,6 @@
-using Valvaren.Galvoto.Framework.Presentation;
+using Valvaren.Hrs.Framework.Presentation;
 
-namespace Valvaren.Galvoto.Framework.Primitives.Presentation
+namespace Valvaren.Hrs.Framework.Primitives.Presentation
 {
 	/// <summary>
 	/// A single shape that draws itself through a draw context.

@@ -1,4 +1,4 @@
-namespace Valvaren.Galvoto.Framework.Primitives.Update
+namespace Valvaren.Hrs.Framework.Primitives.Update
 {
 	/// <summary>
 	/// Sets the resolution at which a later update must run.

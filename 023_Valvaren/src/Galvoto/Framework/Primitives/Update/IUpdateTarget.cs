@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 
-namespace Valvaren.Galvoto.Framework.Primitives.Update
+namespace Valvaren.Hrs.Framework.Primitives.Update
 {
 	/// <summary>
 	/// Something refreshed by the update manager, progressively across resolutions.

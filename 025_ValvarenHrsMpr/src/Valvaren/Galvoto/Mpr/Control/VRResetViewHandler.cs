@@ -1,6 +1,6 @@
 using System;
 using Valvaren.Galvoto.Common.Message;
-using Valvaren.Galvoto.Framework.Tools;
+using Valvaren.Hrs.Framework.Tools;
 
 namespace Valvaren.Galvoto.Mpr.Control
 {

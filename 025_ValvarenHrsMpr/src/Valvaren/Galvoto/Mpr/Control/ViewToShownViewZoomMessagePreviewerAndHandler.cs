@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Valvaren.Galvoto.Common.Message;
-using Valvaren.Galvoto.Framework.Message;
-using Valvaren.Galvoto.Framework.Tools;
+using Valvaren.Hrs.Framework.Message;
+using Valvaren.Hrs.Framework.Tools;
 using Valvaren.Galvoto.Mpr.Message;
 using Valvaren.Galvoto.Mpr.Transform;
 

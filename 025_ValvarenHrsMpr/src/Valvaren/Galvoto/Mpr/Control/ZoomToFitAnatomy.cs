@@ -1,6 +1,6 @@
-using Valvaren.Galvoto.Framework.Cache;
-using Valvaren.Galvoto.Framework.Transform;
-using Valvaren.Galvoto.Framework.Tools;
+using Valvaren.Hrs.Framework.Cache;
+using Valvaren.Hrs.Framework.Transform;
+using Valvaren.Hrs.Framework.Tools;
 using Valvaren.Galvoto.DomainObjects;
 using Valvaren.Galvoto.Mpr.Transform;
 using Valvaren.Galvoto.Common.Transform;
