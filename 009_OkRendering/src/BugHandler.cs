@@ -1,6 +1,6 @@
 namespace Ok.Rendering
 {
-  internal sealed class BugHandler
+  internal sealed partial class BugHandler
   {
     /// <summary>
     /// The private constructor means no instances can be created.

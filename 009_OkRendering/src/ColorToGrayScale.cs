@@ -14,7 +14,7 @@ namespace Ok.Rendering
       if (source == null) throw new ArgumentNullException("source");
       if (destination == null) throw new ArgumentNullException("destination");
 
-      RGBPixelFormat source_pixel_format = new RGBPixelFormat(RGBPackingFormat.R8G8B8);
+      RGBPixelFormat source_pixel_format = new RGBPixelFormat(RGBPackingFormat.RGB24);
       GrayscalePixelFormat dest_pixel_format = new GrayscalePixelFormat(1, false);
 
       // pixel format matches

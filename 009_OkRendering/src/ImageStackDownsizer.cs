@@ -4,7 +4,7 @@ namespace Ok.Rendering
   using System.Collections.Generic;
   using System.Runtime.InteropServices;
 
-  public class ImageStackDownsizer : IDisposable
+  public partial class ImageStackDownsizer : IDisposable
   {
     readonly ImageStackDownsizerHandle m_downsizer;
     readonly MemoryPressureValve m_pressure_valve;

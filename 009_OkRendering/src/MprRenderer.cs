@@ -45,7 +45,7 @@ namespace Ok.Rendering
         case ProjectionMode.Minimum:
           l_slab_mode = VxrSlabMode.VxrSlabModeEnum.Minimum;
           break;
-        case ProjectionMode.Mean:
+        case ProjectionMode.Average:
           l_slab_mode = VxrSlabMode.VxrSlabModeEnum.Mean;
           break;
         default:

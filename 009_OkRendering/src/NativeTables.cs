@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 /// Sequential layout fixes the field order in memory, so fields must not be reordered.
 /// </summary>
 [StructLayout(LayoutKind.Sequential)]
-internal unsafe struct NativeColorOpacityTable
+public unsafe struct NativeColorOpacityTable
 {
     internal VxrIntRange range;
     internal uint* entries;
@@ -50,7 +50,7 @@ internal unsafe struct NativeColorOpacityTable
 }
 
 [StructLayout(LayoutKind.Sequential)]
-internal unsafe struct NativeObject
+public unsafe struct NativeObject
 {
     internal VxrIntRange range;
     internal byte* entries;

@@ -73,11 +73,11 @@ namespace Ok.Rendering
       // Only the three intensity modes are mapped; any other value throws.
       switch (projection_mode)
       {
-        case ProjectionMode.MaximumIntensity:
+        case ProjectionMode.Maximum:
           return VxrRenderSpec.VxrIPRenderMode.e_vxr_ipm_mip;
-        case ProjectionMode.MinimumIntensity:
+        case ProjectionMode.Minimum:
           return VxrRenderSpec.VxrIPRenderMode.e_vxr_ipm_minip;
-        case ProjectionMode.MeanIntensity:
+        case ProjectionMode.Average:
           return VxrRenderSpec.VxrIPRenderMode.e_vxr_ipm_meanip;
         default:
           throw new ArgumentException("Unknown projection mode", "projection_mode");

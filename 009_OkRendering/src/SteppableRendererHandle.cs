@@ -170,7 +170,7 @@ namespace Ok.Rendering
       /// Holds the single shared memory manager handle. Disposing it releases the native manager
       /// that all wrapped objects allocate through.
       /// </summary>
-      private class MemoryManagerSingleton : IDisposable
+      private partial class MemoryManagerSingleton : IDisposable
       {
       /// <summary>
       /// The h lib memory manager

@@ -3,8 +3,7 @@ using System.Runtime.InteropServices;
 /// <summary>
 /// Field order is the memory layout, so keep min before max.
 /// </summary>
-[StructLayout(LayoutKind.Sequential)]
-internal struct VxrIntRange
+internal partial struct VxrIntRange
 {
     private int min;
     private int max;

@@ -11,7 +11,7 @@ using System.Runtime.CompilerServices;
 /// memory.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, Size = 8)]
-internal struct VxrIntRange
+internal partial struct VxrIntRange
 {
   [SpecialName]
   public static unsafe void CopyIntRange(VxrIntRange* r, VxrIntRange* t)
