@@ -6,7 +6,7 @@ namespace Ok.Analysis
     /// <summary>
     /// Supports on-the-fly cancellation of segmentation routines (eg, in response to a user event).  See BoneSegmentation.
     /// </summary>
-    public class Aborter : IDisposable
+    public partial class Aborter : IDisposable
     {
         /// <summary>
         /// Null once released, and UnmanagedAborter then returns null.

@@ -8,7 +8,7 @@ namespace Ok.Analysis
     /// <summary>
     /// Represents a CT image with the necessary information needed for segmentation.
     /// </summary>
-    public class Image : IDisposable
+    public partial class Image : IDisposable
     {
         /// <summary>
         /// The native image is released through its link count in Dispose. UnmanagedImage hands out

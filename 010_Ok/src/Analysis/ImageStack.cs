@@ -8,7 +8,7 @@ namespace Ok.Analysis
     /// <summary>
     /// A stack of 3D images, used as a container for segmentation routines.
     /// </summary>
-    public class ImageStack : IDisposable
+    public partial class ImageStack : IDisposable
     {
         /// <summary>
         /// The native stack is released through its link count in Dispose. UnmanagedImageStack

@@ -20,6 +20,7 @@ namespace Ok.Analysis
         /// </summary>
         unsafe public TimeRecorder()
         {
+            _timer = VyTimerStruct.vyTimerNew();
         }
 
         private unsafe void FinalizeUnmanagedResources()

@@ -6,7 +6,7 @@ namespace Ok.Analysis.Segmentation
     /// <summary>
     /// Helpers shared by the segmentation routines.
     /// </summary>
-    internal static class SegmentationHelpers
+    internal static partial class SegmentationHelpers
     {
         /// <summary>
         /// Used to protect the singleton ThreadPool

@@ -1,0 +1,12 @@
+namespace Ok.Primitives
+{
+    /// <summary>
+    ///     The imaging modality of the images an algorithm is given.
+    /// </summary>
+    public enum Modality
+    {
+        Any,
+        CT,
+        MR
+    }
+}

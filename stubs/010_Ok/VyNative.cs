@@ -1,0 +1,292 @@
+// Stands in for the native half of Ok.Analysis (the Vy analysis library, C++, and its Voxar
+// bridge): the structs the managed face holds, the VyLib entry points it calls, and the body and
+// bone segmentations, which here are a plain threshold of the input's Hounsfield values.
+using System;
+using System.Runtime.InteropServices;
+
+public struct VyLinkCount
+{
+  internal int count;
+  // 1 for an image stack, whose release also frees its arrays and drops its image links
+  internal int kind;
+}
+
+public struct VyAborter
+{
+  internal VyLinkCount link;
+  internal int aborted;
+}
+
+public struct SimpleVyAborter
+{
+  internal VyAborter aborter;
+}
+
+public struct VySBuffer
+{
+  internal IntPtr chars;
+}
+
+public struct VyException
+{
+  internal VySBuffer message;
+}
+
+public struct VyDCoord
+{
+  internal double x, y, z;
+}
+
+public struct VyDataContext
+{
+  public enum ModalityTag { ModalityUnknown = 0, ModalityCT = 1, ModalityMR = 2 }
+}
+
+public enum VyAnatRegion { RegionUnknown = 0, RegionThorax = 1, RegionAbdomen = 2, RegionThighs = 3, RegionHeadOrNeck = 4 }
+
+public struct VyData
+{
+  public enum DataType { UInt8 = 0, Int16 = 1, UInt16 = 2 }
+}
+
+public unsafe struct VyImage
+{
+  // First, so that a VyImage* is also a VyLinkCount*.
+  internal VyLinkCount link;
+  internal int width, height;
+  internal VyData.DataType dataType;
+  internal byte* pixels;
+  internal VyDataContext.ModalityTag modality;
+  internal int paddingValue;
+  internal bool hasPadding;
+}
+
+public unsafe struct VyImageStack
+{
+  internal VyLinkCount link;
+  internal int count;
+  internal VyImage** images;
+  internal double* zPositions;
+}
+
+public struct VyTimer
+{
+  internal long startTicks;
+}
+
+public static unsafe class VyTimerStruct
+{
+  public static VyTimer* vyTimerNew()
+  {
+    VyTimer* timer = (VyTimer*)Marshal.AllocHGlobal(sizeof(VyTimer));
+    timer->startTicks = DateTime.UtcNow.Ticks;
+    return timer;
+  }
+
+  /// <summary>Seconds since the last reset.</summary>
+  public static double VyTimerTime(VyTimer* timer)
+  {
+    return (DateTime.UtcNow.Ticks - timer->startTicks) / (double)TimeSpan.TicksPerSecond;
+  }
+
+  public static void vyTimerReset(VyTimer* timer)
+  {
+    timer->startTicks = DateTime.UtcNow.Ticks;
+  }
+}
+
+public static unsafe class VyCountedHeapHooks
+{
+  public struct ReferenceState
+  {
+    internal long peak;
+  }
+
+  public static void vyMonitorCountedHeapEnd()
+  {
+  }
+
+  public static double vyGetReferenceCountedHeapPeakMemory(ReferenceState* reference, bool reset)
+  {
+    if (reference == null)
+      return 0;
+    double peak = reference->peak;
+    if (reset)
+      reference->peak = 0;
+    return peak;
+  }
+}
+
+public static class VyVoxarLib
+{
+  public struct VxrBitTreeConvertor
+  {
+    internal int reserved;
+  }
+}
+
+/// <summary>A segmentation mask, one byte a voxel, x fastest.</summary>
+public unsafe struct VyMask
+{
+  internal int width, height, depth;
+  internal byte* bits;
+}
+
+public static unsafe class VyLib
+{
+  internal static T* New<T>() where T : unmanaged
+  {
+    T* p = (T*)Marshal.AllocHGlobal(sizeof(T));
+    *p = default(T);
+    return p;
+  }
+
+  public static void operator_delete(void* p, int size)
+  {
+    if (p != null)
+      Marshal.FreeHGlobal(new IntPtr(p));
+  }
+
+  public static SimpleVyAborter* SimpleVyAborterNew()
+  {
+    SimpleVyAborter* aborter = New<SimpleVyAborter>();
+    aborter->aborter.link.count = 1;
+    return aborter;
+  }
+
+  public static void VyAborterAbort(SimpleVyAborter* aborter)
+  {
+    aborter->aborter.aborted = 1;
+  }
+
+  /// <summary>Drops one link; the last one frees the object (a stack also frees its arrays and
+  /// drops its links on its images).</summary>
+  public static void VyLinkCountRelease(VyLinkCount* link)
+  {
+    if (link == null || --link->count > 0)
+      return;
+    if (link->kind == 1)
+    {
+      VyImageStack* stack = (VyImageStack*)link;
+      for (int i = 0; i < stack->count; ++i)
+        VyLinkCountRelease((VyLinkCount*)stack->images[i]);
+      operator_delete(stack->images, 0);
+      operator_delete(stack->zPositions, 0);
+    }
+    operator_delete(link, 0);
+  }
+
+  public static void vyDCoordSetValue(VyDCoord* coord, double x, double y, double z)
+  {
+    coord->x = x;
+    coord->y = y;
+    coord->z = z;
+  }
+
+  public static VySBuffer* VyExceptionSBufferRd(VyException* exception)
+  {
+    return &exception->message;
+  }
+
+  public static sbyte* VySBufferChars(VySBuffer* buffer)
+  {
+    return (sbyte*)buffer->chars;
+  }
+
+  /// <summary>An image over the caller's (pinned) pixels.</summary>
+  public static VyImage* VyImageNew(int width, int height, VyData.DataType dataType, void* pixels, VyDataContext.ModalityTag modality, int? paddingValue)
+  {
+    VyImage* image = New<VyImage>();
+    image->link.count = 1;
+    image->width = width;
+    image->height = height;
+    image->dataType = dataType;
+    image->pixels = (byte*)pixels;
+    image->modality = modality;
+    image->hasPadding = paddingValue.HasValue;
+    image->paddingValue = paddingValue ?? 0;
+    return image;
+  }
+
+  /// <summary>A stack of the images at the given Z positions (pixel units); it holds a link on each.</summary>
+  public static VyImageStack* VyImageStackNew(VyImage*[] images, double[] zPositions)
+  {
+    VyImageStack* stack = New<VyImageStack>();
+    stack->link.count = 1;
+    stack->link.kind = 1;
+    stack->count = images.Length;
+    stack->images = (VyImage**)Marshal.AllocHGlobal(Math.Max(1, images.Length) * sizeof(IntPtr));
+    stack->zPositions = (double*)Marshal.AllocHGlobal(Math.Max(1, images.Length) * sizeof(double));
+    for (int i = 0; i < images.Length; ++i)
+    {
+      stack->images[i] = images[i];
+      ++images[i]->link.count;
+      stack->zPositions[i] = zPositions[i];
+    }
+    return stack;
+  }
+
+  private static bool Sample(VyImage* image, int x, int y, double rescaleSlope, double rescaleIntercept, out double hounsfield)
+  {
+    hounsfield = 0;
+    if (x < 0 || y < 0 || x >= image->width || y >= image->height)
+      return false;
+    int raw;
+    long index = (long)y * image->width + x;
+    switch (image->dataType)
+    {
+      case VyData.DataType.UInt8: raw = image->pixels[index]; break;
+      case VyData.DataType.Int16: raw = ((short*)image->pixels)[index]; break;
+      default: raw = ((ushort*)image->pixels)[index]; break;
+    }
+    if (image->hasPadding && raw == image->paddingValue)
+      return false;
+    hounsfield = raw * rescaleSlope + rescaleIntercept;
+    return true;
+  }
+
+  /// <summary>
+  /// The mask of width x height x depth voxels whose value (raw * slope + intercept), sampled
+  /// from the nearest slice, lies in [minimum, maximum]; voxel z is the Z position in pixel units.
+  /// Returns null when the aborter aborts.
+  /// </summary>
+  public static VyMask* vyThresholdSegment(VyImageStack* stack, int width, int height, int depth, double rescaleSlope, double rescaleIntercept, double minimum, double maximum, VyAborter* aborter)
+  {
+    VyMask* mask = New<VyMask>();
+    mask->width = width;
+    mask->height = height;
+    mask->depth = depth;
+    long count = (long)width * height * depth;
+    mask->bits = (byte*)Marshal.AllocHGlobal(new IntPtr(Math.Max(1L, count)));
+    for (long i = 0; i < count; ++i)
+      mask->bits[i] = 0;
+    for (int z = 0; z < depth && stack->count > 0; ++z)
+    {
+      if (aborter != null && aborter->aborted != 0)
+      {
+        vyMaskDelete(mask);
+        return null;
+      }
+      int nearest = 0;
+      for (int k = 1; k < stack->count; ++k)
+        if (Math.Abs(stack->zPositions[k] - z) < Math.Abs(stack->zPositions[nearest] - z))
+          nearest = k;
+      for (int y = 0; y < height; ++y)
+        for (int x = 0; x < width; ++x)
+        {
+          double hounsfield;
+          if (Sample(stack->images[nearest], x, y, rescaleSlope, rescaleIntercept, out hounsfield) && hounsfield >= minimum && hounsfield <= maximum)
+            mask->bits[((long)z * height + y) * width + x] = 1;
+        }
+    }
+    return mask;
+  }
+
+  public static void vyMaskDelete(VyMask* mask)
+  {
+    if (mask == null)
+      return;
+    Marshal.FreeHGlobal(new IntPtr(mask->bits));
+    Marshal.FreeHGlobal(new IntPtr(mask));
+  }
+}
