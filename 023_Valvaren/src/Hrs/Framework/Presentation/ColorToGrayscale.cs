@@ -30,7 +30,7 @@ namespace Valvaren.Hrs.Framework.Presentation
             {
                 // The source is read as packed 24-bit RGB, so each row needs at least width * 3
                 // bytes; a 100-pixel row with stride 300 is tightly packed.
-                sourceBuffer.SetBuffer(new RGBPixelFormat(RGBPackingFormat.RGB24Bit), sourceStrideInBytes,
+                sourceBuffer.SetBuffer(new RGBPixelFormat(RGBPackingFormat.RGB24), sourceStrideInBytes,
                     new System.Drawing.Size(width, height), sourceStart);
                 // The destination takes one byte per pixel, so its stride must be at least width;
                 // both buffers share the same width and height.

@@ -111,12 +111,12 @@ namespace Valvaren.Hrs.Framework.Services
     {
       if(input.Equals(Valvaren.Hrs.DomainObjects.Modalities.CT))
       {
-        return Ok.Primitives.Modality.Ct;
+        return Ok.Primitives.Modality.CT;
       }
 
       if(input.Equals(Valvaren.Hrs.DomainObjects.Modalities.MR))
       {
-        return Ok.Primitives.Modality.Mr;
+        return Ok.Primitives.Modality.MR;
       }
 
       return Ok.Primitives.Modality.Any;
@@ -188,16 +188,16 @@ namespace Valvaren.Hrs.Framework.Services
       switch(region)
       {
         case DomainObjects.AnatomicalRegion.Unknown:
-          return Ok.Analysis.AnatomicalRegion.Unknown;
+          return Ok.Analysis.AnatomicalRegion.All;
 
         case DomainObjects.AnatomicalRegion.Chest:
-          return Ok.Analysis.AnatomicalRegion.Chest;
+          return Ok.Analysis.AnatomicalRegion.Thorax;
 
         case DomainObjects.AnatomicalRegion.Abdomen:
           return Ok.Analysis.AnatomicalRegion.Abdomen;
 
         case DomainObjects.AnatomicalRegion.Head:
-          return Ok.Analysis.AnatomicalRegion.Head;
+          return Ok.Analysis.AnatomicalRegion.HeadAndNeck;
 
         default:
           // New enum values must be added here or conversion throws.

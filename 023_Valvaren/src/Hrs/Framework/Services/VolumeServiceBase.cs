@@ -751,7 +751,7 @@ namespace Valvaren.Hrs.Framework.Services
         protected static IMprRenderer CreateMprRenderer()
         {
             Initialize();
-            return new Ok.Rendering.MprRenderer(Ok.Rendering.InterpolationMode.Linear);
+            return new Ok.Rendering.MprRenderer(Ok.Rendering.InterpolationMode.TriLinear);
         }
 
         protected static IVrRenderer CreateVRRenderer()
@@ -1074,7 +1074,7 @@ namespace Valvaren.Hrs.Framework.Services
                 dataManager.ImageStackLock.EnterReadLock();
                 try
                 {
-                    rasterImage.SetBuffer(new RGBPixelFormat(RGBPackingFormat.Argb), 4 * width, new Size(width, height), destinationBuffer.Pointer);
+                    rasterImage.SetBuffer(new RGBPixelFormat(RGBPackingFormat.ARGB32), 4 * width, new Size(width, height), destinationBuffer.Pointer);
                     // The output is blank, all-zero ARGB with NoOperation (treated as success)
                     // while fewer than two images are loaded or the one-eighth downsized stack
                     // does not exist yet.
@@ -1208,7 +1208,7 @@ namespace Valvaren.Hrs.Framework.Services
                 {
                     // The raster image is sized to the view for the raycaster; its pixels are not
                     // read afterwards.
-                    rasterImage.Resize(new RGBPixelFormat(RGBPackingFormat.Argb), new Size(width, height));
+                    rasterImage.Resize(new RGBPixelFormat(RGBPackingFormat.ARGB32), new Size(width, height));
                     if (dataManager.ImageStack == null || dataManager.ImageStack.NumberOfImages < 2)
                     {
                         hit = false;
