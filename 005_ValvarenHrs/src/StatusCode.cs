@@ -8,6 +8,11 @@ namespace Valvaren.Hrs
         SuccessWithNoChange,
         Success,
         Aborted,
-        Invalid
+        Failed,
+        /// <summary>An input is still being updated.</summary>
+        Updating,
+        /// <summary>A background step left work that the foreground step must finish.</summary>
+        Required,
+        TimeOut
     }
 }

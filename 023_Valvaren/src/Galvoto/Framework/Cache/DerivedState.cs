@@ -41,7 +41,7 @@ namespace Valvaren.Hrs.Framework.Cache
                 // Only Aborted and Error report failure. Every other status, changed or unchanged,
                 // means the cache holds a usable value.
                 case StatusCode.Aborted:
-                case StatusCode.Error:
+                case StatusCode.Failed:
                     value = default(TValue);
                     return false;
                 default:

@@ -64,7 +64,7 @@ namespace Valvaren.Hrs.Framework.Cache
                 return StatusCode.Aborted;
             // A failed computation leaves any previously cached value for this resolution in
             // place.
-            return (result == false) ? StatusCode.Error : SetValueForResolutionIfChanged(resolution, value);
+            return (result == false) ? StatusCode.Failed : SetValueForResolutionIfChanged(resolution, value);
         }
 
         /// <summary>
@@ -113,12 +113,12 @@ namespace Valvaren.Hrs.Framework.Cache
                 if (!TryGetCachedValueForResolution(resolution, out oldValue) || !_equalityComparer.Equals(oldValue, value))
                 {
                     _values[resolution] = value;
-                    return StatusCode.ValueSetToNonIdentical;
+                    return StatusCode.Success;
                 }
             }
             // On equality the earlier stored instance stays in the cache, and callers can skip
             // change propagation.
-            return StatusCode.ValueSetNotChanged;
+            return StatusCode.SuccessWithNoChange;
         }
 
         #endregion

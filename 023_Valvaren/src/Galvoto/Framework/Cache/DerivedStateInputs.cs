@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using Valvaren.Hrs.Framework.Detail;
 using Valvaren.Hrs.Framework.Primitives;
-using Valvaren.Galvoto.Logging;
+using Valvaren.Hrs.Logging;
 
 namespace Valvaren.Hrs.Framework.Cache
 {
@@ -150,10 +150,10 @@ namespace Valvaren.Hrs.Framework.Cache
         /// </param>
         /// <returns>
         ///     See <see cref="StatusCode" />.<br />
-        ///     If the update was aborted then <see cref="StatusCode.UPDATE_ABORTED" />.<br />
-        ///     If one or more inputs is being updated then <see cref="StatusCode.UPDATING" />.<br />
-        ///     If one or more inputs has changed then <see cref="StatusCode.CHANGED" />.<br />
-        ///     If no inputs has changed then <see cref="StatusCode.UNCHANGED" />.
+        ///     If the update was aborted then <see cref="StatusCode.Aborted" />.<br />
+        ///     If one or more inputs is being updated then <see cref="StatusCode.Updating" />.<br />
+        ///     If one or more inputs has changed then <see cref="StatusCode.Success" />.<br />
+        ///     If no inputs has changed then <see cref="StatusCode.SuccessWithNoChange" />.
         /// </returns>
         protected StatusCode UpdateInputs(IAborter aborter, Resolution inputResolution, Resolution stateResolution, out bool atLeastOneInputRequiresAnotherUpdate)
         {
@@ -168,13 +168,13 @@ namespace Valvaren.Hrs.Framework.Cache
                 // Runs before the input loop so a subclass can swap which input is accepted before
                 // any input is updated.
                 updateStatusCode = ChangeActiveInputSet(aborter, stateResolution);
-                if (updateStatusCode == StatusCode.UPDATE_ABORTED || (aborter != null && aborter.HasAborted)) return StatusCode.UPDATE_ABORTED;
+                if (updateStatusCode == StatusCode.Aborted || (aborter != null && aborter.HasAborted)) return StatusCode.Aborted;
 
-                if (updateStatusCode == StatusCode.UPDATING)
+                if (updateStatusCode == StatusCode.Updating)
                 {
                     isPending = true;
                 }
-                else if (updateStatusCode == StatusCode.CHANGED)
+                else if (updateStatusCode == StatusCode.Success)
                 {
                     inputHasChanged = true;
                 }
@@ -187,20 +187,20 @@ namespace Valvaren.Hrs.Framework.Cache
                     bool inputRequiresAnotherUpdate;
                     updateStatusCode = UpdateInput(aborter, inputResolution, stateResolution, entry.Value, out inputRequiresAnotherUpdate);
                     atLeastOneInputRequiresAnotherUpdate = atLeastOneInputRequiresAnotherUpdate || inputRequiresAnotherUpdate;
-                    if (updateStatusCode == StatusCode.UPDATING) isPending = true;
-                    if (updateStatusCode == StatusCode.CHANGED) inputHasChanged = true;
+                    if (updateStatusCode == StatusCode.Updating) isPending = true;
+                    if (updateStatusCode == StatusCode.Success) inputHasChanged = true;
                     // Aborts stop the loop at once, leaving later inputs not updated and their
                     // cached serial numbers unchanged.
-                    if ((aborter != null && aborter.HasAborted) || updateStatusCode == StatusCode.UPDATE_ABORTED)
+                    if ((aborter != null && aborter.HasAborted) || updateStatusCode == StatusCode.Aborted)
                     {
-                        return StatusCode.UPDATE_ABORTED;
+                        return StatusCode.Aborted;
                     }
                 }
 
                 // UPDATING takes precedence over CHANGED, so callers wait until every input has
                 // settled.
-                if (isPending) return StatusCode.UPDATING;
-                return inputHasChanged ? StatusCode.CHANGED : StatusCode.UNCHANGED;
+                if (isPending) return StatusCode.Updating;
+                return inputHasChanged ? StatusCode.Success : StatusCode.SuccessWithNoChange;
             }
         }
 
@@ -214,14 +214,14 @@ namespace Valvaren.Hrs.Framework.Cache
         ///     if derived state has been asked to update in truncated form since last calling Update
         ///     and the first thing it did on an update was iterate through all the inputs to check whether any had
         ///     changed then where it would previously have decided to use input A it may not decide to use input B.
-        ///     If no sub-class overrides this method then it just returns <see cref="StatusCode.UNCHANGED" />.
+        ///     If no sub-class overrides this method then it just returns <see cref="StatusCode.SuccessWithNoChange" />.
         /// </summary>
-        /// <param name="aborter">The aborter, if not null and has aborted then return <see cref="StatusCode.UPDATE_ABORTED" />.</param>
+        /// <param name="aborter">The aborter, if not null and has aborted then return <see cref="StatusCode.Aborted" />.</param>
         /// <param name="resolution">The resolution of the update.</param>
         /// <returns>See <see cref="StatusCode" />.</returns>
         protected virtual StatusCode ChangeActiveInputSet(IAborter aborter, Resolution resolution)
         {
-            return StatusCode.UNCHANGED;
+            return StatusCode.SuccessWithNoChange;
         }
 
         /// <summary>
@@ -247,10 +247,10 @@ namespace Valvaren.Hrs.Framework.Cache
         /// </param>
         /// <returns>
         ///     See <see cref="StatusCode" />.<br />
-        ///     If input is being updated or no longer available then <see cref="StatusCode.UPDATING" />.<br />
-        ///     If the update was aborted then <see cref="StatusCode.UPDATE_ABORTED" />.<br />
-        ///     If input has changed then <see cref="StatusCode.CHANGED" />.<br />
-        ///     If input has not changed then <see cref="StatusCode.UNCHANGED" />.
+        ///     If input is being updated or no longer available then <see cref="StatusCode.Updating" />.<br />
+        ///     If the update was aborted then <see cref="StatusCode.Aborted" />.<br />
+        ///     If input has changed then <see cref="StatusCode.Success" />.<br />
+        ///     If input has not changed then <see cref="StatusCode.SuccessWithNoChange" />.
         /// </returns>
         private static StatusCode UpdateInput(IAborter aborter, Resolution inputResolution, Resolution stateResolution, InputState input, out bool inputNeedsFurtherUpdate)
         {
@@ -259,7 +259,7 @@ namespace Valvaren.Hrs.Framework.Cache
             var state = input.State;
             // A collected input is reported as UPDATING, never CHANGED, and its cached serial
             // number is left as it was.
-            if (state == null) return StatusCode.UPDATING;
+            if (state == null) return StatusCode.Updating;
 
             StatusCode updateStatusCode;
             long serialNumber;
@@ -275,7 +275,7 @@ namespace Valvaren.Hrs.Framework.Cache
 
                 // Even when the input reports UNCHANGED, a serial number unseen by this node still
                 // counts as a change. For example, another consumer may already have updated it.
-                if (updateStatusCode == StatusCode.UNCHANGED && input.SerialNumberHasChanged(stateResolution, serialNumber)) updateStatusCode = StatusCode.CHANGED;
+                if (updateStatusCode == StatusCode.SuccessWithNoChange && input.SerialNumberHasChanged(stateResolution, serialNumber)) updateStatusCode = StatusCode.Success;
             }
             else
             {
@@ -292,7 +292,7 @@ namespace Valvaren.Hrs.Framework.Cache
                     serialNumber = state.SerialNumber;
                 }
 
-                updateStatusCode = input.SerialNumberHasChanged(stateResolution, serialNumber) ? StatusCode.CHANGED : StatusCode.UNCHANGED;
+                updateStatusCode = input.SerialNumberHasChanged(stateResolution, serialNumber) ? StatusCode.Success : StatusCode.SuccessWithNoChange;
             }
 
             // Cached on every non-aborted path, so the next call compares against this serial

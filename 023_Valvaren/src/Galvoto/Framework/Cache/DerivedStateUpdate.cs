@@ -137,8 +137,8 @@ namespace Valvaren.Hrs.Framework.Cache
           {
             return StatusCode.Failed;
           }
-          lastComputationStatus[updatedResolution] = StatusCode.Completed;
-          return StatusCode.Completed;
+          lastComputationStatus[updatedResolution] = StatusCode.SuccessWithNoChange;
+          return StatusCode.SuccessWithNoChange;
         }
 
         StatusCode inputUpdateStatus;
@@ -147,7 +147,7 @@ namespace Valvaren.Hrs.Framework.Cache
         // translated resolution.
         if (inputsUpToDate[resolution])
         {
-          inputUpdateStatus = StatusCode.Completed;
+          inputUpdateStatus = StatusCode.SuccessWithNoChange;
         }
         else
         {
@@ -164,7 +164,7 @@ namespace Valvaren.Hrs.Framework.Cache
         // If the inputs did not change and a previous non-aborted result exists, that result is
         // reused without calling DoUpdate. Otherwise the status becomes Updated, which forces a
         // computation.
-        if (inputUpdateStatus == StatusCode.Completed)
+        if (inputUpdateStatus == StatusCode.SuccessWithNoChange)
         {
           StatusCode status;
           if (lastComputationStatus.TryGetValue(updatedResolution, out status))
@@ -176,11 +176,11 @@ namespace Valvaren.Hrs.Framework.Cache
               {
                 return StatusCode.Failed;
               }
-              lastComputationStatus[updatedResolution] = StatusCode.Completed;
-              return StatusCode.Completed;
+              lastComputationStatus[updatedResolution] = StatusCode.SuccessWithNoChange;
+              return StatusCode.SuccessWithNoChange;
             }
           }
-          inputUpdateStatus = StatusCode.Updated;
+          inputUpdateStatus = StatusCode.Success;
         }
 
         bool freshStart = true;
@@ -242,7 +242,7 @@ namespace Valvaren.Hrs.Framework.Cache
               serialNumbers[lastResolution] = InstanceHelper.IncrementSerialNumber(serialNumbers[lastResolution]);
             }
           }
-          else if (updateStatus == StatusCode.Updated)
+          else if (updateStatus == StatusCode.Success)
           {
             serialNumbers[lastResolution] = InstanceHelper.IncrementSerialNumber(_serialNumbers[lastResolution]);
           }

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Valvaren.Galvoto.Logging;
+using Valvaren.Hrs.Logging;
 
 namespace Valvaren.Hrs.Framework.Cache
 {

@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using Valvaren.Hrs.Framework.Cache;
 using Valvaren.Hrs.Framework.Presentation;
 using Valvaren.Hrs.Framework.Primitives.Presentation;

@@ -1,5 +1,5 @@
 using Valvaren.Hrs.Framework.ViewControl;
-using Valvaren.Galvoto.Shared;
+using Valvaren.Hrs.Shared;
 using System.ComponentModel;
 
 namespace Valvaren.Hrs.Framework.Services 

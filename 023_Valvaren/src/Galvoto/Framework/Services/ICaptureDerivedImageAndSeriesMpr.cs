@@ -1,8 +1,8 @@
 using System.ServiceModel.Channels;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using Valvaren.Galvoto.DomainObjects.Dicom;
-using Valvaren.Galvoto.DomainObjects;
+using Valvaren.Hrs.DomainObjects.Dicom;
+using Valvaren.Hrs.DomainObjects;
 
 namespace Valvaren.Hrs.Framework.Services
 {

@@ -1,7 +1,8 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using System.ServiceModel.Channels;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using Valvaren.Galvoto.DomainObjects.Dicom;
+using Valvaren.Hrs.DomainObjects.Dicom;
 using Valvaren.Hrs.Framework.Primitives;
 
 namespace Valvaren.Hrs.Framework.Services

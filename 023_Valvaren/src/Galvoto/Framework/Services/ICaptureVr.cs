@@ -1,8 +1,9 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using System;
 using System.ServiceModel.Channels;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using Valvaren.Galvoto.DomainObjects.Dicom;
+using Valvaren.Hrs.DomainObjects.Dicom;
 using Valvaren.Hrs.Framework.Primitives;
 
 namespace Valvaren.Hrs.Framework.Services

@@ -1,8 +1,8 @@
 using System.ServiceModel.Channels;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using Valvaren.Galvoto.DomainObjects.Dicom;
-using Valvaren.Galvoto.Services.Client;
+using Valvaren.Hrs.DomainObjects.Dicom;
+using Valvaren.Hrs.Services.Client;
 
 namespace Valvaren.Hrs.Framework.Services
 {

@@ -2,7 +2,7 @@ using System;
 using System.ServiceModel.Channels;
 using System.ServiceModel;
 using System.ServiceModel.Web;
-using Valvaren.Galvoto.DomainObjects.Dicom;
+using Valvaren.Hrs.DomainObjects.Dicom;
 using Valvaren.Hrs.Framework.E;
 using Valvaren.Hrs.Framework.Primitives;
 using System.IO;

@@ -1,5 +1,5 @@
 using Valvaren.Hrs.Framework.Primitives;
-using Valvaren.Galvoto.Services.Client;
+using Valvaren.Hrs.Services.Client;
 
 namespace Valvaren.Hrs.Framework.Services
 {

@@ -1,4 +1,4 @@
-using Valvaren.Galvoto.DomainObjects;
+using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.Framework.Primitives;
 using Valvaren.Hrs.Framework.Services.Segmentation;
 using Ok.Rendering;
@@ -15,7 +15,7 @@ namespace Valvaren.Hrs.Framework.Services
 		/// <summary>
 		/// segmentationThreadCount and anatomicalRegion control the analysis that starts here.
 		/// </summary>
-		void AttemptToStartVolumeAnalysis(VolumeInformation volumeInformation, VolumeServiceState state, Ok.Primitives.Bounds3 renderImageStackBounds, IEnumerable<Valvaren.Galvoto.Services.Client.Image> images, int segmentationThreadCount, AnatomicalRegion anatomicalRegion);
+		void AttemptToStartVolumeAnalysis(VolumeInformation volumeInformation, VolumeServiceState state, Ok.Primitives.Bounds3 renderImageStackBounds, IEnumerable<Valvaren.Hrs.Services.Client.Image> images, int segmentationThreadCount, AnatomicalRegion anatomicalRegion);
 		void StopAnalysisAndClearAnalysisImageStack();
 
 		/// <summary>

@@ -1,4 +1,4 @@
-using Valvaren.Galvoto.DomainObjects;
+using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.Framework.Primitives;
 using System;
 using System.Collections.Generic;

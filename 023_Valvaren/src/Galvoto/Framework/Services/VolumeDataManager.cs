@@ -7,15 +7,15 @@ using Ok.Rendering;
 
 using log4net;
 
-using Valvaren.Galvoto.Core;
-using Valvaren.Galvoto.DomainObjects;
-using Valvaren.Galvoto.DomainObjects.Dicom;
+using Valvaren.Hrs.Core;
+using Valvaren.Hrs.DomainObjects;
+using Valvaren.Hrs.DomainObjects.Dicom;
 using Valvaren.Hrs.Framework.Primitives;
 using Valvaren.Hrs.Framework.Tools;
-using Valvaren.Galvoto.Interfaces;
-using Valvaren.Galvoto.Services.Client;
+using Valvaren.Hrs.Interfaces;
+using Valvaren.Hrs.Services.Client;
 
-using Image = Valvaren.Galvoto.Services.Client.Image;
+using Image = Valvaren.Hrs.Services.Client.Image;
 
 namespace Valvaren.Hrs.Framework.Services
 {

@@ -1,5 +1,5 @@
 using System;
-using Valvaren.Galvoto.DomainObjects.Dicom;
+using Valvaren.Hrs.DomainObjects.Dicom;
 using Valvaren.Hrs.Framework.Primitives;
 
 namespace Valvaren.Hrs.Framework.Services

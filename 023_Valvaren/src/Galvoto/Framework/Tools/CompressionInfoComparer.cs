@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Valvaren.Galvoto.DomainObjects.Dicom;
+using Valvaren.Hrs.DomainObjects.Dicom;
 
 namespace Valvaren.Hrs.Framework.Tools
 {

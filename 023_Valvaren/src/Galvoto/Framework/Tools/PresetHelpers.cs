@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Valvaren.Galvoto.DomainObjects;
+using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.Framework.Services;
-using Valvaren.Galvoto.PresentationModel;
+using Valvaren.Hrs.PresentationModel;
 
 namespace Valvaren.Hrs.Framework.Tools
 {

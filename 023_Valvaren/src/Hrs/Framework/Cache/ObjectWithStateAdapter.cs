@@ -66,7 +66,7 @@ namespace Valvaren.Hrs.Framework.Cache
 		/// Called by Acquire to notify this state to update its active state.
 		/// </summary>
 		/// <remarks>
-		/// The default behavior of this method is to return <see cref="StatusCode.Ok"/>.  This method is typically overridden by
+		/// The default behavior of this method is to return <see cref="StatusCode.SuccessWithNoChange"/>.  This method is typically overridden by
 		/// derived states that provide a specific strategy for determining which upstream input is currently active.
 		/// </remarks>
 		protected override StatusCode ChangeActiveInputSet()
@@ -78,9 +78,9 @@ namespace Valvaren.Hrs.Framework.Cache
 			{
 				_state = _stateGetMethod(_source);
 				AcceptInput("State", _state);
-				return StatusCode.ActiveInputChanged;
+				return StatusCode.Success;
 			}
-			return StatusCode.Ok;
+			return StatusCode.SuccessWithNoChange;
 		}
 
 		/// <summary>

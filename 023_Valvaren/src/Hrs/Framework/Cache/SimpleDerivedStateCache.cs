@@ -72,7 +72,7 @@ namespace Valvaren.Hrs.Framework.Cache
         protected virtual StatusCode ChangeActiveInputSet()
         {
             // Unspecified is returned when a subclass keeps the active input set unchanged.
-            return StatusCode.Unspecified;
+            return StatusCode.SuccessWithNoChange;
         }
 
         #region Seal the implementation of base. Instead expose the above template method.

@@ -118,7 +118,7 @@ namespace Valvaren.Hrs.Framework.Cache
             {
                 return StatusCode.Success;
             }
-            return StatusCode.Idle;
+            return StatusCode.SuccessWithNoChange;
         }
 
         /// <summary>

@@ -362,14 +362,14 @@ namespace Valvaren.Hrs.Framework.Services
                                 {
                                     // Status codes other than these three leave the target in
                                     // neither list, so it is also treated as successful.
-                                    case StatusCode.InvalidContract:
+                                    case StatusCode.Failed:
                                         invalidUpdateTargets.Add(wTarget); break;
                                     // The whole snapshot is requeued and no foreground handoff
                                     // happens for this cycle.
-                                    case StatusCode.FailedPreconditionOrState:
+                                    case StatusCode.Required:
                                         // We've run out of time; we need to finish this work in the foreground...
                                         AddUpdateTargets(updateTargets); return;
-                                    case StatusCode.OK:
+                                    case StatusCode.Success:
                                         successfulUpdateTargets.Add(wTarget); break;
                                 }
                             }

@@ -325,7 +325,7 @@ namespace Valvaren.Hrs.Framework.Services {
                         // ABORTED is treated as an error.
                         IAborter aborter = new OkAborterProxy(new Ok.Rendering.Aborter());
                         StatusCode status = UpdateTargetForeground(target, resolution, aborter);
-                        if (status == StatusCode.ABORTED) {
+                        if (status == StatusCode.Aborted) {
                             throw new InvalidOperationException("The update target unexpectedly aborted");
                         }
 
@@ -360,7 +360,7 @@ namespace Valvaren.Hrs.Framework.Services {
 
                         IAborter aborter = new OkAborterProxy(new Ok.Rendering.Aborter());
                         StatusCode status = UpdateTargetForeground(target, updateResolution, aborter);
-                        if (status == StatusCode.ABORTED) {
+                        if (status == StatusCode.Aborted) {
                             throw new InvalidOperationException("The update target unexpectedly aborted");
                         }
 
@@ -384,8 +384,8 @@ namespace Valvaren.Hrs.Framework.Services {
             }
 
             using (var eventTracker = new AutoTimedEvent(TimedEventIds.ForegroundDoForegroundUpdateStep)) {
-                if (status != StatusCode.ABORTED) {
-                    bool required = status == StatusCode.REQUIRED;
+                if (status != StatusCode.Aborted) {
+                    bool required = status == StatusCode.Required;
                     target.ForegroundUpdateStep(resolution, required);
                 }
             }

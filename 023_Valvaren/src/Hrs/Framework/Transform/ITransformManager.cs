@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using Valvaren.Hrs.Framework.Control;
 
 namespace Valvaren.Hrs.Framework.Transform

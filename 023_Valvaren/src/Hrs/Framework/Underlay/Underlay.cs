@@ -49,13 +49,13 @@ namespace Valvaren.Hrs.Framework.Underlay
         {
             if (inputsValid)
             { 
-                return StatusCode.Complete;
+                return StatusCode.Success;
             } 
             
             // Having invalid inputs for an underlay is NOT a failure case. It is
             // something that the derived class allows for and handles in the DoRender()
             // routine.
-            return StatusCode.Warnings;
+            return StatusCode.Success;
         }
 
         /// <summary>

@@ -405,7 +405,7 @@ namespace Valvaren.Hrs.Framework.ViewControl
         /// </summary>
         protected StatusCode DoOverlayUpdate(IAborter aborter, Resolution resolution)
         {
-            StatusCode statusCode = StatusCode.AllOk;
+            StatusCode statusCode = StatusCode.SuccessWithNoChange;
             foreach (var overlayEntry in _overlays)
             {
                 if (overlayEntry.Enabled)
@@ -418,7 +418,7 @@ namespace Valvaren.Hrs.Framework.ViewControl
                         return result;
                     }
 
-                    if (result != StatusCode.AllOk)
+                    if (result != StatusCode.SuccessWithNoChange)
                     {
                         statusCode = result;
                     }

@@ -1,5 +1,6 @@
 namespace Valvaren.Hrs.Services.Client {
     using System.Runtime.Serialization;
+    using IntegerSize2 = Ok.Primitives.IntegerSize2;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "3.0.0.0")]

@@ -1,4 +1,4 @@
-using Valvaren.Galvoto.Shared.Extensions;
+using Valvaren.Hrs.Shared.Extensions;
 using System.Collections.Generic;
 
 namespace Valvaren.Hrs.Framework.Primitives.Presentation

@@ -48,15 +48,15 @@ namespace Valvaren.Hrs.Framework.Primitives.Update
 
         public StatusCode BackgroundUpdateStep(IAborter aborter, Resolution resolution)
         {
-            // Reports Completed once per invalidation. Further calls return NoWorkDone until
+            // Reports Success once per invalidation. Further calls return SuccessWithNoChange until
             // Invalidate runs again.
             if (_dirty)
             {
                 _dirty = false;
-                return (StatusCode.Completed);
+                return (StatusCode.Success);
             }
 
-            return (StatusCode.NoWorkDone);
+            return (StatusCode.SuccessWithNoChange);
         }
 
         public Double GetEstimatedUpdateTime(Resolution resolution)
