@@ -11,7 +11,6 @@ using System.Threading;
 using System.Globalization;
 using System.Collections;
 using System.Runtime.InteropServices;
-using Valvaren.Hrs.Commons;
 using log4net;
 
 namespace Valvaren.Hrs.Configuration
