@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Valvaren.Hrs.Configuration;
+using Xunit;
+
+namespace Tests.Configuration
+{
+    public class HrsConfigurationTests : IDisposable
+    {
+        private readonly string _directory = Path.Combine(Path.GetTempPath(), "HrsConfigurationTests-" + Guid.NewGuid().ToString("N"));
+        private readonly string _family = "EMTest" + Guid.NewGuid().ToString("N");
+
+        public HrsConfigurationTests()
+        {
+            SAL.ConfigurationServer.Current.Directory = _directory;
+        }
+
+        public void Dispose()
+        {
+            if (Directory.Exists(_directory))
+            {
+                Directory.Delete(_directory, true);
+            }
+        }
+
+        [Fact]
+        public void ValuesSetAreReadBackAtTheirLevelAndAtTheTop()
+        {
+            HrsConfiguration configuration = HrsConfiguration.Instance;
+            Assert.True(configuration.TrySetConfigString(_family, ConfigurationLevel.Site, "OVERLAY.NAME", "site"));
+            Assert.True(configuration.TrySetConfigLong(_family, ConfigurationLevel.User, "OVERLAY.SIZE", 12));
+            Assert.True(configuration.TrySetConfigBool(_family, ConfigurationLevel.User, "OVERLAY.SHOW", true));
+
+            string name;
+            int size;
+            ValueType show;
+            Assert.True(configuration.TryGetConfigString(_family, ConfigurationLevel.Top, "OVERLAY.NAME", out name));
+            Assert.Equal("site", name);
+            Assert.True(configuration.TryGetConfigLong(_family, ConfigurationLevel.User, "OVERLAY.SIZE", out size));
+            Assert.Equal(12, size);
+            Assert.True(configuration.TryGetConfigBool(_family, ConfigurationLevel.Top, "OVERLAY.SHOW", out show));
+            Assert.Equal(true, show);
+
+            // A user value hides the site one at the top level.
+            configuration.TrySetConfigString(_family, ConfigurationLevel.User, "OVERLAY.NAME", "user");
+            configuration.TryGetConfigString(_family, ConfigurationLevel.Top, "OVERLAY.NAME", out name);
+            Assert.Equal("user", name);
+        }
+
+        [Fact]
+        public void UnknownOrUnreadableValuesReturnFalse()
+        {
+            HrsConfiguration configuration = HrsConfiguration.Instance;
+            string text;
+            int number;
+            ValueType flag;
+            Assert.False(configuration.TryGetConfigString(_family, ConfigurationLevel.Top, "NO.SUCH.KEY", out text));
+            Assert.Null(text);
+
+            configuration.TrySetConfigString(_family, ConfigurationLevel.User, "OVERLAY.SIZE", "large");
+            configuration.TrySetConfigString(_family, ConfigurationLevel.User, "OVERLAY.SHOW", "maybe");
+            Assert.False(configuration.TryGetConfigLong(_family, ConfigurationLevel.User, "OVERLAY.SIZE", out number));
+            Assert.False(configuration.TryGetConfigBool(_family, ConfigurationLevel.User, "OVERLAY.SHOW", out flag));
+            // Only the user level holds it.
+            Assert.False(configuration.TryGetConfigString(_family, ConfigurationLevel.Base, "OVERLAY.SIZE", out text));
+        }
+
+        [Fact]
+        public void ConfigurationFileIsSavedAndLoadedAgain()
+        {
+            HrsConfiguration configuration = HrsConfiguration.Instance;
+            configuration.TrySetConfigString(_family, ConfigurationLevel.User, "LAYOUT.ROWS", "2");
+            Assert.True(configuration.SaveConfigurationFile(ConfigurationLevel.User, _family));
+
+            configuration.TrySetConfigString(_family, ConfigurationLevel.User, "LAYOUT.ROWS", "5");
+            Assert.True(configuration.LoadConfigurationFile(_family));
+
+            int rows;
+            Assert.True(configuration.TryGetConfigLong(_family, ConfigurationLevel.User, "LAYOUT.ROWS", out rows));
+            Assert.Equal(2, rows);
+            Assert.False(configuration.LoadConfigurationFile("EMNeverSaved" + Guid.NewGuid().ToString("N")));
+        }
+
+        [Fact]
+        public void RawFilesOfAFamilyAreSavedAndLoadedPerLevel()
+        {
+            HrsConfiguration configuration = HrsConfiguration.Instance;
+            using (MemoryStream site = new MemoryStream(new byte[] { 1, 2, 3 }))
+            {
+                configuration.SaveRawConfigurationFile(_family, 1, site);
+            }
+
+            MemoryStream[] streams = configuration.LoadRawConfiguration(_family);
+
+            Assert.Equal(3, streams.Length);
+            Assert.Null(streams[0]);
+            Assert.Equal(new byte[] { 1, 2, 3 }, streams[1].ToArray());
+            Assert.Null(streams[2]);
+        }
+
+        [Fact]
+        public void ConfigurationChangedIsRaisedOnAChange()
+        {
+            HrsConfiguration configuration = HrsConfiguration.Instance;
+            List<HrsConfigurationEventArgs> changes = new List<HrsConfigurationEventArgs>();
+            EventHandler<HrsConfigurationEventArgs> handler = (sender, e) => { if (e.ConfigurationFile == _family) changes.Add(e); };
+            configuration.ConfigurationChanged += handler;
+            try
+            {
+                configuration.TrySetConfigString(_family, ConfigurationLevel.Site, "LAYOUT.COLUMNS", "3");
+            }
+            finally
+            {
+                configuration.ConfigurationChanged -= handler;
+            }
+
+            HrsConfigurationEventArgs change = Assert.Single(changes);
+            Assert.Equal(ConfigurationLevel.Site, change.ConfigurationLevel);
+            Assert.Equal("LAYOUT.COLUMNS", change.ConfigurationGroup);
+        }
+    }
+}
