@@ -1,12 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using System.Windows;
-using System.Windows.Threading;
-using Valvaren.Hrs;
-using Valvaren.Hrs.DomainObjects;
-using Valvaren.Hrs.Local;
-using Valvaren.Hrs.PresentationModel;
-using Valvaren.Hrs.UIIntegration;
 
 internal unsafe partial class Module1
 {
@@ -174,92 +167,6 @@ internal unsafe partial class Module1
         // equal System.Guid.
         Guid result = new Guid(*(uint*)bytes, *(ushort*)(bytes + 4), *(ushort*)(bytes + 6), bytes[8], bytes[9], bytes[10], bytes[11], bytes[12], bytes[13], bytes[14], bytes[15]);
         return result;
-    }
-
-    /// <summary>
-    /// Clears the view's series and description in place, keeping the view; an unknown view or one
-    /// that is not a sequence view is left alone.
-    /// </summary>
-    internal static void ClearManagedViewSequence(Guid viewGuid)
-    {
-        IViewContext viewContextFromActiveStudy = null;
-        if (DisplayProtocolMapper.TryGetViewContextFromActiveStudy(viewGuid, out viewContextFromActiveStudy))
-        {
-            IContextSequence contextSequence = viewContextFromActiveStudy as IContextSequence;
-            if (contextSequence != null)
-            {
-                ((IReadWriteState<ISequence>)contextSequence.Sequence).Value = null;
-                contextSequence.SequenceDescription = "";
-            }
-        }
-    }
-
-    /// <summary>
-    /// Replaces a 3D reformatted (MPR or SPR) view with a new empty sequence view in the same
-    /// display area and placement, returning the new view's id. Guid.Empty means no view matched or
-    /// it was not a 3D sequence view. Must run on the UI thread.
-    /// </summary>
-    internal static Guid ConvertToEmpty2DSequence(Guid viewGuid)
-    {
-        IViewContext result;
-        Guid empty;
-        IViewContextSequence newViewContext;
-        PlacementDescription viewplacementDescription;
-
-        empty = Guid.Empty;
-        result = null;
-        if (!DisplayProtocolMapper.TryGetViewContextFromActiveStudy(viewGuid, out result))
-        {
-            return empty;
-        }
-
-        if (result is IContextSequence)
-        {
-            if (result is IViewContextMpr || result is IViewContextSpr)
-            {
-                newViewContext = new ViewContextSequence();
-                viewplacementDescription = result.PlacementDescription;
-                ((IViewContext)newViewContext).PlacementDescription = viewplacementDescription;
-                empty = ((IViewContext)newViewContext).Id;
-                DisplayArea displayArea = result.DisplayArea;
-                // The old view is removed before the new one is added to the same collection.
-                displayArea.ViewContexts.Remove(result);
-                displayArea.ViewContexts.Add((IViewContext)newViewContext);
-            }
-        }
-
-        return empty;
-    }
-
-    /// <summary>
-    /// Marshals to the UI dispatcher synchronously, so the caller blocks until the replacement
-    /// finishes; calling from the UI thread runs it directly.
-    /// </summary>
-    internal static Guid ConvertToEmpty2DSequenceOnUi(Guid viewGuid)
-    {
-        return (Guid)Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new ConvertToEmpty2DSequencesDelegate(ConvertToEmpty2DSequence), viewGuid);
-    }
-
-    internal static void RemoveManagedViewOnUi(Guid viewGuid)
-    {
-        Application.Current.Dispatcher.Invoke(DispatcherPriority.Normal, new RemoveManagedViewDelegate(ClearManagedViewSequence), viewGuid);
-    }
-
-    internal static Guid GetDropTargetId(IHrsDropTarget target)
-    {
-        return target.Id;
-    }
-
-    [return: MarshalAs(UnmanagedType.U1)]
-    internal static bool IsNotSequenceViewContext(Guid guid)
-    {
-        IViewContext viewContext = null;
-        if (DisplayProtocolMapper.GetViewContextFromActiveStudy2(guid, out viewContext))
-        {
-            return viewContext is ViewContextSequence;
-        }
-
-        return true;
     }
 
     internal static IRenterixEXDPViewportPositionExplicit** AsViewportPositionArray(ATL.sb* self)
