@@ -30,7 +30,7 @@ namespace ATL
     internal struct CRegKey
     {
     }
-    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
     [NativeCppClass]
     internal struct CRegObject
     {
@@ -96,11 +96,11 @@ namespace ATL
     {
     }
 }
-[StructLayout(LayoutKind.Sequential, Size = 8)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal struct CConfigSupportHelperBase
 {
-    [StructLayout(LayoutKind.Sequential, Size = 24)]
+    [StructLayout(LayoutKind.Sequential, Size = 20)]
     [NativeCppClass]
     internal struct CLangTypeImpl
     {
@@ -126,7 +126,7 @@ internal struct CEnumXHostFake
 internal struct CEventSourceBase
 {
 }
-[StructLayout(LayoutKind.Sequential, Size = 12)]
+[StructLayout(LayoutKind.Sequential, Size = 424)]
 [NativeCppClass]
 internal struct CMcKDPLinkOffsetBaseExplicit
 {
@@ -136,7 +136,7 @@ internal struct CMcKDPLinkOffsetBaseExplicit
     {
     }
 }
-[StructLayout(LayoutKind.Sequential, Size = 12)]
+[StructLayout(LayoutKind.Sequential, Size = 424)]
 [NativeCppClass]
 internal struct CMcKDPLinkOffsetExplicit
 {
@@ -146,7 +146,7 @@ internal struct CMcKDPLinkOffsetExplicit
     {
     }
 }
-[StructLayout(LayoutKind.Sequential, Size = 12)]
+[StructLayout(LayoutKind.Sequential, Size = 424)]
 [NativeCppClass]
 internal struct CMcKDPLinkerExplicit
 {
@@ -346,12 +346,12 @@ internal struct IValvaRenObjectDescription
 internal struct IValvaRenPersistEngine
 {
 }
-[StructLayout(LayoutKind.Sequential, Size = 36)]
+[StructLayout(LayoutKind.Sequential, Size = 32)]
 [NativeCppClass]
 internal struct SNotificationImpl
 {
 }
-[StructLayout(LayoutKind.Sequential, Size = 8)]
+[StructLayout(LayoutKind.Sequential, Size = 28)]
 [NativeCppClass]
 internal struct SValvaRenEmMathLibExceptions
 {
@@ -1305,7 +1305,7 @@ namespace std
     internal struct xn
     {
     }
-    [StructLayout(LayoutKind.Sequential, Size = 124)]
+    [StructLayout(LayoutKind.Sequential, Size = 120)]
     [NativeCppClass]
     internal struct xo
     {

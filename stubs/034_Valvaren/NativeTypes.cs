@@ -70,7 +70,7 @@ namespace ATL
     internal struct CRegKey
     {
     }
-    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
     [NativeCppClass]
     internal struct CRegObject
     {
@@ -724,7 +724,7 @@ namespace DP_NAVIGATION
     {
     }
 }
-[StructLayout(LayoutKind.Sequential, Size = 12)]
+[StructLayout(LayoutKind.Sequential, Size = 8)]
 [NativeCppClass]
 internal struct DisplayAreaPack
 {
@@ -839,7 +839,7 @@ internal struct SValvaRenMenuInfo
 internal struct SValvaRenStudyIdentifierTAG
 {
 }
-[StructLayout(LayoutKind.Sequential, Size = 32)]
+[StructLayout(LayoutKind.Sequential, Size = 28)]
 [NativeCppClass]
 internal struct SeqVOrderInfo
 {
@@ -1023,7 +1023,7 @@ namespace std
     internal struct ListCursor
     {
     }
-    [StructLayout(LayoutKind.Sequential, Size = 20)]
+    [StructLayout(LayoutKind.Sequential, Size = 32)]
     [NativeCppClass]
     internal struct NodeBlock
     {
@@ -1043,7 +1043,7 @@ namespace std
     internal struct NodeKey
     {
     }
-    [StructLayout(LayoutKind.Sequential, Size = 8)]
+    [StructLayout(LayoutKind.Sequential, Size = 16)]
     [NativeCppClass]
     internal struct NodeLink
     {
