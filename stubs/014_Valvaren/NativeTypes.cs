@@ -231,7 +231,7 @@ internal enum EInvalidationMode
     eInvalidateAll,
     eInvalidateIterator,
 }
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal struct HKEY__
 {
@@ -331,7 +331,7 @@ internal struct IRenterixGEEnumX
 internal struct IRenterixPEPresentationElement
 {
 }
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal struct IUnknown
 {
@@ -356,7 +356,7 @@ internal struct SNotificationImpl
 internal struct SValvaRenEmMathLibExceptions
 {
 }
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 8)]
 [NativeCppClass]
 internal struct _FILETIME
 {
@@ -366,7 +366,7 @@ internal struct _FILETIME
 internal struct _GUID
 {
 }
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 24)]
 [NativeCppClass]
 internal struct _RTL_CRITICAL_SECTION
 {

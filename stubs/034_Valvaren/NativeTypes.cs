@@ -734,22 +734,22 @@ internal struct DisplayAreaPack
 internal struct FromPEToTabInxSeqVPair
 {
 }
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal struct HINSTANCE__
 {
 }
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal struct HKEY__
 {
 }
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal struct HRSRC__
 {
 }
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal struct HWND__
 {
@@ -809,7 +809,7 @@ internal struct IRenterixGERandomEnumX
 internal struct IRenterixPEPresentationElement
 {
 }
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal struct IUnknown
 {
@@ -884,7 +884,7 @@ internal struct ViewportPositionHandle
 internal struct _GUID
 {
 }
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 24)]
 [NativeCppClass]
 internal struct _RTL_CRITICAL_SECTION
 {
@@ -1164,7 +1164,7 @@ internal struct tagSValvaRenMappingEntry
 internal struct tagSValvaRenToolMenuEntry
 {
 }
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 16)]
 [NativeCppClass]
 internal struct tagVARIANT
 {
