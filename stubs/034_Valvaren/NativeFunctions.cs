@@ -136,10 +136,7 @@ internal partial class Module1
   internal static extern void delete(int p0);
   [SuppressUnmanagedCodeSecurity]
   [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-  internal static extern unsafe void delete(std.NodeBlock* p0);
-  [SuppressUnmanagedCodeSecurity]
-  [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-  internal static extern unsafe void delete(std.EntryNode* p0);
+  internal static extern unsafe void delete(void* p0);
   [SuppressUnmanagedCodeSecurity]
   [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
   internal static extern unsafe void free(void* p0);
