@@ -249,7 +249,7 @@ namespace SAL
         }
     }
 
-    /// <summary>An acquired licence and its session.</summary>
+    /// <summary>An acquired licence; the stand-in server grants none, so nothing answers behind it.</summary>
     internal unsafe struct ISalLicense
     {
         public int Refresh(uint* salStatus)

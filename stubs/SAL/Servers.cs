@@ -110,12 +110,6 @@ namespace SAL
             return NotFound;
         }
     }
-
-    /// <summary>A licence of the stand-in server; none is ever handed out, and it holds nothing.</summary>
-    internal sealed class License
-    {
-        public const uint Released = 405;
-    }
 }
 
 namespace SI
