@@ -1,4 +1,5 @@
 using System;
+using System.Windows.Input;
 using Valvaren.Hrs.Framework.Message;
 using Ok.Control;
 using Ok.Rendering.Runtime;

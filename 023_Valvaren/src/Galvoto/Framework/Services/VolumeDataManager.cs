@@ -1,3 +1,4 @@
+using BitVolume = Ok.Rendering.BitVolume;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -7,7 +7,7 @@ using log4net;
 
 namespace Valvaren.Hrs.Framework.Services {
     public static class ChannelHelpers {
-        public static void CloseOrAbortOnException(object clientChannel) {
+        public static void CloseOrAbortOnException(this object clientChannel) {
             CloseOrAbortOnException((IClientChannel)clientChannel);
         }
 
@@ -15,7 +15,7 @@ namespace Valvaren.Hrs.Framework.Services {
         /// Closed, closing and faulted objects are left untouched, because Close cannot succeed on
         /// them.
         /// </summary>
-        public static void CloseOrAbortOnException(ICommunicationObject commsObject) {
+        public static void CloseOrAbortOnException(this ICommunicationObject commsObject) {
             if (commsObject.State == CommunicationState.Closed
                     || commsObject.State == CommunicationState.Closing
                     || commsObject.State == CommunicationState.Faulted) {

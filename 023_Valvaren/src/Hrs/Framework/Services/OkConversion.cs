@@ -17,7 +17,7 @@ namespace Valvaren.Hrs.Framework.Services
   /// </summary>
   public static class OkConversion
   {
-    public static Ok.Primitives.Matrix44 ToOkMatrix(Valvaren.Hrs.Framework.Primitives.Matrix44 input)
+    public static Ok.Primitives.Matrix44 ToOkMatrix(Valvaren.Hrs.Matrix44 input)
     {
       Ok.Primitives.Matrix44 output = new Ok.Primitives.Matrix44();
 
@@ -34,7 +34,7 @@ namespace Valvaren.Hrs.Framework.Services
       return output;
     }
 
-    public static Valvaren.Hrs.Framework.Primitives.Matrix44 FromOkMatrix(Ok.Primitives.Matrix44 input)
+    public static Valvaren.Hrs.Matrix44 FromOkMatrix(Ok.Primitives.Matrix44 input)
     {
       if (input == null)
       {
@@ -52,30 +52,30 @@ namespace Valvaren.Hrs.Framework.Services
         }
       }
 
-      return new Valvaren.Hrs.Framework.Primitives.Matrix44(output);
+      return new Valvaren.Hrs.Matrix44(output);
     }
 
-    public static Ok.Primitives.Vector3 ToOkVector3(Valvaren.Hrs.Framework.Primitives.Vector3 input)
+    public static Ok.Primitives.Vector3 ToOkVector3(Valvaren.Hrs.Vector3 input)
     {
       return new Ok.Primitives.Vector3(input.X, input.Y, input.Z);
     }
 
-    public static Valvaren.Hrs.Framework.Primitives.Vector3 FromOkVector3(Ok.Primitives.Vector3 input)
+    public static Valvaren.Hrs.Vector3 FromOkVector3(Ok.Primitives.Vector3 input)
     {
-      return new Valvaren.Hrs.Framework.Primitives.Vector3(input.X, input.Y, input.Z);
+      return new Valvaren.Hrs.Vector3(input.X, input.Y, input.Z);
     }
 
-    public static Ok.Rendering.ProjectionMode ToOkProjectionMode(Valvaren.Hrs.Framework.Primitives.ProjectionMode projectionMode)
+    public static Ok.Rendering.ProjectionMode ToOkProjectionMode(Valvaren.Hrs.ProjectionMode projectionMode)
     {
       switch(projectionMode)
       {
-        case Valvaren.Hrs.Framework.Primitives.ProjectionMode.Average:
+        case Valvaren.Hrs.ProjectionMode.Average:
           return Ok.Rendering.ProjectionMode.Average;
 
-        case Valvaren.Hrs.Framework.Primitives.ProjectionMode.Maximum:
+        case Valvaren.Hrs.ProjectionMode.Maximum:
           return Ok.Rendering.ProjectionMode.Maximum;
 
-        case Valvaren.Hrs.Framework.Primitives.ProjectionMode.Minimum:
+        case Valvaren.Hrs.ProjectionMode.Minimum:
           return Ok.Rendering.ProjectionMode.Minimum;
 
         default:
@@ -83,7 +83,7 @@ namespace Valvaren.Hrs.Framework.Services
       }
     }
 
-    public static IList<Ok.Primitives.Vector3> ToIListOkVector3(ImmutableCollection<Valvaren.Hrs.Framework.Primitives.Vector3> collection)
+    public static IList<Ok.Primitives.Vector3> ToIListOkVector3(ImmutableCollection<Valvaren.Hrs.Vector3> collection)
     {
       List<Ok.Primitives.Vector3> list = new List<Ok.Primitives.Vector3>();
       foreach (var i in collection)
@@ -93,15 +93,15 @@ namespace Valvaren.Hrs.Framework.Services
       return list;
     }
 
-    public static Ok.Primitives.Bounds3 ToOkBounds3(Valvaren.Hrs.Framework.Primitives.Bounds3 input)
+    public static Ok.Primitives.Bounds3 ToOkBounds3(Valvaren.Hrs.Bounds3 input)
     {
       // The Ok bounds take an origin and a size, while FromOkBounds3 passes six edge coordinates.
       return new Ok.Primitives.Bounds3(new Ok.Primitives.Vector3(input.Left, input.Top, input.Front), ToOkVector3(input.Dimensions));
     }
 
-    public static Valvaren.Hrs.Framework.Primitives.Bounds3 FromOkBounds3(Ok.Primitives.Bounds3 input)
+    public static Valvaren.Hrs.Bounds3 FromOkBounds3(Ok.Primitives.Bounds3 input)
     {
-      return new Valvaren.Hrs.Framework.Primitives.Bounds3(input.Left, input.Top, input.Front, input.Right, input.Bottom, input.Back);
+      return new Valvaren.Hrs.Bounds3(input.Left, input.Top, input.Front, input.Right, input.Bottom, input.Back);
     }
 
     /// <summary>

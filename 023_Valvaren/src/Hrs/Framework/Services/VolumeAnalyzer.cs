@@ -1,3 +1,5 @@
+using Aborter = Ok.Analysis.Aborter;
+using Modality = Valvaren.Hrs.DomainObjects.Modality;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.Framework.Services.Segmentation;
 using Ok.Analysis;

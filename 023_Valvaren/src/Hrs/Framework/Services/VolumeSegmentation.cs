@@ -1,3 +1,6 @@
+using BitVolume = Ok.Rendering.BitVolume;
+using ImageStack = Ok.Analysis.ImageStack;
+using AnatomicalRegion = Valvaren.Hrs.DomainObjects.AnatomicalRegion;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,12 +11,13 @@ using Valvaren.Hrs.Framework.Services.Segmentation;
 using Valvaren.Hrs.Services.Client;
 using Ok.Analysis;
 using Ok.Rendering;
-using Bounds3 = Ok.Primitives.Bounds3;
 using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using Image = Valvaren.Hrs.Services.Client.Image;
 
 namespace Valvaren.Hrs.Framework.Services
 {
+    using Bounds3 = Ok.Primitives.Bounds3;
+
     public partial class VolumeSegmentation : IVolumeSegmentation
     {
         #pragma warning disable 414

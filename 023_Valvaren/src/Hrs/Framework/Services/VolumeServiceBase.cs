@@ -1,3 +1,6 @@
+using IAborter = Ok.Rendering.IAborter;
+using Aborter = Ok.Rendering.Aborter;
+using AnatomicalRegion = Valvaren.Hrs.DomainObjects.AnatomicalRegion;
 using Valvaren.Hrs.Framework.Primitives;
 using Valvaren.Hrs.Framework.Services.Cache;
 using Valvaren.Hrs.Framework.Tools;

@@ -1,5 +1,6 @@
 using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using System.ComponentModel;
+using Valvaren.Hrs.PresentationModel;
 using Valvaren.Hrs.Framework.Control;
 using System;
 using System.Collections.Generic;

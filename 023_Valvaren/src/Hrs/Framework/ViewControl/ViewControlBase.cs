@@ -14,7 +14,6 @@ using Ok.Primitives;
 using Ok.Tools;
 using IAborter = Valvaren.Hrs.Framework.Primitives.IAborter;
 using Resolution = Valvaren.Hrs.Framework.Primitives.Resolution;
-using Rotation = Valvaren.Hrs.Framework.Primitives.Rotation;
 using Render = Valvaren.Hrs.Framework.Primitives.Presentation;
 
 namespace Valvaren.Hrs.Framework.ViewControl

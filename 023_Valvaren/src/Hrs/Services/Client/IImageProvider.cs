@@ -18,6 +18,6 @@ namespace Valvaren.Hrs.Services.Client {
     public interface IImageProviderCallback {
         
         [System.ServiceModel.OperationContractAttribute(IsOneWay=true, Action="ImageLoaded")]
-        void ImageLoaded(Valvaren.Hrs.DomainObjects.Dicom.Image image);
+        void ImageLoaded(Valvaren.Hrs.Services.Client.Image image);
     }
 }

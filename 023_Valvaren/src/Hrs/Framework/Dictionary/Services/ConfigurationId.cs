@@ -1,3 +1,5 @@
+using System.Runtime.Serialization;
+
 namespace Valvaren.Hrs.Framework.Dictionary.Services {
   /// <summary>
   ///  Identifiers for application's config services.
@@ -6,6 +8,8 @@ namespace Valvaren.Hrs.Framework.Dictionary.Services {
     /// <summary>
     /// Shared instances created once. The strings are the keys the configuration is looked up by.
     /// </summary>
+    private ExtensionDataObject _extensionDataObject;
+
     private static readonly ConfigurationId _imageProviderEndpoint = new ConfigurationId("image_provider_endpoint");
     private static readonly ConfigurationId _performLogging = new ConfigurationId("perform_logging");
     private static readonly ConfigurationId _loggingLevel = new ConfigurationId("logging_level");
@@ -26,7 +30,12 @@ namespace Valvaren.Hrs.Framework.Dictionary.Services {
     public ConfigurationId() {
     }
 
-
+    #region IExtensibleDataObject Members
+    public override ExtensionDataObject ExtensionData {
+      get { return _extensionDataObject; }
+      set { _extensionDataObject = value; }
+    }
+    #endregion
 
     #region "Accessors to internal cached objects"
     public static ConfigurationId ImageProviderEndpoint {

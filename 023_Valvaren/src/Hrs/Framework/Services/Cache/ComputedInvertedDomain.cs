@@ -1,3 +1,4 @@
+using BitVolume = Ok.Rendering.BitVolume;
 using System;
 
 using Valvaren.Hrs.Framework.Primitives;
