@@ -41,6 +41,7 @@ namespace Valvaren.Hrs
 		ADV_MAMMO2_BREAST_DENSITY,
 		ADV_MAMMO2_MAGNIFYING_GLASS,
 		ADV_MAMMO2_STACK_INDICATOR,
+		Mpr,
 
 		/// <summary>
 		/// Kept last so its value equals the number of features; add new members before it.

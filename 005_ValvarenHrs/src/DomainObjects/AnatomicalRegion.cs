@@ -9,6 +9,7 @@ namespace Valvaren.Hrs.DomainObjects
         Thorax,
         Abdomen,
         Thighs,
+        HeadAndNeck = 3,
         All = 4
     }
 }

@@ -6,6 +6,7 @@ namespace Valvaren.Hrs.Framework.Control
 	/// </summary>
 	public enum ToolType
 	{
+		None,
 		MouseDrag,
 		MouseDragWithTolerance,
 		MouseBoundedDraggableObject,

@@ -36,13 +36,13 @@ namespace Valvaren.Hrs.Framework.Primitives
         {
             switch (position)
             {
-                case TextOverlaysPosition.TopLeft:
+                case TextOverlaysPosition.Top_Left:
                     return TopLeft;
-                case TextOverlaysPosition.TopRight:
+                case TextOverlaysPosition.Top_Right:
                     return TopRight;
-                case TextOverlaysPosition.BottomLeft:
+                case TextOverlaysPosition.Bottom_Left:
                     return BottomLeft;
-                case TextOverlaysPosition.BottomRight:
+                case TextOverlaysPosition.Bottom_Right:
                     return BottomRight;
                 // BottomCenter has no case here, so asking for it, or any other position, returns
                 // an empty string.

@@ -187,16 +187,16 @@ namespace Valvaren.Hrs.Framework.Services
     {
       switch(region)
       {
-        case DomainObjects.AnatomicalRegion.Unknown:
+        case DomainObjects.AnatomicalRegion.All:
           return Ok.Analysis.AnatomicalRegion.All;
 
-        case DomainObjects.AnatomicalRegion.Chest:
+        case DomainObjects.AnatomicalRegion.Thorax:
           return Ok.Analysis.AnatomicalRegion.Thorax;
 
         case DomainObjects.AnatomicalRegion.Abdomen:
           return Ok.Analysis.AnatomicalRegion.Abdomen;
 
-        case DomainObjects.AnatomicalRegion.Head:
+        case DomainObjects.AnatomicalRegion.HeadAndNeck:
           return Ok.Analysis.AnatomicalRegion.HeadAndNeck;
 
         default:

@@ -238,7 +238,7 @@ namespace Valvaren.Hrs.Framework.Services
                 _ignoreImageLoadedCallbacks = false;
 
                 if (_volumeLoading.State.ResourcesAvailableForVolume.Value !=
-                    ResourcesStatus.Unavailable)
+                    ResourcesStatus.None)
                 {
                     // When nothing new is needed, no request is sent and the previously requested
                     // set is kept. The periodic memory check is still started.
@@ -358,7 +358,7 @@ namespace Valvaren.Hrs.Framework.Services
                     _resourcesStatusManager.StopPeriodicMemoryCheck();
                     _resourcesStatusManager.StartPeriodicMemoryCheck();
 
-                    if (_resourcesStatusManager.MemoryCheck() == ResourcesStatus.Unavailable)
+                    if (_resourcesStatusManager.MemoryCheck() == ResourcesStatus.None)
                     {
                         AbortImageLoading();
                     }

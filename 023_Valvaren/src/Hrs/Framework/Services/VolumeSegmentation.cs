@@ -53,10 +53,10 @@ namespace Valvaren.Hrs.Framework.Services
                     }
                     _segmentationThreadCount = segmentationThreadCount;
 
-                    // Body inputs always use AnatomicalRegion.None, so a change of region alone
+                    // Body inputs always use AnatomicalRegion.All, so a change of region alone
                     // does not restart body analysis. A change in any other input, including the
                     // thread count, stops the running task and invalidates that domain.
-                    VolumeAnalyzerInputs analyzerInputs = new VolumeAnalyzerInputs(volumeInformation, AnatomicalRegion.None, state, _analysisImageStack, renderImageStackBounds, _segmentationThreadCount);
+                    VolumeAnalyzerInputs analyzerInputs = new VolumeAnalyzerInputs(volumeInformation, AnatomicalRegion.All, state, _analysisImageStack, renderImageStackBounds, _segmentationThreadCount);
                     if (!analyzerInputs.Equals(_bodyDomainAnalyzerInputs))
                     {
                         StopBodyAnalysis();

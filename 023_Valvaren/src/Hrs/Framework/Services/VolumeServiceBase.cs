@@ -29,6 +29,8 @@ using Valvaren.Hrs.DomainObjects.Dicom;
 
 namespace Valvaren.Hrs.Framework.Services
 {
+    using StatusCode = Ok.Rendering.StatusCode;
+
     public abstract class VolumeServiceBase : IVolumeServiceSession, IVolumeService, IVolumeLoader, IVolumeServices,
         IAbortVolumeRendering, IRenderMpr, IRenderVr, IRenderIp, IVolumeSegmentationService,
         ICaptureDerivedImageAndSeriesMpr, ICaptureIp, ICaptureVr, IHitTestIp, IHitTestVr, IQueryImagePixelData,
@@ -1476,7 +1478,7 @@ namespace Valvaren.Hrs.Framework.Services
                 case GlossinessType.High:
                     intensity = 0.9f;
                     break;
-                case GlossinessType.VeryHigh:
+                case GlossinessType.Highest:
                     intensity = 10.0f;
                     break;
                 default:
@@ -1907,7 +1909,7 @@ namespace Valvaren.Hrs.Framework.Services
                 info.PixelRepresentation = PixelRepresentation.Unsigned;
                 info.PlanarConfiguration = PlanarConfiguration.Interleaved;
                 info.SamplesPerPixel = 3;
-                info.VRDisplayType = VRDisplayType.Volume;
+                info.VRDisplayType = VRDisplayType.SVR;
                 info.SourceImageSequence = dataManager.ImageIds;
 
                 return info;
@@ -1980,7 +1982,7 @@ namespace Valvaren.Hrs.Framework.Services
                 info.PlanarConfiguration = PlanarConfiguration.Interleaved;
                 info.SamplesPerPixel = 3;
                 // Recorded as MaximumIntensityProjection whatever projectionMode was used.
-                info.VRDisplayType = VRDisplayType.MaximumIntensityProjection;
+                info.VRDisplayType = VRDisplayType.MIP;
                 info.SourceImageSequence = dataManager.ImageIds;
 
                 return info;
@@ -2092,7 +2094,7 @@ namespace Valvaren.Hrs.Framework.Services
                     }
                     else
                     {
-                        client.EndSeriesCapture(OperationCompletedStatus.Successful);
+                        client.EndSeriesCapture(OperationCompletedStatus.Success);
                     }
                 }
                 catch (RendererAbortedException)

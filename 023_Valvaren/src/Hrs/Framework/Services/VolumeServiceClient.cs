@@ -62,7 +62,7 @@ namespace Valvaren.Hrs.Framework.Services
             // An Unavailable result also shuts this client down. The status is still returned to
             // the caller.
             ResourcesStatus status = base.ResourcesAvailableForVolume();
-            if (status == ResourcesStatus.Unavailable)
+            if (status == ResourcesStatus.None)
             {
                 ForceUnavailable();
             }

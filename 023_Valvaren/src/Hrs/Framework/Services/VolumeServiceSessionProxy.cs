@@ -99,8 +99,8 @@ namespace Valvaren.Hrs.Framework.Services
         {
             // Any state other than Opened, such as Faulted or Closed, makes the channel unusable,
             // so it is discarded and rebuilt.
-            if (_volumeServiceProxy != null && _volumeServiceProxy.Adapted.State != CommunicationState.Opened) {
-                _log.Info(string.Format(CultureInfo.InvariantCulture, "Found channel for {0} in {1} state, creating new instance.", _endpointAddress, Enum.GetName(typeof(CommunicationState), _volumeServiceProxy.Adapted.State)));
+            if (_volumeServiceProxy != null && ((ICommunicationObject)_volumeServiceProxy.Adapted).State != CommunicationState.Opened) {
+                _log.Info(string.Format(CultureInfo.InvariantCulture, "Found channel for {0} in {1} state, creating new instance.", _endpointAddress, Enum.GetName(typeof(CommunicationState), ((ICommunicationObject)_volumeServiceProxy.Adapted).State)));
                 _volumeServiceProxy.Adapted.CloseOrAbortOnException();
                 _volumeServiceProxy = null;
             }

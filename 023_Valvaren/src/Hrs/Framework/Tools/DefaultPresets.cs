@@ -34,8 +34,8 @@ namespace Valvaren.Hrs.Framework.Tools
                 {
                     {"bone", presetLinear}
                 }),
-                GlossinessType.Glossy,
-                VRProjectionMode.Minimum,
+                GlossinessType.High,
+                VRProjectionMode.Shaded,
                 new DicomWindowLevelRangeDescriptor ());
             
             // presetLinear2 is the main function of DefaultColourPreset, and so of "Bone". It is
@@ -60,8 +60,8 @@ namespace Valvaren.Hrs.Framework.Tools
                 {
                     {"bone", presetLinear2}
                 }),
-                GlossinessType.Glossy,
-                VRProjectionMode.Minimum,
+                GlossinessType.High,
+                VRProjectionMode.Shaded,
                 FixedRangeDescriptor.CT);
 
             // The key is the display name, and lookup uses the default case-sensitive string
@@ -87,8 +87,8 @@ namespace Valvaren.Hrs.Framework.Tools
                         {
                             {"bone", presetLinear2}
                         }),
-                        GlossinessType.Glossy,
-                        VRProjectionMode.Minimum,
+                        GlossinessType.High,
+                        VRProjectionMode.Shaded,
                         FixedRangeDescriptor.CT
                         )
                 },
@@ -109,8 +109,8 @@ namespace Valvaren.Hrs.Framework.Tools
                         {
                             {"bone", presetLinear2}
                         }),
-                        GlossinessType.Glossy,
-                        VRProjectionMode.Minimum,
+                        GlossinessType.High,
+                        VRProjectionMode.Shaded,
                         FixedRangeDescriptor.CT
                         )
                 },
@@ -131,8 +131,8 @@ namespace Valvaren.Hrs.Framework.Tools
                         {
                             {"bone", presetLinear2}
                         }),
-                        GlossinessType.Glossy,
-                        VRProjectionMode.Minimum,
+                        GlossinessType.High,
+                        VRProjectionMode.Shaded,
                         FixedRangeDescriptor.CT
                         )
                 },
@@ -157,8 +157,8 @@ namespace Valvaren.Hrs.Framework.Tools
                         {
                             {"bone", presetLinear2}
                         }),
-                        GlossinessType.Glossy,
-                        VRProjectionMode.Minimum,
+                        GlossinessType.High,
+                        VRProjectionMode.Shaded,
                         FixedRangeDescriptor.CT
                         )
                 },
@@ -180,8 +180,8 @@ namespace Valvaren.Hrs.Framework.Tools
                         {
                             {"bone", presetLinear2}
                         }),
-                        GlossinessType.Glossy,
-                        VRProjectionMode.Minimum,
+                        GlossinessType.High,
+                        VRProjectionMode.Shaded,
                         FixedRangeDescriptor.CT
                         )
                 },
@@ -204,8 +204,8 @@ namespace Valvaren.Hrs.Framework.Tools
                         {
                             {"bone", presetLinear2}
                         }),
-                        GlossinessType.Glossy,
-                        VRProjectionMode.Minimum,
+                        GlossinessType.High,
+                        VRProjectionMode.Shaded,
                         FixedRangeDescriptor.CT
                         )
                 },
@@ -229,8 +229,8 @@ namespace Valvaren.Hrs.Framework.Tools
                         {
                             {"bone", presetLinear2}
                         }),
-                        GlossinessType.Glossy,
-                        VRProjectionMode.Minimum,
+                        GlossinessType.High,
+                        VRProjectionMode.Shaded,
                         FixedRangeDescriptor.CT
                         )
                 },
@@ -254,8 +254,8 @@ namespace Valvaren.Hrs.Framework.Tools
                         {
                             {"bone", presetLinear2}
                         }),
-                        GlossinessType.Glossy,
-                        VRProjectionMode.Minimum,
+                        GlossinessType.High,
+                        VRProjectionMode.Shaded,
                         FixedRangeDescriptor.CT
                         )
                 },
@@ -267,8 +267,8 @@ namespace Valvaren.Hrs.Framework.Tools
                             {
                                 {"bone", presetLinear}
                             }),
-                            GlossinessType.Glossy,
-                            VRProjectionMode.Minimum,
+                            GlossinessType.High,
+                            VRProjectionMode.Shaded,
                             new MinMaxRangeDescriptor()
                             )
                 },

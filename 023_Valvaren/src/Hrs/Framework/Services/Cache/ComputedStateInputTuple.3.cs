@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Collections;
+using System;
 using System.Diagnostics.CodeAnalysis;
 using Valvaren.Hrs.Framework.Cache;
 
@@ -8,6 +11,14 @@ namespace Valvaren.Hrs.Framework.Services.Cache {
     /// order of addition decides which value each returns.
     /// </summary>
     public sealed class ComputedStateInputTuple<TInput0, TInput1, TInput2, TInput3> : ComputedStateInputTuple {
+        /// <summary>
+        /// Inputs compare with their types' default equality.
+        /// </summary>
+        public ComputedStateInputTuple(TInput0 input0, TInput1 input1, TInput2 input2, TInput3 input3)
+            : base(new Object[] { input0, input1, input2, input3 }, new IEqualityComparer[] { EqualityComparer<TInput0>.Default, EqualityComparer<TInput1>.Default, EqualityComparer<TInput2>.Default, EqualityComparer<TInput3>.Default })
+        {
+        }
+
         public TInput0 Input0 {
             get {
                 return (TInput0)InputAt(0);

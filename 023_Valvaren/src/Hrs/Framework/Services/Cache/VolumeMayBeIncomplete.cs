@@ -32,7 +32,7 @@ namespace Valvaren.Hrs.Framework.Services.Cache
 
         public static bool ComputeValue(bool allImagesLoaded, DomainSequenceStatus sequenceStatus)
         {
-            return !allImagesLoaded || sequenceStatus != DomainSequenceStatus.Downsizing;
+            return !allImagesLoaded || sequenceStatus != DomainSequenceStatus.Processing;
         }
 
         protected override bool DoComputation()
