@@ -1,4 +1,5 @@
 using System;
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;

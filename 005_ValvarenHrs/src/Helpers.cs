@@ -82,7 +82,7 @@ namespace Valvaren.Hrs
         /// <param name="secondValue">The second value to compare.</param>
         /// <param name="tolerance">The maximum allowed difference.</param>
         /// <returns>True if values are equivalent within the supplied tolerance.</returns>
-        public static bool IsEqual(double firstValue, double secondValue, double tolerance)
+        public static bool IsEqual(this double firstValue, double secondValue, double tolerance)
         {
             return Math.Abs(firstValue - secondValue) <= tolerance;
         }

@@ -6,6 +6,7 @@ namespace Valvaren.Hrs
     public enum LicenceType
     {
         Base,
-        ZeusMPR
+        ZeusMPR,
+        Undefined
     }
 }

@@ -5,7 +5,7 @@ namespace Valvaren.Hrs
     /// </summary>
     public enum MonitorRegion
     {
-        DisplayArea,
+        VirtualDesktopSpace,
         ViewContextArea
     }
 }

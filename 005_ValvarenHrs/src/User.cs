@@ -45,7 +45,7 @@ namespace Valvaren.Hrs
             bool valueIfNull = false;
 
             // A failed lookup forces the result to false, whatever the out value holds.
-            if (!this._salUser.TryIsActivityAllowed(ConvertStatusToSalStatus(study), activity, out valueIfNull))
+            if (!this._salUser.TryIsActivityAllowed(ConvertStatusToSalStatus(study), activity, ref valueIfNull))
             {
                 valueIfNull = false;
             }
@@ -76,12 +76,12 @@ namespace Valvaren.Hrs
         /// True if the system call succeeded or if there were no errors
         /// while attempting to reach the report.
         /// </returns>
-        public bool IsActivityAllowedByDefault(IStudy study, string activity, string description, out bool isAllowedByDefault, out bool isCriticalActivity)
+        public bool IsActivityAllowedByDefault(IStudy study, string activity, string description, ref bool isAllowedByDefault, ref bool isCriticalActivity)
         {
             // This returns the first out value from the lookup, not the lookup's own success flag.
             // The remaining two values are passed straight through to the caller.
             bool valueIfNull = false;
-            this._salUser.TryIsActivityAllowedByDefault(ConvertStatusToSalStatus(study), activity, description, out valueIfNull, out isAllowedByDefault, out isCriticalActivity);
+            this._salUser.TryIsActivityAllowedByDefault(ConvertStatusToSalStatus(study), activity, description, ref valueIfNull, ref isAllowedByDefault, ref isCriticalActivity);
             return valueIfNull;
         }
 
@@ -97,41 +97,41 @@ namespace Valvaren.Hrs
         /// </exception>
         private static HrsSalStudyStatus ConvertStatusToSalStatus(IStudy study)
         {
-            HrsSalStudyStatus status = HrsSalStudyStatus.UNKNOWN;
+            HrsSalStudyStatus status = HrsSalStudyStatus.Unknown;
             // A null study throws before any mapping is done.
             switch (study.StudyStatus)
             {
                 // Scheduled has no counterpart of its own and is sent as UNKNOWN, the same as
                 // Unknown.
                 case StudyStatus.Scheduled:
-                    status = HrsSalStudyStatus.UNKNOWN;
+                    status = HrsSalStudyStatus.Unknown;
                     break;
                 case StudyStatus.Live:
-                    status = HrsSalStudyStatus.LIVE;
+                    status = HrsSalStudyStatus.Live;
                     break;
                 case StudyStatus.Performed:
-                    status = HrsSalStudyStatus.PERFORMED;
+                    status = HrsSalStudyStatus.Performed;
                     break;
                 case StudyStatus.Reviewed:
-                    status = HrsSalStudyStatus.REVIEWED;
+                    status = HrsSalStudyStatus.Reviewed;
                     break;
                 case StudyStatus.Overread:
-                    status = HrsSalStudyStatus.OVERREAD;
+                    status = HrsSalStudyStatus.Overread;
                     break;
                 case StudyStatus.Dictated:
-                    status = HrsSalStudyStatus.DICTATED;
+                    status = HrsSalStudyStatus.Dictated;
                     break;
                 case StudyStatus.Transcribed:
-                    status = HrsSalStudyStatus.TRANSCRIBED;
+                    status = HrsSalStudyStatus.Transcribed;
                     break;
                 case StudyStatus.Reported:
-                    status = HrsSalStudyStatus.REPORTED;
+                    status = HrsSalStudyStatus.Reported;
                     break;
                 case StudyStatus.Teaching:
-                    status = HrsSalStudyStatus.TEACHING;
+                    status = HrsSalStudyStatus.Teaching;
                     break;
                 case StudyStatus.Unknown:
-                    status = HrsSalStudyStatus.UNKNOWN;
+                    status = HrsSalStudyStatus.Unknown;
                     break;
                 // Any status not listed here throws. A new StudyStatus value needs a case of its
                 // own before users can be checked against such studies.

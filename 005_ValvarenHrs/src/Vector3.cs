@@ -544,6 +544,14 @@ namespace Valvaren.Hrs
         }
 
         /// <summary>
+        /// The centroid of the points given one by one.
+        /// </summary>
+        public static Vector3 Centroid(params Vector3[] vectors)
+        {
+            return Centroid((IEnumerable<Vector3>)vectors);
+        }
+
+        /// <summary>
         /// Returns whether two vectors are parallel, within a given tolerance.
         /// </summary>
         /// <param name="a">The first vector.</param>

@@ -181,7 +181,7 @@ namespace Valvaren.Hrs.Configuration
          autoFlag = true;
 
          string sAutoFlag = string.Empty;
-         if (!_hrsConfiguration.TryGetConfigString(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Group,
+         if (!_hrsConfiguration.TryGetConfigString(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.User,
             AnnotationSettingsConfigurationGroup.AutoFlagPersistentAnnotation, out sAutoFlag))
          {         
             return false;
@@ -197,7 +197,7 @@ namespace Valvaren.Hrs.Configuration
 
       private bool TrySetBool(string entry, bool value)
       { 
-         return _hrsConfiguration.TrySetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Group,
+         return _hrsConfiguration.TrySetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.User,
             entry, value);
       }
 
@@ -208,7 +208,7 @@ namespace Valvaren.Hrs.Configuration
       private bool TryGetBool(string entry, out bool value)
       { 
          ValueType configValue;
-         bool bStatus = _hrsConfiguration.TryGetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Group,
+         bool bStatus = _hrsConfiguration.TryGetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.User,
             entry, out configValue);
 
          if (bStatus && (configValue != null))
@@ -225,14 +225,14 @@ namespace Valvaren.Hrs.Configuration
 
       private bool TrySetDoNotAskMeAgainSaveDerivedImage(bool value)
       {
-         return _hrsConfiguration.TrySetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Group,
+         return _hrsConfiguration.TrySetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.User,
              AnnotationSettingsConfigurationGroup.SaveDerivedImage, value);
       }
 
       private bool TryGetDoNotAskMeAgainSaveDerivedImage(out bool value)
       {
          ValueType configValue;
-         bool bStatus = _hrsConfiguration.TryGetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Group,
+         bool bStatus = _hrsConfiguration.TryGetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.User,
             AnnotationSettingsConfigurationGroup.SaveDerivedImage, out configValue);
 
          if (bStatus && (configValue != null))
@@ -249,14 +249,14 @@ namespace Valvaren.Hrs.Configuration
 
       private bool TrySetDoNotAskMeAgainZeusLicence(bool value)
       {
-         return _hrsConfiguration.TrySetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Group,
+         return _hrsConfiguration.TrySetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.User,
              AnnotationSettingsConfigurationGroup.ZeusLicence, value);
       }
 
       private bool TryGetDoNotAskMeAgainZeusLicence(out bool value)
       {
          ValueType configValue;
-         bool bStatus = _hrsConfiguration.TryGetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Group,
+         bool bStatus = _hrsConfiguration.TryGetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.User,
             AnnotationSettingsConfigurationGroup.ZeusLicence, out configValue);
 
          if (bStatus && (configValue != null))
@@ -273,14 +273,14 @@ namespace Valvaren.Hrs.Configuration
 
       private bool TrySetDoNotAskMeAgainSaveDerivedSeries(bool value)
       {
-         return _hrsConfiguration.TrySetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Group,
+         return _hrsConfiguration.TrySetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.User,
                AnnotationSettingsConfigurationGroup.SaveDerivedSeries, value);
       }
 
       private bool TryGetDoNotAskMeAgainSaveDerivedSeries(out bool value)
       {
          ValueType configValue;
-         bool bStatus = _hrsConfiguration.TryGetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Group,
+         bool bStatus = _hrsConfiguration.TryGetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.User,
             AnnotationSettingsConfigurationGroup.SaveDerivedSeries, out configValue);
 
          if (bStatus && (configValue != null))

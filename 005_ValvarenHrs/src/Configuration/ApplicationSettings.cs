@@ -6,12 +6,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Markup;
 using Valvaren.Hrs.FeatureMatrix;
-using Valvaren.Hrs.Functionality.Hmi;
 using Valvaren.Hrs.PresentationModel;
-using Valvaren.Hrs.RemoteConfigurator;
-using Valvaren.Hrs.Sal.Implementation;
-using Valvaren.Hrs.SAL;
-using Valvaren.Hrs.Tomosynthesis;
 using System.Xaml;
 
 namespace Valvaren.Hrs.Configuration

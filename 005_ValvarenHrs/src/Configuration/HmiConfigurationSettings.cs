@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Valvaren.ConfigurationHandler;
 using log4net;
 
 namespace Valvaren.Hrs.Configuration

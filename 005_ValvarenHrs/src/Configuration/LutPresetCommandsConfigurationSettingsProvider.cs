@@ -8,7 +8,6 @@ namespace Valvaren.Hrs.Configuration
     using System.Configuration;
     using System.Globalization;
     using Valvaren.Hrs.Input;
-    using Valvaren.Hrs.PresentationModel.Input;
 
     /// <summary>
     /// Serves the window-level preset commands, read from the Application level of the LUT preset
@@ -83,7 +82,7 @@ namespace Valvaren.Hrs.Configuration
 
         private IEnumerable<RoutedHrsCommand> GetLutPresetCommands()
         {
-            ConfigurationLevel level = ConfigurationLevel.Application;
+            ConfigurationLevel level = ConfigurationLevel.Base;
 
             String familyName = LutPresetCommandsConfigurationGroup.ConfigurationFile;
 

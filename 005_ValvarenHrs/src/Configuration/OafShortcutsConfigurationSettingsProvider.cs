@@ -100,19 +100,19 @@ namespace Valvaren.Hrs.Configuration
         /// </summary>
         private IEnumerable<RoutedHrsCommand> GetOafShortcutCommands()
         {                        
-            const string filename = OafShortcutsConfigurationGroup.ConfigurationFile;
+            string filename = OafShortcutsConfigurationGroup.ConfigurationFile;
 
             // Cycle through list of OAFs, then for each OAF, cycle through list of shortcuts.
             var config = HrsConfiguration.Instance;
 
             string[] appList;
-            if (config.TryGetConfigVectorString(filename, ConfigurationLevel.HURSession, OafShortcutsConfigurationGroup.ListOfApps, out appList))
+            if (config.TryGetConfigVectorString(filename, ConfigurationLevel.Top, OafShortcutsConfigurationGroup.ListOfApps, out appList))
             {
                 foreach (var appName in appList)
                 {                    
                     string[] shortcutList;
                     string shortcutsCategoryString = appName + OafShortcutsConfigurationGroup.Shortcuts;
-                    if (config.TryGetConfigVectorString(filename, ConfigurationLevel.HURSession, shortcutsCategoryString, out shortcutList))
+                    if (config.TryGetConfigVectorString(filename, ConfigurationLevel.Top, shortcutsCategoryString, out shortcutList))
                     {
                         foreach (var shortcut in shortcutList)
                         {
@@ -121,25 +121,25 @@ namespace Valvaren.Hrs.Configuration
                             string shortcutCategoryString = appName + OafShortcutsConfigurationGroup.Shortcut + shortcut;
 
                             Guid functionGuid;
-                            if (config.TryGetConfigGuid(filename, ConfigurationLevel.HURSession, shortcutCategoryString + OafShortcutsConfigurationGroup.FunctionId, out functionGuid))
+                            if (config.TryGetConfigGuid(filename, ConfigurationLevel.Top, shortcutCategoryString + OafShortcutsConfigurationGroup.FunctionId, out functionGuid))
                             {
                                 string category, name, description;
                                 // Category, name and description are optional; a missing value
                                 // becomes an empty string, so null never reaches the command.
-                                if (!config.TryGetConfigString(filename, ConfigurationLevel.HURSession, shortcutCategoryString + OafShortcutsConfigurationGroup.Category, out category))
+                                if (!config.TryGetConfigString(filename, ConfigurationLevel.Top, shortcutCategoryString + OafShortcutsConfigurationGroup.Category, out category))
                                 {
                                     category = ""; // set to an empty string.
                                 }
-                                if (!config.TryGetConfigString(filename, ConfigurationLevel.HURSession, shortcutCategoryString + OafShortcutsConfigurationGroup.Name, out name))
+                                if (!config.TryGetConfigString(filename, ConfigurationLevel.Top, shortcutCategoryString + OafShortcutsConfigurationGroup.Name, out name))
                                 {
                                     name = ""; // set to an empty string.
                                 }
-                                if (!config.TryGetConfigString(filename, ConfigurationLevel.HURSession, shortcutCategoryString + OafShortcutsConfigurationGroup.Description, out description))
+                                if (!config.TryGetConfigString(filename, ConfigurationLevel.Top, shortcutCategoryString + OafShortcutsConfigurationGroup.Description, out description))
                                 {
                                     description = ""; // set to an empty string.
                                 }
 
-                                HrsCommandCategory cat = CommandCategories.GetCategoryFromHrsCategoryType(category);
+                                CommandCategory cat = CommandCategories.GetCategoryFromHrsCategoryType(category);
 
                                 // Every shortcut becomes a key-down command with no view type.
                                 var rhc = new RoutedHrsCommand(

@@ -69,7 +69,7 @@ namespace Valvaren.Hrs.Configuration
         public void UpdateConfiguration()
         {
             string fontName;
-            if (!_hrsConfiguration.TryGetConfigString(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+            if (!_hrsConfiguration.TryGetConfigString(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                                     OverlaysConfigurationGroup.FontName, out fontName))
             {
                 fontName = overlaysFontNameDefaultValue;
@@ -79,7 +79,7 @@ namespace Valvaren.Hrs.Configuration
             // The same local is reused for the minimum font size below, so the minimum falls back
             // to its own default, not the maximum.
             var maxFontSize = 0;
-            if (!_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+            if (!_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                                     OverlaysConfigurationGroup.MaxFontSize, out maxFontSize))
             {
                 maxFontSize = overlaysMaxFontSizeDefaultValue;
@@ -87,7 +87,7 @@ namespace Valvaren.Hrs.Configuration
 
             MaxFontSize = maxFontSize;
 
-            if (!_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+            if (!_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                                    OverlaysConfigurationGroup.MinFontSize, out maxFontSize))
             {
                 maxFontSize = overlaysMinFontSizeDefaultValue;
@@ -97,8 +97,8 @@ namespace Valvaren.Hrs.Configuration
 
 			// A key that reads successfully but yields null is treated like a missing key and gets
 			// the default of true.
-			bool? showAnnotations;
-            if (!_hrsConfiguration.TryGetConfigBool(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+			ValueType showAnnotations;
+            if (!_hrsConfiguration.TryGetConfigBool(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                                    OverlaysConfigurationGroup.ShowAnnotations, out showAnnotations))
             {
                 //default value is true
@@ -116,8 +116,8 @@ namespace Valvaren.Hrs.Configuration
             }
 
 
-            bool? showScale;
-            if (!_hrsConfiguration.TryGetConfigBool(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+            ValueType showScale;
+            if (!_hrsConfiguration.TryGetConfigBool(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                                    OverlaysConfigurationGroup.ShowScale, out showScale))
             {
                 //default value is true
@@ -134,8 +134,8 @@ namespace Valvaren.Hrs.Configuration
                 }
             }
 
-			bool? showNavigationIndicator;
-            if (!_hrsConfiguration.TryGetConfigBool(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+			ValueType showNavigationIndicator;
+            if (!_hrsConfiguration.TryGetConfigBool(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                                    OverlaysConfigurationGroup.ShowMGNavigationIndicator, out showNavigationIndicator))
             {
                 //default value is true
@@ -155,7 +155,7 @@ namespace Valvaren.Hrs.Configuration
 			// The initial value is overwritten by the out argument, so the else branch and the
 			// failure branch each assign explicitly.
 			int imageViewport = overlaysImageViewportSizeFull;
-            if (!_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+            if (!_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                                     OverlaysConfigurationGroup.ImageViewportSizeFull, out imageViewport))
             {
                 ImageViewportSizeFull = overlaysImageViewportSizeFull;
@@ -165,7 +165,7 @@ namespace Valvaren.Hrs.Configuration
             }
 
 			imageViewport = overlaysImageViewportSizeMinimum;
-			if (!_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+			if (!_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
 													OverlaysConfigurationGroup.ImageViewportSizeMinimum, out imageViewport))
 			{
 				ImageViewportSizeMinimum = overlaysImageViewportSizeMinimum;
@@ -175,9 +175,9 @@ namespace Valvaren.Hrs.Configuration
 				ImageViewportSizeMinimum = imageViewport;
 			}
 
-			double? imageViewportPerc;
+			ValueType imageViewportPerc;
 			// The cast assumes a successful read never yields null; a null here would throw.
-			if (!_hrsConfiguration.TryGetConfigFloatingPoint(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+			if (!_hrsConfiguration.TryGetConfigFloatingPoint(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
 													OverlaysConfigurationGroup.ImageViewportPercentage, out imageViewportPerc))
 			{
 				ImageViewportPercentage = overlaysImageViewportPercentage;
@@ -187,8 +187,8 @@ namespace Valvaren.Hrs.Configuration
 				ImageViewportPercentage = (double)imageViewportPerc;
 			}
 
-			double? orientationPerc;
-			if (!_hrsConfiguration.TryGetConfigFloatingPoint(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+			ValueType orientationPerc;
+			if (!_hrsConfiguration.TryGetConfigFloatingPoint(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
 													OverlaysConfigurationGroup.OrientationViewportPercentage, out orientationPerc))
 			{
 				// Falls back to the general viewport percentage default, not the orientation
@@ -211,14 +211,14 @@ namespace Valvaren.Hrs.Configuration
             }
 
 			int orientationFontSize = 0;
-            if (!_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+            if (!_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                                    OverlaysConfigurationGroup.OrientationMinFontSize, out orientationFontSize))
             {
                 orientationFontSize = overlaysOrientationMinFontValue;
             }
 
 			int maxOrientationFontSize = 0;
-            if (!_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+            if (!_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                                    OverlaysConfigurationGroup.OrientationMaxFontSize, out maxOrientationFontSize))
             {
                 maxOrientationFontSize = overlaysOrientationMaxFontValue;
@@ -227,7 +227,7 @@ namespace Valvaren.Hrs.Configuration
 			// This key is also read above as a floating point value into OrientationPercentage;
 			// here it is read as an integer for OrientationFontInfo.
 			int orientationViewportPercentage = 0;
-            if (!_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+            if (!_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                                    OverlaysConfigurationGroup.OrientationViewportPercentage, out orientationViewportPercentage))
             {
                 orientationViewportPercentage = overlaysOrientationViewportPercentageDefaultValue;
@@ -238,7 +238,7 @@ namespace Valvaren.Hrs.Configuration
             OrientationFontInfo = new TextOverlaysFontSizeMinMax(orientationFontSize, maxOrientationFontSize, orientationViewportPercentage);
 
 			string orientationFontName;
-            if (!_hrsConfiguration.TryGetConfigString(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+            if (!_hrsConfiguration.TryGetConfigString(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                                     OverlaysConfigurationGroup.OrientationFontName, out orientationFontName))
             {
                 orientationFontName = overlaysFontNameDefaultValue;
@@ -257,7 +257,7 @@ namespace Valvaren.Hrs.Configuration
 		private bool TryGetColorConfiguration(out Color textOverlaysColor)
 		{
 			short red, blue, green;
-			if (!_hrsConfiguration.TryGetConfigRGB(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+			if (!_hrsConfiguration.TryGetConfigRGB(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
 													OverlaysConfigurationGroup.TextOverlaysColor, out red, out blue, out green))
 			{
 				textOverlaysColor = Color.FromRgb(255, 255, 255);

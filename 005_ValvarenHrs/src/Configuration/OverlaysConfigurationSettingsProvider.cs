@@ -4,10 +4,6 @@ using System.ComponentModel;
 using System.Configuration;
 using System.Globalization;
 using Valvaren.Hrs;
-using Valvaren.Hrs.Navigation;
-using Valvaren.Hrs.Navigation.SlidePresentation;
-using Valvaren.Hrs.Palettes;
-using Valvaren.Hrs.Toolbars;
 using log4net;
 
 namespace Valvaren.Hrs.Configuration

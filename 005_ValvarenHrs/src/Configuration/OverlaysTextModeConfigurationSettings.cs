@@ -61,7 +61,7 @@ namespace Valvaren.Hrs.Configuration
 				_modeConfigName = OverlaysConfigurationGroup.TextOverlaysMode + ".GENERAL";
 
             string generalMode;
-            if (!_hrsConfiguration.TryGetConfigString(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+            if (!_hrsConfiguration.TryGetConfigString(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                                     _modeConfigName, out generalMode))
             {
                 generalMode = overlaysTextOverlaysModeFullDefaultValue;
@@ -104,7 +104,7 @@ namespace Valvaren.Hrs.Configuration
                 configName += modality;    
 
             }
-            if (!_hrsConfiguration.TryGetConfigString(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+            if (!_hrsConfiguration.TryGetConfigString(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                                     configName, out modeValue))
             {
                 modeValue = overlaysTextOverlaysModeFullDefaultValue;
@@ -199,7 +199,7 @@ namespace Valvaren.Hrs.Configuration
             // Example: "OVERLAY.TEXT.CT." + "Top_Left" + ".MIN_FONT_HEIGHT", upper-cased before
             // lookup.
             var configuration = configVar + position.ToString() + configFont;
-            if (_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+            if (_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                                    configuration.ToUpper(CultureInfo.InvariantCulture), out overlaysFontSize))
             {
                 return overlaysFontSize;
@@ -224,7 +224,7 @@ namespace Valvaren.Hrs.Configuration
 
 				// Only reached when the general cache is not yet built.
 				configuration = "OVERLAY.TEXT.GENERAL." + position.ToString() + configFont;
-				if (_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+				if (_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
 										configuration.ToUpper(CultureInfo.InvariantCulture), out overlaysFontSize))
 				{
 					return overlaysFontSize;
@@ -234,7 +234,7 @@ namespace Valvaren.Hrs.Configuration
             //Try default
 
             configuration = "OVERLAY.TEXT.DEFAULT" + configFont;
-			if (!_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.CONFIGLEVEL_MACHINE,
+			if (!_hrsConfiguration.TryGetConfigLong(OverlaysConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
 									configuration.ToUpper(CultureInfo.InvariantCulture), out overlaysFontSize))
 			{
 				if (String.Compare(configFont, ".IMAGE_VIEWPORT_PERCENTAGE", StringComparison.OrdinalIgnoreCase) == 0)

@@ -152,7 +152,7 @@ namespace Valvaren.Hrs.Configuration
         {
             ValueType readValue;
             // The value comes back boxed, and the cast throws if the stored value is not a bool.
-            bool success = _hrsConfiguration.TryGetConfigBool(PowerScrollConfigurationGroup.ConfigurationFile, ConfigurationLevel.LOCAL, configVariable, out readValue);
+            bool success = _hrsConfiguration.TryGetConfigBool(PowerScrollConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site, configVariable, out readValue);
             if (success && readValue != null)
             {
                 value = (bool)readValue;
@@ -173,7 +173,7 @@ namespace Valvaren.Hrs.Configuration
         private bool TryGetModeConfiguration(out ScrollMode value)
         {
             string mode;
-            bool success = _hrsConfiguration.TryGetConfigString(PowerScrollConfigurationGroup.ConfigurationFile, ConfigurationLevel.LOCAL,
+            bool success = _hrsConfiguration.TryGetConfigString(PowerScrollConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                            PowerScrollConfigurationGroup.PSMode, out mode);
 
 
@@ -202,7 +202,7 @@ namespace Valvaren.Hrs.Configuration
         private bool TryGetActivationConfiguration(out ScrollInteractionMode value)
         {
             string mode;
-            bool success = _hrsConfiguration.TryGetConfigString(PowerScrollConfigurationGroup.ConfigurationFile, ConfigurationLevel.LOCAL,
+            bool success = _hrsConfiguration.TryGetConfigString(PowerScrollConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                            PowerScrollConfigurationGroup.PSActivation, out mode);
 
             if (success && mode != null)
@@ -229,7 +229,7 @@ namespace Valvaren.Hrs.Configuration
         private bool TryGetOrientationConfiguration(out ScrollDirection value)
         {
             string mode;
-            bool success = _hrsConfiguration.TryGetConfigString(PowerScrollConfigurationGroup.ConfigurationFile, ConfigurationLevel.LOCAL,
+            bool success = _hrsConfiguration.TryGetConfigString(PowerScrollConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                            PowerScrollConfigurationGroup.PSOrientation, out mode);
 
             if (success && mode != null)
@@ -254,7 +254,7 @@ namespace Valvaren.Hrs.Configuration
         {
             // The call below overwrites this initial value even when it fails.
             int localSpeedRegion = defaultValue;
-            bool success = _hrsConfiguration.TryGetConfigLong(PowerScrollConfigurationGroup.ConfigurationFile, ConfigurationLevel.LOCAL,
+            bool success = _hrsConfiguration.TryGetConfigLong(PowerScrollConfigurationGroup.ConfigurationFile, ConfigurationLevel.Site,
                                            PowerScrollConfigurationGroup.PSSpeedRegion, out localSpeedRegion);
             // The default is restored here, so a failed read yields 50 for the caller above,
             // whatever the out value held.

@@ -202,7 +202,7 @@ namespace Valvaren.Hrs.Configuration
         {
             ValueType temp;
             bool result = _hrsConfiguration.TryGetConfigBool(SPRSettingsConfigurationGroup.ConfigurationFile,
-                                    ConfigurationLevel.System,
+                                    ConfigurationLevel.Base,
                                     SPRSettingsConfigurationGroup.AutomaticallyCreateDerivedImages, out temp);
             if (temp != null)
             {
@@ -240,13 +240,13 @@ namespace Valvaren.Hrs.Configuration
 
         private bool TrySetBool(string entry, bool value)
         {
-            return _hrsConfiguration.TrySetConfigBool(SPRSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.System, entry, value);
+            return _hrsConfiguration.TrySetConfigBool(SPRSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Base, entry, value);
         }
 
         private bool TryGetBool(string entry, out bool value)
         {
             ValueType temp;
-            bool result = _hrsConfiguration.TryGetConfigBool(SPRSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.System, entry, out temp);
+            bool result = _hrsConfiguration.TryGetConfigBool(SPRSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Base, entry, out temp);
 
             // The fetched value is trusted only when the lookup also succeeded. Otherwise the
             // result is false.
@@ -263,18 +263,18 @@ namespace Valvaren.Hrs.Configuration
 
         private bool TryGetLong(string entry, out int value)
         {
-            return _hrsConfiguration.TryGetConfigLong(SPRSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.System, entry, out value);
+            return _hrsConfiguration.TryGetConfigLong(SPRSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Base, entry, out value);
         }
 
         private bool TrySetLong(string entry, int value)
         {
-            return _hrsConfiguration.TrySetConfigLong(SPRSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.System, entry, value);
+            return _hrsConfiguration.TrySetConfigLong(SPRSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Base, entry, value);
         }
 
         private bool TryGetDouble(string entry, out double value)
         {
             string stringValue;
-            bool result = _hrsConfiguration.TryGetConfigString(SPRSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.System, entry, out stringValue);
+            bool result = _hrsConfiguration.TryGetConfigString(SPRSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Base, entry, out stringValue);
             // The value is parsed with the invariant culture, so a stored value must use '.' as
             // its decimal separator, e.g. "0.25". A null string converts to 0, and text that is
             // not a number throws FormatException.
@@ -285,7 +285,7 @@ namespace Valvaren.Hrs.Configuration
         private bool TrySetDouble(string entry, double value)
         {
             string stringValue = Convert.ToString(value);
-            return _hrsConfiguration.TrySetConfigString(SPRSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.System, entry, stringValue);
+            return _hrsConfiguration.TrySetConfigString(SPRSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Base, entry, stringValue);
         }
 
         #endregion

@@ -90,7 +90,7 @@ namespace Valvaren.Hrs.Configuration
                 	int v = 0;
                 	// A failed lookup is only logged. An entry is still added with whatever value
                 	// the lookup left in v.
-                	if (!_hrsConfiguration.TryGetConfigLong(SegmentationConfigurationGroup.ConfigurationFile, ConfigurationLevel.System,
+                	if (!_hrsConfiguration.TryGetConfigLong(SegmentationConfigurationGroup.ConfigurationFile, ConfigurationLevel.Base,
                 	                                        SegmentationConfigurationGroup.PercentCoresForProcessing, out v))
                 	{
                 		_log.WarnFormat(CultureInfo.InvariantCulture,
@@ -121,7 +121,7 @@ namespace Valvaren.Hrs.Configuration
                     // With &&, the maximum is read only if the minimum was found. The range is
                     // rebuilt only when both succeed, so a stored bound is never paired with a
                     // default one.
-                    if (_hrsConfiguration.TryGetConfigLong(SegmentationConfigurationGroup.ConfigurationFile, ConfigurationLevel.System, SegmentationConfigurationGroup.HuIntervalMin, out min) && _hrsConfiguration.TryGetConfigLong(SegmentationConfigurationGroup.ConfigurationFile, ConfigurationLevel.System, SegmentationConfigurationGroup.HuIntervalMax, out max))
+                    if (_hrsConfiguration.TryGetConfigLong(SegmentationConfigurationGroup.ConfigurationFile, ConfigurationLevel.Base, SegmentationConfigurationGroup.HuIntervalMin, out min) && _hrsConfiguration.TryGetConfigLong(SegmentationConfigurationGroup.ConfigurationFile, ConfigurationLevel.Base, SegmentationConfigurationGroup.HuIntervalMax, out max))
                     {
                         range = new Range(min, max);
                     }
@@ -221,7 +221,7 @@ namespace Valvaren.Hrs.Configuration
         /// </summary>
         private bool GetConfigArray(string var, out string[] values)
         {
-            if (!_hrsConfiguration.TryGetConfigVectorString(SegmentationConfigurationGroup.ConfigurationFile, ConfigurationLevel.System,
+            if (!_hrsConfiguration.TryGetConfigVectorString(SegmentationConfigurationGroup.ConfigurationFile, ConfigurationLevel.Base,
                 var, out values))
             {
                 if (values != null)

@@ -12,6 +12,9 @@ using log4net;
 
 namespace Valvaren.Hrs.Configuration
 {
+    using ModifierKeys = System.Windows.Input.ModifierKeys;
+    using KeyGesture = System.Windows.Input.KeyGesture;
+
     /// <summary>  
     /// Provides a Configuration settings provider for ShortcutsConfiguration that works 
     /// with settings stored in the HrsConfigurationData.xml file. 
@@ -212,13 +215,13 @@ namespace Valvaren.Hrs.Configuration
             Shortcuts shortcuts = null;            
 
             Shortcuts baseConfigShortcuts = null;
-            TryGetKeyboardConfigurationForLevel(ConfigurationLevel.BaseLevel, out baseConfigShortcuts);
+            TryGetKeyboardConfigurationForLevel(ConfigurationLevel.Base, out baseConfigShortcuts);
 
             Shortcuts siteConfigShortcuts = null;
-            TryGetKeyboardConfigurationForLevel(ConfigurationLevel.SiteLevel, out siteConfigShortcuts);
+            TryGetKeyboardConfigurationForLevel(ConfigurationLevel.Site, out siteConfigShortcuts);
 
             Shortcuts userConfigShortcuts = null;
-            TryGetKeyboardConfigurationForLevel(ConfigurationLevel.UserLevel, out userConfigShortcuts);
+            TryGetKeyboardConfigurationForLevel(ConfigurationLevel.User, out userConfigShortcuts);
             
             shortcuts = ConsolidateShortcuts(baseConfigShortcuts, siteConfigShortcuts, userConfigShortcuts);
 
@@ -489,7 +492,7 @@ namespace Valvaren.Hrs.Configuration
         /// </summary>
         private Shortcuts ConsolidateShortcuts(Shortcuts baseShortcuts, Shortcuts siteShortcuts, Shortcuts userShortcuts)
         { 
-            ConfigurationLevel configLevel = ConfigurationLevel.BaseLevel;
+            ConfigurationLevel configLevel = ConfigurationLevel.Base;
          
             // using a dictionary with the command as the key, since the shortcuts collection is by definition a collection of unique commands
             // each of which should apply only one shortcut mapping
@@ -504,17 +507,17 @@ namespace Valvaren.Hrs.Configuration
             // in base, site, user order and marked in configLevel.
             if (baseShortcuts != null)
             {
-                configLevel |= ConfigurationLevel.BaseLevel;
+                configLevel |= ConfigurationLevel.Base;
                 AddShortcutsToDictionaries(baseShortcuts, keyShortcutsDict, mouseShortcutsDict);
             }
             if (siteShortcuts != null)
             {
-                configLevel |= ConfigurationLevel.SiteLevel;
+                configLevel |= ConfigurationLevel.Site;
                 AddShortcutsToDictionaries(siteShortcuts, keyShortcutsDict, mouseShortcutsDict);
             }
             if (userShortcuts != null)
             {
-                configLevel |= ConfigurationLevel.UserLevel;
+                configLevel |= ConfigurationLevel.User;
                 AddShortcutsToDictionaries(userShortcuts, keyShortcutsDict, mouseShortcutsDict);
             }
             
@@ -577,7 +580,7 @@ namespace Valvaren.Hrs.Configuration
 
             string configFile = ShorcutConfigurationGroup.ConfigurationFile;
             // Read from DefaultLevel only, not from the base, site or user levels merged above.
-            ConfigurationLevel configLevel = ConfigurationLevel.DefaultLevel;          
+            ConfigurationLevel configLevel = ConfigurationLevel.Top;          
             Guid commandGuid = Guid.Empty;
             if (_hrsConfiguration.TryGetConfigGuid(configFile,
                 configLevel,

@@ -201,7 +201,7 @@ namespace Valvaren.Hrs.Configuration
                     {
                         ValueType sensitivity = 1;
                         if (!this._hrsConfiguration.TryGetConfigFloatingPoint(
-                            UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Standard, (string)value, out sensitivity))
+                            UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Top, (string)value, out sensitivity))
                         {
                             // Failed to retrieve config floating point setting from registry.  Use default value.
                             _log.Warn(String.Format(CultureInfo.InvariantCulture, "Failed to retrieve Property {0} setting default value 1 UISettingsConfigurationSettingsProvider.", setting.Name));
@@ -213,7 +213,7 @@ namespace Valvaren.Hrs.Configuration
                     {
                         int sensitivity = 1;
                         if (!this._hrsConfiguration.TryGetConfigLong(
-                            UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Standard, (string)value, out sensitivity))
+                            UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Top, (string)value, out sensitivity))
                         {
                             // Failed to retrieve config long setting from registry.  Use default value.
                             _log.Warn(String.Format(CultureInfo.InvariantCulture, "Failed to retrieve Property {0} setting default value 1 UISettingsConfigurationSettingsProvider.", setting.Name));
@@ -347,7 +347,7 @@ namespace Valvaren.Hrs.Configuration
 
                     if (!this._hrsConfiguration.TryGetConfigFloatingPoint(
                         UISettingsConfigurationGroup.ConfigurationFile, 
-                        ConfigurationLevel.Standard, 
+                        ConfigurationLevel.Top, 
                         UISettingsConfigurationGroup.VTripMaxGantryTiltSpreadAngle, 
                         out maxGantryTiltSpreadAngle))
                     {
@@ -420,7 +420,7 @@ namespace Valvaren.Hrs.Configuration
             // case.
             object val = typeof(UISettingsConfigurationGroup).GetProperty(name).GetValue(null, null);
 
-            if (!this._hrsConfiguration.TryGetConfigLong(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Standard, (string)val, out value))
+            if (!this._hrsConfiguration.TryGetConfigLong(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Top, (string)val, out value))
             {
                 _log.Warn(String.Format(CultureInfo.InvariantCulture, "Failed to retrieve Property {0} setting default value 1 UISettingsConfigurationSettingsProvider.", name));
                 // The fallback is returned without clamping, so def must already lie between min
@@ -530,7 +530,7 @@ namespace Valvaren.Hrs.Configuration
             displayType = MPRVRDisplayType.MPR;
 
             string displayTypeString = MPRVRDisplayType.MPR.ToString();
-            if (this._hrsConfiguration.TryGetConfigString(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Standard, UISettingsConfigurationGroup.MPRVRDisplayTypeForAuxMonitor, out displayTypeString))
+            if (this._hrsConfiguration.TryGetConfigString(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Top, UISettingsConfigurationGroup.MPRVRDisplayTypeForAuxMonitor, out displayTypeString))
             {
                 string mpr = "MPR";
                 string svr = "SVR";
@@ -586,8 +586,8 @@ namespace Valvaren.Hrs.Configuration
             }
 
             // Written at the per-user level, while reads in this class use
-            // ConfigurationLevel.Standard.
-            return this._hrsConfiguration.TrySetConfigString(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.PerUser, UISettingsConfigurationGroup.MPRVRDisplayTypeForAuxMonitor, displayTypeString);
+            // ConfigurationLevel.Top.
+            return this._hrsConfiguration.TrySetConfigString(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.User, UISettingsConfigurationGroup.MPRVRDisplayTypeForAuxMonitor, displayTypeString);
         }
 
         private bool TryGetCrosshairLengthConfiguration(out CrosshairLength crossHairLength)
@@ -596,7 +596,7 @@ namespace Valvaren.Hrs.Configuration
             crossHairLength = CrosshairLength.Long;
 
             string crosshairUIString;
-            if (this._hrsConfiguration.TryGetConfigString(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Standard, UISettingsConfigurationGroup.CrosshairStyle, out crosshairUIString))
+            if (this._hrsConfiguration.TryGetConfigString(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Top, UISettingsConfigurationGroup.CrosshairStyle, out crosshairUIString))
             {
                 string fullString = "FULL";
                 string minimumString = "MINIMUM";
@@ -624,7 +624,7 @@ namespace Valvaren.Hrs.Configuration
             ValueType automaticallyCreateDerivedImagesConfigValue = null;
             bool status = this._hrsConfiguration.TryGetConfigBool(
                 UISettingsConfigurationGroup.ConfigurationFile,
-                ConfigurationLevel.Standard,
+                ConfigurationLevel.Top,
                 UISettingsConfigurationGroup.AutomaticallyCreateDerivedImages, out automaticallyCreateDerivedImagesConfigValue);
 
             // A null config value maps to false whatever status says, and a non-null one is used
@@ -656,12 +656,12 @@ namespace Valvaren.Hrs.Configuration
                 crosshairString = "Minimum";
             }
 
-            return this._hrsConfiguration.TrySetConfigString(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.PerUser, UISettingsConfigurationGroup.CrosshairStyle, crosshairString);
+            return this._hrsConfiguration.TrySetConfigString(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.User, UISettingsConfigurationGroup.CrosshairStyle, crosshairString);
         }
 
         private bool TrySetAutomaticallyCreateDerivedImagesConfiguration(bool automaticallyCreateDerivedImages)
         {
-            return this._hrsConfiguration.TrySetConfigBool(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.PerUser, UISettingsConfigurationGroup.AutomaticallyCreateDerivedImages, automaticallyCreateDerivedImages);
+            return this._hrsConfiguration.TrySetConfigBool(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.User, UISettingsConfigurationGroup.AutomaticallyCreateDerivedImages, automaticallyCreateDerivedImages);
         }
 
         private bool TryGetHrsUIScaleFactor(out double hrsUIScaleFactor)
@@ -672,8 +672,8 @@ namespace Valvaren.Hrs.Configuration
             int fontHeight = 0;
             int menuFontPercentage = 0;
 
-            if (!this._hrsConfiguration.TryGetConfigLong(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Standard, UISettingsConfigurationGroup.GeneralFontHeight, out fontHeight) ||
-                !this._hrsConfiguration.TryGetConfigLong(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Standard, UISettingsConfigurationGroup.GeneralMenuFontHeightPercent, out menuFontPercentage))
+            if (!this._hrsConfiguration.TryGetConfigLong(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Top, UISettingsConfigurationGroup.GeneralFontHeight, out fontHeight) ||
+                !this._hrsConfiguration.TryGetConfigLong(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Top, UISettingsConfigurationGroup.GeneralMenuFontHeightPercent, out menuFontPercentage))
             {
                 // hrsUIScaleFactor stays 1 when either read fails, even if the first one
                 // succeeded.
@@ -693,7 +693,7 @@ namespace Valvaren.Hrs.Configuration
 
             string colorScheme = string.Empty;
 
-            if (!this._hrsConfiguration.TryGetConfigString(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Standard, UISettingsConfigurationGroup.GeneralColorScheme, out colorScheme))
+            if (!this._hrsConfiguration.TryGetConfigString(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Top, UISettingsConfigurationGroup.GeneralColorScheme, out colorScheme))
             {
                 return false;
             }
@@ -759,7 +759,7 @@ namespace Valvaren.Hrs.Configuration
             this._hrsConfiguration.SetFloatingWindows(configurationFloatingWindows);
             // This is the only setter here that saves the per-user configuration file directly. It
             // returns true unconditionally, since neither call reports a status.
-            this._hrsConfiguration.SaveConfigurationFile(ConfigurationLevel.PerUser, UISettingsConfigurationGroup.ConfigurationFile);
+            this._hrsConfiguration.SaveConfigurationFile(ConfigurationLevel.User, UISettingsConfigurationGroup.ConfigurationFile);
 
             return true;
         }
@@ -771,7 +771,7 @@ namespace Valvaren.Hrs.Configuration
             string enableGantryTilt = string.Empty;
             
             // A missing or empty entry counts as a failed read, not as "disabled".
-            if (!this._hrsConfiguration.TryGetConfigString(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Standard, entry, out enableGantryTilt) ||
+            if (!this._hrsConfiguration.TryGetConfigString(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Top, entry, out enableGantryTilt) ||
                 string.IsNullOrEmpty(enableGantryTilt))
             {
                 value = false;
@@ -804,7 +804,7 @@ namespace Valvaren.Hrs.Configuration
             int wlPresetNumber = UISettingsConfigurationGroup.DefaultWlPresetNumber;
 
             // No range check is applied to the configured preset number.
-            if (this._hrsConfiguration.TryGetConfigLong(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Standard, UISettingsConfigurationGroup.WlPresetNumber, out wlPresetNumber))
+            if (this._hrsConfiguration.TryGetConfigLong(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Top, UISettingsConfigurationGroup.WlPresetNumber, out wlPresetNumber))
             {
                 return wlPresetNumber;
             }
@@ -846,13 +846,13 @@ namespace Valvaren.Hrs.Configuration
         }
 
         /// <summary>
-        /// Writes at ConfigurationLevel.Standard, whereas the crosshair, display-type and
-        /// derived-image setters write at PerUser.
+        /// Writes at ConfigurationLevel.Top, whereas the crosshair, display-type and
+        /// derived-image setters write at User.
         /// </summary>
         private bool TrySetBool(string entry, bool value)
         {
             // If the entry not found it will be written to the UserConfigurationFile
-            return this._hrsConfiguration.TrySetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Standard, entry, value);
+            return this._hrsConfiguration.TrySetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Top, entry, value);
         }
 
         private bool TryGetBool(string entry, out bool value)
@@ -861,7 +861,7 @@ namespace Valvaren.Hrs.Configuration
 
             // The boolean helpers read and write the annotation group's configuration file, not
             // UISettingsConfigurationGroup.ConfigurationFile.
-            bool returnCode = this._hrsConfiguration.TryGetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Standard, entry, out configValue);
+            bool returnCode = this._hrsConfiguration.TryGetConfigBool(AnnotationSettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Top, entry, out configValue);
 
             // The config value is used only when the read succeeded and produced a value; anything
             // else gives false.
@@ -879,12 +879,12 @@ namespace Valvaren.Hrs.Configuration
 
         private bool TryGetLong(string entry, out int value)
         {
-            return this._hrsConfiguration.TryGetConfigLong(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Standard, entry, out value);
+            return this._hrsConfiguration.TryGetConfigLong(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Top, entry, out value);
         }
 
         private bool TrySetLong(string entry, int value)
         {
-            return this._hrsConfiguration.TrySetConfigLong(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Standard, entry, value);
+            return this._hrsConfiguration.TrySetConfigLong(UISettingsConfigurationGroup.ConfigurationFile, ConfigurationLevel.Top, entry, value);
         }
 
         private void DisableGantryTiltAndDefParameters(SettingsPropertyValueCollection values, SortedList gantryTiltParametersCollection)

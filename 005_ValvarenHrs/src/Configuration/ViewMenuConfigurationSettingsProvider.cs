@@ -187,10 +187,9 @@ namespace Valvaren.Hrs.Configuration
         {
             menuItems = null;
             // The most specific flag that is set picks the level, checked in the order User,
-            // Workstation, Application, with Global as the default. For example, Application |
-            // Workstation resolves to Workstation. A value with none of the four flags set is
-            // rejected.
-            var level = ConfigurationLevel.Global;
+            // Site, Base, with Top as the default. For example, Base | Site resolves to Site. A
+            // value with none of these flags set is rejected.
+            var level = ConfigurationLevel.Top;
 
             // Use configuration level from in order to choose the default config level to
             // retrieve the config entry from
@@ -198,15 +197,15 @@ namespace Valvaren.Hrs.Configuration
             {
                 level = ConfigurationLevel.User;
             }
-            else if ((configLevel & ConfigurationLevel.Workstation) == ConfigurationLevel.Workstation)
+            else if ((configLevel & ConfigurationLevel.Site) == ConfigurationLevel.Site)
             {
-                level = ConfigurationLevel.Workstation;
+                level = ConfigurationLevel.Site;
             }
-            else if ((configLevel & ConfigurationLevel.Application) == ConfigurationLevel.Application)
+            else if ((configLevel & ConfigurationLevel.Base) == ConfigurationLevel.Base)
             {
-                level = ConfigurationLevel.Application;
+                level = ConfigurationLevel.Base;
             }
-            else if ((configLevel & ConfigurationLevel.Global) != ConfigurationLevel.Global)
+            else if ((configLevel & ConfigurationLevel.Top) != ConfigurationLevel.Top)
             {
                 _log.Error(string.Format(CultureInfo.InvariantCulture, "Can only retrieve View Menu Configuration for specific configuration levels."));
                 return false;

@@ -406,7 +406,7 @@ namespace Valvaren.Hrs.Configuration
                     }
                     else
                     {
-                        if (tempDic[newSiteKey].ConfigLevel == ConfigFamilyFile.Site || tempDic[newSiteKey].ConfigLevel == ConfigFamilyFile.NotSet)
+                        if (tempDic[newSiteKey].ConfigLevel == ConfigFamilyFile.Site || tempDic[newSiteKey].ConfigLevel == ConfigFamilyFile.Base)
                         {
                             tempDic[newSiteKey] = new VRPresetData(tempDic[newSiteKey].Id, ConfigFamilyFile.Site, ((VRPresetData)newSite[newSiteKey]).IntensityTransformData);
 
@@ -628,7 +628,7 @@ namespace Valvaren.Hrs.Configuration
             int tmp;
             // Without a configured value the limit defaults to 20.
             MaxNoOfUser3DPresets = tmp = 20;
-            if (theConfig.TryGetConfigLong(cfgFile, ConfigurationLevel.Latent, WindowLevel3DConfigurationGroup.MaxNoOfUser3DPresets, out tmp))
+            if (theConfig.TryGetConfigLong(cfgFile, ConfigurationLevel.Top, WindowLevel3DConfigurationGroup.MaxNoOfUser3DPresets, out tmp))
             {
                 MaxNoOfUser3DPresets = tmp;
                 log_.InfoFormat(CultureInfo.InvariantCulture, "WL3DPresets: MaxNoOfUser3DPresets {0}", MaxNoOfUser3DPresets);
@@ -636,7 +636,7 @@ namespace Valvaren.Hrs.Configuration
             }
 
             ValueType tmp1;
-            if (theConfig.TryGetConfigBool(cfgFile, ConfigurationLevel.Latent, WindowLevel3DConfigurationGroup.Invoke3DPresetEditor, out tmp1))
+            if (theConfig.TryGetConfigBool(cfgFile, ConfigurationLevel.Top, WindowLevel3DConfigurationGroup.Invoke3DPresetEditor, out tmp1))
             {
                 // A missing value or a null value both leave the editor switched off.
                 if (tmp1 != null)
@@ -732,7 +732,7 @@ namespace Valvaren.Hrs.Configuration
 
             //Get a collection of "FirstPointPreset.MR.MIP;SecondPointPreset.MR.SVR"
             string[] namesMap;
-            cfg.TryGetLocalizedConfigVectorString(cfgFile, ConfigurationLevel.Latent,
+            cfg.TryGetLocalizedConfigVectorString(cfgFile, ConfigurationLevel.Top,
                                                   WindowLevel3DConfigurationGroup.GetDefault3DPresets(withSegmentation),
                                                   out namesMap);
 

@@ -28,7 +28,7 @@ namespace Valvaren.Hrs.Configuration
 
             HrsConfiguration hrsConfiguration = HrsConfiguration.Instance;
             string wlConfigGroup = WindowLevelConfigurationGroup.ConfigurationFile;
-            ConfigurationLevel wlConfigLevel = ConfigurationLevel.SystemDefault;
+            ConfigurationLevel wlConfigLevel = ConfigurationLevel.Base;
 
             hrsConfiguration.LoadConfigurationFile(
                 WindowLevelConfigurationGroup.ConfigurationFile);
@@ -303,7 +303,7 @@ namespace Valvaren.Hrs.Configuration
                 {
                     HrsConfiguration hrsConfiguration = HrsConfiguration.Instance;
                     string wlConfigGroup = WindowLevelConfigurationGroup.ConfigurationFile;
-                    ConfigurationLevel wlConfigLevel = ConfigurationLevel.SystemDefault;
+                    ConfigurationLevel wlConfigLevel = ConfigurationLevel.Base;
 
                     // Reloaded here because these lookups can run long after construction.
                     hrsConfiguration.LoadConfigurationFile(
@@ -362,7 +362,7 @@ namespace Valvaren.Hrs.Configuration
                 {
                     HrsConfiguration hrsConfiguration = HrsConfiguration.Instance;
                     string wlConfigGroup = WindowLevelConfigurationGroup.ConfigurationFile;
-                    ConfigurationLevel wlConfigLevel = ConfigurationLevel.SystemDefault;
+                    ConfigurationLevel wlConfigLevel = ConfigurationLevel.Base;
 
                     hrsConfiguration.LoadConfigurationFile(
                         WindowLevelConfigurationGroup.ConfigurationFile);
@@ -414,7 +414,7 @@ namespace Valvaren.Hrs.Configuration
                 {
                     HrsConfiguration hrsConfiguration = HrsConfiguration.Instance;
                     string wlConfigGroup = WindowLevelConfigurationGroup.ConfigurationFile;
-                    ConfigurationLevel wlConfigLevel = ConfigurationLevel.SystemDefault;
+                    ConfigurationLevel wlConfigLevel = ConfigurationLevel.Base;
 
                     hrsConfiguration.LoadConfigurationFile(
                         WindowLevelConfigurationGroup.ConfigurationFile);

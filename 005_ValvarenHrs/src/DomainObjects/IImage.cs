@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using System.ComponentModel;
 using System.Windows.Media;
 using Valvaren.Hrs.DomainObjects.Annotations;

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using System.Windows;
 
 namespace Valvaren.Hrs.DomainObjects

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Collections.ObjectModel;
-using Valvaren.Hrs.Utilities;
 using Spring.Context.Support;
 
 namespace Valvaren.Hrs.DomainObjects

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.ServiceModel;
-using Valvaren.Hrs.DomainObjects.Logging;
-using Valvaren.Hrs.DomainObjects.Messaging;
 
 namespace Valvaren.Hrs.DomainObjects
 {

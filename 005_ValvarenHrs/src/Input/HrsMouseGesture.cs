@@ -3,6 +3,8 @@ using System.Windows.Input;
 
 namespace Valvaren.Hrs.Input
 {
+    using ModifierKeys = System.Windows.Input.ModifierKeys;
+
     /// <summary>
     /// Class HrsMouseGesture.
     /// </summary>

@@ -1,7 +1,4 @@
 using System; 
-using Valvaren.Hrs.DataModel; 
-using Valvaren.Hrs.DataModel.Tools; 
-using Valvaren.Hrs.Components; 
 
 namespace Valvaren.Hrs.Input 
 {

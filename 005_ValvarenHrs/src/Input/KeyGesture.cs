@@ -5,10 +5,12 @@ using Valvaren.Hrs.Logging;
 
 namespace Valvaren.Hrs.Input
 {
+    using ModifierKeys = System.Windows.Input.ModifierKeys;
+
     /// <summary>
     /// Represents a keyboard input gesture that a user can perform, such as pressing the arrow keys.
     /// </summary>
-    public class KeyGesture : InputGesture
+    public class HrsKeyGesture : InputGesture
     {
         /// <summary>
         /// Both fields are set only by the constructors, so a gesture never changes after creation.
@@ -17,24 +19,33 @@ namespace Valvaren.Hrs.Input
         ModifierKeys _modifiers;
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="KeyGesture"/> class using a specified <see cref="Key"/>.
+        /// Initializes a new instance of the <see cref="HrsKeyGesture"/> class using a specified <see cref="Key"/>.
         /// </summary>
         /// <param name="key">The key for this keyboard input.</param>
-        public KeyGesture(Key key)
+        public HrsKeyGesture(Key key)
             : this(key, ModifierKeys.None)
         {
         }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="KeyGesture"/> class using a specified <see cref="Key"/> and
+        /// Initializes a new instance of the <see cref="HrsKeyGesture"/> class using a specified <see cref="Key"/> and
         /// <see cref="ModifierKeys"/>.
         /// </summary>
         /// <param name="key">The key for this keyboard input.</param>
         /// <param name="modifiers">The modifier keys for this keyboard input.</param>
-        public KeyGesture(Key key, ModifierKeys modifiers)
+        public HrsKeyGesture(Key key, ModifierKeys modifiers)
         {
             _key = key;
             _modifiers = modifiers;
+        }
+
+        /// <summary>
+        /// The form of WPF's KeyGesture(key, modifiers, validateGesture) that callers use to ask
+        /// for no validation; this gesture takes any key and modifiers, so the flag changes nothing.
+        /// </summary>
+        public HrsKeyGesture(Key key, ModifierKeys modifiers, bool validateGesture)
+            : this(key, modifiers)
+        {
         }
 
         /// <summary>

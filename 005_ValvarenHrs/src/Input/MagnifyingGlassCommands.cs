@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Controls;
-using Valvaren.Hrs.Model;
-using Valvaren.Hrs.System.Diagnostics;
 
 namespace Valvaren.Hrs.Input
 {

@@ -5,6 +5,8 @@ using Valvaren.Hrs.Logging;
 
 namespace Valvaren.Hrs.Input
 {
+    using ModifierKeys = System.Windows.Input.ModifierKeys;
+
     /// <summary>
     /// Class MouseWheelDownGesture.
     /// </summary>

@@ -6,6 +6,8 @@ using Valvaren.Hrs.Logging;
 
 namespace Valvaren.Hrs.Input
 {
+    using ModifierKeys = System.Windows.Input.ModifierKeys;
+
     /// <summary>
     /// Convenience gesture for responding to the CTRL-MouseWheelUp gesture
     /// </summary>

@@ -1,5 +1,4 @@
 using System;
-using Valvaren.Globalization;
 
 namespace Valvaren.Hrs.Input
 {

@@ -29,14 +29,14 @@ namespace Valvaren.Hrs.PresentationModel
             ApplicationSettings.Instance.AnnnotationsSettings.StyleSettings.AngelSettings.Thickness *
             ApplicationSettings.Instance.AnnnotationsSettings.ThicknessSensitivity,
             !ApplicationSettings.Instance.AnnnotationsSettings.StyleSettings.AngelSettings.Persistant,
-            ApplicationSettings.Instance.AnnnotationsSettings.StyleSettings.AngelSettings.Position);
+            (MeasurementPosition)ApplicationSettings.Instance.AnnnotationsSettings.StyleSettings.AngelSettings.Position);
         private static ArrowStyle _defaultArrowStyle = new ArrowStyle(
             ApplicationSettings.Instance.AnnnotationsSettings.StyleSettings.ArrowSettings.ForegroundColor,
             ApplicationSettings.Instance.AnnnotationsSettings.StyleSettings.ArrowSettings.FontSize,
             ApplicationSettings.Instance.AnnnotationsSettings.StyleSettings.ArrowSettings.Thickness *
             ApplicationSettings.Instance.AnnnotationsSettings.ThicknessSensitivity,
             !ApplicationSettings.Instance.AnnnotationsSettings.StyleSettings.ArrowSettings.Persistant,
-            ApplicationSettings.Instance.AnnnotationsSettings.StyleSettings.ArrowSettings.Position,
+            (ArrowHeadPosition)ApplicationSettings.Instance.AnnnotationsSettings.StyleSettings.ArrowSettings.Position,
             ApplicationSettings.Instance.AnnnotationsSettings.StyleSettings.ArrowSettings.ShowText);
         /// <summary>
         /// Cobb angle, vertebra label, disc label and text all use the plain CommonStyle, so they
@@ -58,7 +58,7 @@ namespace Valvaren.Hrs.PresentationModel
             ApplicationSettings.Instance.AnnnotationsSettings.StyleSettings.DistanceSettings.Thickness *
             ApplicationSettings.Instance.AnnnotationsSettings.ThicknessSensitivity,
             !ApplicationSettings.Instance.AnnnotationsSettings.StyleSettings.DistanceSettings.Persistant,
-            ApplicationSettings.Instance.AnnnotationsSettings.StyleSettings.DistanceSettings.Position,
+            (MeasurementPosition)ApplicationSettings.Instance.AnnnotationsSettings.StyleSettings.DistanceSettings.Position,
             MeasurementStyle.Line);
         /// <summary>
         /// This field is exposed as DefaultEllipseWithTextStyle, and the ROI field below is exposed
@@ -192,14 +192,14 @@ namespace Valvaren.Hrs.PresentationModel
                     settings.AngelSettings.FontSize,
                     settings.AngelSettings.Thickness * thicknessSensitivity,
                     !settings.AngelSettings.Persistant,
-                    settings.AngelSettings.Position));
+                    (MeasurementPosition)settings.AngelSettings.Position));
             this.ArrowStyle = new PrimaryState<ArrowStyle>(
                 new ArrowStyle(
                     settings.ArrowSettings.ForegroundColor,
                     settings.ArrowSettings.FontSize,
                     settings.ArrowSettings.Thickness * thicknessSensitivity,
                     !settings.ArrowSettings.Persistant,
-                    settings.ArrowSettings.Position,
+                    (ArrowHeadPosition)settings.ArrowSettings.Position,
                     settings.ArrowSettings.ShowText));
             this.CobbAngleStyle = new PrimaryState<CommonStyle>(
                 new CommonStyle(
@@ -215,8 +215,8 @@ namespace Valvaren.Hrs.PresentationModel
                     settings.DistanceSettings.FontSize,
                     settings.DistanceSettings.Thickness * thicknessSensitivity,
                     !settings.DistanceSettings.Persistant,
-                    settings.DistanceSettings.Position,
-                    settings.DistanceSettings.Style));
+                    (MeasurementPosition)settings.DistanceSettings.Position,
+                    (MeasurementStyle)settings.DistanceSettings.Style));
             // The flags go in the same order as the static default: MinMax, Average, StdDev, Area,
             // Perimeter.
             this.EllipseRoiStyle = new PrimaryState<EllipseROIStyle>(

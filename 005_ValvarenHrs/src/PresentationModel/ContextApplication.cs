@@ -10,6 +10,7 @@ namespace Valvaren.Hrs.PresentationModel
     using ResourceLifetimeManagement;
     using Sal;
     using FeatureMatrix;
+    using TraceMode = Valvaren.Hrs.TraceMode;
 
     public class ContextApplication : IContextApplication, IDispatcherObject
     {
@@ -101,10 +102,10 @@ namespace Valvaren.Hrs.PresentationModel
             if(type != LicenceType.Undefined)
             {
                 var licence = new HrsLicense();
-                var licStatus = HrsLicenseServer.Status.Failure;
+                var licStatus = HrsLicense.Status.Unknown;
                 var isLicenceValid = HrsLicenseServer.Instance.TryAcquireLicence(type.ToString(), licence, ref licStatus);
                 // status is updated even when acquisition fails, so callers can see why.
-                status = licStatus;
+                status = (LicenceStatus)licStatus;
 
                 if(isLicenceValid)
                 {

@@ -4,18 +4,12 @@ using System.Globalization;
 using System.Linq;
 using System.Runtime.Serialization;
 using log4net;
-using Valvaren.Hrs.Geometry;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.DomainObjects.Annotations;
-using Valvaren.Hrs.Geometry.Shapes;
 using Valvaren.Hrs.Services;
 using Valvaren.Hrs.PresentationModel;
-using Valvaren.Hrs.Services.Interface;
 
 using Application = System.Windows.Application;
-using Valvaren.Hrs.PresentationModel.Enumerants;
-using Valvaren.Hrs.PresentationModel.Mpr.Enumerants;
-using Valvaren.Hrs.PresentationModel.Enumerants.Annotations;
 
 namespace Valvaren.Hrs.PresentationModel
 {
@@ -861,8 +855,8 @@ namespace Valvaren.Hrs.PresentationModel
 				throw new ArgumentNullException("otherContext");
 			}
 
-			Point3 thisPoi;
-			Point3 otherPoi;
+			Vector3 thisPoi;
+			Vector3 otherPoi;
 			Vector3 thisRotatedNormal;
 			Vector3 otherRotatedNormal;
 			// The view's rotation is combined with the fixed basis for its primary plane.

@@ -1,6 +1,6 @@
 namespace Valvaren.Hrs.PresentationModel
 {
-	using DO;
+	using DomainObjects;
 	/// <summary>
 	/// The first member is pinned to zero and the rest follow in order, so reordering changes
 	/// stored numeric values.

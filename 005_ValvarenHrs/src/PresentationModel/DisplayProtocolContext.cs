@@ -5,13 +5,8 @@ namespace Valvaren.Hrs.PresentationModel
 	using System.Runtime.Serialization;
 	using System.ServiceModel;
 
-	using Core;
-	using DO;
+	using DomainObjects;
 	using License;
-	using OpComService;
-	using Util;
-	using Resources = Valvaren.Hrs.Cmps.Res.Resources;
-	using Valvaren.Hrs.Sal.Application;
 
 	#region PropertyNames
 
@@ -52,7 +47,7 @@ namespace Valvaren.Hrs.PresentationModel
 
 	#endregion PropertyNames
 
-	[DataContract(Name = "DisplayProtocolContext", Namespace = PublicNameSpacePrefix)]
+	[DataContract(Name = "DisplayProtocolContext", Namespace = MetaData.HrsNamespace)]
 	public partial class DisplayProtocolContext
 	{
 		#region Constructors

@@ -3,10 +3,7 @@ namespace Valvaren.Hrs.PresentationModel
 	using System;
 	using System.ComponentModel;
 
-	using ComponentModel;
 
-	using Core;
-	using Util;
 
 	/// <summary>
 	/// Non-generic view of a socket, so sockets holding different context types can sit in one

@@ -16,7 +16,7 @@ namespace Valvaren.Hrs.PresentationModel
 				case VRDisplayType.MIP:
 					return ViewTypes.VRMIP;
 
-				case VRDisplayType.Color:
+				case VRDisplayType.SVR:
 					return ViewTypes.VRColor;
 
 				default:

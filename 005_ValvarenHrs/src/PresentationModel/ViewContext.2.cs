@@ -3,9 +3,7 @@ namespace Valvaren.Hrs.PresentationModel
 	using System;
 	using System.ComponentModel;
 	using System.Runtime.Serialization;
-	using Core;
 	using ResourceLifetimeManagement;
-	using Util;
 
 	/// <summary>
 	/// Equality between view contexts is part of the contract, so implementations must define it

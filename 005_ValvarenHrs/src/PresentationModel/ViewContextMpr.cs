@@ -10,7 +10,6 @@ using Valvaren.Hrs.Configuration;
 
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.DomainObjects.Annotations;
-using Valvaren.Hrs.DomainObjects.Annotations.Graphics;
 
 namespace Valvaren.Hrs.PresentationModel
 {   
@@ -103,7 +102,7 @@ namespace Valvaren.Hrs.PresentationModel
             MeasurementPrecision = new ReadWriteState<int>();
             AnnotationHandleRadius = new ReadWriteState<int>();
             DefaultCalloutDistance = new ReadWriteState<int>();
-            AnnotationCursor = new ReadWriteState<AnnotationCursors>();
+            AnnotationCursor = new ReadWriteState<AnnotationCursorSetting>();
             
             PatientToSecondaryCaptureTransform = new PrimaryState<Matrix44>();
             VisibleAnnotationIds = new PrimaryState<ImmutableCollection<Guid>>();
@@ -406,7 +405,7 @@ namespace Valvaren.Hrs.PresentationModel
             MeasurementPrecision = new ReadWriteState<int>();
             AnnotationHandleRadius = new ReadWriteState<int>();
             DefaultCalloutDistance = new ReadWriteState<int>();
-            AnnotationCursor = new ReadWriteState<AnnotationCursors>();
+            AnnotationCursor = new ReadWriteState<AnnotationCursorSetting>();
             PatientToSecondaryCaptureTransform = new PrimaryState<Matrix44>();
             VisibleAnnotationIds = new PrimaryState<ImmutableCollection<Guid>>();
             AnnotationPermissions = new ReadWriteState<AnnotationMode>(AnnotationMode.None);
@@ -574,55 +573,55 @@ namespace Valvaren.Hrs.PresentationModel
 			_contextSpineLabel.ContextSpineLabelDefaults.VertebraResetLabelOnViewportChange.Value = 
 			 settings.AnnnotationsSettings.SpineLabelSettings.VertebraeResetLabelOnViewportChange;
             _contextSpineLabel.ContextSpineLabelDefaults.VertebraNextLabelForReset.Value = 
-			 settings.AnnnotationsSettings.SpineLabelSettings.VertebraNextLabelForReset; 
+			 (VertebraLabel)settings.AnnnotationsSettings.SpineLabelSettings.VertebraNextLabelForReset; 
             _contextSpineLabel.ContextSpineLabelDefaults.VertebraDirectionForReset.Value = 
-			 settings.AnnnotationsSettings.SpineLabelSettings.VertebraeDirectionForReset; 
+			 (SpineLabelDirection)settings.AnnnotationsSettings.SpineLabelSettings.VertebraeDirectionForReset; 
             _contextSpineLabel.ContextSpineLabelDefaults.DiscResetLabelOnViewportChange.Value = 
 			 settings.AnnnotationsSettings.SpineLabelSettings.DiscResetLabelOnViewportChange;
             _contextSpineLabel.ContextSpineLabelDefaults.DiscNextLabelForReset.Value = 
-			 settings.AnnnotationsSettings.SpineLabelSettings.DiscNextLabelForReset; 
+			 (DiscLabel)settings.AnnnotationsSettings.SpineLabelSettings.DiscNextLabelForReset; 
             _contextSpineLabel.ContextSpineLabelDefaults.DiscDirectionForReset.Value = 
-			 settings.AnnnotationsSettings.SpineLabelSettings.DiscDirectionForReset;
+			 (SpineLabelDirection)settings.AnnnotationsSettings.SpineLabelSettings.DiscDirectionForReset;
             _contextSpineLabel.ContextSpineLabelDefaults.VertebraDefaultRegion.Value = 
-			 settings.AnnnotationsSettings.SpineLabelSettings.VertebraeDefaultRegion; 
+			 (SpineLabelRegion)settings.AnnnotationsSettings.SpineLabelSettings.VertebraeDefaultRegion; 
             _contextSpineLabel.ContextSpineLabelDefaults.DiscDefaultRegion.Value = 
-			 settings.AnnnotationsSettings.SpineLabelSettings.DiscDefaultRegion;
+			 (SpineLabelRegion)settings.AnnnotationsSettings.SpineLabelSettings.DiscDefaultRegion;
             _contextSpineLabel.ContextSpineLabelDefaults.VertebraCervicalDirection.Value = 
-			 settings.AnnnotationsSettings.SpineLabelSettings.VertebraeCervicalDirection; 
+			 (SpineLabelDirection)settings.AnnnotationsSettings.SpineLabelSettings.VertebraeCervicalDirection; 
             _contextSpineLabel.ContextSpineLabelDefaults.VertebraThoracicDirection.Value = 
-			 settings.AnnnotationsSettings.SpineLabelSettings.VertebraeThoracicDirection; 
+			 (SpineLabelDirection)settings.AnnnotationsSettings.SpineLabelSettings.VertebraeThoracicDirection; 
             _contextSpineLabel.ContextSpineLabelDefaults.VertebraLumbarDirection.Value = 
-			 settings.AnnnotationsSettings.SpineLabelSettings.VertebraeLumbarDirection; 
+			 (SpineLabelDirection)settings.AnnnotationsSettings.SpineLabelSettings.VertebraeLumbarDirection; 
             _contextSpineLabel.ContextSpineLabelDefaults.DiscCervicalDirection.Value = 
-			 settings.AnnnotationsSettings.SpineLabelSettings.DiscCervicalDirection; 
+			 (SpineLabelDirection)settings.AnnnotationsSettings.SpineLabelSettings.DiscCervicalDirection; 
             _contextSpineLabel.ContextSpineLabelDefaults.DiscThoracicDirection.Value = 
-			 settings.AnnnotationsSettings.SpineLabelSettings.DiscThoracicDirection; 
+			 (SpineLabelDirection)settings.AnnnotationsSettings.SpineLabelSettings.DiscThoracicDirection; 
             _contextSpineLabel.ContextSpineLabelDefaults.DiscLumbarDirection.Value = 
-			 settings.AnnnotationsSettings.SpineLabelSettings.DiscLumbarDirection; 
+			 (SpineLabelDirection)settings.AnnnotationsSettings.SpineLabelSettings.DiscLumbarDirection; 
             _contextSpineLabel.ContextSpineLabelDefaults.VertebraCervicalFootToHeadNextLabel.Value = 
-                                                          settings.AnnnotationsSettings.SpineLabelSettings.VertebraCervicalFootToHeadNextLabel;
+                                                          (VertebraLabel)settings.AnnnotationsSettings.SpineLabelSettings.VertebraCervicalFootToHeadNextLabel;
             _contextSpineLabel.ContextSpineLabelDefaults.VertebraCervicalHeadToFootNextLabel.Value = 
-                                                          settings.AnnnotationsSettings.SpineLabelSettings.VertebraCervicalHeadToFootNextLabel;
+                                                          (VertebraLabel)settings.AnnnotationsSettings.SpineLabelSettings.VertebraCervicalHeadToFootNextLabel;
             _contextSpineLabel.ContextSpineLabelDefaults.VertebraThoracicFootToHeadNextLabel.Value = 
-                                                          settings.AnnnotationsSettings.SpineLabelSettings.VertebraeThoracicFootToHeadNextLabel;
+                                                          (VertebraLabel)settings.AnnnotationsSettings.SpineLabelSettings.VertebraeThoracicFootToHeadNextLabel;
             _contextSpineLabel.ContextSpineLabelDefaults.VertebraThoracicHeadToFootNextLabel.Value = 
-                                                          settings.AnnnotationsSettings.SpineLabelSettings.VertebraeThoracicHeadToFootNextLabel;
+                                                          (VertebraLabel)settings.AnnnotationsSettings.SpineLabelSettings.VertebraeThoracicHeadToFootNextLabel;
             _contextSpineLabel.ContextSpineLabelDefaults.VertebraLumbarFootToHeadNextLabel.Value = 
-                                                          settings.AnnnotationsSettings.SpineLabelSettings.VertebraeLumbarFootToHeadNextLabel;
+                                                          (VertebraLabel)settings.AnnnotationsSettings.SpineLabelSettings.VertebraeLumbarFootToHeadNextLabel;
             _contextSpineLabel.ContextSpineLabelDefaults.VertebraLumbarHeadToFootNextLabel.Value = 
-                                                          settings.AnnnotationsSettings.SpineLabelSettings.VertebraeLumbarHeadToFootNextLabel;
+                                                          (VertebraLabel)settings.AnnnotationsSettings.SpineLabelSettings.VertebraeLumbarHeadToFootNextLabel;
             _contextSpineLabel.ContextSpineLabelDefaults.DiscCervicalFootToHeadNextLabel.Value = 
-                                                          settings.AnnnotationsSettings.SpineLabelSettings.DiscCervicalFootToHeadNextLabel;
+                                                          (DiscLabel)settings.AnnnotationsSettings.SpineLabelSettings.DiscCervicalFootToHeadNextLabel;
             _contextSpineLabel.ContextSpineLabelDefaults.DiscCervicalHeadToFootNextLabel.Value = 
-                                                          settings.AnnnotationsSettings.SpineLabelSettings.DiscCervicalHeadToFootNextLabel;
+                                                          (DiscLabel)settings.AnnnotationsSettings.SpineLabelSettings.DiscCervicalHeadToFootNextLabel;
             _contextSpineLabel.ContextSpineLabelDefaults.DiscThoracicFootToHeadNextLabel.Value = 
-                                                          settings.AnnnotationsSettings.SpineLabelSettings.DiscThoracicFootToHeadNextLabel;
+                                                          (DiscLabel)settings.AnnnotationsSettings.SpineLabelSettings.DiscThoracicFootToHeadNextLabel;
             _contextSpineLabel.ContextSpineLabelDefaults.DiscThoracicHeadToFootNextLabel.Value = 
-                                                          settings.AnnnotationsSettings.SpineLabelSettings.DiscThoracicHeadToFootNextLabel;
+                                                          (DiscLabel)settings.AnnnotationsSettings.SpineLabelSettings.DiscThoracicHeadToFootNextLabel;
             _contextSpineLabel.ContextSpineLabelDefaults.DiscLumbarFootToHeadNextLabel.Value = 
-                                                          settings.AnnnotationsSettings.SpineLabelSettings.DiscLumbarFootToHeadNextLabel;
+                                                          (DiscLabel)settings.AnnnotationsSettings.SpineLabelSettings.DiscLumbarFootToHeadNextLabel;
             _contextSpineLabel.ContextSpineLabelDefaults.DiscLumbarHeadToFootNextLabel.Value = 
-                                                          settings.AnnnotationsSettings.SpineLabelSettings.DiscLumbarHeadToFootNextLabel; 
+                                                          (DiscLabel)settings.AnnnotationsSettings.SpineLabelSettings.DiscLumbarHeadToFootNextLabel; 
             _contextSpineLabel.ContextSpineLabelDefaults.DoCycleLabels.Value = 
                                                           settings.AnnnotationsSettings.SpineLabelSettings.DoCycleLabels; 
             
@@ -630,7 +629,7 @@ namespace Valvaren.Hrs.PresentationModel
             MeasurementPrecision = new ReadWriteState<int>(settings.AnnnotationsSettings.MeasurementPrecision);
             AnnotationHandleRadius = new ReadWriteState<int>(settings.AnnnotationsSettings.HandleRadius);
             DefaultCalloutDistance = new ReadWriteState<int>(settings.AnnnotationsSettings.TextLabelDistance);
-            AnnotationCursor = new ReadWriteState<AnnotationCursors>(settings.AnnnotationsSettings.CursorSetting);
+            AnnotationCursor = new ReadWriteState<AnnotationCursorSetting>(settings.AnnnotationsSettings.CursorSetting);
             AutosaveAnnotationForAlreadyReportedStudiesOnCloseStudy =
                 new ReadWriteState<bool>(settings.AnnnotationsSettings.AutosaveAnnotationForAlreadyReportedStudies);
             // Replaces the shared static state. Views that already returned the old instance from
@@ -1080,7 +1079,7 @@ namespace Valvaren.Hrs.PresentationModel
             get;
             private set;
         }
-        public IReadOnlyState<AnnotationCursors> AnnotationCursor
+        public IReadOnlyState<AnnotationCursorSetting> AnnotationCursor
         {
             get;
             private set;

@@ -173,7 +173,7 @@ namespace Valvaren.Hrs.PresentationModel
             MeasurementPrecision = new ReadWriteState<int>();
             AnnotationHandleRadius = new ReadWriteState<int>();
             DefaultCalloutDistance = new ReadWriteState<int>();
-            AnnotationCursor = new ReadWriteState<AnnotationCursors>();
+            AnnotationCursor = new ReadWriteState<AnnotationCursorSetting>();
             PatientToSecondaryCaptureTransform = new PrimaryState<Matrix44>();
             VisibleAnnotationIds = new PrimaryState<ImmutableCollection<Guid>>();
             AnnotationPermissions = new ReadWriteState<AnnotationMode>(AnnotationMode.None);
@@ -714,7 +714,7 @@ namespace Valvaren.Hrs.PresentationModel
                 return true;
             }
 
-            ContextApplication viewerApplication = ContextApplication.Instance;
+            var viewerApplication = ContextApplication.Instance;
 
             // Both availability checks below return true unconditionally, so neither branch is
             // taken at present.
@@ -828,7 +828,7 @@ namespace Valvaren.Hrs.PresentationModel
             private set;
         }
 
-        public IReadOnlyState<AnnotationCursors> AnnotationCursor
+        public IReadOnlyState<AnnotationCursorSetting> AnnotationCursor
         {
             get;
             private set;
@@ -996,7 +996,7 @@ namespace Valvaren.Hrs.PresentationModel
             MeasurementPrecision = new ReadWriteState<int>();
             AnnotationHandleRadius = new ReadWriteState<int>();
             DefaultCalloutDistance = new ReadWriteState<int>();
-            AnnotationCursor = new ReadWriteState<AnnotationCursors>();
+            AnnotationCursor = new ReadWriteState<AnnotationCursorSetting>();
             PatientToSecondaryCaptureTransform = new PrimaryState<Matrix44>();
             VisibleAnnotationIds = new PrimaryState<ImmutableCollection<Guid>>();
             AnnotationPermissions = new ReadWriteState<AnnotationMode>(AnnotationMode.None);
@@ -1140,38 +1140,38 @@ namespace Valvaren.Hrs.PresentationModel
             _contextAnnotationStyle.EllipseWithTextStyle.Value = contextAnnotationStyle.EllipseWithTextStyle.Value;
 
             _contextSpineLabel.ContextSpineLabelDefaults.VertebraResetLabelOnViewportChange.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeResetLabelOnViewportChange;
-            _contextSpineLabel.ContextSpineLabelDefaults.VertebraNextLabelForReset.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraNextLabelForReset;
-            _contextSpineLabel.ContextSpineLabelDefaults.VertebraDirectionForReset.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeDirectionForReset;
+            _contextSpineLabel.ContextSpineLabelDefaults.VertebraNextLabelForReset.Value = (VertebraLabel)appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraNextLabelForReset;
+            _contextSpineLabel.ContextSpineLabelDefaults.VertebraDirectionForReset.Value = (SpineLabelDirection)appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeDirectionForReset;
             _contextSpineLabel.ContextSpineLabelDefaults.DiscResetLabelOnViewportChange.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.DiscResetLabelOnViewportChange;
-            _contextSpineLabel.ContextSpineLabelDefaults.DiscNextLabelForReset.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.DiscNextLabelForReset;
-            _contextSpineLabel.ContextSpineLabelDefaults.DiscDirectionForReset.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.DiscDirectionForReset;
-            _contextSpineLabel.ContextSpineLabelDefaults.VertebraDefaultRegion.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeDefaultRegion;
-            _contextSpineLabel.ContextSpineLabelDefaults.DiscDefaultRegion.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.DiscDefaultRegion;
-            _contextSpineLabel.ContextSpineLabelDefaults.VertebraCervicalDirection.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeCervicalDirection;
-            _contextSpineLabel.ContextSpineLabelDefaults.VertebraThoracicDirection.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeThoracicDirection;
-            _contextSpineLabel.ContextSpineLabelDefaults.VertebraLumbarDirection.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeLumbarDirection;
-            _contextSpineLabel.ContextSpineLabelDefaults.DiscCervicalDirection.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.DiscCervicalDirection;
-            _contextSpineLabel.ContextSpineLabelDefaults.DiscThoracicDirection.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.DiscThoracicDirection;
-            _contextSpineLabel.ContextSpineLabelDefaults.DiscLumbarDirection.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.DiscLumbarDirection;
-            _contextSpineLabel.ContextSpineLabelDefaults.VertebraCervicalFootToHeadNextLabel.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraCervicalFootToHeadNextLabel;
-            _contextSpineLabel.ContextSpineLabelDefaults.VertebraCervicalHeadToFootNextLabel.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraCervicalHeadToFootNextLabel;
-            _contextSpineLabel.ContextSpineLabelDefaults.VertebraThoracicFootToHeadNextLabel.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeThoracicFootToHeadNextLabel;
-            _contextSpineLabel.ContextSpineLabelDefaults.VertebraThoracicHeadToFootNextLabel.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeThoracicHeadToFootNextLabel;
-            _contextSpineLabel.ContextSpineLabelDefaults.VertebraLumbarFootToHeadNextLabel.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeLumbarFootToHeadNextLabel;
-            _contextSpineLabel.ContextSpineLabelDefaults.VertebraLumbarHeadToFootNextLabel.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeLumbarHeadToFootNextLabel;
-            _contextSpineLabel.ContextSpineLabelDefaults.DiscCervicalFootToHeadNextLabel.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.DiscCervicalFootToHeadNextLabel;
-            _contextSpineLabel.ContextSpineLabelDefaults.DiscCervicalHeadToFootNextLabel.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.DiscCervicalHeadToFootNextLabel;
-            _contextSpineLabel.ContextSpineLabelDefaults.DiscThoracicFootToHeadNextLabel.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.DiscThoracicFootToHeadNextLabel;
-            _contextSpineLabel.ContextSpineLabelDefaults.DiscThoracicHeadToFootNextLabel.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.DiscThoracicHeadToFootNextLabel;
-            _contextSpineLabel.ContextSpineLabelDefaults.DiscLumbarFootToHeadNextLabel.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.DiscLumbarFootToHeadNextLabel;
-            _contextSpineLabel.ContextSpineLabelDefaults.DiscLumbarHeadToFootNextLabel.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.DiscLumbarHeadToFootNextLabel;
+            _contextSpineLabel.ContextSpineLabelDefaults.DiscNextLabelForReset.Value = (DiscLabel)appSettings.AnnnotationsSettings.SpineLabelSettings.DiscNextLabelForReset;
+            _contextSpineLabel.ContextSpineLabelDefaults.DiscDirectionForReset.Value = (SpineLabelDirection)appSettings.AnnnotationsSettings.SpineLabelSettings.DiscDirectionForReset;
+            _contextSpineLabel.ContextSpineLabelDefaults.VertebraDefaultRegion.Value = (SpineLabelRegion)appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeDefaultRegion;
+            _contextSpineLabel.ContextSpineLabelDefaults.DiscDefaultRegion.Value = (SpineLabelRegion)appSettings.AnnnotationsSettings.SpineLabelSettings.DiscDefaultRegion;
+            _contextSpineLabel.ContextSpineLabelDefaults.VertebraCervicalDirection.Value = (SpineLabelDirection)appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeCervicalDirection;
+            _contextSpineLabel.ContextSpineLabelDefaults.VertebraThoracicDirection.Value = (SpineLabelDirection)appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeThoracicDirection;
+            _contextSpineLabel.ContextSpineLabelDefaults.VertebraLumbarDirection.Value = (SpineLabelDirection)appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeLumbarDirection;
+            _contextSpineLabel.ContextSpineLabelDefaults.DiscCervicalDirection.Value = (SpineLabelDirection)appSettings.AnnnotationsSettings.SpineLabelSettings.DiscCervicalDirection;
+            _contextSpineLabel.ContextSpineLabelDefaults.DiscThoracicDirection.Value = (SpineLabelDirection)appSettings.AnnnotationsSettings.SpineLabelSettings.DiscThoracicDirection;
+            _contextSpineLabel.ContextSpineLabelDefaults.DiscLumbarDirection.Value = (SpineLabelDirection)appSettings.AnnnotationsSettings.SpineLabelSettings.DiscLumbarDirection;
+            _contextSpineLabel.ContextSpineLabelDefaults.VertebraCervicalFootToHeadNextLabel.Value = (VertebraLabel)appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraCervicalFootToHeadNextLabel;
+            _contextSpineLabel.ContextSpineLabelDefaults.VertebraCervicalHeadToFootNextLabel.Value = (VertebraLabel)appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraCervicalHeadToFootNextLabel;
+            _contextSpineLabel.ContextSpineLabelDefaults.VertebraThoracicFootToHeadNextLabel.Value = (VertebraLabel)appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeThoracicFootToHeadNextLabel;
+            _contextSpineLabel.ContextSpineLabelDefaults.VertebraThoracicHeadToFootNextLabel.Value = (VertebraLabel)appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeThoracicHeadToFootNextLabel;
+            _contextSpineLabel.ContextSpineLabelDefaults.VertebraLumbarFootToHeadNextLabel.Value = (VertebraLabel)appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeLumbarFootToHeadNextLabel;
+            _contextSpineLabel.ContextSpineLabelDefaults.VertebraLumbarHeadToFootNextLabel.Value = (VertebraLabel)appSettings.AnnnotationsSettings.SpineLabelSettings.VertebraeLumbarHeadToFootNextLabel;
+            _contextSpineLabel.ContextSpineLabelDefaults.DiscCervicalFootToHeadNextLabel.Value = (DiscLabel)appSettings.AnnnotationsSettings.SpineLabelSettings.DiscCervicalFootToHeadNextLabel;
+            _contextSpineLabel.ContextSpineLabelDefaults.DiscCervicalHeadToFootNextLabel.Value = (DiscLabel)appSettings.AnnnotationsSettings.SpineLabelSettings.DiscCervicalHeadToFootNextLabel;
+            _contextSpineLabel.ContextSpineLabelDefaults.DiscThoracicFootToHeadNextLabel.Value = (DiscLabel)appSettings.AnnnotationsSettings.SpineLabelSettings.DiscThoracicFootToHeadNextLabel;
+            _contextSpineLabel.ContextSpineLabelDefaults.DiscThoracicHeadToFootNextLabel.Value = (DiscLabel)appSettings.AnnnotationsSettings.SpineLabelSettings.DiscThoracicHeadToFootNextLabel;
+            _contextSpineLabel.ContextSpineLabelDefaults.DiscLumbarFootToHeadNextLabel.Value = (DiscLabel)appSettings.AnnnotationsSettings.SpineLabelSettings.DiscLumbarFootToHeadNextLabel;
+            _contextSpineLabel.ContextSpineLabelDefaults.DiscLumbarHeadToFootNextLabel.Value = (DiscLabel)appSettings.AnnnotationsSettings.SpineLabelSettings.DiscLumbarHeadToFootNextLabel;
             _contextSpineLabel.ContextSpineLabelDefaults.DoCycleLabels.Value = appSettings.AnnnotationsSettings.SpineLabelSettings.DoCycleLabels;
 
             MeasurementUnits = new ReadWriteState<AnnotationMeasurementUnits>(appSettings.AnnnotationsSettings.MeasurementUnits);
             MeasurementPrecision = new ReadWriteState<int>(appSettings.AnnnotationsSettings.MeasurementPrecision);
             AnnotationHandleRadius = new ReadWriteState<int>(appSettings.AnnnotationsSettings.HandleRadius);
             DefaultCalloutDistance = new ReadWriteState<int>(appSettings.AnnnotationsSettings.TextLabelDistance);
-            AnnotationCursor = new ReadWriteState<AnnotationCursors>(appSettings.AnnnotationsSettings.CursorSetting);
+            AnnotationCursor = new ReadWriteState<AnnotationCursorSetting>(appSettings.AnnnotationsSettings.CursorSetting);
             AutosaveAnnotationForAlreadyReportedStudiesOnCloseStudy =
                 new ReadWriteState<bool>(appSettings.AnnnotationsSettings.AutosaveAnnotationForAlreadyReportedStudies);
 
@@ -1182,7 +1182,7 @@ namespace Valvaren.Hrs.PresentationModel
 
         bool IsUserAllowedToEditPersistentAnnotations()
         {
-            ICurrentUser currentUser = ContextApplication.Instance.CurrentUser;
+            IUser currentUser = ContextApplication.Instance.CurrentUser;
             // Needs a current sequence with a study; there is no null check here.
             return currentUser.IsActivityAllowed(Sequence.Value.Study, "ModPermAnnot");
         }
@@ -1212,7 +1212,7 @@ namespace Valvaren.Hrs.PresentationModel
 
         bool IsUserAllowedToSaveDerivedImage()
         {
-            ICurrentUser currentUser = ContextApplication.Instance.CurrentUser;
+            IUser currentUser = ContextApplication.Instance.CurrentUser;
             return currentUser.IsActivityAllowed(Sequence.Value.Study, "SaveDerivImg");
         }
 

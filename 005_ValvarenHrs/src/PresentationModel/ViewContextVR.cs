@@ -5,11 +5,8 @@ using System.Runtime.Serialization;
 using Valvaren.Hrs.Configuration;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.DomainObjects.Annotations;
-using Valvaren.Hrs.PresentationModel.QueueService;
 using System.Collections.Specialized;
 using System.Linq;
-using Valvaren.Hrs.DomainObjects.Composites;
-using Valvaren.Hrs.DomainObjects.VR3d;
 
 namespace Valvaren.Hrs.PresentationModel
 {
@@ -344,7 +341,7 @@ namespace Valvaren.Hrs.PresentationModel
             MeasurementPrecision = new ReadWriteState<int>();
             AnnotationHandleRadius = new ReadWriteState<int>();
             DefaultCalloutDistance = new ReadWriteState<int>();
-            AnnotationCursor = new ReadWriteState<AnnotationCursors>();
+            AnnotationCursor = new ReadWriteState<AnnotationCursorSetting>();
             PatientToSecondaryCaptureTransform = new PrimaryState<Matrix44>();
             VisibleAnnotationIds = new PrimaryState<ImmutableCollection<Guid>>();
             AnnotationPermissions = new ReadWriteState<AnnotationMode>(AnnotationMode.None);
@@ -466,12 +463,12 @@ namespace Valvaren.Hrs.PresentationModel
             _contextAnnotationStyle.VertebraLabelStyle.Value = annotationStyle.VertebraLabelStyle.Value;
             _contextAnnotationStyle.DiscLabelStyle.Value = annotationStyle.DiscLabelStyle.Value;
             _contextAnnotationStyle.EllipseWithTextStyle.Value = annotationStyle.EllipseWithTextStyle.Value;
-            _contextSpineLabel.Direction.Value = settings.AnnnotationsSettings.SpineLabelSettings.Direction;
+            _contextSpineLabel.Direction.Value = (SpineLabelDirection)settings.AnnnotationsSettings.SpineLabelSettings.Direction;
             MeasurementUnits = new ReadWriteState<AnnotationMeasurementUnits>(settings.AnnnotationsSettings.MeasurementUnits);
             MeasurementPrecision = new ReadWriteState<int>(settings.AnnnotationsSettings.MeasurementPrecision);
             AnnotationHandleRadius = new ReadWriteState<int>(settings.AnnnotationsSettings.HandleRadius);
             DefaultCalloutDistance = new ReadWriteState<int>(settings.AnnnotationsSettings.TextLabelDistance);
-            AnnotationCursor = new ReadWriteState<AnnotationCursors>(settings.AnnnotationsSettings.CursorSetting);
+            AnnotationCursor = new ReadWriteState<AnnotationCursorSetting>(settings.AnnnotationsSettings.CursorSetting);
             AutosaveAnnotationForAlreadyReportedStudiesOnCloseStudy = new ReadWriteState<bool>(settings.AnnnotationsSettings.AutosaveAnnotationForAlreadyReportedStudies);
             // Replacing this object here is why Application_PropertyChanged can assign its Value
             // later: it always exists once the constructor has finished.

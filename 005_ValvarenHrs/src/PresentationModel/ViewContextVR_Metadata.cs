@@ -270,7 +270,7 @@ namespace Valvaren.Hrs.PresentationModel
         /// Gets the annotation cursor.
         /// </summary>
         /// <value>The annotation cursor.</value>
-        public IReadOnlyState<AnnotationCursors> AnnotationCursor { get; private set; }
+        public IReadOnlyState<AnnotationCursorSetting> AnnotationCursor { get; private set; }
         
         public IReadOnlyState<bool> AutomaticallyCreateDerivedImages {
             get

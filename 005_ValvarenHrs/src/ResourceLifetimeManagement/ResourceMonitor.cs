@@ -8,12 +8,14 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows;
-using Valvaren.Hrs.LinqTracking;
 using Valvaren.Hrs.PresentationModel;
 using Spring.Context.Support;
 
 namespace Valvaren.Hrs.ResourceLifetimeManagement
 {
+    // Inside the namespace, so its tracking query operators are found before System.Linq's.
+    using Valvaren.Hrs.LinqTracking;
+
     /// <summary>
     /// The ResourceMonitor will monitor the relevance of the resources and notify the resource pools that implement IResourcePool.
     /// </summary>

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows.Media;
-using Valvaren.Hrs.DomainObjects.Imaging;
 
 namespace Valvaren.Hrs.DomainObjects.Annotations
 {

@@ -5,7 +5,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
 using System.Windows.Media;
-using Valvaren.Hrs.DomainObjects.Imaging;
 
 namespace Valvaren.Hrs.DomainObjects.Annotations
 {

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Json;
 using System.Windows.Media;
-using Valvaren.Hrs.DomainObjects.Imaging;
 
 namespace Valvaren.Hrs.DomainObjects.Annotations
 {

@@ -1,9 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using System.Windows.Media;
-using Valvaren.Hrs.DomainObjects.Annotations.SurgicalLevelLabelPlacement;
-using Valvaren.Hrs.DomainObjects.Segmentation;
-using Valvaren.Hrs.DomainObjects.Utility;
 
 namespace Valvaren.Hrs.DomainObjects.Annotations
 {

@@ -118,7 +118,7 @@ namespace Valvaren.Hrs.DomainObjects.Annotations
             var o = other as Distance;
             if (o != null)
             {
-                if (base.Equals(o, tolerance))
+                if (base.Equals((Annotation)o, tolerance))
                 {
                     if (this.Start.Equals(o.Start, tolerance))
                     {

@@ -256,7 +256,7 @@ namespace Valvaren.Hrs.DomainObjects.Annotations
             var o = other as EllipseROI;
             if (o != null)
             {
-                if (base.Equals(o, tolerance))
+                if (base.Equals((Annotation)o, tolerance))
                 {
                     if (this.ShowMinMax.Equals(o.ShowMinMax))
                     {

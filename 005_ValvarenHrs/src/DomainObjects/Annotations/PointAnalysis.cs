@@ -107,7 +107,7 @@ namespace Valvaren.Hrs.DomainObjects.Annotations
             var a = other as PointAnalysis;
             // Only another PointAnalysis can match; other Annotation types with equal base fields
             // still return false.
-            if (a != null && base.Equals<Annotation>(a, tolerance))
+            if (a != null && base.Equals((Annotation)a, tolerance))
             {
                 // Point is compared with the same tolerance as the base fields.
                 return Point.Equals(a.Point, tolerance);

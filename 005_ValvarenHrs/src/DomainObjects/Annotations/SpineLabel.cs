@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Valvaren.Hrs.DomainObjects.Utility;
 
 namespace Valvaren.Hrs.DomainObjects.Annotations
 {

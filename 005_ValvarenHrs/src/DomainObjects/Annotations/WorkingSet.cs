@@ -10,7 +10,7 @@ namespace Valvaren.Hrs.DomainObjects.Annotations
     using System.Linq;
     using System.Runtime.Serialization;
     using System.Windows.Threading;
-    using Hrs.LinqTracking;
+    using TrackingEnumerable = Valvaren.Hrs.LinqTracking.TrackingEnumerable;
 
     /// <summary>
     /// This class is the annotation working set which contains all of the current w and contains all of the volumes in a given working set

@@ -74,8 +74,8 @@ namespace Valvaren.Hrs.DomainObjects.VolumeGeneration.Groups
         static bool ValidPhotometricInterpretation(IImage image)
         {
             // Only grayscale images are grouped; RGB and palette images are never accepted.
-            return PhotometricInterpretation.MonoChrome1 == image.PhotometricInterpretation ||
-                   PhotometricInterpretation.MonoChrome2 == image.PhotometricInterpretation;
+            return PhotometricInterpretation.Monochrome1 == image.PhotometricInterpretation ||
+                   PhotometricInterpretation.Monochrome2 == image.PhotometricInterpretation;
         }
 
         static bool HasValidModality(IImage image)

@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Globalization;
 using log4net;
 
-namespace Valvaren.Galvoto.Configuration
+namespace Valvaren.Hrs.Configuration
 {
     /// <summary>
     /// Implementation of "Configuration Settings Provider" for the sole use

@@ -1,0 +1,50 @@
+using System.Runtime.Serialization;
+
+namespace Valvaren.Hrs
+{
+    /// <summary>
+    /// An inclusive range of integers from Min to Max; a range whose Max is below its Min is empty
+    /// (e.g. a selection of no characters: 0 to -1).
+    /// </summary>
+    [DataContract(Name = "IntegerRange", Namespace = MetaData.HrsNamespace)]
+    public struct IntegerRange
+    {
+        public IntegerRange(int min, int max)
+            : this()
+        {
+            Min = min;
+            Max = max;
+        }
+
+        public static IntegerRange Empty()
+        {
+            return new IntegerRange(0, -1);
+        }
+
+        [DataMember(Name = "Min")]
+        public int Min { get; private set; }
+
+        [DataMember(Name = "Max")]
+        public int Max { get; private set; }
+
+        public bool IsEmpty
+        {
+            get { return Max < Min; }
+        }
+
+        public int Length
+        {
+            get { return IsEmpty ? 0 : Max - Min + 1; }
+        }
+
+        public bool Contains(int value)
+        {
+            return value >= Min && value <= Max;
+        }
+
+        public override string ToString()
+        {
+            return string.Format("[Min={0}, Max={1}]", Min, Max);
+        }
+    }
+}
