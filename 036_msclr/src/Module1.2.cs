@@ -13,14 +13,14 @@ partial class Module1
   /// passed in must come from the native heap.
   /// </summary>
   [SuppressUnmanagedCodeSecurity]
-  [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true), MethodImpl(MethodImplOptions.Unmanaged)]
+  [DllImport("msvcrt.dll", EntryPoint = "delete", CallingConvention = CallingConvention.Cdecl, SetLastError = true), MethodImpl(MethodImplOptions.Unmanaged)]
   public static extern unsafe void delete(void* p0);
 
   /// <summary>
   /// Reached when two iterators fail the same-container check in the comparison helpers.
   /// </summary>
   [SuppressUnmanagedCodeSecurity]
-  [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.Cdecl, SetLastError = true), MethodImpl(MethodImplOptions.Unmanaged)]
+  [DllImport("msvcrt.dll", EntryPoint = "_invalid_parameter_noinfo", CallingConvention = CallingConvention.Cdecl, SetLastError = true), MethodImpl(MethodImplOptions.Unmanaged)]
   public static extern void _invalid_parameter_noinfo();
 
   /// <summary>
@@ -28,7 +28,7 @@ partial class Module1
   /// stack is left unbalanced.
   /// </summary>
   [SuppressUnmanagedCodeSecurity]
-  [DllImport("", EntryPoint = "", CallingConvention = CallingConvention.StdCall, SetLastError = true), MethodImpl(MethodImplOptions.Unmanaged)]
+  [DllImport("kernel32.dll", EntryPoint = "InterlockedIncrement", CallingConvention = CallingConvention.StdCall, SetLastError = true), MethodImpl(MethodImplOptions.Unmanaged)]
   public static extern unsafe int InterlockedIncrement(int* p0);
 
   /// <summary>
