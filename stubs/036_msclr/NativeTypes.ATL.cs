@@ -49,7 +49,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 40)]
+    [StructLayout(LayoutKind.Sequential, Size = 44)]
     [NativeCppClass]
     internal unsafe struct afo
     {
@@ -73,7 +73,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 40)]
+    [StructLayout(LayoutKind.Sequential, Size = 44)]
     [NativeCppClass]
     internal unsafe struct akg
     {
@@ -133,7 +133,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 40)]
+    [StructLayout(LayoutKind.Sequential, Size = 44)]
     [NativeCppClass]
     internal unsafe struct ams
     {
@@ -853,7 +853,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 40)]
+    [StructLayout(LayoutKind.Sequential, Size = 44)]
     [NativeCppClass]
     internal unsafe struct yp
     {

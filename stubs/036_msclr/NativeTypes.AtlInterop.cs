@@ -511,7 +511,7 @@ namespace AtlInterop
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 40)]
+    [StructLayout(LayoutKind.Sequential, Size = 44)]
     [NativeCppClass]
     internal unsafe struct akg
     {
@@ -769,7 +769,7 @@ namespace AtlInterop
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 40)]
+    [StructLayout(LayoutKind.Sequential, Size = 44)]
     [NativeCppClass]
     internal unsafe struct je
     {

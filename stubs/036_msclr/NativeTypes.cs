@@ -182,7 +182,7 @@ internal unsafe struct CValvaRenMontage
     }
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 100)]
+[StructLayout(LayoutKind.Sequential, Size = 104)]
 [NativeCppClass]
 internal unsafe struct ClientCounterHost
 {
@@ -486,7 +486,7 @@ internal unsafe struct IValvaRenSalStudy
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 160)]
+[StructLayout(LayoutKind.Sequential, Size = 164)]
 [NativeCppClass]
 internal unsafe struct InvalidationHost
 {
@@ -636,7 +636,7 @@ internal unsafe struct StudyMapping
     public uint sID;
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 160)]
+[StructLayout(LayoutKind.Sequential, Size = 164)]
 [NativeCppClass]
 internal unsafe struct SyncHost
 {
@@ -731,7 +731,7 @@ internal unsafe struct alr
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 100)]
+[StructLayout(LayoutKind.Sequential, Size = 104)]
 [NativeCppClass]
 internal unsafe struct api
 {
@@ -821,9 +821,7 @@ internal unsafe struct rt
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
-[NativeCppClass]
-internal unsafe struct tagEPersistMode
+internal enum tagEPersistMode
 {
 }
 
