@@ -8,6 +8,7 @@ using System.Security;
 internal partial class Module1
 {
     internal static bool cup;
+
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern unsafe void* @new(uint p0);

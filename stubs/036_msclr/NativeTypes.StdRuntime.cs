@@ -3,7 +3,6 @@
 
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using System.Security;
 
 namespace StdRuntime
 {
@@ -264,6 +263,7 @@ namespace StdRuntime
     {
         public int msvcClient;
         public int _Ptr;
+
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 28)]
@@ -276,6 +276,7 @@ namespace StdRuntime
         {
             public int msvcClient;
             public int _Ptr;
+
         }
     }
 
@@ -289,6 +290,7 @@ namespace StdRuntime
         {
             public int msvcClient;
             public int _Ptr;
+
         }
     }
 
@@ -306,6 +308,7 @@ namespace StdRuntime
         public AtlInterop.yp* _Mylast;
         public AtlInterop.yp* _Myend;
         public int _Alval;
+
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -313,6 +316,7 @@ namespace StdRuntime
     internal unsafe struct adr
     {
         public int Unnamed;
+
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
@@ -320,6 +324,7 @@ namespace StdRuntime
     internal unsafe struct ads
     {
         public int Unnamed;
+
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -345,6 +350,7 @@ namespace StdRuntime
     internal unsafe struct ahc
     {
         public void* _Ptr;
+
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -358,6 +364,7 @@ namespace StdRuntime
     internal unsafe struct ahe
     {
         public void* _Ptr;
+
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -371,6 +378,7 @@ namespace StdRuntime
     internal unsafe struct ahg
     {
         public void* _Ptr;
+
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -378,6 +386,7 @@ namespace StdRuntime
     internal unsafe struct ahh
     {
         public void* _Ptr;
+
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -391,6 +400,7 @@ namespace StdRuntime
     internal unsafe struct ahj
     {
         public void* _Ptr;
+
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -404,6 +414,7 @@ namespace StdRuntime
     internal unsafe struct ahl
     {
         public void* _Ptr;
+
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -417,6 +428,7 @@ namespace StdRuntime
     internal unsafe struct ahn
     {
         public void* _Ptr;
+
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -641,6 +653,7 @@ namespace StdRuntime
         {
             public int msvcClient;
             public int _Ptr;
+
         }
     }
 
@@ -667,6 +680,7 @@ namespace StdRuntime
     internal unsafe struct jg
     {
         public int Unnamed;
+
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -674,6 +688,7 @@ namespace StdRuntime
     internal unsafe struct jh
     {
         public int Unnamed;
+
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 16)]
@@ -812,6 +827,7 @@ namespace StdRuntime
     internal unsafe struct rm
     {
         public void* _Ptr;
+
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -819,6 +835,7 @@ namespace StdRuntime
     internal unsafe struct rn
     {
         public void* _Ptr;
+
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]

@@ -3,7 +3,6 @@
 
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using System.Security;
 
 [StructLayout(LayoutKind.Sequential, Size = 1)]
 [NativeCppClass]
@@ -62,6 +61,7 @@ internal unsafe struct CConfigSupportHelperBase
         public uint snSysParaName;
         public uint snLanguageName;
         public uint snChartName;
+
     }
 }
 
@@ -204,6 +204,7 @@ internal unsafe struct DOMAIN_OBJECTS
     {
         public int _Resource;
         public int _Released;
+
     }
 }
 
@@ -240,6 +241,7 @@ internal unsafe struct DisplayAreaPack
 {
     public int bA;
     public int iIDOld;
+
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -248,6 +250,7 @@ internal unsafe struct DisplayProtocolHolder
 {
 }
 
+// Native enum: the members the code names, numbered in that order (the header's values are not in the repo).
 internal enum EInvalidationMode
 {
     InvalidationModeAllIterators,
@@ -627,6 +630,7 @@ internal unsafe struct StudyHandle
 internal unsafe struct StudyIdentifier
 {
     public uint sPositionKey;
+
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -634,6 +638,7 @@ internal unsafe struct StudyIdentifier
 internal unsafe struct StudyMapping
 {
     public uint sID;
+
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 164)]
@@ -821,6 +826,7 @@ internal unsafe struct rt
 {
 }
 
+// Native enum: the members the code names, numbered in that order (the header's values are not in the repo).
 internal enum tagEPersistMode
 {
 }

@@ -10,6 +10,7 @@ namespace MyNewSSM_Presentation.PresentationResource
     internal partial class Module1
     {
         internal static int cjv;
+
         [SuppressUnmanagedCodeSecurity]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         public static extern unsafe void CharUpperBuffW(char* p0, uint p1);

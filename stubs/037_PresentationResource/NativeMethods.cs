@@ -14,6 +14,7 @@ internal partial class Module1
     internal static bool diu;
     internal static _GUID dis;
     internal static _GUID IID_IValvaRenPushedStudiesPropertyPage;
+
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern unsafe int @new(uint p0);

@@ -3,8 +3,8 @@
 
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
-using System.Security;
 
+// Native enum: the members the code names, numbered in that order (the header's values are not in the repo).
 internal enum AnnotationTypeEnum
 {
 }
@@ -196,6 +196,7 @@ internal unsafe struct SValvaRenMenuInfo
 {
 }
 
+// Native enum: the members the code names, numbered in that order (the header's values are not in the repo).
 internal enum StyleTypeEnum
 {
 }
@@ -325,6 +326,7 @@ internal unsafe struct dv
 {
 }
 
+// Native enum: the members the code names, numbered in that order (the header's values are not in the repo).
 internal enum eSpChangeStatus
 {
     eSpNoChange,
@@ -364,14 +366,17 @@ internal unsafe struct tagBookmarkAttributes
 {
 }
 
+// Native enum: the members the code names, numbered in that order (the header's values are not in the repo).
 internal enum tagECustomPrintNotifications
 {
 }
 
+// Native enum: the members the code names, numbered in that order (the header's values are not in the repo).
 internal enum tagEGeneralDlgItem
 {
 }
 
+// Native enum: the members the code names, numbered in that order (the header's values are not in the repo).
 internal enum tagEValvaRenSalSessionType
 {
     eValvaRenSalSessionTypeClient,
