@@ -30,7 +30,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct abh
     {
@@ -48,7 +48,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 44)]
+    [StructLayout(LayoutKind.Sequential, Size = 48)]
     [NativeCppClass]
     internal unsafe struct afo
     {
@@ -72,7 +72,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 44)]
+    [StructLayout(LayoutKind.Sequential, Size = 48)]
     [NativeCppClass]
     internal unsafe struct akg
     {
@@ -132,7 +132,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 44)]
+    [StructLayout(LayoutKind.Sequential, Size = 48)]
     [NativeCppClass]
     internal unsafe struct ams
     {
@@ -852,7 +852,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 44)]
+    [StructLayout(LayoutKind.Sequential, Size = 48)]
     [NativeCppClass]
     internal unsafe struct yp
     {

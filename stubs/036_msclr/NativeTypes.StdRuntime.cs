@@ -263,7 +263,6 @@ namespace StdRuntime
     {
         public int msvcClient;
         public int _Ptr;
-
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 28)]
@@ -276,7 +275,6 @@ namespace StdRuntime
         {
             public int msvcClient;
             public int _Ptr;
-
         }
     }
 
@@ -290,7 +288,6 @@ namespace StdRuntime
         {
             public int msvcClient;
             public int _Ptr;
-
         }
     }
 
@@ -308,7 +305,6 @@ namespace StdRuntime
         public AtlInterop.yp* _Mylast;
         public AtlInterop.yp* _Myend;
         public int _Alval;
-
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -316,7 +312,6 @@ namespace StdRuntime
     internal unsafe struct adr
     {
         public int Unnamed;
-
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 8)]
@@ -324,7 +319,6 @@ namespace StdRuntime
     internal unsafe struct ads
     {
         public int Unnamed;
-
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -350,7 +344,6 @@ namespace StdRuntime
     internal unsafe struct ahc
     {
         public void* _Ptr;
-
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -364,7 +357,6 @@ namespace StdRuntime
     internal unsafe struct ahe
     {
         public void* _Ptr;
-
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -378,7 +370,6 @@ namespace StdRuntime
     internal unsafe struct ahg
     {
         public void* _Ptr;
-
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -386,7 +377,6 @@ namespace StdRuntime
     internal unsafe struct ahh
     {
         public void* _Ptr;
-
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -400,7 +390,6 @@ namespace StdRuntime
     internal unsafe struct ahj
     {
         public void* _Ptr;
-
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -414,7 +403,6 @@ namespace StdRuntime
     internal unsafe struct ahl
     {
         public void* _Ptr;
-
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -428,7 +416,6 @@ namespace StdRuntime
     internal unsafe struct ahn
     {
         public void* _Ptr;
-
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -653,7 +640,6 @@ namespace StdRuntime
         {
             public int msvcClient;
             public int _Ptr;
-
         }
     }
 
@@ -680,7 +666,6 @@ namespace StdRuntime
     internal unsafe struct jg
     {
         public int Unnamed;
-
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -688,7 +673,6 @@ namespace StdRuntime
     internal unsafe struct jh
     {
         public int Unnamed;
-
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 16)]
@@ -827,7 +811,6 @@ namespace StdRuntime
     internal unsafe struct rm
     {
         public void* _Ptr;
-
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -835,7 +818,6 @@ namespace StdRuntime
     internal unsafe struct rn
     {
         public void* _Ptr;
-
     }
 
     [StructLayout(LayoutKind.Sequential, Size = 1)]

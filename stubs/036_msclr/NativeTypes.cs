@@ -54,14 +54,13 @@ internal unsafe struct CAltaRenChildEventInfo
 [NativeCppClass]
 internal unsafe struct CConfigSupportHelperBase
 {
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 20)]
     [NativeCppClass]
     internal unsafe struct CLangTypeImpl
     {
         public uint snSysParaName;
         public uint snLanguageName;
         public uint snChartName;
-
     }
 }
 
@@ -182,7 +181,7 @@ internal unsafe struct CValvaRenMontage
     }
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 104)]
+[StructLayout(LayoutKind.Sequential, Size = 108)]
 [NativeCppClass]
 internal unsafe struct ClientCounterHost
 {
@@ -204,7 +203,6 @@ internal unsafe struct DOMAIN_OBJECTS
     {
         public int _Resource;
         public int _Released;
-
     }
 }
 
@@ -241,7 +239,6 @@ internal unsafe struct DisplayAreaPack
 {
     public int bA;
     public int iIDOld;
-
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -489,7 +486,7 @@ internal unsafe struct IValvaRenSalStudy
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 164)]
+[StructLayout(LayoutKind.Sequential, Size = 168)]
 [NativeCppClass]
 internal unsafe struct InvalidationHost
 {
@@ -554,7 +551,7 @@ internal unsafe struct ProtocolFamilyHolder
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 32)]
 [NativeCppClass]
 internal unsafe struct SNotificationImpl
 {
@@ -630,7 +627,6 @@ internal unsafe struct StudyHandle
 internal unsafe struct StudyIdentifier
 {
     public uint sPositionKey;
-
 }
 
 [StructLayout(LayoutKind.Sequential, Size = 1)]
@@ -638,10 +634,9 @@ internal unsafe struct StudyIdentifier
 internal unsafe struct StudyMapping
 {
     public uint sID;
-
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 164)]
+[StructLayout(LayoutKind.Sequential, Size = 168)]
 [NativeCppClass]
 internal unsafe struct SyncHost
 {
@@ -736,7 +731,7 @@ internal unsafe struct alr
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 104)]
+[StructLayout(LayoutKind.Sequential, Size = 108)]
 [NativeCppClass]
 internal unsafe struct api
 {

@@ -178,6 +178,5 @@ namespace MyNewSSM_Presentation.PresentationResource
         [SuppressUnmanagedCodeSecurity]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         public static extern unsafe int wmemcpy_s(char* p0, uint p1, char* p2, uint p3);
-
     }
 }

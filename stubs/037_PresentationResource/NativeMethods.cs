@@ -358,5 +358,4 @@ internal partial class Module1
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     public static extern unsafe byte* memmove(void* p0, void* p1, uint p2);
-
 }

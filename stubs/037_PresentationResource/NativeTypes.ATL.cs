@@ -227,7 +227,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 60)]
+    [StructLayout(LayoutKind.Sequential, Size = 68)]
     [NativeCppClass]
     internal unsafe struct jf
     {

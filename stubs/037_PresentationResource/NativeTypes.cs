@@ -9,11 +9,11 @@ internal enum AnnotationTypeEnum
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 32)]
+[StructLayout(LayoutKind.Sequential, Size = 36)]
 [NativeCppClass]
 internal unsafe struct CConfigSupportHelperBase
 {
-    [StructLayout(LayoutKind.Sequential, Size = 144)]
+    [StructLayout(LayoutKind.Sequential, Size = 40)]
     [NativeCppClass]
     internal unsafe struct CLangTypeImpl
     {
@@ -76,7 +76,7 @@ internal unsafe struct CValvaRenPrintTool
     internal unsafe struct CImageIdentityCmp
     {
     }
-    [StructLayout(LayoutKind.Sequential, Size = 1236)]
+    [StructLayout(LayoutKind.Sequential, Size = 1412)]
     [NativeCppClass]
     internal unsafe struct CModifiedImage
     {
@@ -225,7 +225,7 @@ internal unsafe struct _RTL_CRITICAL_SECTION
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 228)]
+[StructLayout(LayoutKind.Sequential, Size = 260)]
 [NativeCppClass]
 internal unsafe struct _SRenterixPBNotification
 {
@@ -242,7 +242,7 @@ internal unsafe struct _bstr_t
     }
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 304)]
+[StructLayout(LayoutKind.Sequential, Size = 344)]
 [NativeCppClass]
 internal unsafe struct cm
 {
@@ -342,7 +342,7 @@ internal unsafe struct om
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 304)]
+[StructLayout(LayoutKind.Sequential, Size = 344)]
 [NativeCppClass]
 internal unsafe struct pg
 {
@@ -388,7 +388,7 @@ internal unsafe struct tagSBookmarkLoadSavedItem
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 36)]
 [NativeCppClass]
 internal unsafe struct tagSCompressionPrefInfo
 {
