@@ -24,7 +24,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct aaw
     {
@@ -36,7 +36,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct abn
     {
@@ -48,7 +48,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 48)]
+    [StructLayout(LayoutKind.Sequential, Size = 52)]
     [NativeCppClass]
     internal unsafe struct afo
     {
@@ -72,7 +72,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 48)]
+    [StructLayout(LayoutKind.Sequential, Size = 52)]
     [NativeCppClass]
     internal unsafe struct akg
     {
@@ -132,7 +132,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 48)]
+    [StructLayout(LayoutKind.Sequential, Size = 52)]
     [NativeCppClass]
     internal unsafe struct ams
     {
@@ -840,7 +840,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct su
     {
@@ -852,7 +852,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 48)]
+    [StructLayout(LayoutKind.Sequential, Size = 52)]
     [NativeCppClass]
     internal unsafe struct yp
     {

@@ -510,7 +510,7 @@ namespace AtlInterop
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 48)]
+    [StructLayout(LayoutKind.Sequential, Size = 52)]
     [NativeCppClass]
     internal unsafe struct akg
     {
@@ -768,7 +768,7 @@ namespace AtlInterop
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 48)]
+    [StructLayout(LayoutKind.Sequential, Size = 52)]
     [NativeCppClass]
     internal unsafe struct je
     {
@@ -990,7 +990,7 @@ namespace AtlInterop
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct su
     {

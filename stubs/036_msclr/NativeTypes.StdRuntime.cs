@@ -297,7 +297,7 @@ namespace StdRuntime
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct adp
     {
@@ -469,7 +469,7 @@ namespace StdRuntime
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct aii
     {
@@ -554,19 +554,19 @@ namespace StdRuntime
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct alb
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct alc
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct ald
     {
@@ -578,13 +578,13 @@ namespace StdRuntime
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct alf
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct alg
     {
@@ -681,85 +681,85 @@ namespace StdRuntime
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct qh
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct qn
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct qp
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct qr
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct qs
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct qt
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct qu
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct qv
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct qw
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct qx
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct qy
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct qz
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct ra
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct rb
     {
@@ -794,7 +794,7 @@ namespace StdRuntime
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct rk
     {
@@ -820,31 +820,31 @@ namespace StdRuntime
         public void* _Ptr;
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct ro
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct rp
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct rq
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct rr
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct rs
     {
@@ -1076,7 +1076,7 @@ namespace StdRuntime
         }
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct sx
     {

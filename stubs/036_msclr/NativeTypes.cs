@@ -4,13 +4,13 @@
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct AnchorApplicabilityHolder
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct BookmarkHolder
 {
@@ -181,7 +181,7 @@ internal unsafe struct CValvaRenMontage
     }
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 108)]
+[StructLayout(LayoutKind.Sequential, Size = 112)]
 [NativeCppClass]
 internal unsafe struct ClientCounterHost
 {
@@ -241,7 +241,7 @@ internal unsafe struct DisplayAreaPack
     public int iIDOld;
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct DisplayProtocolHolder
 {
@@ -259,19 +259,19 @@ internal unsafe struct ElementBase
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct EnumXHolder
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct ExplicitObjectHolder
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct FamilyInfoHolder
 {
@@ -486,7 +486,7 @@ internal unsafe struct IValvaRenSalStudy
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 168)]
+[StructLayout(LayoutKind.Sequential, Size = 172)]
 [NativeCppClass]
 internal unsafe struct InvalidationHost
 {
@@ -515,19 +515,19 @@ internal unsafe struct NativeCounterTv
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct NativeHandle
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct ObjectRefHolder
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct OwnedPointer
 {
@@ -539,13 +539,13 @@ internal unsafe struct OwnedStudyArray
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct OwnerHandle
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct ProtocolFamilyHolder
 {
@@ -563,13 +563,13 @@ internal unsafe struct SValvaRenStudyIdentifierTAG
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct SalStudyHolder
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct SalUserHolder
 {
@@ -586,13 +586,13 @@ internal unsafe struct SelectionHelper
     }
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct ServerHolder
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct ServerLinkHolder
 {
@@ -616,7 +616,7 @@ internal unsafe struct StudyArray
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct StudyHandle
 {
@@ -636,7 +636,7 @@ internal unsafe struct StudyMapping
     public uint sID;
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 168)]
+[StructLayout(LayoutKind.Sequential, Size = 172)]
 [NativeCppClass]
 internal unsafe struct SyncHost
 {
@@ -666,7 +666,7 @@ internal unsafe struct _SRenterixDPViewportPositionTAG
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct _bstr_t
 {
@@ -731,7 +731,7 @@ internal unsafe struct alr
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 108)]
+[StructLayout(LayoutKind.Sequential, Size = 112)]
 [NativeCppClass]
 internal unsafe struct api
 {

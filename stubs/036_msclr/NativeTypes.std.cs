@@ -42,7 +42,7 @@ namespace std
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct ace
     {
@@ -170,13 +170,13 @@ namespace std
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct aov
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct aow
     {
@@ -237,13 +237,13 @@ namespace std
         }
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct apl
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct apm
     {
@@ -255,7 +255,7 @@ namespace std
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct apo
     {
@@ -386,7 +386,7 @@ namespace std
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct rd
     {
@@ -409,13 +409,13 @@ namespace std
         }
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct rf
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct ro
     {

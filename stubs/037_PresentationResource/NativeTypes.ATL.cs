@@ -12,7 +12,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct CComBSTR
     {
@@ -95,25 +95,25 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct ct
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct cv
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct cw
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct cx
     {
@@ -173,7 +173,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct hb
     {
@@ -185,60 +185,60 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct ie
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct ij
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct ik
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct im
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct io
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct ip
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct iy
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 68)]
+    [StructLayout(LayoutKind.Sequential, Size = 76)]
     [NativeCppClass]
     internal unsafe struct jf
     {
-        [StructLayout(LayoutKind.Sequential, Size = 1)]
+        [StructLayout(LayoutKind.Sequential, Size = 4)]
         [NativeCppClass]
         internal unsafe struct jg
         {
         }
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct jj
     {
@@ -268,55 +268,55 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct oc
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct oj
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct ok
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct sg
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct sj
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct sk
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct ss
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct su
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct ts
     {
@@ -340,13 +340,13 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct uu
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct vf
     {
@@ -358,7 +358,7 @@ namespace ATL
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct vx
     {

@@ -9,11 +9,11 @@ internal enum AnnotationTypeEnum
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 36)]
+[StructLayout(LayoutKind.Sequential, Size = 40)]
 [NativeCppClass]
 internal unsafe struct CConfigSupportHelperBase
 {
-    [StructLayout(LayoutKind.Sequential, Size = 40)]
+    [StructLayout(LayoutKind.Sequential, Size = 60)]
     [NativeCppClass]
     internal unsafe struct CLangTypeImpl
     {
@@ -76,7 +76,7 @@ internal unsafe struct CValvaRenPrintTool
     internal unsafe struct CImageIdentityCmp
     {
     }
-    [StructLayout(LayoutKind.Sequential, Size = 1412)]
+    [StructLayout(LayoutKind.Sequential, Size = 1588)]
     [NativeCppClass]
     internal unsafe struct CModifiedImage
     {
@@ -225,13 +225,13 @@ internal unsafe struct _RTL_CRITICAL_SECTION
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 260)]
+[StructLayout(LayoutKind.Sequential, Size = 292)]
 [NativeCppClass]
 internal unsafe struct _SRenterixPBNotification
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct _bstr_t
 {
@@ -242,7 +242,7 @@ internal unsafe struct _bstr_t
     }
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 344)]
+[StructLayout(LayoutKind.Sequential, Size = 384)]
 [NativeCppClass]
 internal unsafe struct cm
 {
@@ -254,73 +254,73 @@ internal unsafe struct co
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct cu
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct cy
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct da
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct dk
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct dm
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct dn
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct dp
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct dr
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct ds
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct dt
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct du
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct dv
 {
@@ -336,13 +336,13 @@ internal enum eSpChangeStatus
     eSpChangeUndefined,
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 4)]
 [NativeCppClass]
 internal unsafe struct om
 {
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 344)]
+[StructLayout(LayoutKind.Sequential, Size = 384)]
 [NativeCppClass]
 internal unsafe struct pg
 {

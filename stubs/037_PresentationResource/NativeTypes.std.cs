@@ -60,7 +60,7 @@ namespace std
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct rw
     {
@@ -84,7 +84,7 @@ namespace std
     {
     }
 
-    [StructLayout(LayoutKind.Sequential, Size = 1)]
+    [StructLayout(LayoutKind.Sequential, Size = 4)]
     [NativeCppClass]
     internal unsafe struct wy
     {
