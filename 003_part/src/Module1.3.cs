@@ -930,9 +930,9 @@ internal partial class Module1
 
 	/// <summary>
 	/// Every flag update happens under the critical section at offset 4. Mode 0 clears both flags,
-	/// at 97 and 98. The counted-properties mode sets 97 only when the int at 92 differs from the
+	/// at 97 and 98. eIM_OnlyToolBar sets 97 only when the int at 92 differs from the
 	/// int at iIt. Any other mode clears 97 and leaves 98 as it was. iIt is read only in the
-	/// counted mode.
+	/// eIM_OnlyToolBar mode.
 	/// </summary>
 	internal unsafe static void fgc(vl* self, EInvalidationMode ieMode, void* iIt)
 	{
@@ -943,7 +943,7 @@ internal partial class Module1
 			*(sbyte*)((nint)self + 98) = 0;
 			*(sbyte*)((nint)self + 97) = 0;
 		}
-		else if (ieMode == EInvalidationMode.eInvalCountedPropertiesOnly)
+		else if (ieMode == EInvalidationMode.eIM_OnlyToolBar)
 		{
 			*(sbyte*)((nint)self + 97) = (*(int*)((nint)self + 92) != *(int*)iIt) ? (sbyte)1 : (sbyte)0;
 		}
