@@ -42,6 +42,30 @@ namespace Valvaren.Hrs
             return value >= Min && value <= Max;
         }
 
+        /// <summary>
+        /// The range holding the one value given.
+        /// </summary>
+        public static IntegerRange Val(int value)
+        {
+            return new IntegerRange(value, value);
+        }
+
+        /// <summary>
+        /// The smallest range holding both ranges; an empty range adds nothing.
+        /// </summary>
+        public IntegerRange Or(IntegerRange other)
+        {
+            if (other.IsEmpty)
+            {
+                return this;
+            }
+            if (IsEmpty)
+            {
+                return other;
+            }
+            return new IntegerRange(System.Math.Min(Min, other.Min), System.Math.Max(Max, other.Max));
+        }
+
         public override string ToString()
         {
             return string.Format("[Min={0}, Max={1}]", Min, Max);

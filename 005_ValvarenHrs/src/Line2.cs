@@ -61,6 +61,14 @@ namespace Valvaren.Hrs
         }
 
         /// <summary>
+        /// Distance to the nearest point of the segment (isFinite) or of the infinite line.
+        /// </summary>
+        public double ShortestDistanceToPoint(Vector2 point, bool isFinite)
+        {
+            return ClosestPointOnLineToPoint(point, isFinite).Distance(point);
+        }
+
+        /// <summary>
         /// Intersection of two segments; false when they are parallel or do not meet.
         /// </summary>
         public static bool TryGetIntersectionPointOfTwoLines(Line2 first, Line2 second, out Vector2 intersection)

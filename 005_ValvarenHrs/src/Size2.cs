@@ -131,6 +131,14 @@ namespace Valvaren.Hrs
 			return (Width.IsEqual(other.Width, tolerance) && Height.IsEqual(other.Height, tolerance));
 		}
 
+		/// <summary>
+		/// The same width and height as a WPF size.
+		/// </summary>
+		public static implicit operator System.Windows.Size(Size2 size)
+		{
+			return new System.Windows.Size(size.Width, size.Height);
+		}
+
 		public static bool operator !=(Size2 lhs, Size2 rhs)
 		{
 			return (lhs._width != rhs._width) || (lhs._height != rhs._height);

@@ -25,6 +25,27 @@ namespace Ok.Rendering
     }
 
     /// <summary>
+    /// The voxels of the stack's first zDimension 16-bit images whose value is above threshold;
+    /// the volume has the images' width and height and zDimension slices.
+    /// </summary>
+    public unsafe BitVolume(ImageStack imageStack, int zDimension, int threshold)
+      : this(NewTree(imageStack[0].Image.Width, imageStack[0].Image.Height, zDimension, false))
+    {
+      int depth = Math.Min(zDimension, imageStack.NumberOfImages);
+      for (int z = 0; z < depth; ++z)
+      {
+        RasterImage image = imageStack[z].Image;
+        for (int y = 0; y < Math.Min(Height, image.Height); ++y)
+        {
+          ushort* row = (ushort*)image.GetPixelAddress(0, y);
+          for (int x = 0; x < Math.Min(Width, image.Width); ++x)
+            if (row[x] > threshold)
+              Set(x, y, z);
+        }
+      }
+    }
+
+    /// <summary>
     /// Deserialization: the dimensions and the bits, x fastest.
     /// </summary>
     protected unsafe BitVolume(SerializationInfo info, StreamingContext context)

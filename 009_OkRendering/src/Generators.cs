@@ -23,17 +23,30 @@ namespace Ok.Rendering
     }
 
     /// <summary>
+    /// A generator whose volumes, without a domain, have the size of the given bounds.
+    /// </summary>
+    public ExtrudedShapeBitTreeGenerator(Bounds3 volumeBounds)
+      : this()
+    {
+      if (volumeBounds == null) throw new ArgumentNullException("volumeBounds");
+      m_volumeBounds = volumeBounds;
+    }
+
+    private readonly Bounds3 m_volumeBounds;
+
+    /// <summary>
     /// Extrudes the bitmap's non-zero pixels along Z through the segmentation volume: each pixel
     /// maps through bitmapToSegmentation to an (x, y) column. The volume has the domain's size
-    /// (the bitmap's, one slice deep, without a domain) and keeps only voxels inside the domain.
+    /// (without a domain, the generator's bounds, or else the bitmap's, one slice deep) and keeps
+    /// only voxels inside the domain.
     /// </summary>
     public BitVolume GenerateBitTreeFromBitmap(RasterImage bitmap, Matrix44 bitmapToSegmentation, BitVolume domain)
     {
       if (bitmap == null) throw new ArgumentNullException("bitmap");
       if (bitmapToSegmentation == null) throw new ArgumentNullException("bitmapToSegmentation");
-      int width = domain == null ? bitmap.Width : domain.Width;
-      int height = domain == null ? bitmap.Height : domain.Height;
-      int depth = domain == null ? 1 : domain.Depth;
+      int width = domain != null ? domain.Width : m_volumeBounds != null ? (int)m_volumeBounds.Dimensions.X : bitmap.Width;
+      int height = domain != null ? domain.Height : m_volumeBounds != null ? (int)m_volumeBounds.Dimensions.Y : bitmap.Height;
+      int depth = domain != null ? domain.Depth : m_volumeBounds != null ? (int)m_volumeBounds.Dimensions.Z : 1;
       BitVolume extruded = new BitVolume(width, height, depth, false);
       for (int y = 0; y < bitmap.Height; ++y)
         for (int x = 0; x < bitmap.Width; ++x)

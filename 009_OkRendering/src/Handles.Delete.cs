@@ -130,6 +130,15 @@ namespace Ok.Rendering
       _aborter.op_Assign(VxrHeap.New<VxrAborter>());
     }
 
+    /// <summary>
+    /// An aborter that counts as aborted once the time limit, in milliseconds from now, has passed.
+    /// </summary>
+    public unsafe Aborter(long timeLimitMilliseconds)
+      : this()
+    {
+      _aborter.op_MemberSelection()->deadlineTicks = DateTime.UtcNow.Ticks + timeLimitMilliseconds * TimeSpan.TicksPerMillisecond;
+    }
+
     internal unsafe VxrAborter* UnmanagedAborter
     {
       get { return _aborter.op_MemberSelection(); }

@@ -13,6 +13,11 @@ namespace Valvaren.Hrs.Logging
         void Pop(long elapsedTicks);
 
         void Add(PerformanceEvent eventToAdd);
+
+        /// <summary>
+        /// Records the end of one frame of the update cycle (for the frame rate log).
+        /// </summary>
+        void LogCurrentFrameDuration();
     }
 
     /// <summary>

@@ -109,6 +109,22 @@ namespace Ok.Analysis.Segmentation
         /// segmentation starts, after once the mask is made.
         /// </summary>
         /// <returns>A boxed <see cref="OutputDetails{BitVolume}"/>.</returns>
+        /// <summary>
+        /// Memory, in megabytes, that bone segmentation of the stack takes: the stack's voxels as
+        /// 16-bit working values plus one bit a voxel for each of the body and bone masks.
+        /// </summary>
+        public static unsafe long PredictMemoryUsageForDataSet(ImageStack imageStack, double rescaleSlope, double rescaleIntercept, AnatomicalRegion anatomicalRegion, int threadCount)
+        {
+            if (imageStack == null) throw new ArgumentNullException("imageStack");
+            Conversions.VyAnatRegionFromAnatomicalRegion(anatomicalRegion);
+            VyImageStack* stack = imageStack.UnmanagedImageStack;
+            long depth = (long)Math.Floor(stack->zPositions[stack->count - 1]) + 1;
+            long voxels = (long)stack->images[0]->width * stack->images[0]->height * depth;
+            long bytes = voxels * 2 + voxels / 4;
+            const long megabyte = 1024L * 1024L;
+            return (bytes + megabyte - 1) / megabyte;
+        }
+
         public static ValueType SegmentBone(ImageStack imageStack, Bounds3 renderImageStackBounds, double rescaleSlope, double rescaleIntercept, AnatomicalRegion anatomicalRegion, BitVolume bodyDomain, int threadCount, Aborter aborter, Action before, Action after)
         {
             Conversions.VyAnatRegionFromAnatomicalRegion(anatomicalRegion);

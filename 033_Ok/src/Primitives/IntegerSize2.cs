@@ -44,6 +44,9 @@ namespace Ok.Primitives
         ///     Gets or sets the height.
         /// </summary>
         public int Height { get { return _height; } set { if (value < 0) throw new ArgumentException("IntegerSize2: Invalid Height=" + value); _height = value; } }
+
+        /// <summary>The larger of width and height.</summary>
+        public int Maximum { get { return Math.Max(_width, _height); } }
         /// <summary>
         ///     Gets a value indicating whether the instance is empty.
         /// </summary>

@@ -24,6 +24,14 @@ namespace Ok.Primitives
         /// <summary>Gets the z-coordinate.</summary>
         public double Z { get { return _z; } }
 
+        /// <summary>
+        /// The cross product this × vector.
+        /// </summary>
+        public Vector3 CrossProduct(Vector3 vector)
+        {
+            return new Vector3(Y * vector.Z - Z * vector.Y, Z * vector.X - X * vector.Z, X * vector.Y - Y * vector.X);
+        }
+
         public bool Equals(Vector3 other)
         {
             return _x == other._x && _y == other._y && _z == other._z;

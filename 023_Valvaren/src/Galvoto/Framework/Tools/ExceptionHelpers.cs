@@ -11,7 +11,7 @@ namespace Valvaren.Hrs.Framework.Tools
         /// <summary>
         /// Determines if an exception is a "critical" exception (OutOfMemory, StackOverflow, or ThreadAbort)
         /// </summary>
-        public static bool IsCritical(Exception exception)
+        public static bool IsCritical(this Exception exception)
         {
             bool isCritical = false;
             // StackOverflowException generally cannot be caught in .NET, so that case rarely comes

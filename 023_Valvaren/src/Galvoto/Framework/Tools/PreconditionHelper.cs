@@ -17,7 +17,7 @@ namespace Valvaren.Hrs.Framework.Tools
         /// <param name="argument">Argument to check</param>
         /// <param name="argumentName">Name of argument to check</param>
         /// <returns>Given argument</returns>
-        public static T CheckNotNull<T>(T argument, string argumentName) where T : class
+        public static T CheckNotNull<T>(this T argument, string argumentName) where T : class
         {
             if (argument == null)
             {
@@ -30,13 +30,13 @@ namespace Valvaren.Hrs.Framework.Tools
         /// <summary>
         /// The cast back cannot fail, because the IEnumerable overload returns the same instance.
         /// </summary>
-        public static ImmutableCollection<T> CheckNotNullAndNoNullElements<T>(ImmutableCollection<T> argument, string argumentName) where T : class
+        public static ImmutableCollection<T> CheckNotNullAndNoNullElements<T>(this ImmutableCollection<T> argument, string argumentName) where T : class
         {
             IEnumerable<T> argumentAsColl = argument;
             return (ImmutableCollection<T>)CheckNotNullAndNoNullElements(argumentAsColl, argumentName);
         }
 
-        public static IEnumerable<T> CheckNotNullAndNoNullElements<T>(IEnumerable<T> argument, string argumentName) where T : class
+        public static IEnumerable<T> CheckNotNullAndNoNullElements<T>(this IEnumerable<T> argument, string argumentName) where T : class
         {
             CheckNotNull(argument, argumentName);
 

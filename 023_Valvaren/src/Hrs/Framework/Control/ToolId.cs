@@ -28,6 +28,13 @@ namespace Valvaren.Hrs.Framework.Control {
     }
     #endregion
 
+    /// <summary>
+    /// Ids order by their strings, compared ordinally.
+    /// </summary>
+    public int CompareTo(ToolId other) {
+      return string.CompareOrdinal(Id, ReferenceEquals(other, null) ? null : other.Id);
+    }
+
     #region IExtensibleDataObject Members
     public override ExtensionDataObject ExtensionData {
       get { return _extensionDataObject; }

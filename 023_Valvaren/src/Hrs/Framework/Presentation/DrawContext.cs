@@ -622,6 +622,13 @@ namespace Valvaren.Hrs.Framework.Presentation
 		{
 		}
 
+		/// <summary>
+		/// A context at the standard 96 dots per inch, for drawing that measures no text.
+		/// </summary>
+		public DrawContext(IntPtr bitmapScan0, Int32 width, Int32 height, Int32 stride, System.Drawing.Imaging.PixelFormat pixelFormat) : this(bitmapScan0, width, height, stride, pixelFormat, 96.0 / 25.4)
+		{
+		}
+
 		public DrawContext(IntPtr bitmapScan0, Int32 width, Int32 height, Int32 stride, System.Drawing.Imaging.PixelFormat pixelFormat, double pixelsPerMM, SmoothingMode smoothingMode)
 		{
 			_pixelsPerMM = pixelsPerMM;

@@ -214,6 +214,20 @@ namespace Valvaren.Hrs.Framework.Presentation
 			FillBitmap(bitmap.BackBuffer, bitmap.PixelHeight * bitmap.PixelWidth, color);
 		}
 
+		/// <summary>
+		/// Fills pixelCount premultiplied 32-bit BGRA pixels at buffer with the color.
+		/// </summary>
+		public static unsafe void FillBitmap(IntPtr buffer, int pixelCount, Color color)
+		{
+			int alpha = color.A;
+			int value = (alpha << 24) | ((color.R * alpha / 255) << 16) | ((color.G * alpha / 255) << 8) | (color.B * alpha / 255);
+			int* pixels = (int*)buffer;
+			for (int i = 0; i < pixelCount; ++i)
+			{
+				pixels[i] = value;
+			}
+		}
+
 
 		#endregion
 

@@ -14,7 +14,7 @@ namespace Valvaren.Hrs.Framework.Services
     /// session a derived class supplies (QueryServiceMethod), wrapped in that class's own error
     /// handling (HandleServiceCall).
     /// </summary>
-    internal abstract class DecoratedVolumeServiceSessionProxy : IVolumeServiceClient
+    internal abstract class DecoratedVolumeServiceSessionProxy : IVolumeServiceSessionClient
     {
         /// <summary>
         /// Runs an action on the session the call is meant for.
@@ -200,6 +200,28 @@ namespace Valvaren.Hrs.Framework.Services
             ResourcesStatus result = default(ResourcesStatus);
             HandleServiceCall(() => QueryServiceMethod(service => result = service.ResourcesAvailableForVolume()));
             return result;
+        }
+
+        public virtual void Connect()
+        {
+            HandleServiceCall(() => QueryServiceMethod(service => service.Connect()));
+        }
+
+        public virtual void ConfigureLogging(TraceMode traceMode)
+        {
+            HandleServiceCall(() => QueryServiceMethod(service => service.ConfigureLogging(traceMode)));
+        }
+
+        public virtual bool HasBackgroundWork()
+        {
+            bool result = default(bool);
+            HandleServiceCall(() => QueryServiceMethod(service => result = service.HasBackgroundWork()));
+            return result;
+        }
+
+        public virtual void Shutdown()
+        {
+            HandleServiceCall(() => QueryServiceMethod(service => service.Shutdown()));
         }
     }
 }

@@ -78,7 +78,7 @@ namespace Valvaren.Hrs.Framework.Services
 
         private void InvokeShutdown()
         {
-            this.RaiseEvent<EventArgs>(Shutdown, EventArgs.Empty);
+            Shutdown.RaiseEvent(this, EventArgs.Empty);
         }
 
         private void Dispose(bool disposing)

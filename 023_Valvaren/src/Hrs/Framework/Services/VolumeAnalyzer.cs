@@ -12,6 +12,8 @@ using System.Globalization;
 
 namespace Valvaren.Hrs.Framework.Services
 {
+  using Bounds3 = Ok.Primitives.Bounds3;
+
   /// <summary>
   /// Volume analysis services.
   /// </summary>
@@ -123,7 +125,7 @@ namespace Valvaren.Hrs.Framework.Services
         // segmentation throws or is aborted.
         using (reservation)
         {
-          boneVolume = BoneSegmentation.SegmentBone(
+          boneVolume = (OutputDetails<BitVolume>?)BoneSegmentation.SegmentBone(
             _inputs.ImageStack,
             _inputs.RenderImageStackBounds,
             _inputs.RescaleSlopeAndIntercept.Slope,
@@ -179,7 +181,7 @@ namespace Valvaren.Hrs.Framework.Services
         OutputDetails<BitVolume>? bodyVolume = null;
         using (reservation)
         {
-          bodyVolume = BodySegmentation.SegmentBody(
+          bodyVolume = (OutputDetails<BitVolume>?)BodySegmentation.SegmentBody(
             _inputs.ImageStack,
             _inputs.RenderImageStackBounds,
             _inputs.RescaleSlopeAndIntercept.Slope,

@@ -8,6 +8,8 @@ using Ok.Primitives;
 
 namespace Valvaren.Hrs.Framework.Services
 {
+    using Bounds3 = Ok.Primitives.Bounds3;
+
     /// <summary>
     /// Equals and GetHashCode cover every input except SegmentationThreadCount. Inputs that differ
     /// only in thread count compare equal and hash alike.

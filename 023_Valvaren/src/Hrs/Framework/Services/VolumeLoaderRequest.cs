@@ -98,7 +98,7 @@ namespace Valvaren.Hrs.Framework.Services
         private void OnInputChanged(object sender, PropertyChangedEventArgs args)
         {
             // An empty property name tells listeners that every property may have changed.
-            this.RaiseEvent(PropertyChanged, new PropertyChangedEventArgs(String.Empty));
+            PropertyChanged.RaiseEvent(this, new PropertyChangedEventArgs(String.Empty));
         }
     }
 }

@@ -60,7 +60,7 @@ namespace Valvaren.Hrs.Framework.Services
                     if (!analyzerInputs.Equals(_bodyDomainAnalyzerInputs))
                     {
                         StopBodyAnalysis();
-                        _state.Invalidate(Domain.NotBody);
+                        _state.Invalidate(new[] { Domain.NotBody });
                     }
                     // Body analysis also runs when only Bone was requested.
                     if (_analysisDomains.Contains(Domain.NotBody) || _analysisDomains.Contains(Domain.Bone))
@@ -72,7 +72,7 @@ namespace Valvaren.Hrs.Framework.Services
                     if (!analyzerInputs.Equals(_boneDomainAnalyzerInputs))
                     {
                         StopBoneAnalysis();
-                        _state.Invalidate(Domain.Bone);
+                        _state.Invalidate(new[] { Domain.Bone });
                     }
                     if (_analysisDomains.Contains(Domain.Bone))
                     {
@@ -191,7 +191,7 @@ namespace Valvaren.Hrs.Framework.Services
                         OkConversion.ToOkVector3(image.Position),
                         Math.Min(image.PixelSize.Width, image.PixelSize.Height),
                         OkConversion.ToOkModality(volumeInformation.Modality), 65535,
-                        new GrayscalePixelFormat(2),
+                        new GrayscalePixelFormat(2, false),
                         image.PixelBuffer.Pixels);
                 ImageRecord imageRecord = new ImageRecord(img, image.LocationAlongNormal);
                 imagesForReconstruction.Add(imageRecord);

@@ -10,6 +10,18 @@ namespace Valvaren.Hrs.Framework.Services {
 	/// </summary>
 	public static class VolumeServiceHelpers {
 		/// <summary>
+		///   True for single-channel 16-bit greyscale pixel data, signed or unsigned: the only kind
+		///   a volume is built from.
+		/// </summary>
+		public static bool Is16BitSignedOrUnsignedGrayscaleData(this Valvaren.Hrs.Services.Client.Image image) {
+			if (image == null) {
+				throw new ArgumentNullException("image");
+			}
+			var pixelBuffer = image.PixelBuffer;
+			return pixelBuffer != null && !pixelBuffer.IsColour && pixelBuffer.NumberOfChannels == 1 && pixelBuffer.BytesPerChannel == 2;
+		}
+
+		/// <summary>
 		///   Binding for inter-process messaging via net.pipe.
 		/// </summary>
 		public static NetNamedPipeBinding LocalBinding {

@@ -5,6 +5,8 @@ using Ok.Rendering;
 
 namespace Valvaren.Hrs.Framework.Services.Cache
 {
+    using Bounds3 = Ok.Primitives.Bounds3;
+
     /// <summary>
     /// Cached reduced-resolution copy of a mask fitted to the image stack bounds.
     /// </summary>

@@ -10,6 +10,8 @@ using Ok.Rendering;
 
 namespace Valvaren.Hrs.Framework.Services.Cache
 {
+    using Bounds3 = Ok.Primitives.Bounds3;
+
     public partial class ComputedUserSculptAction : ComputedStateBase<ComputedStateInputTuple<UserSculptAction, Bounds3, Matrix44>, BitVolume>
     {
         #region static constructor
@@ -20,7 +22,7 @@ namespace Valvaren.Hrs.Framework.Services.Cache
         static ComputedUserSculptAction()
         {
             Initializer.Initialize();
-            ComputedStateCache.Instance.RegisterType(typeof(ComputedUserSculptAction), maxDiskSpaceGB: Int64.MaxValue);
+            ComputedStateCache.Instance.RegisterType(typeof(ComputedUserSculptAction), ComputedStateCache.DefaultMaxCacheCount, Int64.MaxValue);
         }
 
         #endregion
@@ -60,12 +62,12 @@ namespace Valvaren.Hrs.Framework.Services.Cache
         /// </summary>
         private static BitVolume AsBitVolume(UserSculptAction sculptAction, Bounds3 imageStackBounds, Matrix44 patientToVolume)
         {
-            var volumeCalibratedSculptPoints = sculptAction.PatientSpacePoints.Select(p => patientToVolume.Transform(p)).ToList();
+            var volumeCalibratedSculptPoints = sculptAction.ShapeInPatient.Select(p => patientToVolume.Transform(p)).ToList();
             Matrix44 volumeToMaskSpaceTransform;
             Size maskSize;
             GetVolumeToMaskSpaceTransformAndMaskSize(volumeCalibratedSculptPoints,
-                                                     patientToVolume.Transform33(sculptAction.UpDirectionInPatientSpace).Normalize(),
-                                                     patientToVolume.Transform33(sculptAction.LookDirectionInPatientSpace).Normalize(),
+                                                     patientToVolume.Transform33(sculptAction.UpDirectionInPatient).Normalize(),
+                                                     patientToVolume.Transform33(sculptAction.LookDirectionInPatient).Normalize(),
                                                      out volumeToMaskSpaceTransform, out maskSize);
 
             // A degenerate polygon, such as collinear points or a zero-area outline, gives an
@@ -78,7 +80,7 @@ namespace Valvaren.Hrs.Framework.Services.Cache
             var maskSpacePoints = volumeCalibratedSculptPoints.Select(p => (Vector2)volumeToMaskSpaceTransform.Transform(p));
             using (var extrusionMask = CreateExtrusionMask(maskSpacePoints, maskSize))
             {
-                return CreateExtrudedBitVolume(extrusionMask, volumeToMaskSpaceTransform, imageStackBounds, sculptAction.SculptInsideShape);
+                return CreateExtrudedBitVolume(extrusionMask, volumeToMaskSpaceTransform, imageStackBounds, sculptAction.SculptInside);
             }
         }
 

@@ -7,6 +7,8 @@ using Ok.Rendering;
 
 namespace Valvaren.Hrs.Framework.Services.Cache
 {
+    using Bounds3 = Ok.Primitives.Bounds3;
+
     /// <summary>
     /// Union of every sculpt action's mask. Each action's mask is cached separately, and so are
     /// unions of sub-collections.
@@ -17,7 +19,7 @@ namespace Valvaren.Hrs.Framework.Services.Cache
 
         static ComputedUserSculptDomain()
         {
-            ComputedStateCache.Instance.RegisterType(typeof(ComputedUserSculptDomain), maxDiskSpaceGB: Int64.MaxValue);
+            ComputedStateCache.Instance.RegisterType(typeof(ComputedUserSculptDomain), ComputedStateCache.DefaultMaxCacheCount, Int64.MaxValue);
         }
 
         #endregion
