@@ -1,4 +1,6 @@
 using System;
+using Valvaren.Hrs.ImagePresentation.UIImpl;
+using Valvaren.Hrs.ImagePresentation.Wrappers;
 using System.Collections.Generic;
 using Valvaren.Hrs;
 using Valvaren.Hrs.DomainObjects;

@@ -1,3 +1,4 @@
+using Valvaren.Hrs.ImagePresentation.UIImpl;
 /// <summary>
 /// Mutable min, max and step for a slider-style value; nothing checks that min is at most max or
 /// that the step is positive.
