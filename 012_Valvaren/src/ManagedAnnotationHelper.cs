@@ -10,6 +10,7 @@ using System.Windows.Media;
 using System.Windows.Threading;
 using Valvaren.Hrs;
 using Valvaren.Hrs.CliUtils;
+using Valvaren.Hrs.Configuration;
 using Valvaren.Hrs.DomainObjects.Annotations;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.Input;
