@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Valvaren.Hrs;
 using Xunit;
 
@@ -40,6 +42,17 @@ namespace Tests.Hrs005
             Assert.True(inside.HasValue);
             Assert.Equal(4, inside.Value.Length, 9);
             Assert.Null(square.Intersection(new Line2(new Vector2(-2, 6), new Vector2(6, 6))));
+        }
+
+        [Fact]
+        public void AVolumesBoundsCutByAPlaneGiveTheCutsCorners()
+        {
+            var volume = new Bounds3(0, 0, 0, 4, 4, 4);
+            IEnumerable<Vector3> corners;
+            Assert.True(volume.TryGetIntersectionWithPlane(new Plane(new Vector3(0, 0, 2), new Vector3(1, 1, 1)), out corners));
+            var cut = corners.ToList();
+            Assert.Equal(4, cut.Count);
+            Assert.All(cut, corner => Assert.Equal(1, corner.Z, 9));
         }
     }
 }
