@@ -598,6 +598,15 @@ internal static partial class NativeMethods
   internal static extern unsafe CStringData* AddRefStringData(int p0);
   [SuppressUnmanagedCodeSecurity]
   [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+  internal static extern unsafe void ClearZoomPanState(CValvaRenZoomPanTool* p0);
+  [SuppressUnmanagedCodeSecurity]
+  [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+  internal static extern unsafe void FireVolumeNotify(CValvaRenZoomPanTool* p0, bool p1);
+  [SuppressUnmanagedCodeSecurity]
+  [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+  internal static extern unsafe void FireZoomNotify(CValvaRenZoomPanTool* p0);
+  [SuppressUnmanagedCodeSecurity]
+  [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
   internal static extern void ReleaseBstrData(uint p0);
   [SuppressUnmanagedCodeSecurity]
   [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
