@@ -8,6 +8,10 @@ namespace Valvaren.Hrs.Framework.Control
 	{
 		None,
 		MouseDrag,
+		/// <summary>A drag with the secondary (right) mouse button.</summary>
+		SecondaryDrag,
+		/// <summary>A drag with the tertiary (middle) mouse button.</summary>
+		TertiaryDrag,
 		MouseDragWithTolerance,
 		MouseBoundedDraggableObject,
 		MouseClick,
