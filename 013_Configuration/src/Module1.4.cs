@@ -806,7 +806,7 @@ partial class Module1
 		{
 			SysFreeString(existing);
 		}
-		*(int*)((nint)target + 8) = SysAllocString(*(int*)((nint)src + 8));
+		*(int*)((nint)target + 8) = (int)SysAllocString((char*)*(int*)((nint)src + 8));
 		*(int*)((nint)target + 12) = *(int*)((nint)src + 12);
 		*(int*)((nint)target + 16) = *(int*)((nint)src + 16);
 		return target;
