@@ -284,11 +284,11 @@ internal unsafe partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     internal static extern unsafe uint HeapSize(int p0, uint p1, void* p2);
 
-    internal static int IID_IMcKDVStudyListDialogController;
+    internal static _GUID IID_IMcKDVStudyListDialogController;
 
-    internal static int IID_IValvaRenAssignStudyPrefPage;
+    internal static _GUID IID_IValvaRenAssignStudyPrefPage;
 
-    internal static int IID_IValvaRenConfirmationPrefPage;
+    internal static _GUID IID_IValvaRenConfirmationPrefPage;
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -412,17 +412,17 @@ internal unsafe partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     internal static extern unsafe void free(int p0);
 
-    internal static int fsw;
+    internal static _GUID fsw;
 
     internal static int ggu;
 
     internal static int ggv;
 
-    internal static int gmg;
+    internal static _GUID gmg;
 
     internal static int grw;
 
-    internal static int gvp;
+    internal static _GUID gvp;
 
     internal static int hef;
 
@@ -913,7 +913,7 @@ namespace Valvaren.Hrs.UILogic.CImagingExamApp
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         internal static extern unsafe void CoTaskMemFree(void* p0);
 
-        internal static int IID_IValvaRenStudyListPropertyPage;
+        internal static _GUID IID_IValvaRenStudyListPropertyPage;
 
         [SuppressUnmanagedCodeSecurity]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -959,7 +959,7 @@ namespace Valvaren.Hrs.UILogic.CImagingExamApp
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         internal static extern unsafe int iswspace(char p0);
 
-        internal static int jjo;
+        internal static _GUID jjo;
 
         [SuppressUnmanagedCodeSecurity]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
