@@ -1,5 +1,6 @@
 // Stand-in for the native C++ types of part 011_Valvaren (opaque structs, sized by the offsets the code reads and
-// writes; 4-byte pointers), which exist only in the original native DLL.
+// writes; 4-byte pointers), which exist only in the original native DLL. Enums list only the members the code names; their values
+// are not known here.
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using System.Security;
