@@ -474,7 +474,7 @@ internal unsafe partial class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void SetProjectionOption(int p0, int p1);
+    internal static extern unsafe void SetProjectionOption(int p0, tagEDPEProjectionOptions p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -482,7 +482,7 @@ internal unsafe partial class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void SetVrBoundingBoxOption(int p0, int p1);
+    internal static extern unsafe void SetVrBoundingBoxOption(int p0, tagEDPEVRBBVisibilityOptions p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -745,10 +745,6 @@ internal unsafe partial class Module1
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     internal static extern unsafe void phl(ATL.aod* p0);
-
-    internal static int tagEDPEProjectionOptions;
-
-    internal static int tagEDPEVRBBVisibilityOptions;
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
