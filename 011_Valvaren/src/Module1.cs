@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Threading;
 using Valvaren.Hrs.CliUtils;
 using Valvaren.Hrs.PresentationModel;
+using Valvaren.Hrs.GeneralAdministrationNS;
 
 internal partial class Module1
 {
@@ -221,7 +222,7 @@ internal partial class Module1
             return;
         }
 
-        Stage stageToBeMerged = FindStageById(fromDP, stageIdToBeMerged);
+        Stage stageToBeMerged = GeneralAdministration.GetStage(fromDP, stageIdToBeMerged);
         if (stageToBeMerged == null)
         {
             return;
@@ -242,7 +243,7 @@ internal partial class Module1
             }
             else
             {
-                stage = FindStageById(toDP, stageId);
+                stage = GeneralAdministration.GetStage(toDP, stageId);
             }
             if (stage != null)
             {
@@ -306,7 +307,7 @@ internal partial class Module1
             // Applications with no matching socket groups are left out of the merge.
             if (socketGroups.Count > 0)
             {
-                MergeSocketGroups(fromDP, toDP, clinicalLogic.GetType(), socketGroups, viewContextIds);
+                GeneralAdministration.MergeClinicalLogicIntoDpOnSingleStage(fromDP, toDP, clinicalLogic.GetType(), socketGroups, viewContextIds);
             }
         }
     }

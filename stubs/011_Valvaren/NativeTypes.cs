@@ -535,11 +535,6 @@ internal unsafe struct UserShortcutsWindowState
 internal unsafe struct ViewState
 {
 }
-[StructLayout(LayoutKind.Sequential, Size = 1)]
-[NativeCppClass]
-internal unsafe struct ViewType
-{
-}
 [StructLayout(LayoutKind.Sequential, Size = 16)]
 [NativeCppClass]
 internal unsafe struct _GUID

@@ -212,6 +212,9 @@ namespace Valvaren.Hrs.PresentationModel
 	/// </summary>
 	public interface IClinicalLogic
 	{
+		/// <summary>The module's id, by which a display protocol finds its instance (GetClinicalApplication).</summary>
+		string Id { get; }
+
 		IDisplayProtocolContext DisplayProtocolContext { get; set; }
 
 		IEnumerable<IViewContextSocketGroup> SocketGroups { get; }
