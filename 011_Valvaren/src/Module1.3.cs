@@ -955,7 +955,7 @@ internal unsafe partial class Module1
 	{
 		byte* raw = (byte*)controller;
 		ReleaseToolbarPointer((ATL.ComPointerF*)(raw + 468), 0);
-		StageVector* stages = (StageVector*)(raw + 492);
+		std.StageVector* stages = (std.StageVector*)(raw + 492);
 		OrphanIterators((std._Container_base0*)stages);
 		// Elements are destroyed first, then the end pointer is set back to the start, keeping the
 		// storage for reuse.
@@ -1007,7 +1007,7 @@ internal unsafe partial class Module1
 		}
 	}
 
-	internal static void AppendStageInfo(StageVector* stages, StageInfo* value)
+	internal static void AppendStageInfo(std.StageVector* stages, StageInfo* value)
 	{
 		byte* raw = (byte*)stages;
 		uint last = *(uint*)(raw + 4);

@@ -96,7 +96,7 @@ internal unsafe partial class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe int CreateConcatenatedData(_bstr_t.Data_t* p0, _bstr_t* p1, _bstr_t* p2);
+    internal static extern unsafe _bstr_t.Data_t* CreateConcatenatedData(_bstr_t.Data_t* p0, _bstr_t* p1, _bstr_t* p2);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -438,7 +438,7 @@ internal unsafe partial class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void ReserveStages(StageVector* p0, uint p1);
+    internal static extern unsafe void ReserveStages(std.StageVector* p0, uint p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -450,7 +450,7 @@ internal unsafe partial class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void ResetHandleSlot(ATL.HandleSlot* p0, int p1);
+    internal static extern unsafe void ResetHandleSlot(ATL.HandleSlot* p0, nint p1);
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -769,4 +769,8 @@ internal unsafe partial class Module1
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     internal static extern unsafe void ExitHandlerB();
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal static extern unsafe ATL.CComBSTR* AssignBstr(ATL.CComBSTR* p0, char* p1);
 }

@@ -470,11 +470,6 @@ internal unsafe struct SiteShortcutsBase
 internal unsafe struct StageInfo
 {
 }
-[StructLayout(LayoutKind.Sequential, Size = 8)]
-[NativeCppClass]
-internal unsafe struct StageVector
-{
-}
 [StructLayout(LayoutKind.Sequential, Size = 1)]
 [NativeCppClass]
 internal unsafe struct StringBuffer
