@@ -1,3 +1,6 @@
+using BitVolume = Ok.Rendering.BitVolume;
+using ImageStack = Ok.Analysis.ImageStack;
+using AnatomicalRegion = Valvaren.Hrs.DomainObjects.AnatomicalRegion;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,12 +11,13 @@ using Valvaren.Hrs.Framework.Services.Segmentation;
 using Valvaren.Hrs.Services.Client;
 using Ok.Analysis;
 using Ok.Rendering;
-using Bounds3 = Ok.Primitives.Bounds3;
 using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using Image = Valvaren.Hrs.Services.Client.Image;
 
 namespace Valvaren.Hrs.Framework.Services
 {
+    using Bounds3 = Ok.Primitives.Bounds3;
+
     public partial class VolumeSegmentation : IVolumeSegmentation
     {
         #pragma warning disable 414
@@ -49,14 +53,14 @@ namespace Valvaren.Hrs.Framework.Services
                     }
                     _segmentationThreadCount = segmentationThreadCount;
 
-                    // Body inputs always use AnatomicalRegion.None, so a change of region alone
+                    // Body inputs always use AnatomicalRegion.All, so a change of region alone
                     // does not restart body analysis. A change in any other input, including the
                     // thread count, stops the running task and invalidates that domain.
-                    VolumeAnalyzerInputs analyzerInputs = new VolumeAnalyzerInputs(volumeInformation, AnatomicalRegion.None, state, _analysisImageStack, renderImageStackBounds, _segmentationThreadCount);
+                    VolumeAnalyzerInputs analyzerInputs = new VolumeAnalyzerInputs(volumeInformation, AnatomicalRegion.All, state, _analysisImageStack, renderImageStackBounds, _segmentationThreadCount);
                     if (!analyzerInputs.Equals(_bodyDomainAnalyzerInputs))
                     {
                         StopBodyAnalysis();
-                        _state.Invalidate(Domain.NotBody);
+                        _state.Invalidate(new[] { Domain.NotBody });
                     }
                     // Body analysis also runs when only Bone was requested.
                     if (_analysisDomains.Contains(Domain.NotBody) || _analysisDomains.Contains(Domain.Bone))
@@ -68,7 +72,7 @@ namespace Valvaren.Hrs.Framework.Services
                     if (!analyzerInputs.Equals(_boneDomainAnalyzerInputs))
                     {
                         StopBoneAnalysis();
-                        _state.Invalidate(Domain.Bone);
+                        _state.Invalidate(new[] { Domain.Bone });
                     }
                     if (_analysisDomains.Contains(Domain.Bone))
                     {
@@ -187,7 +191,7 @@ namespace Valvaren.Hrs.Framework.Services
                         OkConversion.ToOkVector3(image.Position),
                         Math.Min(image.PixelSize.Width, image.PixelSize.Height),
                         OkConversion.ToOkModality(volumeInformation.Modality), 65535,
-                        new GrayscalePixelFormat(2),
+                        new GrayscalePixelFormat(2, false),
                         image.PixelBuffer.Pixels);
                 ImageRecord imageRecord = new ImageRecord(img, image.LocationAlongNormal);
                 imagesForReconstruction.Add(imageRecord);

@@ -14,7 +14,6 @@ using Ok.Primitives;
 using Ok.Tools;
 using IAborter = Valvaren.Hrs.Framework.Primitives.IAborter;
 using Resolution = Valvaren.Hrs.Framework.Primitives.Resolution;
-using Rotation = Valvaren.Hrs.Framework.Primitives.Rotation;
 using Render = Valvaren.Hrs.Framework.Primitives.Presentation;
 
 namespace Valvaren.Hrs.Framework.ViewControl
@@ -405,7 +404,7 @@ namespace Valvaren.Hrs.Framework.ViewControl
         /// </summary>
         protected StatusCode DoOverlayUpdate(IAborter aborter, Resolution resolution)
         {
-            StatusCode statusCode = StatusCode.AllOk;
+            StatusCode statusCode = StatusCode.SuccessWithNoChange;
             foreach (var overlayEntry in _overlays)
             {
                 if (overlayEntry.Enabled)
@@ -418,7 +417,7 @@ namespace Valvaren.Hrs.Framework.ViewControl
                         return result;
                     }
 
-                    if (result != StatusCode.AllOk)
+                    if (result != StatusCode.SuccessWithNoChange)
                     {
                         statusCode = result;
                     }
