@@ -83,7 +83,7 @@ namespace Valvaren.Hrs
                     {
                         // With no WPF Application, as in unit tests, the event is raised inline on
                         // the calling thread.
-                        var dispatcher = Application.Current == null ? null : Application.Current.Dispatcher;
+                        var dispatcher = CurrentApplicationDispatcher();
                         Action raiseEventAction = () => EventHelper.RaiseEvent(PropertyChanged, this, new PropertyChangedEventArgs("Value"));
                         // Off the UI thread the event is queued asynchronously. Handlers may then
                         // run after later writes and should read Value again rather than assume an
@@ -117,6 +117,30 @@ namespace Valvaren.Hrs
         #endregion
 
         #region Private members
+
+        /// <summary>
+        /// The WPF Application's dispatcher; null without an Application, as in the volume
+        /// process, or without PresentationFramework at all (Mono).
+        /// </summary>
+        private static Dispatcher CurrentApplicationDispatcher()
+        {
+            try
+            {
+                return ApplicationDispatcher();
+            }
+            catch (System.IO.FileNotFoundException)
+            {
+                return null;
+            }
+        }
+
+        // Kept apart so that a missing PresentationFramework fails when this is compiled, inside
+        // the caller's try.
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static Dispatcher ApplicationDispatcher()
+        {
+            return Application.Current == null ? null : Application.Current.Dispatcher;
+        }
 
         private ExtensionDataObject _extensionDataObject;
         private TValue _value;

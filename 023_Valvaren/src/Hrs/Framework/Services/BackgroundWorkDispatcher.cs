@@ -45,8 +45,10 @@ namespace Valvaren.Hrs.Framework.Services
 				Monitor.Pulse(this._dispatcherLock);
 			}
 
-			// Blocks for the life of the thread, processing queued work.
-			Dispatcher.Run();
+			// Blocks for the life of the thread, processing queued work. A frame of its own is what
+			// Dispatcher.Run pushes on .NET; Mono's Run pushes one static frame, so a second
+			// dispatcher thread in the process would throw there.
+			Dispatcher.PushFrame(new DispatcherFrame());
 		}
 
 		private static void UnhandledExceptionHandler(object sender, DispatcherUnhandledExceptionEventArgs e)

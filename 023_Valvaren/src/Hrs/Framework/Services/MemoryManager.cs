@@ -203,7 +203,21 @@ namespace Valvaren.Hrs.Framework.Services
         {
             var endpointAddress = new EndpointAddress(ServiceUris.ResourceManagerUri);
             _resourceManagerFactory = new ChannelFactory<IResourceManager>(VolumeServiceHelpers.LocalBinding, endpointAddress);
-            _resourceManager = _resourceManagerFactory.CreateChannel();
+            try
+            {
+                _resourceManager = _resourceManagerFactory.CreateChannel();
+            }
+            catch (InvalidOperationException e)
+            {
+                // A runtime without the named-pipe transport (Mono: "Channel type
+                // IDuplexSessionChannel is not supported") can't reach the resource manager at its
+                // fixed net.pipe address, so the ResourceManager's own class answers in this
+                // process instead.
+                _Log.Warn("MemoryManager: No channel to the resource manager; using it in-process.", e);
+                _resourceManagerFactory.Abort();
+                _resourceManagerFactory = null;
+                _resourceManager = new ResourceManager();
+            }
         }
 
         private void CloseResourceManagerChannel()
@@ -211,7 +225,8 @@ namespace Valvaren.Hrs.Framework.Services
             // This runs before _disposed is set, so the first Dispose passes the check.
             ThrowIfDisposed();
 
-            if (_resourceManager != null)
+            // Only a channel is closed; the in-process ResourceManager has nothing to close.
+            if (_resourceManager is ICommunicationObject)
             {
                 // The channel is closed before the factory that created it.
                 ChannelHelpers.CloseOrAbortOnException(_resourceManager);

@@ -398,11 +398,25 @@ namespace Valvaren.Hrs.Framework.Services
         {
             // This instance is the callback object, so images sent over the new channel arrive
             // through ImageLoaded.
+            // The endpoint is a setting, so its binding follows its scheme (net.pipe or net.tcp).
+            var endpoint = ImageProviderEndpoint;
             _imageProviderFactory =
                 new DuplexChannelFactory<IImageProvider>(this,
-                VolumeServiceHelpers.LocalBinding, ImageProviderEndpoint);
+                LocalVolumeServiceConfiguration.CreateBinding(endpoint.Uri), endpoint);
 
-            _imageProvider = _imageProviderFactory.CreateChannel();
+            try
+            {
+                _imageProvider = _imageProviderFactory.CreateChannel();
+            }
+            catch (InvalidOperationException e)
+            {
+                // A runtime without the named-pipe transport (Mono) can't make a net.pipe channel:
+                // the service then runs without an image provider and a load fails through the
+                // loader's error path.
+                _Log.Warn("VolumeLoader: No channel to the image provider at " + endpoint.Uri, e);
+                _imageProviderFactory.Abort();
+                _imageProviderFactory = null;
+            }
         }
 
         private void CloseImageProviderChannel()

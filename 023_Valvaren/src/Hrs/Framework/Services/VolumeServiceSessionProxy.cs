@@ -14,9 +14,11 @@ namespace Valvaren.Hrs.Framework.Services
     internal class VolumeServiceSessionProxy : DecoratedVolumeServiceSessionProxy, IDisposable
     {
         /// <summary>
-        /// TimeSpan.MaxValue means client calls never time out on their own.
+        /// TimeSpan.MaxValue means client calls never time out on their own. Mono's net.tcp
+        /// channel puts the timeout in an int of milliseconds, so there it is the longest that holds.
         /// </summary>
-        private static readonly TimeSpan _OperationTimeout = TimeSpan.MaxValue;
+        private static readonly TimeSpan _OperationTimeout =
+            Type.GetType("Mono.Runtime") == null ? TimeSpan.MaxValue : TimeSpan.FromMilliseconds(int.MaxValue);
         private readonly Binding _binding;
         private readonly ILog _log;
 

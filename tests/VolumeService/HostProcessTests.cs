@@ -1,0 +1,148 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.ServiceModel;
+using System.Threading;
+using Valvaren.Hrs;
+using Valvaren.Hrs.Framework.Services;
+using Xunit;
+
+namespace Tests.VolumeService
+{
+    public class HostProcessTests
+    {
+        [CallbackBehavior(UseSynchronizationContext = false)]
+        private class Events : IVolumeEvents
+        {
+            public void NotifyStatesChanged(string[] stateNames)
+            {
+            }
+        }
+
+        private static Process StartHost(string arguments, DataReceivedEventHandler output)
+        {
+            // Started as the program starts it (VolumeServiceHostProcessConfiguration): the exe
+            // itself with "<uri> <parent pid>", standard output redirected.
+            var process = new Process
+            {
+                StartInfo = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Valvaren.Hrs.LocalVolumeService.exe"), arguments)
+                {
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true,
+                }
+            };
+            process.OutputDataReceived += output;
+            process.Start();
+            process.BeginOutputReadLine();
+            return process;
+        }
+
+        [Fact]
+        public void TheHostProcessAnnouncesItselfServesASessionAtItsUriAndEndsWithItsParent()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var uri = new Uri(string.Format(CultureInfo.InvariantCulture, "net.tcp://127.0.0.1:{0}/Valvaren.Hrs.Framework.VolumeService/1", port));
+
+            using (var parent = Process.Start(new ProcessStartInfo("sleep", "120") { UseShellExecute = false }))
+            using (var started = new ManualResetEvent(false))
+            using (var host = StartHost(uri + " " + parent.Id,
+                (sender, line) => { if (LocalProcessServiceRegistryClient.IsAddServiceMessage(line)) started.Set(); }))
+            {
+                try
+                {
+                    Assert.True(started.WaitOne(TimeSpan.FromSeconds(60)), "no start line");
+
+                    using (var session = LocalVolumeServiceConfiguration.Create(uri).CreateClient())
+                    {
+                        // Opens the session and connects it, as LocalVolumeProcess.SetCallback does.
+                        session.ReconnectWithCallback(new Events());
+                        var client = session.ServiceSession;
+                        Assert.Equal(0, client.ImagesToLoad());
+                        Assert.False(client.HasBackgroundWork());
+                        // No volume is loaded: the slice comes back whole, every pixel the no-data value.
+                        using (var slice = client.RenderMpr(8, 6, Matrix44.Identity, ProjectionMode.Maximum, 1, 1f))
+                        {
+                            Assert.Equal(8 * 6 * 2, slice.SizeInBytes);
+                            var pixels = new short[8 * 6];
+                            Marshal.Copy(slice.Pointer, pixels, 0, pixels.Length);
+                            Assert.All(pixels, pixel => Assert.Equal(unchecked((short)ushort.MaxValue), pixel));
+                        }
+                    }
+                    Assert.False(host.WaitForExit(1500), "the host ended before its parent");
+
+                    parent.Kill();
+                    Assert.True(host.WaitForExit(30000), "the host did not end with its parent");
+                    Assert.Equal(0, host.ExitCode);
+                }
+                finally
+                {
+                    if (!host.HasExited)
+                        host.Kill();
+                    if (!parent.HasExited)
+                        parent.Kill();
+                }
+            }
+        }
+
+        [Fact]
+        public void WithAParentThatHasEndedTheHostStartsNoService()
+        {
+            // The wrong-argument-count path shows a MessageBox and waits for it to be closed, so it
+            // is not run here; a parent pid that no longer runs ends Main without a service.
+            int endedPid;
+            using (var ended = Process.Start(new ProcessStartInfo("mono", "--version") { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                ended.StandardOutput.ReadToEnd();
+                ended.WaitForExit();
+                endedPid = ended.Id;
+            }
+            bool announced = false;
+            using (var host = StartHost("net.tcp://127.0.0.1:1/Valvaren.Hrs.Framework.VolumeService/1 " + endedPid,
+                (sender, line) => { if (LocalProcessServiceRegistryClient.IsAddServiceMessage(line)) announced = true; }))
+            {
+                Assert.True(host.WaitForExit(30000));
+                host.WaitForExit();
+                Assert.Equal(0, host.ExitCode);
+                Assert.False(announced);
+            }
+        }
+
+        [Fact]
+        public void OnlyTheExactStartLineCountsAsTheServiceStarting()
+        {
+            var constructor = typeof(DataReceivedEventArgs).GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(string) }, null);
+            Func<string, bool> isStart = line => LocalProcessServiceRegistryClient.IsAddServiceMessage((DataReceivedEventArgs)constructor.Invoke(new object[] { line }));
+
+            // What AddService prints is what the launcher waits for.
+            var output = new StringWriter();
+            var console = Console.Out;
+            Console.SetOut(output);
+            try
+            {
+                using (var registry = LocalProcessServiceRegistryClient.GetParentProcess(Process.GetCurrentProcess().Id))
+                {
+                    Assert.True(registry.IsAlive());
+                    registry.AddService();
+                }
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            Assert.True(isStart(new StringReader(output.ToString()).ReadLine()));
+
+            Assert.False(isStart(null));
+            Assert.False(isStart(string.Empty));
+            Assert.False(isStart("Valvaren.Hrs.VolumeService:Started "));
+            Assert.False(isStart("Volume service listening at net.tcp://127.0.0.1:1/"));
+        }
+    }
+}
