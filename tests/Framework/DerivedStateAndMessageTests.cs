@@ -12,9 +12,7 @@ namespace Tests.Framework
 {
     public class DerivedStateAndMessageTests
     {
-        // A derived state listens to its inputs through WindowsBase's PropertyChangedEventManager,
-        // whose AddListener Mono does not implement (NotImplementedException); this runs on .NET.
-        [Fact(Skip = "Mono's PropertyChangedEventManager.AddListener is not implemented")]
+        [Fact]
         public void ADerivedStateRecomputesOnlyWhenItsInputChanges()
         {
             var input = new ReadWriteState<int>(2);
