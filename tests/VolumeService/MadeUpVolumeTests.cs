@@ -58,6 +58,11 @@ namespace Tests.VolumeService
                 get { return null; }
             }
 
+            public IVolumeAnalysisResults Domains
+            {
+                get { return ((VolumeDataManager)VolumeLoading).Segmentation.Domains; }
+            }
+
             public void Load(VolumeInformation information, Image[] images)
             {
                 VolumeLoading.SetVolumeInformation(information);
@@ -119,7 +124,7 @@ namespace Tests.VolumeService
         }
 
         [Fact]
-        public void ASliceAProjectionAHitAndAWindowLevelComeFromTheVolumeGiven()
+        public void ASliceAProjectionAVRImageHitsAWindowLevelAndSegmentationComeFromTheVolumeGiven()
         {
             var noSculpting = new ImmutableCollection<UserSculptAction>(new UserSculptAction[0]);
             var bounds = new Bounds3(0, 0, 0, Size, Size, Depth);
@@ -162,6 +167,23 @@ namespace Tests.VolumeService
                 Assert.True(service.TryGetVRTargetCoordinate(Size, Size, Matrix44.Identity, Matrix44.Identity, new Vector3(5.5, 9.5, 0),
                     transform, new Range(0, 4095), bounds, bounds, false, false, false, 1, noSculpting, out hit));
                 Assert.InRange(hit.Z, 5, 6);
+
+                // Body and bone analysis run on the loaded volume to completion.
+                service.InitializeVolumeAnalysis(new[] { Domain.NotBody, Domain.Bone });
+                for (int i = 0; i < 200 && (service.BodyDomainStatus() != SegmentationStatus.Completed || service.BoneDomainStatus() != SegmentationStatus.Completed); i++)
+                    System.Threading.Thread.Sleep(50);
+                Assert.Equal(SegmentationStatus.Completed, service.BodyDomainStatus());
+                Assert.Equal(SegmentationStatus.Completed, service.BoneDomainStatus());
+                global::Ok.Rendering.BitVolume notBody, bone;
+                Assert.True(service.Domains.TryGetValue(Domain.NotBody, out notBody));
+                Assert.True(service.Domains.TryGetValue(Domain.Bone, out bone));
+                // Outside the body: all but the block grown by two voxels; no bone (the block is
+                // soft tissue, -24 HU).
+                Assert.False(notBody.IsSet(5, 9, 5));
+                Assert.False(notBody.IsSet(2, 9, 3));
+                Assert.True(notBody.IsSet(1, 9, 5));
+                Assert.True(notBody.IsSet(5, 9, 2));
+                Assert.False(bone.IsSet(5, 9, 5));
 
                 // The window spans the data, its level the middle of it in Hounsfield units.
                 var windowLevel = service.EstimateWindowLevel(new RescaleSlopeAndIntercept(1, -1024, RescaleType.HounsfieldUnits));

@@ -62,7 +62,7 @@ namespace Valvaren.Hrs.Framework.Services.Segmentation
                         return;
                     _started = true;
                 }
-                _dispatcher.BeginInvoke(new Action(Execute));
+                _dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(Execute));
             }
 
             private void Execute()
