@@ -74,7 +74,9 @@ namespace Valvaren.Hrs.Framework.Services
 
             // Returns before any loading starts. The work runs later on the loader dispatcher, and
             // once any queued action has failed, this one is skipped as well.
-            _volumeLoaderDispacher.Dispatcher.BeginInvoke(
+            // The priority overload: Mono lacks BeginInvoke(Delegate, params object[]); Normal is
+            // what that overload uses.
+            _volumeLoaderDispacher.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
                 new Action(() => TryInvokeActionAndHandleError(() => CheckMemoryUsageAndLoadImages(volumeInformation))));
         }
 
@@ -86,7 +88,7 @@ namespace Valvaren.Hrs.Framework.Services
         {
             // Called by the image service. The image is queued on the same dispatcher as load
             // requests, so it is handled under the same lock and error rules.
-            _volumeLoaderDispacher.Dispatcher.BeginInvoke(
+            _volumeLoaderDispacher.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
                 new Action(() => TryInvokeActionAndHandleError(() => AddImageAndCheckMemoryUsage(image))));
         }
 
