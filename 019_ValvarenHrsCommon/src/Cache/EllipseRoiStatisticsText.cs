@@ -1,3 +1,4 @@
+using AnnotationMeasurementUnits = Valvaren.Hrs.Configuration.AnnotationMeasurementUnits;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -109,11 +110,11 @@ namespace Valvaren.Hrs.Common.Cache
             {
                 var area = stats.AreaMM2;
                 string areaUnits;
-                if (_measurementUnits.Value == AnnotationMeasurementUnits.Millimeters)
+                if (_measurementUnits.Value == AnnotationMeasurementUnits.Mm)
                 {
                     areaUnits = Localized.AreaUnitsMmSquare;
                 }
-                else if (_measurementUnits.Value == AnnotationMeasurementUnits.Centimeters)
+                else if (_measurementUnits.Value == AnnotationMeasurementUnits.Cm)
                 {
                     // Dividing by 100 converts mm² to cm²; for example 250 mm² is shown as 2.50
                     // cm². Lifted arithmetic leaves a null area null.
@@ -134,11 +135,11 @@ namespace Valvaren.Hrs.Common.Cache
             {
                 var perimeter = stats.PerimeterMM;
                 string perimeterUnits;
-                if (_measurementUnits.Value == AnnotationMeasurementUnits.Millimeters)
+                if (_measurementUnits.Value == AnnotationMeasurementUnits.Mm)
                 {
                     perimeterUnits = Localized.DistanceUnitsMm;
                 }
-                else if (_measurementUnits.Value == AnnotationMeasurementUnits.Centimeters)
+                else if (_measurementUnits.Value == AnnotationMeasurementUnits.Cm)
                 {
                     // Dividing by 10 converts mm to cm; for example 31.4 mm is shown as 3.14 cm.
                     perimeter = perimeter / 10;

@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 #region Using directives
 
 using System;

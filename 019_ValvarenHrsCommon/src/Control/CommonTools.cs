@@ -40,18 +40,18 @@ namespace Valvaren.Hrs.Common.Control
         public static readonly Tool ScrollToPoint = new Tool(ToolIds.ScrollToPoint, ToolType.MouseLeftButtonDrag);
         public static readonly Tool InteractiveScrollToPoint = new Tool(ToolIds.InteractiveScrollToPoint, ToolType.MouseLeftButtonDrag);
         /// <summary>
-        /// Page, row and jump navigation are Command tools, so they run as one-shot actions with no
+        /// Page, row and jump navigation are imperative (ImperativeEventTool) tools, so they run as one-shot actions with no
         /// pointer input.
         /// </summary>
-        public static readonly Tool PageBackward = new Tool(ToolIds.PageBackward, ToolType.Command);
-        public static readonly Tool PageForward = new Tool(ToolIds.PageForward, ToolType.Command);
-        public static readonly Tool RowBackward = new Tool(ToolIds.RowBackward, ToolType.Command);
-        public static readonly Tool RowForward = new Tool(ToolIds.RowForward, ToolType.Command);
-        public static readonly Tool JumpToStart = new Tool(ToolIds.JumpToStart, ToolType.Command);
-        public static readonly Tool JumpToEnd = new Tool(ToolIds.JumpToEnd, ToolType.Command);
-        public static readonly Tool JumpToMiddle = new Tool(ToolIds.JumpToMiddle, ToolType.Command);
+        public static readonly Tool PageBackward = new Tool(ToolIds.PageBackward, ToolType.ImperativeEventTool);
+        public static readonly Tool PageForward = new Tool(ToolIds.PageForward, ToolType.ImperativeEventTool);
+        public static readonly Tool RowBackward = new Tool(ToolIds.RowBackward, ToolType.ImperativeEventTool);
+        public static readonly Tool RowForward = new Tool(ToolIds.RowForward, ToolType.ImperativeEventTool);
+        public static readonly Tool JumpToStart = new Tool(ToolIds.JumpToStart, ToolType.ImperativeEventTool);
+        public static readonly Tool JumpToEnd = new Tool(ToolIds.JumpToEnd, ToolType.ImperativeEventTool);
+        public static readonly Tool JumpToMiddle = new Tool(ToolIds.JumpToMiddle, ToolType.ImperativeEventTool);
         public static readonly Tool Zoom = new Tool(ToolIds.Zoom, ToolType.MouseDrag);
-        public static readonly Tool ZoomToFit = new Tool(ToolIds.ZoomToFit, ToolType.Command);
+        public static readonly Tool ZoomToFit = new Tool(ToolIds.ZoomToFit, ToolType.ImperativeEventTool);
         public static readonly Tool AlignMpr = new Tool(ToolIds.AlignMpr, ToolType.MouseDrag);
         public static readonly Tool RotateAboutPatientPoint = new Tool(ToolIds.RotateAboutPatientPoint, ToolType.MouseDrag);
         /// <summary>
@@ -59,14 +59,14 @@ namespace Valvaren.Hrs.Common.Control
         /// RotateAboutPatientPoint above is a drag, so the same point is served by both a
         /// continuous tool and discrete steps.
         /// </summary>
-        public static readonly Tool ScrollForwardHorizontallyAboutPatientPoint = new Tool(ToolIds.ScrollForwardHorizontallyAboutPatientPoint, ToolType.Command);
-        public static readonly Tool ScrollBackwardHorizontallyAboutPatientPoint = new Tool(ToolIds.ScrollBackwardHorizontallyAboutPatientPoint, ToolType.Command);
-        public static readonly Tool ScrollForwardVerticallyAboutPatientPoint = new Tool(ToolIds.ScrollForwardVerticallyAboutPatientPoint, ToolType.Command);
-        public static readonly Tool ScrollBackwardVerticallyAboutPatientPoint = new Tool(ToolIds.ScrollBackwardVerticallyAboutPatientPoint, ToolType.Command);
-        public static readonly Tool FlipVertically = new Tool(ToolIds.FlipVertically, ToolType.Command);
-        public static readonly Tool FlipHorizontally = new Tool(ToolIds.FlipHorizontally, ToolType.Command);
-        public static readonly Tool RotateClockwise = new Tool(ToolIds.RotateClockwise, ToolType.Command);
-        public static readonly Tool RotateCounterclockwise = new Tool(ToolIds.RotateCounterclockwise, ToolType.Command);
+        public static readonly Tool ScrollForwardHorizontallyAboutPatientPoint = new Tool(ToolIds.ScrollForwardHorizontallyAboutPatientPoint, ToolType.ImperativeEventTool);
+        public static readonly Tool ScrollBackwardHorizontallyAboutPatientPoint = new Tool(ToolIds.ScrollBackwardHorizontallyAboutPatientPoint, ToolType.ImperativeEventTool);
+        public static readonly Tool ScrollForwardVerticallyAboutPatientPoint = new Tool(ToolIds.ScrollForwardVerticallyAboutPatientPoint, ToolType.ImperativeEventTool);
+        public static readonly Tool ScrollBackwardVerticallyAboutPatientPoint = new Tool(ToolIds.ScrollBackwardVerticallyAboutPatientPoint, ToolType.ImperativeEventTool);
+        public static readonly Tool FlipVertically = new Tool(ToolIds.FlipVertically, ToolType.ImperativeEventTool);
+        public static readonly Tool FlipHorizontally = new Tool(ToolIds.FlipHorizontally, ToolType.ImperativeEventTool);
+        public static readonly Tool RotateClockwise = new Tool(ToolIds.RotateClockwise, ToolType.ImperativeEventTool);
+        public static readonly Tool RotateCounterclockwise = new Tool(ToolIds.RotateCounterclockwise, ToolType.ImperativeEventTool);
         /// <summary>
         /// Zoom is also reachable by wheel as two tools, one per direction, separate from the
         /// drag-driven Zoom tool.
@@ -78,29 +78,29 @@ namespace Valvaren.Hrs.Common.Control
         /// drag.
         /// </summary>
         public static readonly Tool Triangulate = new Tool(ToolIds.Triangulate, ToolType.MouseLeftButtonDown);
-        public static readonly Tool Survey = new Tool(ToolIds.Survey, ToolType.Command);
-        public static readonly Tool RegisterAll = new Tool(ToolIds.RegisterAll, ToolType.Command);
-        public static readonly Tool RemoveActiveSeriesRegistration = new Tool(ToolIds.RemoveActiveSeriesRegistration, ToolType.Command);
-        public static readonly Tool RemoveAllRegistration = new Tool(ToolIds.RemoveAllRegistration, ToolType.Command);
-        public static readonly Tool ResetOrientation = new Tool(ToolIds.ResetOrientation, ToolType.Command);
-        public static readonly Tool DeleteAllAnnotations = new Tool(ToolIds.DeleteAllAnnotations, ToolType.Command);
-        public static readonly Tool DeleteAnnotationsInView = new Tool(ToolIds.DeleteAnnotationsInView, ToolType.Command);
+        public static readonly Tool Survey = new Tool(ToolIds.Survey, ToolType.ImperativeEventTool);
+        public static readonly Tool RegisterAll = new Tool(ToolIds.RegisterAll, ToolType.ImperativeEventTool);
+        public static readonly Tool RemoveActiveSeriesRegistration = new Tool(ToolIds.RemoveActiveSeriesRegistration, ToolType.ImperativeEventTool);
+        public static readonly Tool RemoveAllRegistration = new Tool(ToolIds.RemoveAllRegistration, ToolType.ImperativeEventTool);
+        public static readonly Tool ResetOrientation = new Tool(ToolIds.ResetOrientation, ToolType.ImperativeEventTool);
+        public static readonly Tool DeleteAllAnnotations = new Tool(ToolIds.DeleteAllAnnotations, ToolType.ImperativeEventTool);
+        public static readonly Tool DeleteAnnotationsInView = new Tool(ToolIds.DeleteAnnotationsInView, ToolType.ImperativeEventTool);
         /// <summary>
         /// Annotation editing and creation tools use MouseClick, so these tools take their input as
         /// clicks rather than as a continuous drag.
         /// </summary>
         public static readonly Tool DeleteAnnotation = new Tool(ToolIds.DeleteAnnotation, ToolType.MouseClick);
         public static readonly Tool EraseAnnotations = new Tool(ToolIds.EraseAnnotations, ToolType.MouseClick);
-        public static readonly Tool Copy = new Tool(ToolIds.Copy, ToolType.Command);
-        public static readonly Tool Cut = new Tool(ToolIds.Cut, ToolType.Command);
-        public static readonly Tool Paste = new Tool(ToolIds.Paste, ToolType.Command);
-        public static readonly Tool SwitchToSuperior = new Tool(ToolIds.SwitchToSuperior, ToolType.Command);
-        public static readonly Tool SwitchToInferior = new Tool(ToolIds.SwitchToInferior, ToolType.Command);
-        public static readonly Tool SwitchToAnterior = new Tool(ToolIds.SwitchToAnterior, ToolType.Command);
-        public static readonly Tool SwitchToPosterior = new Tool(ToolIds.SwitchToPosterior, ToolType.Command);
-        public static readonly Tool SwitchToLeft = new Tool(ToolIds.SwitchToLeft, ToolType.Command);
-        public static readonly Tool SwitchToRight = new Tool(ToolIds.SwitchToRight, ToolType.Command);
-        public static readonly Tool ResetVRPresentation = new Tool(ToolIds.ResetVRPresentation, ToolType.Command);
+        public static readonly Tool Copy = new Tool(ToolIds.Copy, ToolType.ImperativeEventTool);
+        public static readonly Tool Cut = new Tool(ToolIds.Cut, ToolType.ImperativeEventTool);
+        public static readonly Tool Paste = new Tool(ToolIds.Paste, ToolType.ImperativeEventTool);
+        public static readonly Tool SwitchToSuperior = new Tool(ToolIds.SwitchToSuperior, ToolType.ImperativeEventTool);
+        public static readonly Tool SwitchToInferior = new Tool(ToolIds.SwitchToInferior, ToolType.ImperativeEventTool);
+        public static readonly Tool SwitchToAnterior = new Tool(ToolIds.SwitchToAnterior, ToolType.ImperativeEventTool);
+        public static readonly Tool SwitchToPosterior = new Tool(ToolIds.SwitchToPosterior, ToolType.ImperativeEventTool);
+        public static readonly Tool SwitchToLeft = new Tool(ToolIds.SwitchToLeft, ToolType.ImperativeEventTool);
+        public static readonly Tool SwitchToRight = new Tool(ToolIds.SwitchToRight, ToolType.ImperativeEventTool);
+        public static readonly Tool ResetVRPresentation = new Tool(ToolIds.ResetVRPresentation, ToolType.ImperativeEventTool);
         public static readonly Tool PointOfInterest = new Tool(ToolIds.PointOfInterest, ToolType.MouseDrag);
         public static readonly Tool EditAnnotation = new Tool(ToolIds.EditAnnotation, ToolType.MouseClick);
         public static readonly Tool EditAnnotationSelectAll = new Tool(ToolIds.EditAnnotationSelectAll, ToolType.MouseClick);
@@ -126,35 +126,35 @@ namespace Valvaren.Hrs.Common.Control
         /// </summary>
         public static readonly Tool GenericMouseDrag = new Tool(ToolIds.GenericMouseDrag, ToolType.MouseMove);
         public static readonly Tool AdjustVolumeBounds = new Tool(ToolIds.AdjustVolumeBounds, ToolType.MouseLeftButtonDrag);
-        public static readonly Tool ToggleVolumeBoundsVisibility = new Tool(ToolIds.ToggleVolumeBoundsVisibility, ToolType.Command);
-        public static readonly Tool ToggleBodyOnlyDomainVisibility = new Tool(ToolIds.ToggleBodyOnlyDomainVisibility, ToolType.Command);
-        public static readonly Tool ToggleBoneDomainVisibility = new Tool(ToolIds.ToggleBoneDomainVisibility, ToolType.Command);
+        public static readonly Tool ToggleVolumeBoundsVisibility = new Tool(ToolIds.ToggleVolumeBoundsVisibility, ToolType.ImperativeEventTool);
+        public static readonly Tool ToggleBodyOnlyDomainVisibility = new Tool(ToolIds.ToggleBodyOnlyDomainVisibility, ToolType.ImperativeEventTool);
+        public static readonly Tool ToggleBoneDomainVisibility = new Tool(ToolIds.ToggleBoneDomainVisibility, ToolType.ImperativeEventTool);
         /// <summary>
         /// The three projection-mode tools are separate Commands, one per mode, and none of them
         /// takes a parameter.
         /// </summary>
-        public static readonly Tool ProjectionModeMIP = new Tool(ToolIds.ProjectionModeMIP, ToolType.Command);
-        public static readonly Tool ProjectionModeAveIP = new Tool(ToolIds.ProjectionModeAveIP, ToolType.Command);
-        public static readonly Tool ProjectionModeMinIP = new Tool(ToolIds.ProjectionModeMinIP, ToolType.Command);
+        public static readonly Tool ProjectionModeMIP = new Tool(ToolIds.ProjectionModeMIP, ToolType.ImperativeEventTool);
+        public static readonly Tool ProjectionModeAveIP = new Tool(ToolIds.ProjectionModeAveIP, ToolType.ImperativeEventTool);
+        public static readonly Tool ProjectionModeMinIP = new Tool(ToolIds.ProjectionModeMinIP, ToolType.ImperativeEventTool);
         /// <summary>
         /// Freehand sculpting is the only sculpt tool driven by a left-button drag. Cancel, inside
         /// and outside shape, undo, redo and clear are Commands.
         /// </summary>
         public static readonly Tool SculptFreehand = new Tool(ToolIds.SculptFreehand, ToolType.MouseLeftButtonDrag);
-        public static readonly Tool CancelSculpt = new Tool(ToolIds.CancelSculpt, ToolType.Command);
-        public static readonly Tool SculptInsideShape = new Tool(ToolIds.SculptInsideShape, ToolType.Command);
-        public static readonly Tool SculptOutsideShape = new Tool(ToolIds.SculptOutsideShape, ToolType.Command);
-        public static readonly Tool SculptUndo = new Tool(ToolIds.SculptUndo, ToolType.Command);
-        public static readonly Tool SculptRedo = new Tool(ToolIds.SculptRedo, ToolType.Command);
-        public static readonly Tool ClearSculpt = new Tool(ToolIds.ClearSculpt, ToolType.Command);
+        public static readonly Tool CancelSculpt = new Tool(ToolIds.CancelSculpt, ToolType.ImperativeEventTool);
+        public static readonly Tool SculptInsideShape = new Tool(ToolIds.SculptInsideShape, ToolType.ImperativeEventTool);
+        public static readonly Tool SculptOutsideShape = new Tool(ToolIds.SculptOutsideShape, ToolType.ImperativeEventTool);
+        public static readonly Tool SculptUndo = new Tool(ToolIds.SculptUndo, ToolType.ImperativeEventTool);
+        public static readonly Tool SculptRedo = new Tool(ToolIds.SculptRedo, ToolType.ImperativeEventTool);
+        public static readonly Tool ClearSculpt = new Tool(ToolIds.ClearSculpt, ToolType.ImperativeEventTool);
         /// <summary>
         /// Each body-region algorithm has its own Command tool, so one can be bound without the
         /// others.
         /// </summary>
-        public static readonly Tool ApplyGeneralAlgorithm = new Tool(ToolIds.ApplyGeneralAlgorithm, ToolType.Command);
-        public static readonly Tool ApplyThighAlgorithm = new Tool(ToolIds.ApplyThighAlgorithm, ToolType.Command);
-        public static readonly Tool ApplyThoraxAlgorithm = new Tool(ToolIds.ApplyThoraxAlgorithm, ToolType.Command);
-        public static readonly Tool ApplyAbdomenAlgorithm = new Tool(ToolIds.ApplyAbdomenAlgorithm, ToolType.Command);
+        public static readonly Tool ApplyGeneralAlgorithm = new Tool(ToolIds.ApplyGeneralAlgorithm, ToolType.ImperativeEventTool);
+        public static readonly Tool ApplyThighAlgorithm = new Tool(ToolIds.ApplyThighAlgorithm, ToolType.ImperativeEventTool);
+        public static readonly Tool ApplyThoraxAlgorithm = new Tool(ToolIds.ApplyThoraxAlgorithm, ToolType.ImperativeEventTool);
+        public static readonly Tool ApplyAbdomenAlgorithm = new Tool(ToolIds.ApplyAbdomenAlgorithm, ToolType.ImperativeEventTool);
         /// <summary>
         /// The default cursor is bound to a left-button drag, the same input type as the scroll and
         /// sculpt tools.

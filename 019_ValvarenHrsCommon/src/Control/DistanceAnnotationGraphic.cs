@@ -1,3 +1,4 @@
+using AnnotationMeasurementUnits = Valvaren.Hrs.Configuration.AnnotationMeasurementUnits;
 using Valvaren.Hrs.Common.Control.Helpers;
 using Valvaren.Hrs.DomainObjects.Annotations;
 using Valvaren.Hrs.Framework;
@@ -154,12 +155,12 @@ namespace Valvaren.Hrs.Common.Control
                 double distance = DistanceAnnotationCalculation.DistanceInMillimeters(annotation);
 
                 string unitStr;
-                // Metric shows millimetres. Imperial here shows centimetres: 25 mm becomes 2.5 cm.
-                if (_measurementUnits.Value == AnnotationMeasurementUnits.Metric)
+                // Mm shows millimetres, Cm centimetres: 25 mm becomes 2.5 cm.
+                if (_measurementUnits.Value == AnnotationMeasurementUnits.Mm)
                 {
                     unitStr = " " + Localized.DistanceUnitsMm;
                 }
-                else if (_measurementUnits.Value == AnnotationMeasurementUnits.Imperial)
+                else if (_measurementUnits.Value == AnnotationMeasurementUnits.Cm)
                 {
                     unitStr = " " + Localized.DistanceUnitsCm;
                     distance /= 10.0;

@@ -1,3 +1,4 @@
+using AnnotationMeasurementUnits = Valvaren.Hrs.Configuration.AnnotationMeasurementUnits;
 using Valvaren.Hrs.Framework;
 using Valvaren.Hrs.Framework.Control;
 using Valvaren.Hrs.PresentationModel;

@@ -1,3 +1,4 @@
+using AnnotationMeasurementUnits = Valvaren.Hrs.Configuration.AnnotationMeasurementUnits;
 using Valvaren.Hrs.Common.Cache;
 using Valvaren.Hrs.Common.Control.Helpers;
 using Valvaren.Hrs.Common.Control.Tools;

@@ -1,3 +1,4 @@
+using AnnotationMeasurementUnits = Valvaren.Hrs.Configuration.AnnotationMeasurementUnits;
 using System.Collections.Generic;
 using System.Globalization;
 using Valvaren.Hrs.Common.Model;
@@ -110,13 +111,13 @@ namespace Valvaren.Hrs.Common.Control
 
             switch (_measurementUnits.Value)
             {
-                case AnnotationMeasurementUnits.Millimeters:
+                case AnnotationMeasurementUnits.Mm:
                     // The scale bar always spans whole centimetres, so in millimetres the label is
                     // ten times the centimetre count. For example, 3 cm is shown as 30 mm.
                     lengthOfScaleIndicator = lengthOfScaleIndicator * 10;
                     unit = Localized.DistanceUnitsMm;
                     break;
-                case AnnotationMeasurementUnits.Centimeters:
+                case AnnotationMeasurementUnits.Cm:
                     break;
             }
 

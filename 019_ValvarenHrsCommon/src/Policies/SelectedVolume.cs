@@ -34,7 +34,7 @@ namespace Valvaren.Hrs.Common.Policies
       ///   <para> business rules above.</para>
       /// </returns>
       [CanBeNull]
-      public static IVolume3d GetSelectedVolume([NotNull, ItemNotNull] IList<IVolume3d> sequenceVolumes,
+      public static IVolume3d GetSelectedVolume([NotNull, ItemNotNull] this IList<IVolume3d> sequenceVolumes,
                                                 [CanBeNull] IVolume3d preferredVolume)
       {
          // Contains below would throw on a null list, so this is reported as an argument error up

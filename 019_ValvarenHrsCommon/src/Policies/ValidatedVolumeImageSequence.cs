@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using Valvaren.Hrs.DomainObjects;
 using System;
 using System.Collections.Generic;

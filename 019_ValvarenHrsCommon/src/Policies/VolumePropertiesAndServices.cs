@@ -71,10 +71,9 @@ namespace Valvaren.Hrs.Common.Policies
             PreconditionHelper.CheckNotNull(sequence, "sequence");
             PreconditionHelper.CheckNotNull(gantryTiltValidationSettings, "gantryTiltValidationSettings");
 
-            // The volume argument may be null; SelectedVolume resolves the volume from the
-            // sequence and volume states.
-            var volumeState = new SelectedVolume(new ReadWriteState<ISequence>(sequence), new ReadWriteState<IVolume3d>(volume));
-            var selectedVolume = volumeState.Value;
+            // The volume argument may be null; SelectedVolume picks the volume from the
+            // sequence's volumes, preferring the given one.
+            var selectedVolume = sequence.Volumes.GetSelectedVolume(volume);
             // Fails here when no volume can be resolved, so an instance always holds a volume.
             if (selectedVolume == null)
                 throw new ArgumentException("Unable to determine a volume from the given volume and sequence parameters.");

@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 namespace Valvaren.Hrs.Common.Transform
 {
     using Valvaren.Hrs.Common.Tools;

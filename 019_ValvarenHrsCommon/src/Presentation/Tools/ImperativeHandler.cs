@@ -46,7 +46,7 @@ namespace Valvaren.Hrs.Common.Presentation.Tools
 
       foreach (var tool in _tools)
       {
-        if (tool.ToolFlags == ToolType.IMPERATIVE)
+        if (tool.ToolFlags == ToolType.ImperativeEventTool)
         {
             e.CanExecute = _viewControl.OnTestImperativeEvent(tool);
         }

@@ -1,3 +1,4 @@
+using MouseButtons = System.Windows.Forms.MouseButtons;
 using System;
 using Valvaren.Hrs.Framework;
 using Valvaren.Hrs.Framework.Control;

@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
-using Valvaren.Galvoto.Common.Control;
+using Valvaren.Hrs.Common.Control;
 using Valvaren.Hrs.Framework.Control;
 using Valvaren.Hrs.Framework.Presentation;
 using Valvaren.Hrs.Framework.Primitives;
@@ -16,11 +16,11 @@ using Valvaren.Hrs.Framework.Primitives.Update;
 using Valvaren.Hrs.Framework.Services;
 using Valvaren.Hrs.Framework.Tools;
 using Valvaren.Hrs.Framework.ViewControl;
-using Valvaren.Galvoto.Input;
-using Valvaren.Galvoto.Logging;
+using Valvaren.Hrs.Input;
+using Valvaren.Hrs.Logging;
 using log4net;
 
-namespace Valvaren.Galvoto.Common.Presentation.Tools
+namespace Valvaren.Hrs.Common.Presentation.Tools
 {
 	public class ViewControlHost : ContentControl, IViewControlHost, IDisposable
 	{
@@ -322,7 +322,7 @@ namespace Valvaren.Galvoto.Common.Presentation.Tools
 				case ToolType.MouseWheel:
 					pair = InputCommandHandlerPair.Create(new MouseWheelHandler(ViewControl, supportedTools), preExecuteHandler, postExecuteHandler);
 					break;
-				case ToolType.ImperativeTool:
+				case ToolType.ImperativeEventTool:
 					pair = InputCommandHandlerPair.Create(new ImperativeHandler(ViewControl, supportedTools), preExecuteHandler, postExecuteHandler);
 					break;
 				default:
