@@ -53,7 +53,7 @@ namespace Valvaren.Hrs.Common.Cache
 
 		protected override Pair<double> DoComputation()
 		{
-			FontInfo fontInfo = this._fonts.Value[ TextOverlaysPosition.TopLeft ];
+			FontInfo fontInfo = this._fonts.Value[ TextOverlaysPosition.Top_Left ];
 
 			Size2 textSize = this._textExtents.Value.GetArbitraryTextExtents( fontInfo, "A" );
 			// The box is one and a half times the height of a single "A" in the top-left font. For

@@ -52,7 +52,7 @@ namespace Valvaren.Hrs.Common.Cache
 
 		protected override double DoComputation()
 		{
-			FontInfo fontInfo = this._fonts.Value[ TextOverlaysPosition.BottomRight ];
+			FontInfo fontInfo = this._fonts.Value[ TextOverlaysPosition.Bottom_Right ];
 			// The bottom-right font and text are both used here, so a change to either one
 			// recomputes the offset through the inputs registered above.
 			Size2 textSize = this._textExtents.Value.GetArbitraryTextExtents( fontInfo, this._demographics.Value.BottomRight );

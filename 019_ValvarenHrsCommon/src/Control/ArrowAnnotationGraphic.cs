@@ -133,7 +133,7 @@ namespace Valvaren.Hrs.Common.Control
                 // A head position not listed here draws the plain line with no barbs.
                 switch (annotation.ArrowHeadPosition)
                 {
-                    case ArrowHeadPosition.Symmetric:
+                    case ArrowHeadPosition.Both:
                         {
                             primitives.Add(new Line(startInView, startInView.Add(arrowTipA), this.AnnotationPen.Value));
                             primitives.Add(new Line(startInView, startInView.Add(arrowTipB), this.AnnotationPen.Value));
@@ -236,7 +236,7 @@ namespace Valvaren.Hrs.Common.Control
         private static CalloutAttachmentLocation ComputeCalloutAttachmentLocation(ArrowHeadPosition position)
         {
             CalloutAttachmentLocation calloutPosition;
-            if (ArrowHeadPosition.Symmetric == position || ArrowHeadPosition.Start == position)
+            if (ArrowHeadPosition.Both == position || ArrowHeadPosition.Start == position)
             {
                 calloutPosition = CalloutAttachmentLocation.MiddleLeft;
             }

@@ -60,14 +60,14 @@ namespace Valvaren.Hrs.Common.Control
             {
                 // The indexer throws if the font dictionary has no entry for this position, so
                 // every drawn position needs a font.
-                drawList.Add(new JustifiedText(new Bounds2(new Vector2(0, 0), quadrantSize), JustifyIds.TopLeft, _fonts.Value[PresentationModel.TextOverlaysPosition.TopLeft], brush, demographics.TopLeft));
+                drawList.Add(new JustifiedText(new Bounds2(new Vector2(0, 0), quadrantSize), JustifyIds.TopLeft, _fonts.Value[PresentationModel.TextOverlaysPosition.Top_Left], brush, demographics.TopLeft));
             }
 
             if (!string.IsNullOrEmpty(demographics.TopRight))
             {
                 // Top-right box starts at the horizontal midpoint; for a 512x400 view it spans x
                 // 256..512, y 0..200.
-                drawList.Add(new JustifiedText(new Bounds2(new Vector2(halfWidth, 0), quadrantSize), JustifyIds.TopRight, _fonts.Value[PresentationModel.TextOverlaysPosition.TopRight], brush, demographics.TopRight));
+                drawList.Add(new JustifiedText(new Bounds2(new Vector2(halfWidth, 0), quadrantSize), JustifyIds.TopRight, _fonts.Value[PresentationModel.TextOverlaysPosition.Top_Right], brush, demographics.TopRight));
             }
 
             if (!string.IsNullOrEmpty(demographics.BottomLeft))
@@ -93,7 +93,7 @@ namespace Valvaren.Hrs.Common.Control
 
             if (!string.IsNullOrEmpty(demographics.BottomRight))
             {
-                drawList.Add(new JustifiedText(new Bounds2(new Vector2(halfWidth, halfHeight), quadrantSize), JustifyIds.BottomRight, _fonts.Value[PresentationModel.TextOverlaysPosition.BottomRight], brush, demographics.BottomRight));
+                drawList.Add(new JustifiedText(new Bounds2(new Vector2(halfWidth, halfHeight), quadrantSize), JustifyIds.BottomRight, _fonts.Value[PresentationModel.TextOverlaysPosition.Bottom_Right], brush, demographics.BottomRight));
             }
 
             // Returns the shared empty collection when no string was drawn rather than one holding

@@ -207,10 +207,10 @@ namespace Valvaren.Hrs.Common.Control
                         double screenSpaceDragDistance = 0;
                         switch (_cachedScrollInteractionDirection)
                         {
-                            case ScrollDirection.Horizontally:
+                            case ScrollDirection.Horizontal:
                                 screenSpaceDragDistance = DragDelta.X;
                                 break;
-                            case ScrollDirection.Vertically:
+                            case ScrollDirection.Vertical:
                                 screenSpaceDragDistance = DragDelta.Y;
                                 break;
                             default:
@@ -408,7 +408,7 @@ namespace Valvaren.Hrs.Common.Control
             double multiplier = 0; // Between -1 and 1, where -1 is maximum power scroll backwards, 0 is nothing and 1 is max power scroll forward.
             switch (_cachedScrollInteractionDirection)
             {
-                case ScrollDirection.Vertically:
+                case ScrollDirection.Vertical:
                     multiplier = _velocityRamp.Evaluate(mousePosition.Y, 0, ViewSize.Value.Height);
                     // The cursor arrow follows which half of the view the pointer is in. The
                     // ramp's dead zone is separate from this choice.
@@ -421,7 +421,7 @@ namespace Valvaren.Hrs.Common.Control
                         SetCursor("cursor.velocity.n");
                     }
                     break;
-                case ScrollDirection.Horizontally:
+                case ScrollDirection.Horizontal:
                     multiplier = _velocityRamp.Evaluate(mousePosition.X, 0, ViewSize.Value.Width);
                     if(mousePosition.X / ViewSize.Value.Width > 0.5)
                     {

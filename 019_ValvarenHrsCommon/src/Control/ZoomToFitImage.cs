@@ -22,7 +22,7 @@ namespace Valvaren.Hrs.Common.Control
 		/// </summary>
 		public void ZoomToFit()
 			{
-			_zoomMutator.SetZoom(_zoomToFitImageMMToViewMM.Value, ZoomMode.ImagePlane);
+			_zoomMutator.SetZoom(_zoomToFitImageMMToViewMM.Value, ZoomMode.RelativeToView);
 			_panMutator.CentreView();
 			}
 		}

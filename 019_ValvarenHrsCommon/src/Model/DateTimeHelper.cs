@@ -39,11 +39,11 @@ namespace Valvaren.Hrs.Common.Model
         public static readonly ImmutableDictionary<TimeFormatSettings, string> TimeFormatLookup =
             new ImmutableDictionary<TimeFormatSettings, string>(new Dictionary<TimeFormatSettings, string>
             {
-                { TimeFormatSettings.Hours24, "HH:mm" },
-                { TimeFormatSettings.Hours12, "h:mm tt" },
-                { TimeFormatSettings.Hours24WithSeconds, "HH:mm:ss" },
-                { TimeFormatSettings.Hours12WithSeconds, "h:mm:ss tt" },
-                { TimeFormatSettings.Default, "HH:mm" }
+                { TimeFormatSettings.HhMm, "HH:mm" },
+                { TimeFormatSettings.HhMmP, "h:mm tt" },
+                { TimeFormatSettings.HhMmSs, "HH:mm:ss" },
+                { TimeFormatSettings.HhMmSsP, "h:mm:ss tt" },
+                { TimeFormatSettings.LocalTime, "HH:mm" }
             });
     }
 }

@@ -89,13 +89,13 @@ namespace Valvaren.Hrs.Common.Tools
             switch (viewEdge)
             {
                 case ViewEdge.Top:
-                    return TextOverlaysPosition.AboveView;
+                    return TextOverlaysPosition.Top_Center;
                 case ViewEdge.Bottom:
-                    return TextOverlaysPosition.BelowView;
+                    return TextOverlaysPosition.Bottom_Center;
                 case ViewEdge.Left:
-                    return TextOverlaysPosition.LeftOfView;
+                    return TextOverlaysPosition.Center_Left;
                 case ViewEdge.Right:
-                    return TextOverlaysPosition.RightOfView;
+                    return TextOverlaysPosition.Center_Right;
                 default:
                     throw new ArgumentOutOfRangeException("viewEdge");
             }

@@ -97,11 +97,11 @@ namespace Valvaren.Hrs.Common.Transform
                 var mode = _zoom.Value;
                 switch (mode.Mode)
                 {
-                    case ZoomMode.ToView:
+                    case ZoomMode.RelativeToView:
                         return _scaleFactorFromImageMMToRelativeToView.Value;
                     case ZoomMode.Absolute:
                         return _scaleFactorFromImageMMToAbsolute.Value;
-                    case ZoomMode.ToMonitorResolution:
+                    case ZoomMode.LifeSize:
                         return _monitorPixelsPerMM.Value;
                     default:
                         throw new System.InvalidOperationException("Unknown zoom mode");

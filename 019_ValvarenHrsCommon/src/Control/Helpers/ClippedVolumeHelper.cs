@@ -50,47 +50,47 @@ namespace Valvaren.Hrs.Common.Control.Helpers
 
 			if (ClippedVolumeHelper.IsFaceVisible(CubeFace.Back, volumeToView))
 			{
-				edges.Add(CubeEdge.Edge0);
-				edges.Add(CubeEdge.Edge4);
-				edges.Add(CubeEdge.Edge8);
-				edges.Add(CubeEdge.Edge10);
+				edges.Add(CubeEdge.TopFront);
+				edges.Add(CubeEdge.BottomFront);
+				edges.Add(CubeEdge.LeftFront);
+				edges.Add(CubeEdge.RightFront);
 			}
 			else if (ClippedVolumeHelper.IsFaceVisible(CubeFace.Front, volumeToView))
 			{
-				edges.Add(CubeEdge.Edge1);
-				edges.Add(CubeEdge.Edge5);
-				edges.Add(CubeEdge.Edge9);
-				edges.Add(CubeEdge.Edge11);
+				edges.Add(CubeEdge.TopBack);
+				edges.Add(CubeEdge.BottomBack);
+				edges.Add(CubeEdge.LeftBack);
+				edges.Add(CubeEdge.RightBack);
 			}
 
 			if (ClippedVolumeHelper.IsFaceVisible(CubeFace.Left, volumeToView))
 			{
-				edges.Add(CubeEdge.Edge0);
-				edges.Add(CubeEdge.Edge1);
-				edges.Add(CubeEdge.Edge2);
-				edges.Add(CubeEdge.Edge3);
+				edges.Add(CubeEdge.TopFront);
+				edges.Add(CubeEdge.TopBack);
+				edges.Add(CubeEdge.TopLeft);
+				edges.Add(CubeEdge.TopRight);
 			}
 			else if (ClippedVolumeHelper.IsFaceVisible(CubeFace.Right, volumeToView))
 			{
-				edges.Add(CubeEdge.Edge4);
-				edges.Add(CubeEdge.Edge5);
-				edges.Add(CubeEdge.Edge6);
-				edges.Add(CubeEdge.Edge7);
+				edges.Add(CubeEdge.BottomFront);
+				edges.Add(CubeEdge.BottomBack);
+				edges.Add(CubeEdge.BottomLeft);
+				edges.Add(CubeEdge.BottomRight);
 			}
 
 			if (ClippedVolumeHelper.IsFaceVisible(CubeFace.Top, volumeToView))
 			{
-				edges.Add(CubeEdge.Edge2);
-				edges.Add(CubeEdge.Edge6);
-				edges.Add(CubeEdge.Edge8);
-				edges.Add(CubeEdge.Edge9);
+				edges.Add(CubeEdge.TopLeft);
+				edges.Add(CubeEdge.BottomLeft);
+				edges.Add(CubeEdge.LeftFront);
+				edges.Add(CubeEdge.LeftBack);
 			}
 			else if (ClippedVolumeHelper.IsFaceVisible(CubeFace.Bottom, volumeToView))
 			{
-				edges.Add(CubeEdge.Edge3);
-				edges.Add(CubeEdge.Edge7);
-				edges.Add(CubeEdge.Edge10);
-				edges.Add(CubeEdge.Edge11);
+				edges.Add(CubeEdge.TopRight);
+				edges.Add(CubeEdge.BottomRight);
+				edges.Add(CubeEdge.RightFront);
+				edges.Add(CubeEdge.RightBack);
 			}
 
 			// Edges shared by two visible faces are added twice, so duplicates are removed here.

@@ -39,6 +39,13 @@ namespace Valvaren.Hrs.Common.Control.Helpers
         }
 
         /// <summary>
+        /// Initializes an instance of SelectedCubeFaces with two selected faces and no resizing face
+        /// </summary>
+        public SelectedCubeFaces(CubeFace? first, CubeFace? second) : this(null, first, second)
+        {
+        }
+
+        /// <summary>
         /// Get the resizing cube face
         /// </summary>
         public CubeFace? ResizingCubeFace

@@ -13,11 +13,11 @@ namespace Valvaren.Hrs.Common.Control.Tools
 		/// tests below cover corners only.
 		/// </summary>
 		private static readonly ImmutableCollection<TextOverlaysPosition> _CornerPositions = ImmutableCollection.Create(
-			TextOverlaysPosition.BottomLeftCorner, TextOverlaysPosition.BottomRightCorner, TextOverlaysPosition.TopLeftCorner, TextOverlaysPosition.TopRightCorner);
+			TextOverlaysPosition.Bottom_Left, TextOverlaysPosition.Bottom_Right, TextOverlaysPosition.Top_Left, TextOverlaysPosition.Top_Right);
 		private static readonly ImmutableCollection<TextOverlaysPosition> _CornerAndEdgePositions = ImmutableCollection.Create(
-			TextOverlaysPosition.BottomLeftCorner, TextOverlaysPosition.BottomMiddleEdge, TextOverlaysPosition.BottomRightCorner,
-			TextOverlaysPosition.MiddleLeftEdge, TextOverlaysPosition.MiddleRightEdge, TextOverlaysPosition.TopLeftCorner,
-			TextOverlaysPosition.TopMiddleEdge, TextOverlaysPosition.TopRightCorner);
+			TextOverlaysPosition.Bottom_Left, TextOverlaysPosition.Bottom_Center, TextOverlaysPosition.Bottom_Right,
+			TextOverlaysPosition.Center_Left, TextOverlaysPosition.Center_Right, TextOverlaysPosition.Top_Left,
+			TextOverlaysPosition.Top_Center, TextOverlaysPosition.Top_Right);
 
 		/// <summary>
 		/// Places a graphic of the given size flush against the corner or edge of the view.
@@ -33,13 +33,13 @@ namespace Valvaren.Hrs.Common.Control.Tools
 			double y;
 			switch (position)
 				{
-				case TextOverlaysPosition.BottomLeftCorner:
-				case TextOverlaysPosition.BottomMiddleEdge:
-				case TextOverlaysPosition.BottomRightCorner:
+				case TextOverlaysPosition.Bottom_Left:
+				case TextOverlaysPosition.Bottom_Center:
+				case TextOverlaysPosition.Bottom_Right:
 					y = viewSizeInPixels.Height - graphicSizeInPixels.Height;
 					break;
-				case TextOverlaysPosition.MiddleLeftEdge:
-				case TextOverlaysPosition.MiddleRightEdge:
+				case TextOverlaysPosition.Center_Left:
+				case TextOverlaysPosition.Center_Right:
 					// Dividing by 2.0 keeps half-pixel centres for odd integer view sizes rather
 					// than truncating.
 					y = viewSizeInPixels.Height / 2.0 - graphicSizeInPixels.Height / 2.0;
@@ -52,13 +52,13 @@ namespace Valvaren.Hrs.Common.Control.Tools
 			double x;
 			switch (position)
 				{
-				case TextOverlaysPosition.BottomRightCorner:
-				case TextOverlaysPosition.TopRightCorner:
-				case TextOverlaysPosition.MiddleRightEdge:
+				case TextOverlaysPosition.Bottom_Right:
+				case TextOverlaysPosition.Top_Right:
+				case TextOverlaysPosition.Center_Right:
 					x = viewSizeInPixels.Width - graphicSizeInPixels.Width;
 					break;
-				case TextOverlaysPosition.BottomMiddleEdge:
-				case TextOverlaysPosition.TopMiddleEdge:
+				case TextOverlaysPosition.Bottom_Center:
+				case TextOverlaysPosition.Top_Center:
 					x = viewSizeInPixels.Width / 2.0 - graphicSizeInPixels.Width / 2.0;
 					break;
 				default:
@@ -83,7 +83,7 @@ namespace Valvaren.Hrs.Common.Control.Tools
 
 			// Left corners move right and right corners move left, so a positive offset always
 			// pushes toward the centre.
-			if (cornerPosition == TextOverlaysPosition.TopLeftCorner || cornerPosition == TextOverlaysPosition.BottomLeftCorner)
+			if (cornerPosition == TextOverlaysPosition.Top_Left || cornerPosition == TextOverlaysPosition.Bottom_Left)
 				{
 				return graphicBoundsInPixels.Offset(offsetInPixels, 0.0);
 				}
@@ -102,7 +102,7 @@ namespace Valvaren.Hrs.Common.Control.Tools
 
 			// Top corners move down and bottom corners move up, since Y grows downward from the
 			// top edge.
-			if (cornerPosition == TextOverlaysPosition.TopLeftCorner || cornerPosition == TextOverlaysPosition.TopRightCorner)
+			if (cornerPosition == TextOverlaysPosition.Top_Left || cornerPosition == TextOverlaysPosition.Top_Right)
 				{
 				return graphicBoundsInPixels.Offset(0.0, offsetInPixels);
 				}
