@@ -33,3 +33,4 @@ namespace Valvaren.Hrs.Common.Mathematics { }
 namespace Valvaren.Hrs.Common.Project { }
 namespace Valvaren.Hrs.Common.Annotations.Control { }
 namespace Valvaren.Hrs.Common.Annotations.Control.Tools { }
+namespace CollectionExtensions { }

@@ -1,5 +1,6 @@
 using System;
 using Valvaren.Hrs.Common.Cache;
+using Valvaren.Hrs.Common.Control.Helpers;
 using Valvaren.Hrs.Common.Control.Tools;
 using Valvaren.Hrs.Common.Model;
 using Valvaren.Hrs.DomainObjects;
@@ -219,6 +220,30 @@ namespace Valvaren.Hrs.Common.Control
         private bool IsTextBoxHit(Vector2 mousePos)
         {
             return Graphic.HitTestCallout(TextExtents.Value, PatientToView.Value, mousePos);
+        }
+
+        /// <summary>
+        /// The caret index under the mouse in the callout text, measured from the callout's
+        /// top-left corner as the graphic draws it.
+        /// </summary>
+        private int MouseToText(Vector2 mousePos)
+        {
+            TAnnotation annotation = _annotation.Value;
+            string text = string.IsNullOrEmpty(annotation.Text) ? EditableTextGraphicHelper.DefaultText : annotation.Text;
+            Vector2 calloutTopLeftInView = EditableTextGraphicHelper.GetCalloutTextLocation(PatientToView.Value, annotation.AnchorPoint,
+                annotation.TextOffset, annotation.Text, TextExtents.Value, Graphic.AnnotationFont.Value, Graphic.AttachmentLocation);
+            return DrawnTextHelpers.CursorPositionFromMousePosition(text, TextExtents.Value, Graphic.AnnotationFont.Value, mousePos, calloutTopLeftInView);
+        }
+
+        /// <summary>
+        /// Advances the stage, stopping at FinalStage.
+        /// </summary>
+        protected void IncrementStage()
+        {
+            if (!IsComplete())
+            {
+                ++_stage;
+            }
         }
 
         protected SetTextFocus SetFocus

@@ -35,6 +35,11 @@ namespace Valvaren.Hrs.Framework.Control
 
         protected bool IsActive { get; private set; }
 
+        /// <summary>
+        /// True while a drag of this overlay holds the input (from the press to the release).
+        /// </summary>
+        protected bool IsMouseCaptured => IsActive;
+
         protected Vector2 InitialClickPoint { get; private set; }
 
         /// <summary>

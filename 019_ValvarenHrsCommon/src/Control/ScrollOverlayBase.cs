@@ -6,6 +6,7 @@ using Valvaren.Hrs.Framework.Cache;
 using Valvaren.Hrs.Framework.Control;
 using Valvaren.Hrs.Framework.Message;
 using Valvaren.Hrs.Framework.Primitives;
+using Valvaren.Hrs.Framework.Primitives.Presentation;
 using Valvaren.Hrs.Framework.Services;
 using Valvaren.Hrs.Framework.Tools;
 using Valvaren.Hrs.PresentationModel;
@@ -123,7 +124,7 @@ namespace Valvaren.Hrs.Common.Control
         /// </summary>
         protected override bool OnHitTestInternal(InputEvent inputEvent, Tool tool)
         {
-            if (Equals(_scrollInteractionMode.Value, ScrollInteractionMode.GestureScrollAccumulator))
+            if (Equals(_scrollInteractionMode.Value, ScrollInteractionMode.Drag))
             {
                 if (Equals(tool.Id, Dictionary.Control.ToolIds.Scroll) || 
                     Equals(tool.Id, Dictionary.Control.ToolIds.ScrollSlab))
@@ -132,7 +133,7 @@ namespace Valvaren.Hrs.Common.Control
                 }
             }
 
-            if (Equals(_scrollInteractionMode.Value, ScrollInteractionMode.GestureScrollsImmediately))
+            if (Equals(_scrollInteractionMode.Value, ScrollInteractionMode.Click))
             {
                 if (Equals(tool.Id, Dictionary.Control.ToolIds.ClickScroll) || Equals(tool.Id, Dictionary.Control.ToolIds.ClickScrollSlab))
                 {
@@ -169,14 +170,14 @@ namespace Valvaren.Hrs.Common.Control
                     // Velocity mode starts the timer right away from the press position. Simple
                     // mode hides the cursor because the pointer is warped back to the click point
                     // after each step.
-                    if (CachedScrollMode == ScrollMode.VelocityScrolling)
+                    if (CachedScrollMode == ScrollMode.Velocity)
                     {
                         UpdateIntervalAndDirection(inputEvent.Point);
                         _velocityScrollRunning = true;
                         _velocityScrollTimer.Tick += VelocityScrollStep;
                         _velocityScrollTimer.Start();
                     }
-                    else if (CachedScrollMode == ScrollMode.SimpleScrolling)
+                    else if (CachedScrollMode == ScrollMode.Proportional)
                     {
                         HideCursor();
                     }
@@ -201,7 +202,7 @@ namespace Valvaren.Hrs.Common.Control
                     Equals(tool.Id, Dictionary.Control.ToolIds.ClickScroll) ||
                     Equals(tool.Id, Dictionary.Control.ToolIds.ClickScrollSlab))
                 {
-                    if (CachedScrollMode == ScrollMode.SimpleScrolling)
+                    if (CachedScrollMode == ScrollMode.Proportional)
                     {
                         // Note: this is mouse screen pixels distance, not measured in any Millimeters
                         double screenSpaceDragDistance = 0;
@@ -512,7 +513,7 @@ namespace Valvaren.Hrs.Common.Control
             {
                 // Matching uses SingleEpsilon tolerance, because an exact equality on floats would
                 // rarely hit.
-                if (scrollPositions[i].Equals(pointOfInterest, Helpers.SingleEpsilon))
+                if (scrollPositions[i].Equals(pointOfInterest, Valvaren.Hrs.Helpers.SingleEpsilon))
                 {
                     currentSlotIndex = i;
                     break;

@@ -111,7 +111,7 @@ namespace Valvaren.Hrs.Common.Control
             var currentDeltaY = DragDelta.Y;
             // Purely horizontal or negligible movement is ignored; only the vertical component
             // drives zoom.
-            if (System.Math.Abs(currentDeltaY) < Helpers.SingleEpsilon)
+            if (System.Math.Abs(currentDeltaY) < Valvaren.Hrs.Helpers.SingleEpsilon)
             {
                 return;
             }

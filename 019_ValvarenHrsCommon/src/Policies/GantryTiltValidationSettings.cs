@@ -1,3 +1,4 @@
+using JetBrains.Annotations;
 using Valvaren.Hrs.Framework.Tools;
 using Valvaren.Hrs.PresentationModel;
 

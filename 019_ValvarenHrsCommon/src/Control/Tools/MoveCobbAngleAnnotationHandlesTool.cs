@@ -64,7 +64,7 @@ namespace Valvaren.Hrs.Common.Control.Tools
         {
             // Compares against the dragged handle HandleId, not handleIndex; an unchanged position
             // sends no message.
-            if (newHandleLocation.Equals((Vector2)HandlesInView.Value[HandleId], Helpers.DoubleEpsilon))
+            if (newHandleLocation.Equals((Vector2)HandlesInView.Value[HandleId], Valvaren.Hrs.Helpers.DoubleEpsilon))
             {
                 return;
             }

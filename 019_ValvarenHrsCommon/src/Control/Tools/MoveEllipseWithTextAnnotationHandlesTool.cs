@@ -19,7 +19,7 @@ namespace Valvaren.Hrs.Common.Control.Tools
                                                         IReadOnlyState<Matrix44> patientToView,
                                                         IReadOnlyState<Dictionary<int, Vector3>> handlesInView,
                                                         Func<MessageSource> messageSourceCreator,
-                                                        int handle) : base(widget, viewToPatient, patientToView, handlesInView, messageSourceCreator, handle)
+                                                        int handle = -1) : base(widget, viewToPatient, patientToView, handlesInView, messageSourceCreator, handle)
         {
         }
 
