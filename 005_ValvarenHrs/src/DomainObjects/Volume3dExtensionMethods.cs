@@ -30,7 +30,7 @@ namespace Valvaren.Hrs.DomainObjects
         /// <param name="imageNormalOrientation"></param>
         /// <param name="averageAcquisitionDirection"></param>
         /// <returns></returns>
-        public static double TiltInDegrees(Vector3 imageNormalOrientation, Vector3 averageAcquisitionDirection)
+        public static double TiltInDegrees(this Vector3 imageNormalOrientation, Vector3 averageAcquisitionDirection)
         {
             Vector3 normalizedNormal = imageNormalOrientation.Normalize();
             double tilt = averageAcquisitionDirection.AngleInRadians(normalizedNormal);
@@ -47,7 +47,7 @@ namespace Valvaren.Hrs.DomainObjects
         /// </summary>
         /// <param name="images"></param>
         /// <returns></returns>
-        public static Vector3 AverageImagePosition(IEnumerable<IImage> images)
+        public static Vector3 AverageImagePosition(this IEnumerable<IImage> images)
         {
             //Return some crazy value if nothings here..so that regardless of position
             //the slice in question wont fit in the frame of reference
@@ -64,7 +64,7 @@ namespace Valvaren.Hrs.DomainObjects
                                           .ScalarMultiply(1.0 / images.Count());
         }
 
-        public static Vector3 AverageAcquisitionDirection(IEnumerable<IImage> images)
+        public static Vector3 AverageAcquisitionDirection(this IEnumerable<IImage> images)
         {
             if (images.Count() < MinimumImages)
             {
@@ -123,7 +123,7 @@ namespace Valvaren.Hrs.DomainObjects
             return Helpers.RadiansToDegrees(variance);
         }
 
-        public static bool ImagesWithinPositionTolerance(Vector3 acquisitionDirection, Vector3 averageImagePosition, IEnumerable<IImage> images)
+        public static bool ImagesWithinPositionTolerance(this Vector3 acquisitionDirection, Vector3 averageImagePosition, IEnumerable<IImage> images)
         {
             foreach (IImage image in images)
             {

@@ -10,6 +10,21 @@ namespace Valvaren.Hrs.PresentationModel
 		YyyyMmDd = 0,
 		DdMmYyyy,
 		MmDdYyyy,
+		// The formats 019's DateTimeHelper also maps, after the first three so their stored
+		// values stay as they were.
+		DdMmmYy,
+		DdMmmYyyy,
+		MmmDdYy,
+		MmmDdYyyy,
+		MmDdYy,
+		DdMmYy,
+		YyMmDd,
+		YyMmDdCompact,
+		YyyyMmDdCompact,
+		DdMmmmYy,
+		DdMmmmYyyy,
+		MmmmDdYy,
+		MmmmDdYyyy,
 	}
 
 	/// <summary>

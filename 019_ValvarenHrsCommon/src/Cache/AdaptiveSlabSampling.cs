@@ -68,7 +68,7 @@ namespace Valvaren.Hrs.Common.Cache
 			{
 				value = _lowQualitySlabSampling.Value;
 			}
-			else if (_projectionMode.Value == ProjectionMode.Avip)
+			else if (_projectionMode.Value == ProjectionMode.Average)
 			{
 				value = _aveIpSlab.Value;
 			}

@@ -60,17 +60,17 @@ namespace Valvaren.Hrs.Common.Cache
 
 			switch ( this._scrollInteractionDirection.Value )
 			{
-				// Left-side scrolling moves the mouse vertically, so the view height limits the
-				// drag. Top scrolling uses the width.
-				case ScrollDirection.Left:
+				// Vertical (left-side) scrolling moves the mouse vertically, so the view height limits the
+				// drag. Horizontal (top) scrolling uses the width.
+				case ScrollDirection.Vertical:
 					IntegerSize2 s = this._viewSize.Value;
 					moveDirSize = s.Height;
 					break;
-				case ScrollDirection.Top:
+				case ScrollDirection.Horizontal:
 					moveDirSize = this._viewSize.Value.Width;
 					break;
 				default:
-					// Only Left and Top are handled. Any other direction throws.
+					// Only Vertical and Horizontal are handled. Any other direction throws.
 					throw new ArgumentException( "Unknown ScrollDirection." );
 			}
 

@@ -15,8 +15,8 @@ using Valvaren.Hrs.Framework.Presentation;
 using Valvaren.Hrs.Framework.Primitives;
 using Valvaren.Hrs.Framework.Primitives.Presentation;
 using Valvaren.Hrs.Framework.Workspace;
-using Matrix44 = Valvaren.Hrs.Framework.Primitives.Matrix44;
-using Vector3 = Valvaren.Hrs.Framework.Primitives.Vector3;
+using Matrix44 = Valvaren.Hrs.Matrix44;
+using Vector3 = Valvaren.Hrs.Vector3;
 
 namespace Valvaren.Hrs.Common.Control
 {

@@ -72,7 +72,7 @@ namespace Valvaren.Hrs.Common.Control
 
             if (!string.IsNullOrEmpty(demographics.BottomLeft))
             {
-                drawList.Add(new JustifiedText(new Bounds2(new Vector2(0, halfHeight), quadrantSize), JustifyIds.BottomLeft, _fonts.Value[PresentationModel.TextOverlaysPosition.BottomLeft], brush, demographics.BottomLeft));
+                drawList.Add(new JustifiedText(new Bounds2(new Vector2(0, halfHeight), quadrantSize), JustifyIds.BottomLeft, _fonts.Value[PresentationModel.TextOverlaysPosition.Bottom_Left], brush, demographics.BottomLeft));
             }
 
             if (!string.IsNullOrEmpty(demographics.BottomCenter))
@@ -88,7 +88,7 @@ namespace Valvaren.Hrs.Common.Control
                 // zero.
                 if (height < 0) height = 0;
                 var quadrantSizeBottomCenter = new Size2(viewSize.Width, height);
-                drawList.Add(new JustifiedText(new Bounds2(new Vector2(0, 0), quadrantSizeBottomCenter), JustifyIds.BottomCenter, _fonts.Value[PresentationModel.TextOverlaysPosition.BottomCenter], brush, demographics.BottomCenter));
+                drawList.Add(new JustifiedText(new Bounds2(new Vector2(0, 0), quadrantSizeBottomCenter), JustifyIds.BottomCenter, _fonts.Value[PresentationModel.TextOverlaysPosition.Bottom_Center], brush, demographics.BottomCenter));
             }
 
             if (!string.IsNullOrEmpty(demographics.BottomRight))

@@ -144,7 +144,7 @@ namespace Valvaren.Hrs.Common.Control
                             stdDevOfDataValues: 0.0,
                             areaSquareMillimeters: 0.0,
                             perimeterMillimeters: 0.0,
-                            rescaleType: RescaleType.Hu,
+                            rescaleType: RescaleType.HounsfieldUnits,
                             annotation.Calibration,
                             annotation.Id,
                             annotation.Temporary,

@@ -84,15 +84,15 @@ namespace Valvaren.Hrs.Common.Control
 
       if (tool.Id == ToolIds.ProjectionModeMIP)
       {
-        projectionMode = ProjectionMode.MIP;
+        projectionMode = ProjectionMode.Maximum;
       }
       else if (tool.Id == ToolIds.ProjectionModeAveIP)
       {
-        projectionMode = ProjectionMode.AverageIP;
+        projectionMode = ProjectionMode.Average;
       }
       else if (tool.Id == ToolIds.ProjectionModeMinIP)
       {
-        projectionMode = ProjectionMode.MinIP;
+        projectionMode = ProjectionMode.Minimum;
       }
       else
       {

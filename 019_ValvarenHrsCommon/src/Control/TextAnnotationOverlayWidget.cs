@@ -14,7 +14,6 @@ using Valvaren.Hrs.DomainObjects.Annotations;
 using Valvaren.Hrs.Framework;
 using Valvaren.Hrs.Framework.Cache;
 using Valvaren.Hrs.Framework.Control;
-using Valvaren.Hrs.Framework.Math;
 using Valvaren.Hrs.Framework.Message;
 using Valvaren.Hrs.Framework.Presentation;
 using Valvaren.Hrs.Framework.Primitives.Presentation;

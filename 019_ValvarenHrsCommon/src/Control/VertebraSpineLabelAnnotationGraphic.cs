@@ -1,4 +1,3 @@
-using Valvaren.Hrs.Resources.Localization;
 using Valvaren.Hrs.Framework.Cache;
 using Valvaren.Hrs.DomainObjects.Annotations;
 using Valvaren.Hrs.Framework.Presentation;

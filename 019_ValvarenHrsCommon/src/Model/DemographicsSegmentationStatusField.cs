@@ -35,13 +35,13 @@ namespace Valvaren.Hrs.Common.Model
       // computation rather than showing nothing.
       switch (_segmentationStatus.Value)
       {
-        case SegmentationStatus.Unknown:
+        case SegmentationStatus.None:
           status = Localized.SegmentationStatusNone;
           break;
-        case SegmentationStatus.Pending:
+        case SegmentationStatus.NotCompleted:
           status = Localized.SegmentationStatusNotCompleted;
           break;
-        case SegmentationStatus.InProgress:
+        case SegmentationStatus.Started:
           status = Localized.SegmentationStatusStarted;
           break;
         case SegmentationStatus.Completed:
@@ -56,10 +56,10 @@ namespace Valvaren.Hrs.Common.Model
             case AnatomicalRegion.Abdomen:
               status = Localized.SegmentationStatusPerformedAbdomen;
               break;
-            case AnatomicalRegion.Thigh:
+            case AnatomicalRegion.Thighs:
               status = Localized.SegmentationStatusPeformedThighs;
               break;
-            case AnatomicalRegion.Full:
+            case AnatomicalRegion.All:
               status = Localized.SegmentationStatusPerformedAll;
               break;
             // A region with no localized text throws here, so adding a region to the enum needs a

@@ -5,7 +5,7 @@ namespace Valvaren.Hrs.Common.Tools
     public static class LocaleHelper
     {
         /// <summary>
-        /// Throws for any RescaleType other than Unspecified and Hounsfield.
+        /// Throws for any RescaleType other than Unspecified and HounsfieldUnits.
         /// </summary>
         public static string GetLocalizedModalityUnitsText(RescaleType rescaleType)
         {
@@ -13,7 +13,7 @@ namespace Valvaren.Hrs.Common.Tools
             {
                 case RescaleType.Unspecified:
                     return Localized.UnspecifiedUnitsLabel;
-                case RescaleType.Hounsfield:
+                case RescaleType.HounsfieldUnits:
                     return Localized.HounsfieldUnitsLabel;
                 default:
                     throw new System.ArgumentException("Unknown RescaleType specified");

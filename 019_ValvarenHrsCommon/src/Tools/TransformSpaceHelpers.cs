@@ -45,7 +45,7 @@ namespace Valvaren.Hrs.Common.Tools
         /// Position is taken as the first pixel's center, and the offset runs half the extent along
         /// the row and column orientations.
         /// </summary>
-        public static Vector3 ImageCenterInMM(IImage image)
+        public static Vector3 ImageCenterInMM(this IImage image)
         {
             var imageSizeInMM = ImageSizeInMM(image);
             var columnDirection = image.RowOrientation.ScalarMultiply(imageSizeInMM.Width * 0.5);

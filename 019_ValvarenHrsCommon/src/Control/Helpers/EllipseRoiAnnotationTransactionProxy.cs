@@ -65,7 +65,7 @@ namespace Valvaren.Hrs.Common.Control.Helpers
                                             roiStats.StdDev.HasValue ? roiStats.StdDev.Value : 0,
                                             roiStats.AreaMM2.HasValue ? roiStats.AreaMM2.Value : 0,
                                             roiStats.PerimeterMM.HasValue ? roiStats.PerimeterMM.Value : 0,
-                                            roiStats.RescaleType.HasValue ? roiStats.RescaleType.Value : RescaleType.Arbitrary,
+                                            roiStats.RescaleType.HasValue ? roiStats.RescaleType.Value : RescaleType.Unspecified,
                                             ellipseROI.Calibration,
                                             ellipseROI.Id,
                                             ellipseROI.Temporary,

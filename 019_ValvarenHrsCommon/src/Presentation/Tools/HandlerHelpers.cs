@@ -18,7 +18,7 @@ namespace Valvaren.Hrs.Common.Presentation.Tools
         /// with the highest first. Returns an empty list when none of the given tools are
         /// supported.
         /// </summary>
-        public static List<Tool> ViewControlFilteredTools(IViewControl viewControl, ISet<Tool> tools)
+        public static List<Tool> ViewControlFilteredTools(IViewControl viewControl, Valvaren.Hrs.ISet<Tool> tools)
         {
             List<Tool> filteredTools = new List<Tool>();
 

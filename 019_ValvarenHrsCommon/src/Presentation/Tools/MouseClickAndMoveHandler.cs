@@ -299,7 +299,7 @@ namespace Valvaren.Hrs.Common.Presentation.Tools
                     {
                         var position = WpfTools.WpfToFrameworkPosition(_uiElement, e);
                         var viewBoundary = new Bounds2(_viewControl.ViewSize.Value);
-                        return !viewBoundary.Contains(position);
+                        return !viewBoundary.Contains(position, 0);
                     };
                     // A failing bounds check is logged and treated as false, so the tool gets no
                     // leave event.

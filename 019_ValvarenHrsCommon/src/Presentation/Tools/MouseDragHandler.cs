@@ -209,7 +209,7 @@ namespace Valvaren.Hrs.Common.Presentation.Tools
                     {
                         Vector2 position = WpfTools.WpfToFrameworkPosition(_uiElement, e);
                         Bounds2 viewBoundary = new Bounds2(_viewControl.ViewSize.Value);
-                        return !viewBoundary.Contains(position);
+                        return !viewBoundary.Contains(position, 0);
                     };
                     if (_viewControl.ViewControlError.LogAndCatchNonCriticalExceptions(positionChecker, false))
                         OnMouseLeave(sender, e);
