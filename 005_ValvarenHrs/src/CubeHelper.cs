@@ -377,6 +377,22 @@ namespace Valvaren.Hrs
     }
 
     /// <summary>
+    /// Gets the nullable CubeEdge shared by the two specified CubeFaces: null for the same face
+    /// twice or for opposite faces.
+    /// </summary>
+    public static CubeEdge? GetSharedEdge(CubeFace face1, CubeFace face2)
+    {
+      foreach (CubeEdge edge in _EdgesToFacesMap.Keys)
+      {
+        if (face1 != face2 && IsEdgeInFace(edge, face1) && IsEdgeInFace(edge, face2))
+        {
+          return edge;
+        }
+      }
+      return null;
+    }
+
+    /// <summary>
     /// Determines if the specified CubeEdge belongs to the specified CubeFace.
     /// </summary>
     /// <param name="edge">The cube edge.</param>

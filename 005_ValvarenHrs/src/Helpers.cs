@@ -150,7 +150,7 @@ namespace Valvaren.Hrs
         /// <param name="min">Minimum possible value.</param>
         /// <param name="max">Maximum possible value.</param>
         /// <returns>The clamped value.</returns>
-        public static T Clamp<T>(T value, T min, T max) where T : IComparable<T>
+        public static T Clamp<T>(this T value, T min, T max) where T : IComparable<T>
         {
             // The min check runs first. If min is greater than max, a value below min returns min,
             // and any other value above max returns max.

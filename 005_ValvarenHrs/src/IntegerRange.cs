@@ -42,6 +42,22 @@ namespace Valvaren.Hrs
             return value >= Min && value <= Max;
         }
 
+        /// <summary>
+        /// The integers in both ranges (empty when they do not overlap).
+        /// </summary>
+        public IntegerRange And(IntegerRange other)
+        {
+            return new IntegerRange(System.Math.Max(Min, other.Min), System.Math.Min(Max, other.Max));
+        }
+
+        /// <summary>
+        /// The range moved by offset.
+        /// </summary>
+        public IntegerRange Shift(int offset)
+        {
+            return new IntegerRange(Min + offset, Max + offset);
+        }
+
         public override string ToString()
         {
             return string.Format("[Min={0}, Max={1}]", Min, Max);

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using Valvaren.Hrs.Framework.Cache;
 using Valvaren.Hrs.Framework;
+using Valvaren.Hrs.Framework.Primitives;
 namespace Valvaren.Hrs.Common.Cache
 {
     /// <summary>

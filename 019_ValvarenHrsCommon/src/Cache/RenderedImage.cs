@@ -127,7 +127,7 @@ namespace Valvaren.Hrs.Common.Cache
                 }
                 else
                 {
-                    Helpers.CopySourceBufferToDestinationBuffer(newRenderedImage, currentRenderedImage);
+                    Valvaren.Hrs.Framework.Underlay.Helpers.CopySourceBufferToDestinationBuffer(newRenderedImage, currentRenderedImage);
                 }
 
                 _currentBuffers[resolution] = currentRenderedImage;

@@ -102,7 +102,7 @@ namespace Valvaren.Hrs.Common.Cache
             // A rescale intercept or slope that cannot be read from the volume becomes null rather
             // than invalidating the whole sequence. The result is eager, so validation runs as
             // soon as its inputs change.
-            return new ValidatedVolumeImageSequenceState(volume, new VolumeImages(volume),
+            return new ValidatedVolumeImageSequenceState(volume, StateAdapters.ImagesFromVolume(volume),
                 StateAdapters.RescaleInterceptFromVolume(volume).DefaultValueIfInvalid(default(double?)), StateAdapters.RescaleSlopeFromVolume(volume).DefaultValueIfInvalid(default(double?)),
                 gantryTiltValidationSettings.EnableGantryTilt, gantryTiltValidationSettings.MaxGantryTiltAngle, gantryTiltValidationSettings.MinGantryTiltAngle,
                 gantryTiltValidationSettings.MaxGantryTiltSpreadAngle).EagerDerived();

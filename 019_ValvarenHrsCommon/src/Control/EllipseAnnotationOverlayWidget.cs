@@ -144,7 +144,7 @@ namespace Valvaren.Hrs.Common.Control
 
     public override IAnnotationTransaction Transaction
     {
-      get { return _annotation; }
+      get { return (IAnnotationTransaction)_annotation; }
     }
 
     protected override IMoveAnnotationHandleTool CreateMoveAnnotationHandleTool()

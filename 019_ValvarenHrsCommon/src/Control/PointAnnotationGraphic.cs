@@ -226,8 +226,8 @@ namespace Valvaren.Hrs.Common.Control
 			}
 
 			PointAnalysis pointAnalysis = _annotation.Value;
-			Vector2 anchorPoint = pointAnalysis.AnchorPoint;
-			Size2 textOffset = pointAnalysis.TextOffset;
+			Vector3 anchorPoint = pointAnalysis.AnchorPoint;
+			Vector3 textOffset = pointAnalysis.TextOffset;
 
 			return CalloutGraphicHelper.HitTestCallout(_pointMeasurementText.Value, AnnotationFont.Value, anchorPoint, textOffset,
 				pointInView, textExtents, patientToView, AttachmentLocation, 5d);

@@ -73,7 +73,7 @@ namespace Valvaren.Hrs.Common.Tools
         /// The result is normalized. It is undefined if the transform maps across and down onto
         /// parallel directions.
         /// </summary>
-        public static Vector3 GetViewLook(Matrix44 transformFromViewToTargetSpace)
+        public static Vector3 GetViewLook(this Matrix44 transformFromViewToTargetSpace)
         {
             // Where the view across and view down vectors lie in the target space.
             var viewAcrossDirectionInTargetSpace = transformFromViewToTargetSpace.Transform33(ViewAcross);

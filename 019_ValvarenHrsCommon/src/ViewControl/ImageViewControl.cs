@@ -689,9 +689,9 @@ namespace Valvaren.Hrs.Common.ViewControl
     private void SelectionStateChanged( object sender, PropertyChangedEventArgs args )
     {
       var state = ViewSelectionState.Value;
-      // Any set ActiveView bit counts as selected. Every other change to the state broadcasts "no
+      // Any set Active bit counts as selected. Every other change to the state broadcasts "no
       // longer active", even if it was already inactive.
-      if ( ( state & SelectionState.ActiveView ) != 0 )
+      if ( ( state & SelectionState.Active ) != 0 )
       {
         MessageBroadcaster.Instance.Broadcast( new ViewSelectedMessage( CreateMessageSource() ) );
       }

@@ -48,6 +48,10 @@ namespace Ok.Primitives
         ///     Gets a value indicating whether the instance is empty.
         /// </summary>
         public bool IsEmpty { get { return _height == 0 && _width == 0; } }
+        /// <summary>
+        ///     Gets the smaller of the width and the height.
+        /// </summary>
+        public int Minimum { get { return Math.Min(_width, _height); } }
 
         /// <summary>
         ///     Gets the coordinates for the center of the current <see cref="IntegerSize2" /> instance.

@@ -39,7 +39,7 @@ namespace Valvaren.Hrs.Common.Control.Helpers
                     foreground: angle.Foreground,
                     fontSize: angle.FontSize,
                     thickness: angle.Thickness,
-                    placementContext: angle.PlacementContext);
+                    originatingContext: angle.PlacementContext);
             }
         }
     }

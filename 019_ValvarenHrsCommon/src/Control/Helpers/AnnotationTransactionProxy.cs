@@ -79,6 +79,23 @@ namespace Valvaren.Hrs.Common.Control.Helpers
         /// <summary>
         /// Cancel the transaction
         /// </summary>
+        public void CompleteTransaction()
+        {
+            // The working copy becomes the source annotation; an unchanged one leaves the source
+            // as it is.
+            if (_editingAnnotation)
+            {
+                bool annotationChanged = _annotationChangedSinceStartTransaction;
+                OnCompleteTransaction(annotationChanged);
+                TAnnotation completedAnnotation = _annotationUnderModification.Value;
+                CancelTransactionNoNotify();
+                if (annotationChanged)
+                {
+                    _annotation.Value = completedAnnotation;
+                }
+            }
+        }
+
         public void CancelTransaction()
         {
             if (_editingAnnotation)

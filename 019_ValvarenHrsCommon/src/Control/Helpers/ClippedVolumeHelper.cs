@@ -221,13 +221,13 @@ namespace Valvaren.Hrs.Common.Control.Helpers
 						// The ideal direction points from the midpoint of the first unshared edge
 						// to the shared line; its dot product with the click's direction tells
 						// which side of the shared edge was clicked.
-						Vector2 idealClickDirection = sharedLine.ClosestPointOnLineToPoint(toIgnore2D, extendToInfinity: true) - toIgnore2D;
+						Vector2 idealClickDirection = sharedLine.ClosestPointOnLineToPoint(toIgnore2D, isFinite: false) - toIgnore2D;
 						// A zero-length direction, when that midpoint projects onto the shared
 						// line, leaves no side to compare against.
 						if (!idealClickDirection.CanNormalize())
 							return new SelectedCubeFaces();
 
-						Vector2 actualClickDirection = sharedLine.ClosestPointOnLineToPoint(point, extendToInfinity: true) - point;
+						Vector2 actualClickDirection = sharedLine.ClosestPointOnLineToPoint(point, isFinite: false) - point;
 
 						// Which face does the user want
 						double value = idealClickDirection.DotProduct(actualClickDirection);

@@ -37,7 +37,7 @@ namespace Valvaren.Hrs.Common.Control.Helpers
                     foreground: cobbAngle.Foreground,
                     fontSize: cobbAngle.FontSize,
                     thickness: cobbAngle.Thickness,
-                    placementContext: cobbAngle.PlacementContext);
+                    originatingContext: cobbAngle.PlacementContext);
             }
         }
     }

@@ -40,7 +40,7 @@ namespace Valvaren.Hrs.Common.Control.Helpers
                     foreground: distance.Foreground,
                     fontSize: distance.FontSize,
                     thickness: distance.Thickness,
-                    placementContext: distance.PlacementContext);
+                    originatingContext: distance.PlacementContext);
             }
         }
     }

@@ -111,7 +111,7 @@ namespace Valvaren.Hrs.Common.Control.Tools
                 {
                     continue;
                 }
-                Vector2 viewHandle = kvpInPatient.Value;
+                Vector2 viewHandle = (Vector2)kvpInPatient.Value;
                 if (viewBounds.Contains(viewHandle))
                 {
                     continue;

@@ -120,13 +120,13 @@ namespace Valvaren.Hrs.Common.Presentation.Tools
 
 		#region Utilities
 
-		private void AddCommandBinding(IViewControl viewControl, Input.ICommand command, Tool tool)
+		private void AddCommandBinding(IViewControl viewControl, System.Windows.Input.ICommand command, Tool tool)
 		{
 			// Each command gets its own handler over a set holding only its tool, so CanExecute is
 			// decided per command.
 			IHandler handler = new ImperativeHandler(viewControl, new Set<Tool>(new Tool[] { tool }));
-			CommandBindings.Add(new Input.CommandBinding(command,
-			                                             new Input.ExecutedRoutedEventHandler(handler.Execute),
+			CommandBindings.Add(new System.Windows.Input.CommandBinding(command,
+			                                             new System.Windows.Input.ExecutedRoutedEventHandler(handler.Execute),
 			                                             (s, e) => handler.CanExecute(s, new CanExecuteRoutedEventArgsProxy(e))));
 		}
 
