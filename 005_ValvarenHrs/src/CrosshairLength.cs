@@ -7,6 +7,8 @@ namespace Valvaren.Hrs
 	{
 		Short = 0,
 		Long = 1,
-		VeryLong = 2
+		VeryLong = 2,
+		// The full-length crosshair that 019's IntersectionLineHelpers leaves as it is.
+		Normal = 3
 	}
 }

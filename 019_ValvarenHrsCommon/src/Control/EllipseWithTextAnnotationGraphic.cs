@@ -76,7 +76,7 @@ namespace Valvaren.Hrs.Common.Control
 
       return EditableCalloutGraphicHelper.HitTestCallout(AnnotationFont.Value, ellipse.Text,
                                                          ellipse.AnchorPoint, ellipse.TextOffset,
-                                                         pointInView, textExtents, patientToView, AttachmentLocation);
+                                                         pointInView, textExtents, patientToView, AttachmentLocation, 5);
     }
 
     /// <summary>
@@ -90,7 +90,7 @@ namespace Valvaren.Hrs.Common.Control
       if (ellipse.ShowText)
         hitCalloutLine = EditableCalloutGraphicHelper.HitTestCalloutLine(AnnotationFont.Value, ellipse.Text,
                                                                          ellipse.AnchorPoint, ellipse.TextOffset,
-                                                                         pointInView, textExtents, patientToView, AttachmentLocation);
+                                                                         pointInView, textExtents, patientToView, AttachmentLocation, 5);
       var hitAnnotation = EllipseAnnotationGraphicHelper.HitTestAnnotation(_wrappedEllipse.Value, patientToView, pointInView);
       return (hitCalloutLine || hitAnnotation);
     }

@@ -45,12 +45,14 @@ namespace Valvaren.Hrs.Common.Control.Helpers
 
         public static Vector3 GetTextOffset(Matrix44 viewToPatient, ArrowHeadPosition arrowheadPosition, double magnitude, double pixelsPerMM)
         {
+            // As ArrowAnnotationGraphic attaches the callout: a head at the start (or at both ends)
+            // puts the text down-right of the anchor, a head at the end puts it up-left.
             switch (arrowheadPosition)
             {
-                case ArrowHeadPosition.North:
-                case ArrowHeadPosition.West:
+                case ArrowHeadPosition.Both:
+                case ArrowHeadPosition.Start:
                     return GetDefaultDownRightOffset(viewToPatient, magnitude, pixelsPerMM);
-                case ArrowHeadPosition.East:
+                case ArrowHeadPosition.End:
                     return GetDefaultUpLeftOffset(viewToPatient, magnitude, pixelsPerMM);
                 default:
                     return new Vector3();
