@@ -11,7 +11,7 @@ namespace Valvaren.Hrs
     /// </summary>
     /// <typeparam name="TKey">type of the dictionary keys</typeparam>
     /// <typeparam name="TValue">type of dictionary values</typeparam>
-    public class ObservableDictionary<TKey, TValue> : IObservableDictionary<TKey, TValue>,
+    public class ObservableDictionary<TKey, TValue> : IObservableDictionary<TKey, TValue>, IState,
                                                       IDictionary<TKey, TValue>
     {
         #region Construction/Destruction

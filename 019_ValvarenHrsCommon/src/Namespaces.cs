@@ -19,7 +19,6 @@ namespace Valvaren.Hrs.Framework.Resource.Primitives { }
 namespace Valvaren.Hrs.Framework.Workspace { }
 namespace Valvaren.Hrs.Framework.Diagnostics { }
 namespace Valvaren.Hrs.Framework.Log { }
-namespace Valvaren.Hrs.Framework.Logging { }
 namespace Valvaren.Hrs.Framework.Platform { }
 namespace Valvaren.Hrs.Framework.Annotations { }
 namespace Valvaren.Hrs.Framework.MathUtils { }

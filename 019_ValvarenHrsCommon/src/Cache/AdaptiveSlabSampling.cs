@@ -24,7 +24,7 @@ namespace Valvaren.Hrs.Common.Cache
 			IReadOnlyState<ProjectionMode> projectionMode,
 			IReadOnlyState<double> slabThicknessMM,
 			IReadOnlyState<double> voxelDimensionsMM)
-			: base(UpdateType.Normal, Resolution.Full,
+			: base(UpdateType.ValidOnlyAtExactResolution, Resolution.Full,
 				new[]
 				{
 					Resolution.Minimum

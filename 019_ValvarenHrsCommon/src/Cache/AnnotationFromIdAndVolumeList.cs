@@ -65,10 +65,10 @@ namespace Valvaren.Hrs.Common.Cache
 				{
 					VolumesChangedHelper();
 					_volumesChanged = false;
-					return StatusCode.Compute;
+					return StatusCode.Success;
 				}
 			}
-			return StatusCode.Same;
+			return StatusCode.SuccessWithNoChange;
 		}
 
 		private void VolumesChanged()
@@ -95,7 +95,7 @@ namespace Valvaren.Hrs.Common.Cache
 			var volumes = _volumes.Value;
 			for (var i = 0; i < volumes.Count; ++i)
 			{
-				AcceptInput(string.Format("VolumeAnnotations: {0}", i), volumes[i].Annotations);
+				AcceptInput(string.Format("VolumeAnnotations: {0}", i), (IState)volumes[i].Annotations);
 				_observedVolumes++;
 			}
 		}

@@ -79,24 +79,24 @@ namespace Valvaren.Hrs.Common.Cache
       var errorCases = new List<KeyValuePair<IReadOnlyState<bool>, VisualizerErrorCode>>
       {
         new KeyValuePair<IReadOnlyState<bool>, VisualizerErrorCode>(
-          viewIsLicensed, VisualizerErrorCode.Unlicensed),
+          viewIsLicensed, VisualizerErrorCode.ViewUnlicensed),
         new KeyValuePair<IReadOnlyState<bool>, VisualizerErrorCode>(
           viewControlException.Derived(ex => ex == null || !(ex is ObjectPoolOutOfMemoryException)),
-          VisualizerErrorCode.OutOfMemory),
+          VisualizerErrorCode.InsufficientResourcesForView),
         new KeyValuePair<IReadOnlyState<bool>, VisualizerErrorCode>(
           viewControlException.Derived(ex => ex == null || !(ex is VolumeServiceInsufficientResourcesException)),
-          VisualizerErrorCode.InsufficientResources),
+          VisualizerErrorCode.InsufficientResourcesForVolume),
         new KeyValuePair<IReadOnlyState<bool>, VisualizerErrorCode>(
           volumeServiceHasBeenReleasedDueToInsufficientResources.Derived(o => !o),
-          VisualizerErrorCode.InsufficientResources),
+          VisualizerErrorCode.InsufficientResourcesForVolume),
         new KeyValuePair<IReadOnlyState<bool>, VisualizerErrorCode>(
           volumeServiceIsAvailable, VisualizerErrorCode.ConnectionFailed),
         new KeyValuePair<IReadOnlyState<bool>, VisualizerErrorCode>(
-          viewControlException.Derived(ex => ex == null), VisualizerErrorCode.ConnectionFailed),
+          viewControlException.Derived(ex => ex == null), VisualizerErrorCode.UnhandledException),
         new KeyValuePair<IReadOnlyState<bool>, VisualizerErrorCode>(
-          hasSufficientResources, VisualizerErrorCode.InsufficientResources),
+          hasSufficientResources, VisualizerErrorCode.InsufficientResourcesForVolume),
         new KeyValuePair<IReadOnlyState<bool>, VisualizerErrorCode>(
-          hasAvailableResources,  VisualizerErrorCode.OutOfMemory)
+          hasAvailableResources,  VisualizerErrorCode.InsufficientResourcesForView)
       };
       // Passing a List keeps the insertion order that defines which error wins.
       return new VisualizerError(errorCases);
@@ -110,7 +110,7 @@ namespace Valvaren.Hrs.Common.Cache
     {
       // Cases whose key is false are failures; entries mapped to None are ignored even when their
       // key is false.
-      var failedErrors = _errorCases.Where(o => !o.Key.Value && o.Value != VisualizerErrorCode.None).ToList();
+      var failedErrors = _errorCases.Where(o => !o.Key.Value && o.Value != VisualizerErrorCode.NoError).ToList();
 
       if (failedErrors.Any())
       {
@@ -122,7 +122,7 @@ namespace Valvaren.Hrs.Common.Cache
       }
 
       // Reached when every key is true or every failing entry maps to None.
-      return VisualizerErrorCode.None;
+      return VisualizerErrorCode.NoError;
     }
 
     #region private members

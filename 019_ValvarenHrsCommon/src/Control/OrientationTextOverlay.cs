@@ -61,7 +61,7 @@ namespace Valvaren.Hrs.Common.Control
 			// letters go only to the unemphasized list and all other letters go only to the
 			// emphasized one.
 			DrawList emphasizedDrawList = new DrawList("OrientationTextOverlayEmph", Emphasis.Emphasized);
-			DrawList unemphasizedDrawList = new DrawList("OrientationTextOverlayUnEmph", Emphasis.Unemphasized);
+			DrawList unemphasizedDrawList = new DrawList("OrientationTextOverlayUnEmph", Emphasis.None);
 			overlayList.Add(emphasizedDrawList);
 			overlayList.Add(unemphasizedDrawList);
 

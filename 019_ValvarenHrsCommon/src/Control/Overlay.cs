@@ -21,7 +21,6 @@ namespace Valvaren.Hrs.Framework.Control
         protected Overlay(IList<Tool> tools)
         {
             _tools = tools;
-            DrawMode = DrawMode.Cached;
         }
 
         protected Overlay(DrawMode drawMode) : this()

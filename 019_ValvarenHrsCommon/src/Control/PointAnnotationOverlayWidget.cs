@@ -5,7 +5,7 @@ using Valvaren.Hrs.Common.Control.Tools;
 using Valvaren.Hrs.Common.Project;
 using Valvaren.Hrs.DomainObjects.Annotations;
 using Valvaren.Hrs.Framework.Control;
-using Valvaren.Hrs.Framework.Logging;
+using Valvaren.Hrs.Logging;
 using Valvaren.Hrs.Framework.MathUtils;
 using Valvaren.Hrs.Framework.Message;
 using Valvaren.Hrs.Framework.Presentation;

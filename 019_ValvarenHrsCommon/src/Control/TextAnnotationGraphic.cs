@@ -9,6 +9,8 @@ using Text = Valvaren.Hrs.DomainObjects.Annotations.Text;
 
 namespace Valvaren.Hrs.Common.Control
 {
+    using Text = Valvaren.Hrs.DomainObjects.Annotations.Text;
+
     public class TextAnnotationGraphic : AnnotationGraphicBase, IAnnotationWithCalloutGraphic
     {
         private IReadOnlyState<Text> _annotation;

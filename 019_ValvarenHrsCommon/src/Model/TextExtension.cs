@@ -3,6 +3,8 @@ using Valvaren.Hrs.DomainObjects.Annotations;
 
 namespace Valvaren.Hrs.Common.Model
 {
+    using Text = Valvaren.Hrs.DomainObjects.Annotations.Text;
+
     public static class TextExtension
     {
         public static Text WithCommonStyle(this Text text, CommonStyle commonStyle)

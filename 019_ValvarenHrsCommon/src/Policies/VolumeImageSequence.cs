@@ -84,8 +84,8 @@ namespace Valvaren.Hrs.Common.Policies
       var transform = VolumeToPatientTransform.ComputeTransform(volumeOrigin, Row, Column, voxelDimensionInMM, IsTilted);
       // Gaps between neighbouring slices, rounded to 0.01 mm and de-duplicated; for example slices
       // at 0, 2.5 and 5.0 mm give a single value of 2.5.
-      var interImageDistancesInMM = imagesSortedInViewDirection.Take(imagesSortedInViewDirection.Count()-1)
-        .Zip(imagesSortedInViewDirection.Skip(1), (front, back) => Math.Round((back.Position - front.Position).Magnitude(), 2))
+      var interImageDistancesInMM = Valvaren.Hrs.Framework.Tools.ExtensionMethods.Zip(imagesSortedInViewDirection.Take(imagesSortedInViewDirection.Count()-1),
+        imagesSortedInViewDirection.Skip(1), (front, back) => Math.Round((back.Position - front.Position).Magnitude(), 2))
         .Distinct().ToList();
       // Min throws when the list is empty, which happens for a single-slice sequence because no
       // neighbouring pairs exist.

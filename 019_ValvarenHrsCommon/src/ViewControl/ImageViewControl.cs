@@ -140,7 +140,7 @@ namespace Valvaren.Hrs.Common.ViewControl
          try
          {
            // Runs through LogAndCatchNonCriticalExceptions, so non-critical failures become
-           // StatusCode.Crashed instead of propagating.
+           // StatusCode.Failed instead of propagating.
            return UpdateUnderlayAndOverlays( aborter, resolution );
          }
          catch ( ObjectPoolOutOfMemoryException )
@@ -151,7 +151,7 @@ namespace Valvaren.Hrs.Common.ViewControl
            throw;
          }
        },
-       StatusCode.Crashed );
+       StatusCode.Failed );
     }
 
     /// <summary>
@@ -350,7 +350,7 @@ namespace Valvaren.Hrs.Common.ViewControl
       // Setting the same instance again neither re-subscribes nor marks the underlay dirty.
       if ( _underlay == underlay )
       {
-        return StatusCode.NothingToDo;
+        return StatusCode.SuccessWithNoChange;
       }
 
       if ( null != _underlay )
@@ -500,14 +500,14 @@ namespace Valvaren.Hrs.Common.ViewControl
     {
       if ( !ViewIsValid )
       {
-        return StatusCode.Crashed;
+        return StatusCode.Failed;
       }
 
       // update underlay
       StatusCode status = UpdateUnderlay( aborter, resolution );
 
-      if ( status == StatusCode.Rollback ||
-           status == StatusCode.Crashed )
+      if ( status == StatusCode.Aborted ||
+           status == StatusCode.Failed )
       {
         return status;
       }
@@ -532,7 +532,7 @@ namespace Valvaren.Hrs.Common.ViewControl
       }
 
       // When the overlays had no work, the underlay status decides the result.
-      if ( statusOverlay == StatusCode.NothingToDo )
+      if ( statusOverlay == StatusCode.SuccessWithNoChange )
       {
         return status;
       }
@@ -584,7 +584,7 @@ namespace Valvaren.Hrs.Common.ViewControl
         // own background loop and something may have happened during the underlay update that requires overlays to be
         // updated again.
         StatusCode statusOverlay = DoOverlayUpdate( new DummyAborter(), CurrentResolution ); //at same res as in background
-        if ( UnderlayDirty || OverlaysDirty || statusOverlay != StatusCode.NothingToDo )
+        if ( UnderlayDirty || OverlaysDirty || statusOverlay != StatusCode.SuccessWithNoChange )
         {
           ViewPresentation.Lock();
           try
@@ -592,14 +592,14 @@ namespace Valvaren.Hrs.Common.ViewControl
             // render underlay if dirty
             if ( UnderlayDirty )
             {
-              var status = StatusCode.Crashed;
+              var status = StatusCode.Failed;
               if ( null != _underlay )
               {
                 status = _underlay.Render( ViewPresentation.UnderlayBitmap, resolution );
               }
               // Only a Crashed result clears the underlay bitmap. Other statuses keep whatever
               // Render produced.
-              if ( status == StatusCode.Crashed )
+              if ( status == StatusCode.Failed )
               {
                 ViewPresentation.ClearUnderlay();
               }
@@ -608,7 +608,7 @@ namespace Valvaren.Hrs.Common.ViewControl
             }
 
             // render overlays if dirty, supposed to always be after underlay since underlay resets bitmap
-            if ( OverlaysDirty || statusOverlay != StatusCode.NothingToDo )
+            if ( OverlaysDirty || statusOverlay != StatusCode.SuccessWithNoChange )
             {
               using ( new AutoTimedEvent( TimedEventIds.RenderOverlays ) )
               {
@@ -658,13 +658,13 @@ namespace Valvaren.Hrs.Common.ViewControl
 
       if ( null == _underlay )
       {
-        return StatusCode.Crashed;
+        return StatusCode.Failed;
       }
 
       Resolution resolutionUpdated;
       StatusCode status = _underlay.Update( aborter, resolution, out resolutionUpdated );
 
-      if ( status == StatusCode.Rollback || status == StatusCode.Crashed )
+      if ( status == StatusCode.Aborted || status == StatusCode.Failed )
       {
         return status;
       }

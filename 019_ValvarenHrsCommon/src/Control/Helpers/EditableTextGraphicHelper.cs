@@ -28,7 +28,7 @@ namespace Valvaren.Hrs.Common.Control.Helpers
             Bounds2 hitTextBbox = GetTextBoundingBox(topLeftInView, text, textExtents, fontInfo);
 
             List<IDrawList> drawLists = new List<IDrawList>();
-            DrawList mainDrawList = new DrawList("CalloutBorder", Emphasis.Unemphasized);
+            DrawList mainDrawList = new DrawList("CalloutBorder", Emphasis.None);
             mainDrawList.Add(new HollowRectangle(new Vector2(hitTextBbox.Left, hitTextBbox.Top), new Size2(hitTextBbox.Width, hitTextBbox.Height), borderPen));
             drawLists.Add(mainDrawList);
             drawLists.AddRange(DrawUnbordered(textExtents, unselectedTextBrush, selectedTextBrush, selectedTextBackgroundBrush, topLeftInView, editableText, text, fontInfo, drawCaret));
@@ -49,7 +49,7 @@ namespace Valvaren.Hrs.Common.Control.Helpers
             double characterHeight = textExtents.GetArbitraryTextExtents(fontInfo, " ").Height;
 
             List<IDrawList> drawLists = new List<IDrawList>();
-            DrawList backgroundDrawList = new DrawList("EditableTextGraphicHelper", Emphasis.Unemphasized);
+            DrawList backgroundDrawList = new DrawList("EditableTextGraphicHelper", Emphasis.None);
             DrawList emphasizedDrawList = new DrawList("EditableTextGraphicHelper", Emphasis.Emphasized);
             drawLists.Add(backgroundDrawList);
             drawLists.Add(emphasizedDrawList);

@@ -11,6 +11,7 @@ using Valvaren.Hrs.Framework.Log;
 using Valvaren.Hrs.Framework.Message;
 using Valvaren.Hrs.Framework.Platform;
 using Valvaren.Hrs.Framework.Tools;
+using Key = System.Windows.Input.Key;
 
 using System.Collections.Generic;
 
@@ -114,7 +115,7 @@ namespace Valvaren.Hrs.Common.Control.Tools
                 return true;
             }
 
-            if (key == Key.Backspace)
+            if (key == Key.Back)
             {
                 IntegerRange selection;
                 if (HasTextSelection(out selection))
@@ -393,12 +394,12 @@ namespace Valvaren.Hrs.Common.Control.Tools
 
         private static bool IsCtrlDown(InputEvent e)
         {
-            return (e.Modifiers & InputEvent.ModifierKeys.CtrlDown) != 0;
+            return (e.Modifiers & ModifierKeys.Ctrl) != 0;
         }
 
         private static bool IsShiftDown(InputEvent e)
         {
-            return (e.Modifiers & InputEvent.ModifierKeys.ShiftDown) != 0;
+            return (e.Modifiers & ModifierKeys.Shift) != 0;
         }
 
         /// <summary>

@@ -50,7 +50,7 @@ namespace Valvaren.Hrs.Common.Presentation.Tools
             
             // Key events have no mouse args, so the current mouse position is read.
             return new InputEvent(
-                e.IsDown ? EventType.KeyDown : EventType.KeyUp,
+                e.IsDown ? EventType.KeyboardDown : EventType.KeyboardUp,
                 WpfToFrameworkPosition(inputElement, null),
                 WpfToFrameworkKeyCode(key),
                 (char)0,
@@ -64,48 +64,47 @@ namespace Valvaren.Hrs.Common.Presentation.Tools
         public static InputEvent CharToFrameworkEvent(UIElement inputElement, char character)
         {
             return new InputEvent(
-                    EventType.CharEntered,
+                    EventType.KeyboardChar,
                     WpfToFrameworkPosition(inputElement, null),
-                    Framework.Control.Key.Unknown,
+                    System.Windows.Input.Key.None,
                     character,
                     WpfToFrameworkModifierKeys());
         }
         
         /// <summary>
-        /// This is a direct numeric cast, so the framework Key values must match
-        /// System.Windows.Input.Key value for value.
+        /// The framework's key codes are System.Windows.Input.Key, so the code passes through.
         /// </summary>
-        private static Framework.Control.Key WpfToFrameworkKeyCode(System.Windows.Input.Key keyCode)
+        private static System.Windows.Input.Key WpfToFrameworkKeyCode(System.Windows.Input.Key keyCode)
         {
-            return (Framework.Control.Key)keyCode;
+            return (System.Windows.Input.Key)keyCode;
         }
 
         /// <summary>
         /// Reads the live keyboard state rather than any event's state, so it reflects the
         /// modifiers at the time of the call.
         /// </summary>
-        public static Framework.Control.ModifierKeys WpfToFrameworkModifierKeys()
+        public static Valvaren.Hrs.ModifierKeys WpfToFrameworkModifierKeys()
         {
-            Framework.Control.ModifierKeys modifiers = Framework.Control.ModifierKeys.None;
+            Valvaren.Hrs.ModifierKeys modifiers = Valvaren.Hrs.ModifierKeys.None;
             var wpfModifiers = Keyboard.PrimaryDevice.Modifiers;
             if ((wpfModifiers & System.Windows.Input.ModifierKeys.Alt) != System.Windows.Input.ModifierKeys.None)
             {
-                modifiers |= Framework.Control.ModifierKeys.Alt;
+                modifiers |= Valvaren.Hrs.ModifierKeys.Alt;
             }
 
             if ((wpfModifiers & System.Windows.Input.ModifierKeys.Control) != System.Windows.Input.ModifierKeys.None)
             {
-                modifiers |= Framework.Control.ModifierKeys.Ctrl;
+                modifiers |= Valvaren.Hrs.ModifierKeys.Ctrl;
             }
 
             if ((wpfModifiers & System.Windows.Input.ModifierKeys.Shift) != System.Windows.Input.ModifierKeys.None)
             {
-                modifiers |= Framework.Control.ModifierKeys.Shift;
+                modifiers |= Valvaren.Hrs.ModifierKeys.Shift;
             }
 
             if ((wpfModifiers & System.Windows.Input.ModifierKeys.Windows) != System.Windows.Input.ModifierKeys.None)
             {
-                modifiers |= Framework.Control.ModifierKeys.Windows;
+                modifiers |= Valvaren.Hrs.ModifierKeys.Windows;
             }
 
             return modifiers;

@@ -14,6 +14,12 @@ namespace Valvaren.Hrs.Framework.Control
 		MouseContextualClickAndMove,
 		MouseContextualDrag,
 		MouseWheel,
-		ImperativeEventTool
+		ImperativeEventTool,
+		// The kinds 019's tool catalogue also names: pointer motion with no button held, and the
+		// left-button-only click, press and drag.
+		MouseMove,
+		MouseLeftButtonClick,
+		MouseLeftButtonDown,
+		MouseLeftButtonDrag
 	}
 }

@@ -7,5 +7,7 @@ namespace Valvaren.Hrs.Framework.Presentation
 	{
 		Uncached,
 		Cached,
+		// Drawn straight into view space (019's demographics overlay).
+		ViewSpace,
 	}
 }

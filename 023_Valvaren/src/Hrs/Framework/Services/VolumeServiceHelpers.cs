@@ -37,5 +37,29 @@ namespace Valvaren.Hrs.Framework.Services {
 				return binding;
 			}
 		}
+
+		/// <summary>
+		///   Bytes per channel of the grey values the volume services render and hold (16 bit).
+		/// </summary>
+		public const int SupportedBytesPerChannel = 2;
+
+		/// <summary>
+		///   Throws unless the buffer is a mask the measurements can read: one channel of one byte.
+		/// </summary>
+		public static void ThrowIfNonSupportedMaskBufferFormat(ISimplePixelBuffer buffer) {
+			if (buffer.NumberOfChannels != 1 || buffer.BytesPerChannel != 1) {
+				throw new ArgumentException("Unsupported mask buffer format: one channel of one byte expected");
+			}
+		}
+
+		/// <summary>
+		///   Throws unless the buffer is rendered grey data the measurements can read: one channel of
+		///   SupportedBytesPerChannel bytes.
+		/// </summary>
+		public static void ThrowIfNonSupportedRenderingBufferFormat(ISimplePixelBuffer buffer) {
+			if (buffer.NumberOfChannels != 1 || buffer.BytesPerChannel != SupportedBytesPerChannel) {
+				throw new ArgumentException("Unsupported rendering buffer format: one channel of two bytes expected");
+			}
+		}
 	}
 }

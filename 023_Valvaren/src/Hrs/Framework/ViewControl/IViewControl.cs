@@ -20,7 +20,9 @@ namespace Valvaren.Hrs.Framework.ViewControl
         UnhandledException,
         InsufficientResourcesForView,
         InsufficientResourcesForVolume,
-        ViewUnlicensed
+        ViewUnlicensed,
+        // The volume service cannot be reached (019's VisualizerError).
+        ConnectionFailed
     }
 
     /// <summary>

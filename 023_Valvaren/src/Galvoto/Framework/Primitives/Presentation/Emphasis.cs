@@ -6,6 +6,9 @@ namespace Valvaren.Hrs.Framework.Primitives.Presentation
 	/// </summary>
 	public enum Emphasis
 	{
-		None, OnePass, TwoPass
+		None, OnePass, TwoPass,
+		// The emphasis levels and colours 019's graphics ask for; each is drawn emphasized in one
+		// pass.
+		Emphasized, Standard, Low, Medium, High, Title, Yellow, Neutral
 	}
 }

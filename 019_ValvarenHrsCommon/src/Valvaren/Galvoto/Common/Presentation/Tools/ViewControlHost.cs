@@ -301,22 +301,25 @@ namespace Valvaren.Hrs.Common.Presentation.Tools
 			// ArgumentException.
 			switch(tool.ToolFlags)
 			{
-				case ToolType.PrimarySingleClick:
+				case ToolType.MouseClick:
+				case ToolType.MouseLeftButtonClick:
+				case ToolType.MouseLeftButtonDown:
 					pair = InputCommandHandlerPair.Create(new MouseClickHandler(ViewControl, supportedTools, _cursorManager), preExecuteHandler, postExecuteHandler);
 					break;
-				case ToolType.PrimarySingleClickAndMove:
+				case ToolType.MouseContextualClickAndMove:
 					pair = InputCommandHandlerPair.Create(new MouseClickAndMoveHandler(ViewControl, supportedTools, false, _cursorManager, this, _reentrantEventHelper), preExecuteHandler, postExecuteHandler);
 					break;
-				case ToolType.PrimaryDrag:
+				case ToolType.MouseLeftButtonDrag:
+				case ToolType.MouseBoundedDraggableObject:
 					pair = InputCommandHandlerPair.Create(new MouseDragHandler(ViewControl, supportedTools, false, _cursorManager, this, _reentrantEventHelper), preExecuteHandler, postExecuteHandler);
 					break;
-				case ToolType.PrimaryDragWithTolerance:
+				case ToolType.MouseDragWithTolerance:
 					pair = InputCommandHandlerPair.Create(new MouseDragWithToleranceHandler(ViewControl, supportedTools, false, _cursorManager, this, _reentrantEventHelper), preExecuteHandler, postExecuteHandler);
 					break;
-				case ToolType.SecondaryDrag:
+				case ToolType.MouseDrag:
 					pair = InputCommandHandlerPair.Create(new MouseDragHandler(ViewControl, supportedTools, true, _cursorManager, this, _reentrantEventHelper), preExecuteHandler, postExecuteHandler);
 					break;
-				case ToolType.TertiaryDrag:
+				case ToolType.MouseContextualDrag:
 					pair = InputCommandHandlerPair.Create(new MouseDragHandler(ViewControl, supportedTools, false, _cursorManager, this, _reentrantEventHelper), preExecuteHandler, postExecuteHandler);
 					break;
 				case ToolType.MouseWheel:
@@ -525,7 +528,7 @@ namespace Valvaren.Hrs.Common.Presentation.Tools
 						if (moveGesture != null &&
 							moveGesture.MouseButtons.Contains(MouseButton.Left) &&
 							moveGesture.MouseButtons.Count == 1 &&
-							moveGesture.Modifiers == ModifierKeys.None)
+							moveGesture.Modifiers == System.Windows.Input.ModifierKeys.None)
 						{
 							command = commandCandidate;
 							break;
