@@ -311,6 +311,7 @@ namespace Valvaren.Hrs.Common.Presentation.Tools
 					break;
 				case ToolType.MouseLeftButtonDrag:
 				case ToolType.MouseBoundedDraggableObject:
+				case ToolType.MouseMove:
 					pair = InputCommandHandlerPair.Create(new MouseDragHandler(ViewControl, supportedTools, false, _cursorManager, this, _reentrantEventHelper), preExecuteHandler, postExecuteHandler);
 					break;
 				case ToolType.MouseDragWithTolerance:
