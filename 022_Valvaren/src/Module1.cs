@@ -3,8 +3,10 @@ using Valvaren.Hrs;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.DomainObjects.Annotations;
 
+namespace Valvaren.Hrs.DomainObjects;
+
 /// <summary>Module level helpers for plane geometry and for passing service notifications to domain objects.</summary>
-internal static class Module1
+internal static partial class Module1
 {
     #region notification ids
 

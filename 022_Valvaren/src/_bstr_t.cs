@@ -9,7 +9,7 @@ internal struct _bstr_t
         uint data = *(uint*)bstr;
         if (data != 0u)
         {
-            Module1.ahm(data);
+            Valvaren.Hrs.DomainObjects.Module1.ahm(data);
             *(uint*)bstr = 0u;
         }
     }

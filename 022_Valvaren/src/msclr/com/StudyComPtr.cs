@@ -60,7 +60,7 @@ internal partial class StudyComPtr : IDisposable
       System.IntPtr unknown = new System.IntPtr((void*)p);
       // A unique wrapper is requested so that releasing it later affects only this holder and not
       // other managed users of the same native object.
-      obj_rcw = System.Runtime.InteropServices.Marshal.GetUniqueObjectForIUnknown(unknown);
+      obj_rcw = Marshal.GetUniqueObjectForIUnknown(unknown);
     }
   }
 
@@ -84,7 +84,7 @@ internal partial class StudyComPtr : IDisposable
     if (_right != null)
     {
       System.IntPtr unknown = new System.IntPtr((void*)_right);
-      obj_rcw = System.Runtime.InteropServices.Marshal.GetUniqueObjectForIUnknown(unknown);
+      obj_rcw = Marshal.GetUniqueObjectForIUnknown(unknown);
     }
   }
 
@@ -121,7 +121,7 @@ internal partial class StudyComPtr : IDisposable
     if (p != null)
     {
       System.IntPtr unknown = new System.IntPtr((void*)p);
-      obj_rcw = System.Runtime.InteropServices.Marshal.GetUniqueObjectForIUnknown(unknown);
+      obj_rcw = Marshal.GetUniqueObjectForIUnknown(unknown);
     }
   }
 
@@ -131,7 +131,7 @@ internal partial class StudyComPtr : IDisposable
     {
       // Releasing the unique wrapper drops its native reference; clearing the field makes a second
       // Release a no-op.
-      System.Runtime.InteropServices.Marshal.ReleaseComObject(obj_rcw);
+      Marshal.ReleaseComObject(obj_rcw);
       obj_rcw = null;
     }
   }
@@ -139,7 +139,7 @@ internal partial class StudyComPtr : IDisposable
   private void destroy()
   {
     // Unlike Release, this does not check for null first.
-    System.Runtime.InteropServices.Marshal.ReleaseComObject(obj_rcw);
+    Marshal.ReleaseComObject(obj_rcw);
     obj_rcw = null;
   }
 

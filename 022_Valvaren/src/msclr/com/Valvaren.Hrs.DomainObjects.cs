@@ -213,11 +213,11 @@ namespace Valvaren.Hrs.CliUtils {
               if(this._eventHandler != null) {
                   throw new InvalidOperationException();
               } else {
-                  DomainObjects.CDOImageEventsSink2* sink = Module1.new_CDOImageEventsSink2();
+                  DomainObjects.CDOImageEventsSink2* sink = DomainObjects.Module1.new_CDOImageEventsSink2();
                   // The sink is stored before it is wired up, so __sync_dtor can still reach it if
                   // PointToSelfImageLoader throws.
                   this._eventHandler = sink;
-                  Module1.PointToSelfImageLoader((CDOImageEventsSinkNative*)sink, target, source);
+                  DomainObjects.Module1.PointToSelfImageLoader((CDOImageEventsSinkNative*)sink, target, source);
               }
           }
       }
@@ -616,11 +616,11 @@ namespace Valvaren.Hrs.CliUtils {
               if(this._eventHandler != null) {
                   throw new InvalidOperationException();
               } else {
-                  DomainObjects.CDOPatientEventsSink* sink = Module1.new_CDOPatientEventsSink();
+                  DomainObjects.CDOPatientEventsSink* sink = DomainObjects.Module1.new_CDOPatientEventsSink();
                   // The sink is stored before wiring so that disposal can free it even if
                   // PointToSelfPatient throws.
                   this._eventHandler = sink;
-                  Module1.PointToSelfPatient((PatientEventsSinkNative*)sink, target, source);
+                  DomainObjects.Module1.PointToSelfPatient((PatientEventsSinkNative*)sink, target, source);
               }
           }
       }
@@ -751,12 +751,12 @@ internal struct NativeRefHandle
   [SpecialName]
   public static unsafe void CopyHandle(NativeRefHandle* target, NativeRefHandle* source)
   {
-    Module1.CopyGcHandle(target, source);
+    Valvaren.Hrs.DomainObjects.Module1.CopyGcHandle(target, source);
   }
 
   [SpecialName]
   public static unsafe void ReleaseHandle(NativeRefHandle* handle)
   {
-    Module1.FreeGcHandle(handle);
+    Valvaren.Hrs.DomainObjects.Module1.FreeGcHandle(handle);
   }
 }

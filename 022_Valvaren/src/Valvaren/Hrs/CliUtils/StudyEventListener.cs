@@ -37,9 +37,9 @@ internal partial class StudyEventListener : IDisposable
     {
       if (_eventHandler != null)
         throw new System.InvalidOperationException();
-      CDOStudyEventsSink* p = global::Module1.axe();
+      CDOStudyEventsSink* p = DomainObjects.Module1.axe();
       _eventHandler = p;
-      global::Module1.axf((eg*) p, target, source);
+      DomainObjects.Module1.axf((eg*) p, target, source);
     }
   }
 }

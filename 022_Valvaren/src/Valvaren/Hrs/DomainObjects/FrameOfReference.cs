@@ -22,7 +22,7 @@ namespace Valvaren.Hrs.DomainObjects
 		private delegate void UpdateRegistrationDelegate(FrameOfReference frameOfReference);
 
 		[NonSerialized]
-		private readonly ComPointer _frameOfReference;
+		private readonly FrameOfReferenceComPtr _frameOfReference;
 
 		[NonSerialized]
 		private readonly FrameEventListener _eventListener;
@@ -192,9 +192,9 @@ namespace Valvaren.Hrs.DomainObjects
 
 		private static FrameOfReference CreateFrameOfReference(string id, params object[] @params)
 		{
-			// The first param must be the ComPointer for the frame; an empty array or a value of
+			// The first param must be the FrameOfReferenceComPtr for the frame; an empty array or a value of
 			// another type throws.
-			return new FrameOfReference(id, (ComPointer)@params[0]);
+			return new FrameOfReference(id, (FrameOfReferenceComPtr)@params[0]);
 		}
 
 		private void AddTargetFORsList(FrameOfReference targetFOR, List<FrameOfReference> allFrames, Dictionary<IFrameOfReference, Matrix44> newMap)

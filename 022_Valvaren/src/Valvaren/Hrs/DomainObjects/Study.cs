@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Runtime.InteropServices;
 using msclr.com;
-using DO = Valvaren.Hrs.DomainObjects;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Valvaren.Hrs.CliUtils;
@@ -139,7 +138,7 @@ namespace Valvaren.Hrs.DomainObjects
                 {
                     // Filled lazily; UpdatePatient clears it so the next read loads the new
                     // patient.
-                    _patient = DO.Patient.FromId(_patientId);
+                    _patient = DomainObjects.Patient.FromId(_patientId);
                 }
                 return _patient;
             }

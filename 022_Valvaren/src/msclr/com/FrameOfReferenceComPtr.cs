@@ -4,19 +4,19 @@ using msclr._detail;
 
 namespace msclr.com
 {
-    internal partial class ComPointer : IDisposable
+    internal partial class FrameOfReferenceComPtr : IDisposable
     {
         /// <summary>
         /// Holds one runtime callable wrapper for the COM pointer, or null when empty.
         /// </summary>
         private object obj_rcw;
 
-        public ComPointer()
+        public FrameOfReferenceComPtr()
         {
             obj_rcw = null;
         }
 
-        public unsafe ComPointer(DO.IMcKDOFrameOfReference* p)
+        public unsafe FrameOfReferenceComPtr(DO.IMcKDOFrameOfReference* p)
         {
             obj_rcw = null;
             assign(p);
@@ -91,7 +91,7 @@ namespace msclr.com
             assign(_right);
         }
 
-        public unsafe ComPointer op_Assign(DO.IMcKDOFrameOfReference* _right)
+        public unsafe FrameOfReferenceComPtr op_Assign(DO.IMcKDOFrameOfReference* _right)
         {
             Attach(_right);
             return this;
