@@ -31,6 +31,15 @@ namespace DO
         public event DomainObjectEventHandler Notified;
 
         /// <summary>Sends one batch: one entry of entrySize bytes per id, the id in its first 8 bytes.</summary>
+        protected unsafe void RaiseEntries(uint count, void* entries)
+        {
+            DomainObjectEventHandler handler = Notified;
+            if (handler != null)
+            {
+                handler(count, entries);
+            }
+        }
+
         public unsafe void Raise(int entrySize, params long[] ids)
         {
             DomainObjectEventHandler handler = Notified;
@@ -56,6 +65,29 @@ namespace DO
 
         private readonly Dictionary<long, PatientObject> _patients = new Dictionary<long, PatientObject>();
         private readonly Dictionary<long, StudyObject> _studies = new Dictionary<long, StudyObject>();
+
+        /// <summary>
+        /// Saves a derived image into a study: a new image of the study's derived sequence (made
+        /// on the first save or when a new series is asked for) with the given pixels and values.
+        /// </summary>
+        public int SaveDerivedImage(long studyId, string seriesUid, string seriesDescription, int seriesNumber, bool newSeries, ImageObject image)
+        {
+            StudyObject study;
+            lock (this) { _studies.TryGetValue(studyId, out study); }
+            if (study == null || image == null)
+            {
+                return E_FAIL;
+            }
+            SequenceObject derived = study.DerivedSequence;
+            if (derived == null || newSeries)
+            {
+                derived = new SequenceObject { SeriesUid = seriesUid, SeriesDescription = seriesDescription, SeriesNumber = seriesNumber, Modality = image.Modality };
+                study.DerivedSequence = derived;
+                study.AddSequence(derived);
+            }
+            derived.AddImages(image);
+            return S_OK;
+        }
 
         public PatientObject AddPatient(PatientObject patient)
         {
@@ -115,13 +147,36 @@ namespace DO
         public string[] BodyParts;
         public bool CanLock;
         public bool IsPgpOrMaster;
-        public string LockedBy;
+        public string[] LockedBy;
+        public bool WorkingSetDirty;
+        public uint SequencesVersion = 1;
+        public SequenceObject AllImagesSequence;
+        public SequenceObject DerivedSequence;
         public StudyStateEnum State = StudyStateEnum.valvarenSTATE_DISPLAYED;
         public readonly List<SequenceObject> Sequences = new List<SequenceObject>();
         public readonly List<StudyPresentationObject> Presentations = new List<StudyPresentationObject>();
         public readonly List<KeyValuePair<string, bool>> ImageFlags = new List<KeyValuePair<string, bool>>();
         public readonly List<string> Annotations2D = new List<string>();
         public int DerivedSeriesCount;
+
+        /// <summary>Adds a sequence and tells the sinks (sequence added).</summary>
+        public void AddSequence(SequenceObject sequence)
+        {
+            lock (this)
+            {
+                sequence.Study = this;
+                Sequences.Add(sequence);
+                SequencesVersion++;
+            }
+            Raise(40, 16L);
+        }
+
+        /// <summary>Changes the state and tells the sinks (status changed).</summary>
+        public void SetState(StudyStateEnum state)
+        {
+            State = state;
+            Raise(40, 1L);
+        }
         public int DerivedImageCount;
         public uint JobCount;
     }
@@ -137,6 +192,26 @@ namespace DO
         public string BodyPart;
         public int Status;
         public readonly List<ImageObject> Images = new List<ImageObject>();
+
+        /// <summary>Adds images and tells the sinks: one "images added" entry naming the first new index.</summary>
+        public unsafe void AddImages(params ImageObject[] images)
+        {
+            uint first;
+            lock (this)
+            {
+                first = (uint)Images.Count;
+                Images.AddRange(images);
+            }
+            RaiseSequenceEvent(1L, first);
+        }
+
+        public unsafe void RaiseSequenceEvent(long id, uint index)
+        {
+            byte* entry = stackalloc byte[32];
+            *(long*)entry = id;
+            *(uint*)(entry + 8) = index;
+            RaiseEntries(1, entry);
+        }
     }
 
     public sealed class ImageObject : DomainObject
@@ -160,7 +235,12 @@ namespace DO
         public bool Flagged;
         public bool MarkedForDeletion;
         public bool Loaded;
+        public double[] MGAnatomy;
+        public readonly Dictionary<int, byte[]> Attributes = new Dictionary<int, byte[]>();
         public ushort[] Pixels;
+        public int BitsStored = 12;
+        public double RescaleSlope = 1.0;
+        public double RescaleIntercept;
     }
 
     public sealed class FrameOfReferenceObject : DomainObject
@@ -173,6 +253,8 @@ namespace DO
     public sealed class StudyPresentationObject : DomainObject
     {
         public Guid Id = Guid.NewGuid();
+        public string Author;
+        public DateTime Date;
         public byte[] State;
     }
 }

@@ -115,6 +115,27 @@ namespace msclr._detail
         }
     }
 
+    internal unsafe partial class JitSessionHandle
+    {
+        public JitSessionHandle(JitSessionHandle other)
+        {
+            ptr = other.ptr;
+            if (ptr != null)
+            {
+                Marshal.AddRef(new IntPtr(ptr));
+            }
+        }
+
+        private void __dtor()
+        {
+            if (ptr != null)
+            {
+                Marshal.Release(new IntPtr(ptr));
+                ptr = null;
+            }
+        }
+    }
+
     internal unsafe class IPDataHandle : IDisposable
     {
         private IPP.IRenterixIPData* ptr;
@@ -212,6 +233,16 @@ namespace msclr.com
 
     internal partial class JitSessionComPtr
     {
+        /// <summary>Creates the session object of the class (the SAL's just-in-time loader) and holds it.</summary>
+        public unsafe void CreateInstance(_GUID* rclsid, int outer, uint context)
+        {
+            if (obj_rcw != null)
+            {
+                throw new InvalidOperationException("COM::ptr.CreateInstance");
+            }
+            obj_rcw = new SAL.JitSession();
+        }
+
         /// <summary>The held interface with a reference of its own, or null when the holder is empty.</summary>
         public unsafe SAL.IMcKSTJitSession* GetInterface()
         {

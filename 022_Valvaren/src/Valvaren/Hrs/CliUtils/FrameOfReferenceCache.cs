@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Valvaren.Hrs.DomainObjects;
-using Valvaren.Hrs.Core;
 using System.Security.Cryptography;
 
 namespace Valvaren.Hrs.CliUtils {

@@ -25,7 +25,7 @@ namespace Valvaren.Hrs.DomainObjects
 		private readonly FrameOfReferenceComPtr _frameOfReference;
 
 		[NonSerialized]
-		private readonly FrameEventListener _eventListener;
+		private readonly FrameOfReferenceEventsListener _eventListener;
 
 		public bool IsRegisteredTo(IFrameOfReference other)
 		{

@@ -17,6 +17,7 @@ namespace Valvaren.Hrs.DomainObjects
     using global::log4net;
     using global::log4net.Config;
     using global::msclr.com;
+    using IntegerSize2 = global::Ok.Primitives.IntegerSize2;
 
 
     /// <summary>

@@ -6,7 +6,6 @@ using System.Security;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Valvaren.Hrs.CliUtils;
-using Valvaren.Hrs.ComBridge.DicomProvider;
 using msclr.com;
 
 namespace Valvaren.Hrs.DomainObjects

@@ -6,10 +6,6 @@ using System.ComponentModel;
 using System.Windows.Threading;
 
 using Valvaren.Hrs.CliUtils;
-using Valvaren.Hrs.I3;
-using Valvaren.Hrs.ComUtils.I3.Feature;
-using Valvaren.Hrs.Exceptions;
-using Valvaren.Hrs.Importer;
 using log4net;
 
 namespace Valvaren.Hrs.DomainObjects

@@ -1,6 +1,4 @@
 using Valvaren.Hrs;
-using Valvaren.Hrs.Core;
-using Valvaren.Hrs.Exceptions;
 using System;
 using System.Collections.Generic;
 
@@ -28,7 +26,7 @@ RegistrationContext : IRegistrationContext
         /// </summary>
         public RegistrationContext(IFrameOfReference notRegistered)
         {
-            _framesOfReference = new ImmutableCollection<IFrameOfReference>(notRegistered);
+            _framesOfReference = new ImmutableCollection<IFrameOfReference>(new[] { notRegistered });
             _transforms = new Dictionary<IFrameOfReference, Matrix44>();
             _transforms.Add(notRegistered, Matrix44.Identity);
             _cacheTransform = new Dictionary<IFrameOfReference, CacheTransformFrom>();

@@ -9,6 +9,8 @@ using Valvaren.Hrs.CliUtils;
 using Valvaren.Hrs.DomainObjects.VolumeGeneration;
 using msclr.com;
 
+using msclr._detail;
+
 namespace Valvaren.Hrs.DomainObjects
 {
     public sealed partial class Sequence: ISequence, IDisposable

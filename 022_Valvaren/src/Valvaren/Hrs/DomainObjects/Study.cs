@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Runtime.InteropServices;
 using msclr.com;
+using msclr._detail;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using Valvaren.Hrs.CliUtils;

@@ -5,7 +5,6 @@ using System.Runtime.Remoting;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 using Valvaren.Hrs.CliUtils;
-using Valvaren.Hrs.ComBridge.DicomProvider;
 using msclr.com;
 
 namespace Valvaren.Hrs.DomainObjects
@@ -13,7 +12,7 @@ namespace Valvaren.Hrs.DomainObjects
     /// <summary>
     ///   StudyPresentation class
     /// </summary>
-    public sealed class StudyPresentation : IStudyPresentation, IDisposable
+    public sealed partial class StudyPresentation : IStudyPresentation, IDisposable
     {
         /// <summary>
         ///   cominterop data of the study presentation

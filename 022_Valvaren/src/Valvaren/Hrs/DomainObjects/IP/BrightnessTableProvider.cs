@@ -5,7 +5,6 @@ using msclr;
 using msclr.com;
 using msclr.interop;
 using Valvaren.Hrs;
-using Valvaren.Hrs.Core;
 using Valvaren.Hrs.CliUtils;
 using Valvaren.Hrs.DomainObjects;
 
@@ -17,7 +16,7 @@ namespace Valvaren.Hrs.DomainObjects.IP {
 /// BrightnessTableProvider created by C2EDriver 0.6 on 3/9/2011 12:00 AM 
 /// Do not make changes directly to this file.
 /// </summary>
-	public sealed
+	public sealed partial
 class BrightnessTableProvider :
         global::Valvaren.Hrs.DomainObjects.IBrightnessTableProvider
 {

@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Security.Permissions;
 using Valvaren.Hrs.CliUtils;
-using Valvaren.Hrs.ComBridge.DicomProvider;
 using msclr.com;
 
 namespace Valvaren.Hrs.DomainObjects.IP
@@ -12,7 +11,7 @@ namespace Valvaren.Hrs.DomainObjects.IP
     /// <summary>
     ///   image data
     /// </summary>
-    public sealed class ImageData : IImageData, IDisposable
+    public sealed partial class ImageData : IImageData, IDisposable
     {
         #region Constructor and fields
 

@@ -2,7 +2,7 @@ using System;
 using log4net;
 
 namespace Valvaren.Hrs.DomainObjects.IP {
-	public sealed class InitialPresentation : IInitialPresentation, IDisposable {
+	public sealed partial class InitialPresentation : IInitialPresentation, IDisposable {
 		private readonly msclr.com.IPPCollection _ippCollection;
 		private IImage _image;
 		private string _options;

@@ -3,7 +3,7 @@ using Valvaren.Hrs.DomainObjects.Annotations;
 
 
 namespace Valvaren.Hrs.DomainObjects.IP {
-	public sealed class PatientOrientationLabelsProvider : IPatientOrientationLabelsProvider {
+	public sealed partial class PatientOrientationLabelsProvider : IPatientOrientationLabelsProvider {
 		private readonly msclr.com.IPPMapper _ippMapper;
 		private readonly msclr.com.DicomAttrCollection _dicomAttrCollection;
 

@@ -2,7 +2,7 @@ using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
 
 namespace Valvaren.Hrs.DomainObjects.IP {
-  public sealed class StyleServer : IStyleServer, System.IDisposable {
+  public sealed partial class StyleServer : IStyleServer, System.IDisposable {
     private readonly msclr.com.StyleServerComPtr _styleServer;
 
     private void ReleaseOnDispose() {

@@ -1,0 +1,400 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Runtime.InteropServices;
+using System.Windows.Threading;
+using msclr.com;
+using Valvaren.Hrs.CliUtils;
+using Valvaren.Hrs.DomainObjects.Annotations;
+
+namespace Valvaren.Hrs.DomainObjects
+{
+    /// <summary>
+    /// The rest of Study: its construction over the study of the DO server, the reads the
+    /// properties make, the events of its sink and the IStudy members that go to the server.
+    /// </summary>
+    public sealed partial class Study
+    {
+        static Study()
+        {
+            _Log = log4net.LogManager.GetLogger(typeof(Study));
+            _map = new CliUtils.StudyCache();
+            _UpdatePatient = (study, patientId) => study.UpdatePatient(patientId);
+            _UpdateStatus = (study, state) => study.UpdateStatus(state);
+            _UpdateSequences = (study, sequences, version, checkForDerivedSequence, onClose) => study.UpdateSequences(sequences, version, checkForDerivedSequence, onClose);
+            _CheckDerivedSequence = study => study.CheckDerivedSequence();
+        }
+
+        /// <summary>
+        /// Opens the study of the server with the given id; a study the server does not hold fails
+        /// as a native E_FAIL (SEHException), which FromId reports as out of range.
+        /// </summary>
+        internal unsafe Study(long id)
+        {
+            DO.IMcKDOStudy* study;
+            if (DO.DomainObjectServer.Current.GetStudy(id, &study) < 0)
+            {
+                throw new SEHException("DO::GetStudy failed");
+            }
+            _study = new StudyComPtr(study);
+            SAL.ComObject.Release(study);
+            _dispatcher = Dispatcher.CurrentDispatcher;
+            _sequences = new ObservableCollection<ISequence>();
+            _framesOfReference = new ObservableCollection<IFrameOfReference>();
+            _sequencesById = new CliUtils.SequenceCache(CreateSequence);
+            _imagesById = new CliUtils.ImageCache(CreateImage, 100);
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                _id = id;
+                info.Study->GetAccessionNumber(out _accessionNumber);
+                _patientId = DomainObjects.Module1.GetStudyPatientId((DO.IMcKDOStudyInfo*)info.Study);
+                string modality;
+                info.Study->GetModality(out modality);
+                _modality = Modality.FromString(modality ?? string.Empty);
+                DO.StudyStateEnum state;
+                info.Study->GetState(out state);
+                _status = StatusFromStudyStateEnum(state);
+                info.Study->GetCanLock(out _canLockStudy);
+                info.Study->GetInstitutionName(out _institutionName);
+                info.Study->GetDescription(out _studyDescription);
+                info.Study->GetFormattedInfo(out _studyFormattedInfo2);
+            }
+            uint version = 0;
+            ISequence[] sequences = AcquireSequences(ref version);
+            UpdateSequences(sequences, version, true, false);
+            _eventListener = new CliUtils.StudyEventListener();
+            _eventListener.StartListening(this, _study);
+        }
+
+        /// <summary>The study interface held for one read, released on Dispose.</summary>
+        private unsafe sealed class StudyInfo : IDisposable
+        {
+            public readonly DO.IMcKDOStudy* Study;
+
+            public StudyInfo(StudyComPtr study)
+            {
+                Study = study.GetInterface();
+            }
+
+            public void Dispose()
+            {
+                SAL.ComObject.Release(Study);
+            }
+        }
+
+        public StudyStatus StudyStatus
+        {
+            get
+            {
+                return _status;
+            }
+        }
+
+        internal void Advised()
+        {
+        }
+
+        internal unsafe void StatusChanged()
+        {
+            DO.StudyStateEnum state;
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                info.Study->GetState(out state);
+            }
+            _dispatcher.BeginInvoke(DispatcherPriority.Normal, _UpdateStatus, this, StatusFromStudyStateEnum(state));
+        }
+
+        internal void WorkingSetChanged()
+        {
+            _workingSetVersion++;
+        }
+
+        internal void SequencesChanged()
+        {
+            uint version = 0;
+            ISequence[] sequences = AcquireSequences(ref version);
+            _dispatcher.BeginInvoke(DispatcherPriority.Normal, _UpdateSequences, this, new object[] { sequences, version, true, false });
+        }
+
+        internal unsafe void AllImagesSequenceChanged()
+        {
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                DO.IMcKDOSequence* sequence;
+                info.Study->GetAllImagesSequence(&sequence);
+                _allImagesSequence = SequenceFrom(sequence);
+            }
+            _dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => OnPropertyChanged("AllImagesSequence")));
+        }
+
+        /// <summary>
+        /// The sequences the server holds now, as managed sequences (one per server sequence, from
+        /// the cache), with the version of this snapshot.
+        /// </summary>
+        private unsafe ISequence[] AcquireSequences(ref uint version)
+        {
+            List<ISequence> sequences = new List<ISequence>();
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                uint count;
+                info.Study->GetSequenceCount(out count, out version);
+                for (uint i = 0; i < count; i++)
+                {
+                    DO.IMcKDOSequence* sequence;
+                    info.Study->GetSequence(i, &sequence);
+                    sequences.Add(SequenceFrom(sequence));
+                }
+            }
+            return sequences.ToArray();
+        }
+
+        /// <summary>The managed sequence of a server sequence; the pointer's reference is taken over.</summary>
+        private unsafe ISequence SequenceFrom(DO.IMcKDOSequence* sequence)
+        {
+            if (sequence == null)
+            {
+                return null;
+            }
+            Guid guid;
+            sequence->GetId(out guid);
+            ISequence result;
+            if (!_sequencesById.TryGetValue(guid, out result))
+            {
+                _sequencesById.FromKey(guid, out result, new msclr._detail.SequenceHandle(sequence));
+            }
+            else
+            {
+                SAL.ComObject.Release(sequence);
+            }
+            return result;
+        }
+
+        /// <summary>The managed image of a server image, shared by every sequence that holds it.</summary>
+        internal unsafe IImage ImageFrom(DO.IMcKDOImage* image)
+        {
+            string sopInstanceUid;
+            int frameNumber;
+            image->GetId(out sopInstanceUid, out frameNumber);
+            IImage result;
+            _imagesById.FromKey(new ImageId(frameNumber, sopInstanceUid), out result, new ComImageHandle(image));
+            SAL.ComObject.Release(image);
+            return result;
+        }
+
+        private unsafe IImage CreateImage(ImageId id, params object[] @params)
+        {
+            ComImageHandle image = @params.Length > 0 ? (ComImageHandle)@params[0] : null;
+            if (image == null)
+            {
+                DO.IMcKDOImage* found;
+                using (StudyInfo info = new StudyInfo(_study))
+                {
+                    if (info.Study->GetImage(id.SopInstanceUid, id.FrameNumber, &found) < 0)
+                    {
+                        throw new SEHException("DO::GetImage failed");
+                    }
+                }
+                image = new ComImageHandle(found);
+                SAL.ComObject.Release(found);
+            }
+            return new Image(id, image, this);
+        }
+
+        /// <summary>The derived sequence is the one whose series this study derives images into.</summary>
+        private unsafe void CheckDerivedSequence()
+        {
+            Guid derived;
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                info.Study->GetDerivedSequenceId(out derived);
+            }
+            ISequence sequence;
+            if (derived != Guid.Empty && _sequencesById.TryGetValue(derived, out sequence) && _derivedSequence != sequence)
+            {
+                _derivedSequence = sequence;
+                OnPropertyChanged("DerivedSequence");
+            }
+        }
+
+        private unsafe bool IsStudyOpen()
+        {
+            DO.StudyStateEnum state;
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                info.Study->GetState(out state);
+            }
+            return state == DO.StudyStateEnum.valvarenSTATE_DISPLAYED || state == DO.StudyStateEnum.valvarenSTATE_MPR_READY || state == DO.StudyStateEnum.valvarenSTATE_LOCKED;
+        }
+
+        private unsafe bool GetStudyPgpStatus()
+        {
+            bool pgpOrMaster;
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                info.Study->GetPgpOrMaster(out pgpOrMaster);
+            }
+            return pgpOrMaster;
+        }
+
+        private unsafe bool TryGetSourceCode(out string sourceCode)
+        {
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                return info.Study->GetSourceCode(out sourceCode) >= 0;
+            }
+        }
+
+        private unsafe bool TryGetBodyParts(out string[] bodyParts)
+        {
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                return info.Study->GetBodyParts(out bodyParts) >= 0;
+            }
+        }
+
+        private void InitializeWorkingSet()
+        {
+            WorkingSet workingSet = AnnotationWorkingSet;
+        }
+
+        public unsafe bool TryGetDerivedSeriesId(out string seriesUid, out int seriesNumber, bool createNew)
+        {
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                return info.Study->GetDerivedSeriesId(createNew, out seriesUid, out seriesNumber) >= 0;
+            }
+        }
+
+        public unsafe bool TryGetDerivedImageId(out string imageUid, out int imageNumber)
+        {
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                return info.Study->GetDerivedImageId(out imageUid, out imageNumber) >= 0;
+            }
+        }
+
+        public unsafe bool SetImageFlagStatus(string imageUid, string imageSourceFileName, string imageFileUid, bool flag)
+        {
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                return info.Study->SetImageFlag(imageUid, flag) >= 0;
+            }
+        }
+
+        public unsafe bool TryGetLatestStudyPresentation(out IStudyPresentation studyPresentation)
+        {
+            DO.IMcKDOStudyPresentation* presentation;
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                info.Study->GetLatestPresentation(&presentation);
+            }
+            studyPresentation = PresentationFrom(presentation);
+            return studyPresentation != null;
+        }
+
+        public unsafe bool TryGetStudyPresentationFromId(Guid id, out IStudyPresentation studyPresentation)
+        {
+            DO.IMcKDOStudyPresentation* presentation;
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                info.Study->GetPresentation(id, &presentation);
+            }
+            studyPresentation = PresentationFrom(presentation);
+            return studyPresentation != null;
+        }
+
+        private unsafe IStudyPresentation PresentationFrom(DO.IMcKDOStudyPresentation* presentation)
+        {
+            if (presentation == null)
+            {
+                return null;
+            }
+            StudyPresentation result = new StudyPresentation(new StudyPresentationComPtr(presentation));
+            SAL.ComObject.Release(presentation);
+            return result;
+        }
+
+        public unsafe bool Add2DAnnotation(Annotation annotation, string imageUid, string seriesUid, bool isSlabThicknessMmZero, Matrix44 matrix)
+        {
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                return info.Study->AddAnnotation(annotation.Id, imageUid, seriesUid) >= 0;
+            }
+        }
+
+        public unsafe bool Remove2DAnnotation(Annotation annotation, string imageUid, string seriesUid)
+        {
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                return info.Study->RemoveAnnotation(annotation.Id, imageUid, seriesUid) >= 0;
+            }
+        }
+
+        public unsafe void ForceWSDirty(bool forceAdd, bool forceModify, bool forceDelete)
+        {
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                info.Study->ForceWorkingSetDirty(forceAdd, forceModify, forceDelete);
+            }
+        }
+
+        public unsafe bool TryLockStudy()
+        {
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                return info.Study->Lock() >= 0;
+            }
+        }
+
+        public unsafe bool TryGetStudyLockedByInfo(out string lockedByFirstName, out string lockedByLastName, out string lockedByWID, out string lockedByWorkstation)
+        {
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                return info.Study->GetLockedBy(out lockedByFirstName, out lockedByLastName, out lockedByWID, out lockedByWorkstation) >= 0;
+            }
+        }
+
+        public unsafe bool TryGetWorkingSetIdentity(out PresentationSetIdentity workingSetID)
+        {
+            return TryGetPresentationSetIdentity(false, out workingSetID);
+        }
+
+        public unsafe bool TryGetLatestPresentationSetIdentity(out PresentationSetIdentity latestSetID)
+        {
+            return TryGetPresentationSetIdentity(true, out latestSetID);
+        }
+
+        private unsafe bool TryGetPresentationSetIdentity(bool latest, out PresentationSetIdentity identity)
+        {
+            string author;
+            DateTime date;
+            Guid id;
+            identity = null;
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                if (info.Study->GetPresentationSetIdentity(latest, out author, out date, out id) < 0)
+                {
+                    return false;
+                }
+            }
+            identity = new PresentationSetIdentity(author, date, id);
+            return true;
+        }
+
+        public unsafe bool TryStartJob(out uint jobId)
+        {
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                return info.Study->StartJob(out jobId) >= 0;
+            }
+        }
+
+        public unsafe void RefreshNewImages()
+        {
+            using (StudyInfo info = new StudyInfo(_study))
+            {
+                info.Study->RefreshNewImages();
+            }
+        }
+    }
+}
