@@ -18,6 +18,7 @@ namespace Valvaren.Hrs.Services.Implementation {
   using M = DomainObjects;
   using P = PresentationModel;
   using R = Services.ImageProvider;
+  using ImageSetDefinition = Services.Client.ImageSetDefinition;
 
   /// <summary>
   /// This class wraps the ImageProvider class logic providing threading support to load images
@@ -37,9 +38,9 @@ namespace Valvaren.Hrs.Services.Implementation {
     /// The loading queue is serial, so initialization and load tasks never overlap. Priority and
     /// location updates run in parallel and serialize on _lock.
     /// </summary>
-    private readonly BackgroundWorkerQueue _loadingQueue = new BackgroundWorkerQueue(ExecutionMode.Serial);
-    private readonly BackgroundWorkerQueue _priorityUpdateQueue = new BackgroundWorkerQueue(ExecutionMode.Parallel);
-    private readonly BackgroundWorkerQueue _locationUpdateQueue = new BackgroundWorkerQueue(ExecutionMode.Parallel);
+    private readonly BackgroundWorkerQueue _loadingQueue = new BackgroundWorkerQueue(ExecutionMode.AllInOrder);
+    private readonly BackgroundWorkerQueue _priorityUpdateQueue = new BackgroundWorkerQueue(ExecutionMode.OnlyLast);
+    private readonly BackgroundWorkerQueue _locationUpdateQueue = new BackgroundWorkerQueue(ExecutionMode.OnlyLast);
     #endregion
     private readonly ImageCollection _previewImages = new ImageCollection();
     private readonly ImageCollection _finalImages = new ImageCollection();

@@ -2,6 +2,7 @@ namespace Valvaren.Hrs.Services.Implementation
 {
     using Valvaren.Hrs.DomainObjects;
     using Valvaren.Hrs.DomainObjects.Dicom;
+    using Valvaren.Hrs.Services.Client;
     using Valvaren.Hrs.Input;
     using log4net;
 

@@ -3,6 +3,7 @@ namespace Valvaren.Hrs.Services.Implementation
     using System.Collections.Generic;
     using Valvaren.Hrs.Services.ImageProvider;
     using Valvaren.Hrs.DomainObjects;
+    using Image = Valvaren.Hrs.Services.ImageProvider.Image;
 
     /// <summary>
     /// Maintains the loaded image in logical sorted order.

@@ -4,9 +4,9 @@ namespace Valvaren.Hrs.Services.SaveDerivedSeries
   {
     public static bool IsFinished(this JobState state)
     {
-      // Completed, Failed and Canceled are the terminal states, and every other state counts as
-      // still running.
-      return state == JobState.Completed || state == JobState.Failed || state == JobState.Canceled;
+      // CompletedSuccessfully, CompletedWithErrors and Canceled are the terminal states, and every
+      // other state counts as still running.
+      return state == JobState.CompletedSuccessfully || state == JobState.CompletedWithErrors || state == JobState.Canceled;
     }
   }
 }

@@ -21,7 +21,7 @@ namespace Valvaren.Hrs.Services.SaveDerivedSeries.Dicom {
         [DllImport("RenterixDicom.dll", EntryPoint = "diobj_add_element_str_single", CallingConvention = CallingConvention.Cdecl)] public static extern int diobj_add_element_str_single(uint tag, [MarshalAs(UnmanagedType.LPStr), In] string str, int max_length, int representation, ref IntPtr dcm_object);
         [DllImport("RenterixDicom.dll", EntryPoint = "diobj_add_element_long_single", CallingConvention = CallingConvention.Cdecl)] public static extern int diobj_add_element_long_single(uint tag, ref int num, int representation, ref IntPtr dcm_object);
         [DllImport("RenterixDicom.dll", EntryPoint = "diobj_get_element_by_buffer", CallingConvention = CallingConvention.Cdecl)] public static extern int diobj_get_element_by_buffer(uint tag, ref IntPtr dcm_object, int buffer_size, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2), In, Out] byte[] buffer, [MarshalAs(UnmanagedType.I1), In] bool mandatory);
-        [DllImport("RenterixDicom.dll", EntryPoint = "diobj_add_element_other", CallingConvention = CallingConvention.Cdecl)] public static extern int diobj_add_element_other(uint tag, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2), In] byte[] data, uint length, DCM_VALUEREPRESENTATION representation, ref IntPtr dcm_object);
+        [DllImport("RenterixDicom.dll", EntryPoint = "diobj_add_element_other", CallingConvention = CallingConvention.Cdecl)] public static extern int diobj_add_element_other(uint tag, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2), In] byte[] data, uint length, diobj_vr_rep_t representation, ref IntPtr dcm_object);
         [DllImport("RenterixDicom.dll", EntryPoint = "diobj_meta_info_mand1_set_sop_instance_uid", CallingConvention = CallingConvention.Cdecl)] public static extern int diobj_meta_info_mand1_set_sop_instance_uid([MarshalAs(UnmanagedType.LPStr), In] string UID, ref IntPtr meta_info);
         [DllImport("RenterixDicom.dll", EntryPoint = "diobj_sop_common_mand1_set_sop_instance_uid", CallingConvention = CallingConvention.Cdecl)] public static extern int diobj_sop_common_mand1_set_sop_instance_uid([MarshalAs(UnmanagedType.LPStr), In] string UID, ref IntPtr dcm_object);
         [DllImport("RenterixDicom.dll", EntryPoint = "diobj_gen_series_mand1_set_series_instance_uid", CallingConvention = CallingConvention.Cdecl)] public static extern int diobj_gen_series_mand1_set_series_instance_uid([MarshalAs(UnmanagedType.LPStr), In] string UID, ref IntPtr dcm_object);
@@ -53,39 +53,39 @@ namespace Valvaren.Hrs.Services.SaveDerivedSeries.Dicom {
         [DllImport("RenterixDicom.dll", EntryPoint = "diobj_gen_image_opt3_set_image_comments", CallingConvention = CallingConvention.Cdecl)] public static extern int diobj_gen_image_opt3_set_image_comments([MarshalAs(UnmanagedType.LPStr), In] string comments, ref IntPtr dcm_object);
         [DllImport("RenterixDicom.dll", EntryPoint = "dierr_get_message", CallingConvention = CallingConvention.Cdecl)] public static extern IntPtr dierr_get_message(int rc);
 
-        public enum DCM_VALUEREPRESENTATION : int {
-            DCM_AE,
-            DCM_AS,
-            DCM_AT,
-            DCM_CS,
-            DCM_DA,
-            DCM_DD,
-            DCM_DS,
-            DCM_FD,
-            DCM_FL,
-            DCM_IS,
-            DCM_LO,
-            DCM_LT,
-            DCM_UT,
-            DCM_OT,
-            DCM_SH,
-            DCM_SL,
-            DCM_SQ,
-            DCM_SS,
-            DCM_ST,
-            DCM_TM,
-            DCM_UI,
-            DCM_UL,
-            DCM_US,
-            DCM_UNKNOWN,
-            DCM_RET,
-            DCM_CTX,
-            DCM_PN,
-            DCM_OB,
-            DCM_OW,
-            DCM_OF,
-            DCM_DT,
-            DCM_DLM,
+        public enum diobj_vr_rep_t : int {
+            diobj_VR_AE,
+            diobj_VR_AS,
+            diobj_VR_AT,
+            diobj_VR_CS,
+            diobj_VR_DA,
+            diobj_VR_DD,
+            diobj_VR_DS,
+            diobj_VR_FD,
+            diobj_VR_FL,
+            diobj_VR_IS,
+            diobj_VR_LO,
+            diobj_VR_LT,
+            diobj_VR_UT,
+            diobj_VR_OT,
+            diobj_VR_SH,
+            diobj_VR_SL,
+            diobj_VR_SQ,
+            diobj_VR_SS,
+            diobj_VR_ST,
+            diobj_VR_TM,
+            diobj_VR_UI,
+            diobj_VR_UL,
+            diobj_VR_US,
+            diobj_VR_UNKNOWN,
+            diobj_VR_RET,
+            diobj_VR_CTX,
+            diobj_VR_PN,
+            diobj_VR_OB,
+            diobj_VR_OW,
+            diobj_VR_OF,
+            diobj_VR_DT,
+            diobj_VR_DLM,
         }
 
         public enum J_DCT_METHOD : int {

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.ExceptionServices;
 using Valvaren.Hrs.Services.ImageProvider;
 
-namespace Valvaren.Hrs.CliUtils
+namespace Valvaren.Hrs.Services.ImageProvider
 {
     internal unsafe partial class ImageEventListener : IDisposable
     {

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.Services.ImageProvider;
 
-namespace Valvaren.Hrs.CliUtils
+namespace Valvaren.Hrs.Services.ImageProvider
 {
     #region ImageCache
 

@@ -1,5 +1,6 @@
 namespace Valvaren.Hrs.Services.ImageProvider {
     using System;
+    using SAL;
     
     
     internal partial class ComEnumerator : IDisposable
@@ -18,7 +19,7 @@ namespace Valvaren.Hrs.Services.ImageProvider {
         /// </summary>
         public unsafe IRenterixGERandomEnumX* Connect(ManagedEnumerator callback)
         {
-            CEnumerator* connect = global::Module1.CreateEnumerator(callback);
+            CEnumerator* connect = Module1.CreateEnumerator(callback);
             _enumerator = connect;
             return (IRenterixGERandomEnumX*) connect;
         }

@@ -3,7 +3,7 @@
 namespace Valvaren.Hrs.Services.ImageProvider {
     
     
-    [global::System.Runtime.Serialization.DataContractAttribute(Name="Image", Namespace="http://schemas.imaging.example/Hrs/2007/01")]
+    [global::System.Runtime.Serialization.DataContractAttribute(Name="Image", Namespace="http://www.SynoLin.example/Valvaren.Hrs/2007/01")]
     public sealed partial class Image : global::System.IDisposable {
         
         /// <summary>
@@ -16,7 +16,7 @@ namespace Valvaren.Hrs.Services.ImageProvider {
         
         private static OnPropertyChangedDelegate _OnPropertyChanged;
         
-        private readonly global::Valvaren.Hrs.CliUtils.ImageEventListener _eventListener;
+        private readonly global::Valvaren.Hrs.Services.ImageProvider.ImageEventListener _eventListener;
         
         private readonly global::msclr.com.ImagePointer _image;
         
@@ -30,31 +30,31 @@ namespace Valvaren.Hrs.Services.ImageProvider {
         private global::Valvaren.Hrs.DomainObjects.ImageId _id;
         
         [global::System.Runtime.Serialization.DataMemberAttribute(IsRequired=true, Name="Center")]
-        private global::Valvaren.Hrs.Services.ImageProvider.Vector3 _center;
+        private global::Valvaren.Hrs.Vector3 _center;
         
         [global::System.Runtime.Serialization.DataMemberAttribute(IsRequired=true, Name="RowOrientation")]
-        private global::Valvaren.Hrs.Services.ImageProvider.Vector3 _rowOrientation;
+        private global::Valvaren.Hrs.Vector3 _rowOrientation;
         
         [global::System.Runtime.Serialization.DataMemberAttribute(IsRequired=true, Name="ColumnOrientation")]
-        private global::Valvaren.Hrs.Services.ImageProvider.Vector3 _columnOrientation;
+        private global::Valvaren.Hrs.Vector3 _columnOrientation;
         
         [global::System.Runtime.Serialization.DataMemberAttribute(IsRequired=true, Name="Normal")]
-        private global::Valvaren.Hrs.Services.ImageProvider.Vector3 _normal;
+        private global::Valvaren.Hrs.Vector3 _normal;
         
         [global::System.Runtime.Serialization.DataMemberAttribute(IsRequired=true, Name="LocationAlongNormal")]
         private double _locationAlongNormal;
         
         [global::System.Runtime.Serialization.DataMemberAttribute(IsRequired=true, Name="Position")]
-        private global::Valvaren.Hrs.Services.ImageProvider.Vector3 _position;
+        private global::Valvaren.Hrs.Vector3 _position;
         
         [global::System.Runtime.Serialization.DataMemberAttribute(IsRequired=true, Name="Size")]
-        private global::Valvaren.Hrs.Services.ImageProvider.Size2 _size;
+        private global::Valvaren.Hrs.Size2 _size;
         
         [global::System.Runtime.Serialization.DataMemberAttribute(IsRequired=true, Name="PixelSize")]
-        private global::Valvaren.Hrs.Services.ImageProvider.Size2 _pixelSize;
+        private global::Valvaren.Hrs.Size2 _pixelSize;
         
         [global::System.Runtime.Serialization.DataMemberAttribute(IsRequired=true, Name="SizeInPixels")]
-        private global::Valvaren.Hrs.Services.ImageProvider.IntegerSize2 _sizeInPixels;
+        private global::Ok.Primitives.IntegerSize2 _sizeInPixels;
         
         [global::System.Runtime.Serialization.DataMemberAttribute(IsRequired=true, Name="EchoTime")]
         private global::System.Nullable<double> _echoTime;
@@ -103,49 +103,49 @@ namespace Valvaren.Hrs.Services.ImageProvider {
             }
         }
         
-        public global::Valvaren.Hrs.Services.ImageProvider.Vector3 Center {
+        public global::Valvaren.Hrs.Vector3 Center {
             get {
                 return this._center;
             }
         }
         
-        public global::Valvaren.Hrs.Services.ImageProvider.Vector3 RowOrientation {
+        public global::Valvaren.Hrs.Vector3 RowOrientation {
             get {
                 return this._rowOrientation;
             }
         }
         
-        public global::Valvaren.Hrs.Services.ImageProvider.Vector3 ColumnOrientation {
+        public global::Valvaren.Hrs.Vector3 ColumnOrientation {
             get {
                 return this._columnOrientation;
             }
         }
         
-        public global::Valvaren.Hrs.Services.ImageProvider.Vector3 Position {
+        public global::Valvaren.Hrs.Vector3 Position {
             get {
                 return this._position;
             }
         }
         
-        public global::Valvaren.Hrs.Services.ImageProvider.Vector3 Normal {
+        public global::Valvaren.Hrs.Vector3 Normal {
             get {
                 return this._normal;
             }
         }
         
-        public global::Valvaren.Hrs.Services.ImageProvider.IntegerSize2 SizeInPixels {
+        public global::Ok.Primitives.IntegerSize2 SizeInPixels {
             get {
                 return this._sizeInPixels;
             }
         }
         
-        public global::Valvaren.Hrs.Services.ImageProvider.Size2 Size {
+        public global::Valvaren.Hrs.Size2 Size {
             get {
                 return this._size;
             }
         }
         
-        public global::Valvaren.Hrs.Services.ImageProvider.Size2 PixelSize {
+        public global::Valvaren.Hrs.Size2 PixelSize {
             get {
                 return this._pixelSize;
             }
@@ -214,6 +214,9 @@ namespace Valvaren.Hrs.Services.ImageProvider {
         
         [global::System.Runtime.Serialization.DataMemberAttribute(IsRequired=true, Name="PixelBuffer")]
         public PixelBuffer Buffer {
+            get {
+                return _pixelBuffer;
+            }
             set {
                 _pixelBuffer = value;
             }
@@ -331,7 +334,7 @@ namespace Valvaren.Hrs.Services.ImageProvider {
         }
     }
 
-    public class ImageLoader : ManagedEnumerator, System.IDisposable {
+    internal partial class ImageLoader : ManagedEnumerator, System.IDisposable {
         private IRandomImageAccess _images;
         private readonly global::msclr.com.BatchSessionPointer _loader;
         private readonly ComEnumerator _enumerator;

@@ -2,7 +2,7 @@ using System;
 
 namespace Valvaren.Hrs.Services.ImageProvider
 {
-    public abstract class ManagedEnumerator
+    internal abstract class ManagedEnumerator
     {
         /// <summary>
         /// Implementations report how many elements the enumerator exposes.

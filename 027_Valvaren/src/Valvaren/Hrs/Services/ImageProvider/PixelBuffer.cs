@@ -4,6 +4,7 @@ using System.Runtime.Serialization;
 using System.Security.Cryptography;
 using System.ComponentModel;
 using msclr.com;
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 
 namespace Valvaren.Hrs.Services.ImageProvider
 {
@@ -15,7 +16,7 @@ namespace Valvaren.Hrs.Services.ImageProvider
     /// easily used across others components in the Image Server Enterprise solution.  It is the responsibility of Image Provider
     /// to release the underlying native pixel buffer when appropriate, using the <see cref="ReleasePixelBuffer"/> method.
     /// </remarks>
-    [DataContract(Namespace = "http://www.SynoLin.com/Valvaren.Hrs/2007/01", Name = "PixelBuffer")]
+    [DataContract(Namespace = "http://www.SynoLin.example/Valvaren.Hrs/2007/01", Name = "PixelBuffer")]
     public sealed partial class PixelBuffer : IDisposable
     {
         #region Class events

@@ -11,7 +11,7 @@ using msclr.com;
 
 namespace Valvaren.Hrs.Services.ImageProvider
 {
-	public sealed class Study : IDisposable
+	public sealed partial class Study : IDisposable
 	{
 		////////////////////////////////////////////////////////
 		// Static objects

@@ -1,0 +1,13 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace msclr.com
+{
+    internal partial class ComPointer
+    {
+        private unsafe IMcKMMDiscardableObject* GetInterface()
+        {
+            return obj_rcw == null ? null : (IMcKMMDiscardableObject*)GCHandle.ToIntPtr(GCHandle.Alloc(obj_rcw));
+        }
+    }
+}
