@@ -19,6 +19,7 @@ namespace Valvaren.Hrs.Services.Implementation {
   using P = PresentationModel;
   using R = Services.ImageProvider;
   using ImageSetDefinition = Services.Client.ImageSetDefinition;
+  using Action = System.Action;
 
   /// <summary>
   /// This class wraps the ImageProvider class logic providing threading support to load images
