@@ -42,12 +42,13 @@ namespace Tests.Services
         public void ServedImageCarriesItsGeometryAndPixelsOnTheWire()
         {
             ImageId[] ids = AddStudy(4411, 2, true);
-            Image image = Study.FromId(4411).GetImage(ids[1]);
+            Study study = Study.FromId(4411);
+            Image image = study.GetImage(ids[1]);
 
             Assert.Equal(2.5, image.LocationAlongNormal);
             Assert.Equal(new Vector3(0, 0, 1), image.Normal);
             Assert.Equal(new Size2(1, 1), image.Size);
-            Assert.Same(image, Study.FromId(4411).GetImage(ids[1]));
+            Assert.Same(image, study.GetImage(ids[1]));
 
             // The serializer takes the pixels from the thread's allocator buffer and reads Size
             // after them, which gives the buffer back: a second serialization on the thread works.
