@@ -10,6 +10,7 @@ using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.Services.ImageProvider;
 using Valvaren.Hrs.Services.Implementation;
 using Xunit;
+using Client = Valvaren.Hrs.Services.Client;
 using IntegerSize2 = Ok.Primitives.IntegerSize2;
 
 namespace Tests.Services
@@ -39,7 +40,7 @@ namespace Tests.Services
         }
 
         [Fact]
-        public void ServedImageCarriesItsGeometryAndPixelsOnTheWire()
+        public void ServedImageIsReadByTheClientContractWithItsGeometryAndPixels()
         {
             ImageId[] ids = AddStudy(4411, 2, true);
             Study study = Study.FromId(4411);
@@ -53,13 +54,22 @@ namespace Tests.Services
             // The serializer takes the pixels from the thread's allocator buffer and reads Size
             // after them, which gives the buffer back: a second serialization on the thread works.
             var serializer = new DataContractSerializer(typeof(Image));
+            var clientSerializer = new DataContractSerializer(typeof(Client.Image));
             for (int pass = 0; pass < 2; pass++)
             {
                 var stream = new MemoryStream();
                 serializer.WriteObject(stream, image);
-                string xml = Encoding.UTF8.GetString(stream.ToArray());
-                Assert.Contains("http://www.SynoLin.example/Valvaren.Hrs/2007/01", xml);
-                Assert.Contains("<Pixels>" + Convert.ToBase64String(new byte[] { 1, 0, 1, 0, 2, 0, 3, 0 }) + "</Pixels>", xml);
+                stream.Position = 0;
+                var received = (Client.Image)clientSerializer.ReadObject(stream);
+
+                Assert.Equal(ids[1], received.Id);
+                Assert.Equal(2.5, received.LocationAlongNormal);
+                Assert.Equal(new Vector3(-9.5, -9.5, 2.5), received.Center);
+                Assert.Equal(new IntegerSize2(2, 2), received.SizeInPixels);
+                Assert.Equal(2, received.PixelBuffer.BytesPerChannel);
+                Assert.Equal(new IntegerSize2(2, 2), received.PixelBuffer.Size);
+                Assert.Equal(new byte[] { 1, 0, 1, 0, 2, 0, 3, 0 }, received.PixelBuffer.Pixels);
+                Assert.Null(received.PixelBuffer.PixelsHash);
             }
         }
 
