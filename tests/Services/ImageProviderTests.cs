@@ -12,6 +12,9 @@ using Valvaren.Hrs.Services.Implementation;
 using Xunit;
 using Client = Valvaren.Hrs.Services.Client;
 using IntegerSize2 = Ok.Primitives.IntegerSize2;
+using Image = Valvaren.Hrs.Services.ImageProvider.Image;
+using ImageLoader = Valvaren.Hrs.Services.ImageProvider.ImageLoader;
+using Study = Valvaren.Hrs.Services.ImageProvider.Study;
 
 namespace Tests.Services
 {

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace msclr.com
 {
-    internal partial class ComPointer
+    internal partial class DiscardableObjectPointer
     {
         private unsafe IMcKMMDiscardableObject* GetInterface()
         {

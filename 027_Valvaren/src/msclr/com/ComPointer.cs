@@ -7,11 +7,11 @@ namespace msclr.com
     /// <summary>
     /// Managed holder of a discardable object interface pointer.
     /// </summary>
-    internal partial class ComPointer : IDisposable
+    internal partial class DiscardableObjectPointer : IDisposable
     {
         private object obj_rcw;
 
-        public ComPointer()
+        public DiscardableObjectPointer()
         {
             obj_rcw = null;
         }
