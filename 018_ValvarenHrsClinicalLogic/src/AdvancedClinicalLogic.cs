@@ -194,12 +194,12 @@ namespace Valvaren.Hrs.ClinicalLogic {
             {
                 _policies = new Dictionary<PolicyId, IPolicy>
                     {
-                        { PolicyId.ActivateGroup,                   new ResetGroupPolicy() },
+                        { PolicyId.ResetGroupPolicy,                   new ResetGroupPolicy() },
                         { PolicyId.ApplyDisplayProtocol,            new ResetOnApplyDisplayProtocolPolicy(this) },
-                        { PolicyId.ActivateSubordinateView,         new CopyToGroupPolicy() },
-                        { PolicyId.ApplyDisplayProtocol1,            new CopyLegacyDisplayProtocolValuesPolicy() },
-                        { PolicyId.ApplyDisplayProtocol2,            new Copy2DPresentationValuesPolicy() },
-                        { PolicyId.ApplyDisplayProtocol3,        new CopyValuesToGroupOnFloatingDisplayAreaPolicy() }
+                        { PolicyId.CopyToGroup,         new CopyToGroupPolicy() },
+                        { PolicyId.CopyLegacyDisplayProtocolValuesPolicy,            new CopyLegacyDisplayProtocolValuesPolicy() },
+                        { PolicyId.Copy2DPresentationValues,            new Copy2DPresentationValuesPolicy() },
+                        { PolicyId.FloatingDisplayAreaLayout,        new CopyValuesToGroupOnFloatingDisplayAreaPolicy() }
                     };
             }
 
@@ -1069,7 +1069,6 @@ namespace Valvaren.Hrs.ClinicalLogic {
         {
             return socketGroup
                         .GetSockets(socketType)
-                        .Select(kvp => kvp.Value)
                         .OfType<IPluggableViewContextSocket<TViewContext>>()
                         .Where(o => o.ViewContext == null)
                         .FirstOrDefault();

@@ -1,6 +1,7 @@
 namespace Valvaren.Hrs.PresentationModel
 {
 	using System.Collections.Generic;
+	using System.Collections.ObjectModel;
 
 	using Valvaren.Hrs.DomainObjects;
 	using Valvaren.Hrs.DomainObjects.Annotations;
@@ -217,9 +218,11 @@ namespace Valvaren.Hrs.PresentationModel
 
 		IDisplayProtocolContext DisplayProtocolContext { get; set; }
 
-		IEnumerable<IViewContextSocketGroup> SocketGroups { get; }
+		ReadOnlyObservableCollection<IViewContextSocketGroup> SocketGroups { get; }
 
 		IKeyViewState GetKeyViewState(IViewContext mainView);
+
+		Valvaren.Hrs.Policies.IPolicy GetPolicy(Valvaren.Hrs.Policies.PolicyId policyId);
 	}
 
 	/// <summary>

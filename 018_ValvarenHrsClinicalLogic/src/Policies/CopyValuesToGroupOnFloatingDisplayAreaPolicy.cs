@@ -1,6 +1,5 @@
 using System.Linq;
 using Valvaren.Hrs.Common.Message;
-using Valvaren.Hrs.Framework.Mathematics;
 using Valvaren.Hrs.Framework.Tools;
 using Valvaren.Hrs.Policies;
 using Valvaren.Hrs.PresentationModel;

@@ -3,15 +3,16 @@ using System.Collections.Generic;
 using System.Linq;
 using Valvaren.Hrs.Framework;
 using Valvaren.Hrs.Framework.Message;
-using Valvaren.Galvoto.PresentationModel;
+using Valvaren.Hrs.PresentationModel;
 using Valvaren.Hrs.Framework.Tools;
-using Valvaren.Galvoto.DomainObjects;
-using Valvaren.Galvoto.Common.Policies;
-using Valvaren.Galvoto.Mpr.Message;
+using Valvaren.Hrs.DomainObjects;
+using Valvaren.Hrs.Common.Policies;
+using Valvaren.Hrs.Policies;
+using Valvaren.Hrs.Mpr.Message;
 using System.Collections.ObjectModel;
-using Valvaren.Galvoto.Common.Message;
+using Valvaren.Hrs.Common.Message;
 
-namespace Valvaren.Galvoto.ClinicalLogic
+namespace Valvaren.Hrs.ClinicalLogic
 {
   [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1506:AvoidExcessiveClassCoupling", Justification = "This class is complex.")]
   internal class AdvancedViewContextSocketGroup : IPluggableViewContextSocketGroup, IViewContextSocketGroupWithViewInitializationPolicy

@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
-using Valvaren.Galvoto.PresentationModel;
+using Valvaren.Hrs.PresentationModel;
 using Valvaren.Hrs.Framework;
 using Valvaren.Hrs.Framework.Tools;
 
-namespace Valvaren.Galvoto.ClinicalLogic
+namespace Valvaren.Hrs.ClinicalLogic
 {
   /// <summary>
   /// Combines a ViewType and optionally a View Context (i.e. an IViewContext object which is the data context for a view
