@@ -689,7 +689,7 @@ namespace Valvaren.Hrs.ClinicalLogic {
             }
             else if (viewType == ViewTypes.VRColor)
             {
-                viewContext.VRDisplayType.Value = VRDisplayType.VR;
+                viewContext.VRDisplayType.Value = VRDisplayType.SVR;
             }
         }
 
@@ -939,7 +939,7 @@ namespace Valvaren.Hrs.ClinicalLogic {
                     // Queued on the dispatcher so the consolidate message is sent after the
                     // current change notification has finished, not inside it.
                     System.Windows.Application.Current.Dispatcher.BeginInvoke(
-                        new Action(
+                        new System.Action(
                             () => MessageBroadcaster.Instance.Broadcast(new ConsolidateLinkedStateMessage(CreateMessageSource(viewToPromoteContext)))));
                 }
             }

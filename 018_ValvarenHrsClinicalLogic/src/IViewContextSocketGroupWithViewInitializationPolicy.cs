@@ -2,6 +2,7 @@ using System;
 using Valvaren.Hrs.Common.Message;
 using Valvaren.Hrs.Framework.Message;
 using Valvaren.Hrs.PresentationModel;
+using Valvaren.Hrs.Policies;
 
 namespace Valvaren.Hrs.ClinicalLogic
 {

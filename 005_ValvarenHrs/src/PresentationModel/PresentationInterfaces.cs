@@ -222,6 +222,8 @@ namespace Valvaren.Hrs.PresentationModel
 
 		IKeyViewState GetKeyViewState(IViewContext mainView);
 
+		IViewContextSocketGroup CreateSocketGroup(IEnumerable<ViewType> viewTypes);
+
 		Valvaren.Hrs.Policies.IPolicy GetPolicy(Valvaren.Hrs.Policies.PolicyId policyId);
 	}
 
