@@ -6,6 +6,7 @@ using Valvaren.Hrs.Framework.Cache;
 using Valvaren.Hrs.Framework.Control;
 using Valvaren.Hrs.Framework.Message;
 using Valvaren.Hrs.Framework.Primitives;
+using Valvaren.Hrs.Framework.Primitives.Presentation;
 using Valvaren.Hrs.Framework.Services;
 using Valvaren.Hrs.Framework.Tools;
 using Valvaren.Hrs.PresentationModel;
@@ -123,7 +124,7 @@ namespace Valvaren.Hrs.Common.Control
         /// </summary>
         protected override bool OnHitTestInternal(InputEvent inputEvent, Tool tool)
         {
-            if (Equals(_scrollInteractionMode.Value, ScrollInteractionMode.GestureScrollAccumulator))
+            if (Equals(_scrollInteractionMode.Value, ScrollInteractionMode.Drag))
             {
                 if (Equals(tool.Id, Dictionary.Control.ToolIds.Scroll) || 
                     Equals(tool.Id, Dictionary.Control.ToolIds.ScrollSlab))
@@ -132,7 +133,7 @@ namespace Valvaren.Hrs.Common.Control
                 }
             }
 
-            if (Equals(_scrollInteractionMode.Value, ScrollInteractionMode.GestureScrollsImmediately))
+            if (Equals(_scrollInteractionMode.Value, ScrollInteractionMode.Click))
             {
                 if (Equals(tool.Id, Dictionary.Control.ToolIds.ClickScroll) || Equals(tool.Id, Dictionary.Control.ToolIds.ClickScrollSlab))
                 {
@@ -169,14 +170,14 @@ namespace Valvaren.Hrs.Common.Control
                     // Velocity mode starts the timer right away from the press position. Simple
                     // mode hides the cursor because the pointer is warped back to the click point
                     // after each step.
-                    if (CachedScrollMode == ScrollMode.VelocityScrolling)
+                    if (CachedScrollMode == ScrollMode.Velocity)
                     {
                         UpdateIntervalAndDirection(inputEvent.Point);
                         _velocityScrollRunning = true;
                         _velocityScrollTimer.Tick += VelocityScrollStep;
                         _velocityScrollTimer.Start();
                     }
-                    else if (CachedScrollMode == ScrollMode.SimpleScrolling)
+                    else if (CachedScrollMode == ScrollMode.Proportional)
                     {
                         HideCursor();
                     }
@@ -201,16 +202,16 @@ namespace Valvaren.Hrs.Common.Control
                     Equals(tool.Id, Dictionary.Control.ToolIds.ClickScroll) ||
                     Equals(tool.Id, Dictionary.Control.ToolIds.ClickScrollSlab))
                 {
-                    if (CachedScrollMode == ScrollMode.SimpleScrolling)
+                    if (CachedScrollMode == ScrollMode.Proportional)
                     {
                         // Note: this is mouse screen pixels distance, not measured in any Millimeters
                         double screenSpaceDragDistance = 0;
                         switch (_cachedScrollInteractionDirection)
                         {
-                            case ScrollDirection.Horizontally:
+                            case ScrollDirection.Horizontal:
                                 screenSpaceDragDistance = DragDelta.X;
                                 break;
-                            case ScrollDirection.Vertically:
+                            case ScrollDirection.Vertical:
                                 screenSpaceDragDistance = DragDelta.Y;
                                 break;
                             default:
@@ -408,7 +409,7 @@ namespace Valvaren.Hrs.Common.Control
             double multiplier = 0; // Between -1 and 1, where -1 is maximum power scroll backwards, 0 is nothing and 1 is max power scroll forward.
             switch (_cachedScrollInteractionDirection)
             {
-                case ScrollDirection.Vertically:
+                case ScrollDirection.Vertical:
                     multiplier = _velocityRamp.Evaluate(mousePosition.Y, 0, ViewSize.Value.Height);
                     // The cursor arrow follows which half of the view the pointer is in. The
                     // ramp's dead zone is separate from this choice.
@@ -421,7 +422,7 @@ namespace Valvaren.Hrs.Common.Control
                         SetCursor("cursor.velocity.n");
                     }
                     break;
-                case ScrollDirection.Horizontally:
+                case ScrollDirection.Horizontal:
                     multiplier = _velocityRamp.Evaluate(mousePosition.X, 0, ViewSize.Value.Width);
                     if(mousePosition.X / ViewSize.Value.Width > 0.5)
                     {
@@ -512,7 +513,7 @@ namespace Valvaren.Hrs.Common.Control
             {
                 // Matching uses SingleEpsilon tolerance, because an exact equality on floats would
                 // rarely hit.
-                if (scrollPositions[i].Equals(pointOfInterest, Helpers.SingleEpsilon))
+                if (scrollPositions[i].Equals(pointOfInterest, Valvaren.Hrs.Helpers.SingleEpsilon))
                 {
                     currentSlotIndex = i;
                     break;
