@@ -42,7 +42,7 @@ namespace Valvaren.Hrs.VR.Cache
             // required, and every other case hides it.
             if (!_showBoneDomainIfAvailable.Value)
             {
-                if (_displayType.Value == VRDisplayType.Mip && !_requiresBoneSegmentation.Value)
+                if (_displayType.Value == VRDisplayType.MIP && !_requiresBoneSegmentation.Value)
                 {
                     return 1.0;
                 }
@@ -51,7 +51,7 @@ namespace Valvaren.Hrs.VR.Cache
             else
             {
                 // Bone display is on. MIP ignores the user opacity and uses 1.0.
-                if (_displayType.Value == VRDisplayType.Mip)
+                if (_displayType.Value == VRDisplayType.MIP)
                 {
                     return 1.0;
                 }

@@ -29,7 +29,7 @@ namespace Valvaren.Hrs.VR.Cache
         {
             WindowLevel? windowLevel = null;
             
-            if (_displayType.Value == VRDisplayType.Mip)
+            if (_displayType.Value == VRDisplayType.MIP)
             {
                 windowLevel = _windowLevel.Value;
             }

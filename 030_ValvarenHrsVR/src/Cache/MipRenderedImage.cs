@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using System.ServiceModel;
 using Valvaren.Hrs.Common.Cache;
 using Valvaren.Hrs.Framework;
@@ -245,8 +246,8 @@ namespace Valvaren.Hrs.VR.Cache
     protected override StatusCode RenderImageAndStoreInObjectPool(IAbortableRenderIpClient volumeServices, IAborter aborter,
         Resolution resolution)
     {
-      // SystemError is the starting value and is returned only if no later branch sets a status.
-      StatusCode result = StatusCode.SystemError;
+      // Failed is the starting value and is returned only if no later branch sets a status.
+      StatusCode result = StatusCode.Failed;
 
       // The wrapper is disposed when rendering ends, normally or by exception, so its link to the
       // aborter does not outlive this render.
@@ -261,10 +262,10 @@ namespace Valvaren.Hrs.VR.Cache
           {
             IntegerSize2 dimensionsInPixels = _dimensionsInPixels.Value;
             // An empty image size or the global rendering switch skips the service call, leaves
-            // the buffer null and reports an empty success.
+            // the buffer null and reports a success with no new image.
             if (dimensionsInPixels.IsEmpty || _disableRendering.Value)
             {
-              result = StatusCode.SuccessEmptyResult;
+              result = StatusCode.SuccessWithNoChange;
             }
             else
             {
@@ -275,19 +276,18 @@ namespace Valvaren.Hrs.VR.Cache
                 // projection is always maximum intensity.
                 renderingBuffer = safeVolumeServices.RenderIP(dimensionsInPixels.Width,
                     dimensionsInPixels.Height, _volumeToViewTransform.Value,_patientToVolumeTransform.Value,
-                    ProjectionMode.MaxIntensity, _clippedVolumeBounds.Value, _downsizeLevel.GetValueForResolution(resolution),
+                    ProjectionMode.Maximum, _clippedVolumeBounds.Value, _downsizeLevel.GetValueForResolution(resolution),
                     _doInvertedBodySegmentation.Value, _doBoneSegmentation.Value, _showBodyDomainOnly.Value,
                     _boneDomainOpacity.Value, _sculptDomain.Value);
 
-                // A finished render reports SuccessEmptyResult, the same status as the skipped
-                // case.
-                result = StatusCode.SuccessEmptyResult;
+                // A finished render reports Success (a new image), unlike the skipped case.
+                result = StatusCode.Success;
               }
               catch (FaultException<VolumeServiceCallAbortedFault>)
               {
                 // Only the aborted-call fault is caught here. Any other fault or exception leaves
                 // this method after the finally block has disposed the buffer.
-                result = StatusCode.OperationAborted;
+                result = StatusCode.Aborted;
               }
               // This runs after both a successful and an aborted render; after an abort the buffer
               // passed in is null.

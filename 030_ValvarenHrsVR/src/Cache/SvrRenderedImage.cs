@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using System.Diagnostics;
 using System.ServiceModel;
 using Valvaren.Hrs.Common.Cache;
@@ -278,7 +279,7 @@ namespace Valvaren.Hrs.VR.Cache
     protected override StatusCode RenderImageAndStoreInObjectPool(IAbortableRenderVrClient volumeServices, 
         IAborter aborter, Resolution resolution)
     {
-      StatusCode result = StatusCode.SystemError;
+      StatusCode result = StatusCode.Failed;
 
       using (var safeVolumeServices = new SafelyAbortableRenderVr(aborter, volumeServices))
       {
@@ -298,7 +299,7 @@ namespace Valvaren.Hrs.VR.Cache
             UpdateObjectPool(lowResolutionResult, resolution);
             // The shortcut returns before the stopwatch starts, so these reuses never enter the
             // timing statistics.
-            return StatusCode.SuccessNonEmptyResult;
+            return StatusCode.Success;
           }
         }
         
@@ -319,10 +320,10 @@ namespace Valvaren.Hrs.VR.Cache
 
             IntegerSize2 dimensionsInPixels = _dimensionsInPixels.Value;
             // An empty image size or the global rendering switch skips the service call and
-            // reports an empty success with a null buffer.
+            // reports a success with no new image, with a null buffer.
             if (dimensionsInPixels.IsEmpty || _disableRendering.Value)
             {
-              result = StatusCode.SuccessEmptyResult;
+              result = StatusCode.SuccessWithNoChange;
             }
             else
             {
@@ -340,15 +341,15 @@ namespace Valvaren.Hrs.VR.Cache
                     _doInvertedBodySegmentation.Value, _doBoneSegmentation.Value,
                     _showBodyDomainOnly.Value, _boneDomainOpacity.Value, _sculptDomain.Value);
 
-                // A finished render reports SuccessEmptyResult, which the timing code in the
+                // A finished render reports Success (a new image), which the timing code in the
                 // finally block tests for.
-                result = StatusCode.SuccessEmptyResult;
+                result = StatusCode.Success;
               }
               catch (FaultException<VolumeServiceCallAbortedFault>)
               {
-                // Only the aborted-call fault is caught. The status then stays OperationAborted,
+                // Only the aborted-call fault is caught. The status then stays Aborted,
                 // so this render is not recorded as a full-resolution timing.
-                result = StatusCode.OperationAborted;
+                result = StatusCode.Aborted;
               }
             }
             
@@ -363,10 +364,10 @@ namespace Valvaren.Hrs.VR.Cache
               renderingBuffer.Dispose();
             }
 
-            // Timing is recorded only for Full with SuccessEmptyResult, so the skipped empty or
-            // disabled case is added to the history as well. A render that threw leaves
-            // SystemError and is not recorded.
-            if (resolution == Resolution.Full && result == StatusCode.SuccessEmptyResult)
+            // Timing is recorded only for a finished Full render (Success); the skipped empty or
+            // disabled case stays out of the history. A render that threw leaves
+            // Failed and is not recorded.
+            if (resolution == Resolution.Full && result == StatusCode.Success)
             {
               _stopwatch.Stop();
               // Times are stored in milliseconds in OutlierStatistics, which is built with the

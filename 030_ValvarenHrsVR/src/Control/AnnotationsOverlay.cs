@@ -15,7 +15,6 @@ namespace Valvaren.Hrs.VR.Control
     using Valvaren.Hrs.Framework;
     using Valvaren.Hrs.Framework.Cache;
     using Valvaren.Hrs.Framework.Control;
-    using Valvaren.Hrs.Framework.Control.Overlay;
     using Valvaren.Hrs.Framework.Geometry;
     using Valvaren.Hrs.Framework.Message;
     using Valvaren.Hrs.PresentationModel;

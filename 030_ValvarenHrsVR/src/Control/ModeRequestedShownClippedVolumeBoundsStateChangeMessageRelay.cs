@@ -9,11 +9,11 @@ public class ModeRequestedShownClippedVolumeBoundsStateChangeMessageRelay : Syst
 {
 	private bool _disposed;
 	private readonly System.Func<Valvaren.Hrs.Framework.Message.MessageSource> _createMessageSource;
-	private readonly Valvaren.Hrs.Framework.Message.IReadOnlyState<bool?> _modeRequestedShowClippedVolumeBounds;
+	private readonly Valvaren.Hrs.IReadOnlyState<bool?> _modeRequestedShowClippedVolumeBounds;
 	private bool? _previousValue;
 	private readonly Valvaren.Hrs.Framework.Message.StateChangeMessageRelay _stateChangeMessageRelay;
 
-	public ModeRequestedShownClippedVolumeBoundsStateChangeMessageRelay(System.Func<Valvaren.Hrs.Framework.Message.MessageSource> createMessageSource, Valvaren.Hrs.Framework.Message.IReadOnlyState<bool?> modeRequestedShowClippedVolumeBounds)
+	public ModeRequestedShownClippedVolumeBoundsStateChangeMessageRelay(System.Func<Valvaren.Hrs.Framework.Message.MessageSource> createMessageSource, Valvaren.Hrs.IReadOnlyState<bool?> modeRequestedShowClippedVolumeBounds)
 	{
 		this._createMessageSource = Valvaren.Hrs.Framework.Tools.PreconditionHelper.CheckNotNull(createMessageSource, "createMessageSource");
 		this._modeRequestedShowClippedVolumeBounds = 

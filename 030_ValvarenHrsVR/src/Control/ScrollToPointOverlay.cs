@@ -177,7 +177,7 @@ namespace Valvaren.Hrs.VR.Control
         {
             Vector3 volumePosition;
             var viewSize = ViewSize.Value;
-            if (_displayType.Value == VRDisplayType.Standard)
+            if (_displayType.Value == VRDisplayType.SVR)
             {
                 Range imageDataValueRange;
                 // An invalidated data range stops the pick, since the volume hit test needs it.
@@ -194,7 +194,7 @@ namespace Valvaren.Hrs.VR.Control
                 // Other display types use a minimum-intensity projection hit test, which needs no
                 // data range or intensity transform.
                 if (!_hitTestIp.TryGetIPTargetCoordinate(viewSize.Width, viewSize.Height, _volumeToViewTransform.Value, _volumeToPatientTransform.Value.Invert(),
-                        (Vector3)viewSpacePoint, ProjectionMode.MinIntensity, _clippedVolumeBoundsInVolumeSpace.Value, _doInvertedBodySegmentation.Value, _doBoneSegmentation.Value,
+                        (Vector3)viewSpacePoint, ProjectionMode.Minimum, _clippedVolumeBoundsInVolumeSpace.Value, _doInvertedBodySegmentation.Value, _doBoneSegmentation.Value,
                         _showBodyDomainOnly.Value, _boneDomainOpacity.Value, _sculptDomain.Value, out volumePosition))
                 {
                     return;

@@ -71,7 +71,7 @@ namespace Valvaren.Hrs.VR.Control
             base.OnBeginActive(inputEvent, tool);
 
             // can dim using changes in the x or y axis
-            _dimmingToolEnabled = _displayType.Value == VRDisplayType.Standard &&
+            _dimmingToolEnabled = _displayType.Value == VRDisplayType.SVR &&
                 ((_presetHasBoneCurve.Value && _boneDomainAvailable.Value) ||
                 (!_presetHasBoneCurve.Value && Modalities.CT.Equals(_modality.Value)));
 
@@ -138,7 +138,7 @@ namespace Valvaren.Hrs.VR.Control
                 // Unlike the dimming drag, a preset bone curve allows the toggle in any display
                 // type; without one it needs the standard display and CT.
                 return (_presetHasBoneCurve.Value && _boneDomainAvailable.Value) ||
-                   (!_presetHasBoneCurve.Value && _displayType.Value == VRDisplayType.Standard &&
+                   (!_presetHasBoneCurve.Value && _displayType.Value == VRDisplayType.SVR &&
                    Modalities.CT.Equals(_modality.Value));
             }
 

@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using Valvaren.Hrs.Common.Tools;
 using Valvaren.Hrs.Framework.Cache;
 using Valvaren.Hrs.Framework.Tools;

@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using Valvaren.Hrs.Common.Dictionary.Transform;

@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using log4net;
 using System.Collections.Generic;
 using Valvaren.Hrs.DomainObjects.Dicom;
@@ -100,7 +101,7 @@ namespace Valvaren.Hrs.VR.ViewControl
                 // together with the request. The projection is always maximum intensity at full
                 // resolution, whatever level the on-screen view is using.
                 _volumeServices.SaveIPTo(payload, callbackAddress, RenderOverlaysToTransparentBitmap(), SecondaryCaptureSize.Value, 
-                    volumeToSecondaryCaptureTransform, _patientToVolumeTransform.Value, ProjectionMode.MaximumIntensity, _clippedVolumeBoundsInVolumeSpace.Value,
+                    volumeToSecondaryCaptureTransform, _patientToVolumeTransform.Value, ProjectionMode.Maximum, _clippedVolumeBoundsInVolumeSpace.Value,
                     DownsizeLevel.Full, _doInvertedBodySegmentation.Value, _doBoneSegmentation.Value, _showBodyDomainOnly.Value, _boneDomainOpacity.Value, _sculptDomain.Value,
                     brightnessTable);
             }

@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using log4net;
 using System.Reflection;
 using System.Windows;
@@ -87,7 +88,7 @@ namespace Valvaren.Hrs.VR.ViewControl
             if (length*2 != buffer.SizeInBytes)
             {
                 _Log.Warn("View dimensions don't match, rendering blank.");
-                return StatusCode.SystemNotInValidState;
+                return StatusCode.Failed;
             }
 
             // Each 16-bit sample is mapped through the brightness table into the 32-bit back

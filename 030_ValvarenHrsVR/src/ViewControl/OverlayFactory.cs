@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using Valvaren.Hrs.VR.Control;
 using System.Windows.Controls;
 using Valvaren.Hrs.DomainObjects;

@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using System.Collections.Generic;
 using Valvaren.Hrs.DomainObjects.Dicom;
 using Valvaren.Hrs.Framework.Control;

@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using log4net;
 using Valvaren.Hrs.VR.Control;
 using Valvaren.Hrs.Common.Cache;

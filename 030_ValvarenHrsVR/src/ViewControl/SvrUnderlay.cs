@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using log4net;
 using Valvaren.Hrs.VR.Cache;
 using Valvaren.Hrs.VR.Control;
@@ -86,7 +87,7 @@ namespace Valvaren.Hrs.VR.ViewControl
             if (expectedLen * sizeof (uint) != buffer.SizeInBytes)
             {
                 _Log.Warn ("View dimensions don't match, rendering blank.");
-                return StatusCode.Failure;
+                return StatusCode.Failed;
             }
 
             ColorImageHelpers.CopyFromRgbaBufferToArray (buffer, underlayBitmap.BackBuffer);

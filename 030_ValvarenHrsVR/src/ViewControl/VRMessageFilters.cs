@@ -41,7 +41,7 @@ namespace Valvaren.Hrs.VR.ViewControl
             Guid viewContextId, 
             IInvalidatingReadOnlyState<ViewLinkId>                  viewLinkId, 
             IReadOnlyState<Valvaren.Hrs.PresentationModel.LinkedViewsCollection>  linkedViews,
-            IReadOnlyState<Valvaren.Hrs.Framework.Primitives.ImmutableDictionary<string, Matrix44>>  registrationTransforms)
+            IReadOnlyState<Valvaren.Hrs.ImmutableDictionary<string, Matrix44>>  registrationTransforms)
         {
             return new VRMessageFilters (
                 new SameGroupMessageFilter (viewLinkId),

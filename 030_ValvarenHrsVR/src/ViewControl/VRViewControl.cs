@@ -154,10 +154,10 @@ namespace Valvaren.Hrs.VR.ViewControl
             {
                 switch (CachedViewContext.VRDisplayType.Value)
                 {
-                    case VRDisplayType.Svr:
+                    case VRDisplayType.SVR:
                         SetUnderlay(_svrUnderlay);
                         break;
-                    case VRDisplayType.Mip:
+                    case VRDisplayType.MIP:
                         SetUnderlay(_mipUnderlay);
                         break;
                     default:
@@ -345,9 +345,9 @@ namespace Valvaren.Hrs.VR.ViewControl
         {
             switch (CachedViewContext.VRDisplayType.Value)
             {
-                case VRDisplayType.Svr:
+                case VRDisplayType.SVR:
                     return _svrSecondaryCaptureExporter.PrepareViewDataForImageCreation(payload, callbackAddress);
-                case VRDisplayType.Mip:
+                case VRDisplayType.MIP:
                     return _mipSecondaryCaptureExporter.PrepareViewDataForImageCreation(payload, callbackAddress);
                 default:
                     throw new NotSupportedException("The current VRDisplayType is not supported");

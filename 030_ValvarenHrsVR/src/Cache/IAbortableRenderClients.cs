@@ -1,0 +1,18 @@
+namespace Valvaren.Hrs.Framework.Services
+{
+    /// <summary>
+    /// A volume-rendering (VR) client whose render in progress can be aborted, and which must be
+    /// reset before it renders again.
+    /// </summary>
+    public interface IAbortableRenderVrClient : IRenderVrClient, IAbortVolumeRendering
+    {
+    }
+
+    /// <summary>
+    /// An intensity-projection (IP) render client whose render in progress can be aborted, and
+    /// which must be reset before it renders again.
+    /// </summary>
+    public interface IAbortableRenderIpClient : IRenderIpClient, IAbortVolumeRendering
+    {
+    }
+}
