@@ -76,6 +76,16 @@ namespace Valvaren.Hrs
             return new ImmutableCollection<T>(items);
         }
 
+        /// <summary>
+        /// A new collection without the item at the index; this one is unchanged.
+        /// </summary>
+        public ImmutableCollection<T> WithRemovedAt(int index)
+        {
+            var items = Items.ToList();
+            items.RemoveAt(index);
+            return new ImmutableCollection<T>(items);
+        }
+
         public int IndexOf(T item)
         {
             return Array.IndexOf(Items, item);

@@ -47,6 +47,9 @@ namespace Valvaren.Hrs.Framework.Control
         /// </summary>
         protected Vector2 DragDelta { get; private set; }
 
+        /// <summary>What the last hit test found; the drag that follows it reads it back.</summary>
+        protected object HitTestCookie { get; set; }
+
         public override bool OnTestImperativeEvent(Tool tool)
         {
             return _tools.Contains(tool) && OnTestImperativeEventInternal(tool);

@@ -8,7 +8,12 @@ namespace Valvaren.Hrs.Policies
     /// </summary>
     public enum PolicyId
     {
-        CopyMprToGroup
+        CopyMprToGroup,
+        ShowWholeVolume,
+        ShowBodyDomainOnly,
+        ShowSculptOnly,
+        ShowClipOnly,
+        ApplyDisplayProtocol
     }
 
     /// <summary>

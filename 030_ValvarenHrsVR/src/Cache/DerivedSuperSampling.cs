@@ -15,7 +15,7 @@ namespace Valvaren.Hrs.VR.Cache
         private readonly IReadOnlyState<double> _pixelsPerMM;
 
         public DerivedSuperSampling(IReadOnlyState<Matrix44> patientToView, IReadOnlyState<double> pixelsPerMM)
-            : base(UpdateType.NotBatched, Resolution.Full, Resolution.Medium, Resolution.Minimum)
+            : base(UpdateType.ValidOnlyAtExactResolution, Resolution.Full, Resolution.Medium, Resolution.Minimum)
         {
             if (patientToView == null)
             {
@@ -38,7 +38,7 @@ namespace Valvaren.Hrs.VR.Cache
         {
             if (resolution != Resolution.Full)
             {
-                value = SuperSamplingLevel.None;
+                value = SuperSamplingLevel.Off;
                 return true;
             }
 
@@ -53,21 +53,21 @@ namespace Valvaren.Hrs.VR.Cache
             var viewPixelCount = viewMagnitude / _pixelsPerMM.Value;
 
             // The thresholds are checked from highest to lowest. For example, 3.0 gives
-            // SuperSampling, 2.0 gives Preintegrated, and 1.0 gives None.
+            // High, 2.0 gives Low, and 1.0 gives Off.
             var ssOn = viewPixelCount > 2.5;
             var ssHigh = viewPixelCount > 1.5;
 
             if (ssOn)
             {
-                value = SuperSamplingLevel.SuperSampling;
+                value = SuperSamplingLevel.High;
             }
             else if (ssHigh)
             {
-                value = SuperSamplingLevel.Preintegrated;
+                value = SuperSamplingLevel.Low;
             }
             else
             {
-                value = SuperSamplingLevel.None;
+                value = SuperSamplingLevel.Off;
             }
 
             return true;

@@ -13,7 +13,7 @@ namespace Valvaren.Hrs.VR.Cache
     /// Class constructor
     /// </summary>
     [SuppressMessage("Microsoft.Performance", "CA1805: DoNotInitializeUnnecessarily", Justification = "Explicit default is for clarity")]
-    public MipAdaptiveDownsizeLevel() : base(UpdateType.Synchronous, Resolution.Full, new[] { Resolution.Medium, Resolution.Minimum })
+    public MipAdaptiveDownsizeLevel() : base(UpdateType.ValidOnlyAtExactResolution, Resolution.Full, new[] { Resolution.Medium, Resolution.Minimum })
     {
     }
 
@@ -36,20 +36,20 @@ namespace Valvaren.Hrs.VR.Cache
     protected override bool TryDoComputation(IAborter aborter, Resolution resolution, bool freshStart,
       out DownsizeLevel value)
     {
-      // Full resolution maps to L1, Medium to L2, and every other resolution, including Minimum,
-      // falls through to L3. The constructor registers only Full, Medium and Minimum, so those
+      // Full resolution maps to FullVolume, Medium to OneEighthVolume, and every other resolution, including Minimum,
+      // falls through to OneSixtyFourthVolume. The constructor registers only Full, Medium and Minimum, so those
       // three branches cover every resolution this state is asked for.
       if (resolution == Resolution.Full)
       {
-        value = DownsizeLevel.L1;
+        value = DownsizeLevel.FullVolume;
       }
       else if (resolution == Resolution.Medium)
       {
-        value = DownsizeLevel.L2;
+        value = DownsizeLevel.OneEighthVolume;
       }
       else
       {
-        value = DownsizeLevel.L3;
+        value = DownsizeLevel.OneSixtyFourthVolume;
       }
 
       // The mapping cannot fail and ignores the aborter and freshStart, so the result is always

@@ -184,7 +184,7 @@ namespace Valvaren.Hrs.VR.Cache
       IMultiResolutionReadOnlyState<DownsizeLevel> downsizeLevel, IReadOnlyState<bool> doInvertedBodySegmentation,
       IReadOnlyState<bool> doBoneSegmentation, IReadOnlyState<bool> showBodyDomainOnly,
       IReadOnlyState<double> boneDomainOpacity, IReadOnlyState<ImmutableCollection<UserSculptAction>> sculptDomain)
-      : base(volumeServices, dimensionsInPixels, UpdateType.Asynchronous, Resolution.Full,
+      : base(volumeServices, dimensionsInPixels, UpdateType.ValidAtExactResolutionOrHigher, Resolution.Full,
         Resolution.Medium, Resolution.Minimum)
     {
       // Every input is checked for null before any field is assigned, so a partly built object is

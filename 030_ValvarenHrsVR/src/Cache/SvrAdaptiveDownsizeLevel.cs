@@ -13,7 +13,7 @@ namespace Valvaren.Hrs.VR.Cache
         /// Constructor that just passes through to the base constructor.
         /// </summary>
         public SvrAdaptiveDownsizeLevel()
-            : base(UpdateType.NotBatched, Resolution.Full, Resolution.Medium, Resolution.Minimum)
+            : base(UpdateType.ValidOnlyAtExactResolution, Resolution.Full, Resolution.Medium, Resolution.Minimum)
         {
         }
 
@@ -26,11 +26,11 @@ namespace Valvaren.Hrs.VR.Cache
         {
             if (resolution == Resolution.Full || resolution == Resolution.Medium)
             {
-                value = DownsizeLevel.None;
+                value = DownsizeLevel.FullVolume;
             }
             else
             {
-                value = DownsizeLevel.ExtremelyDownsizeVolumeAndGradients;
+                value = DownsizeLevel.OneSixtyFourthVolume;
             }
 
             return true;

@@ -196,7 +196,7 @@ namespace Valvaren.Hrs.VR.Cache
         IMultiResolutionReadOnlyState<SuperSamplingLevel> superSamplingLevel, IReadOnlyState<bool> doInvertedBodySegmentation,
       IReadOnlyState<bool> doBoneSegmentation, IReadOnlyState<bool> showBodyDomainOnly, 
       IReadOnlyState<double> boneDomainOpacity, IReadOnlyState<ImmutableCollection<UserSculptAction>> sculptDomain)
-      : base(volumeServices, dimensionsInPixels, UpdateType.Asynchronous, Resolution.Full,
+      : base(volumeServices, dimensionsInPixels, UpdateType.ValidAtExactResolutionOrHigher, Resolution.Full,
         Resolution.Medium, Resolution.Minimum)
     {
       PreconditionHelper.CheckNotNull(volumeProperties, "volumeProperties");

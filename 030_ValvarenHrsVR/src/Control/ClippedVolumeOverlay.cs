@@ -111,7 +111,7 @@ namespace Valvaren.Hrs.VR.Control
 			}
 
 			IList<Framework.Primitives.Presentation.IDrawList> drawLists = new List<Framework.Primitives.Presentation.IDrawList>();
-			Framework.Primitives.Presentation.IDrawList clippedVolumeDrawList = new Framework.Primitives.Presentation.DrawList("ClippedVolumeOverlay", Framework.Primitives.Presentation.Emphasis.Medium);
+			Framework.Primitives.Presentation.IDrawList clippedVolumeDrawList = new Framework.Primitives.Presentation.DrawList("ClippedVolumeOverlay", Framework.Primitives.Presentation.Emphasis.OnePass);
 			drawLists.Add(clippedVolumeDrawList);
 
 			foreach (var edgeLinePair in _visibleEdges2D.Value)
@@ -282,7 +282,7 @@ namespace Valvaren.Hrs.VR.Control
 		{
 			// The hover is reset only when the mouse leaves and no drag holds capture, so leaving
 			// the view mid-drag keeps the selection.
-			if (!base.IsMouseCaptured && typeOfFocusLost == FocusTypes.MouseHasFocus)
+			if (!base.IsMouseCaptured && typeOfFocusLost == FocusTypes.HighlightFocus)
 			{
 				HitTestCookie = new VoiHitTestCookie(false, null, null, null, null, null);
 				if (this._highlightingActive.Value)
@@ -564,27 +564,27 @@ namespace Valvaren.Hrs.VR.Control
 					// the minimum size. For example, with maximum Top 0, Bottom 100 and minimum Y
 					// 10, Top is clamped to 0..90. Bottom, Back and Right mirror this with the
 					// minimum gap on the lower side.
-					top = Helpers.Clamp(top, maximumBounds.Top, bottom - minimumDimensions.Y);
+					top = Valvaren.Hrs.Helpers.Clamp(top, maximumBounds.Top, bottom - minimumDimensions.Y);
 					break;
 				case CubeFace.Bottom:
 					bottom = maximumBounds.Bottom + distance;
-					bottom = Helpers.Clamp(bottom, top + minimumDimensions.Y, maximumBounds.Bottom);
+					bottom = Valvaren.Hrs.Helpers.Clamp(bottom, top + minimumDimensions.Y, maximumBounds.Bottom);
 					break;
 				case CubeFace.Front:
 					front = maximumBounds.Front + distance;
-					front = Helpers.Clamp(front, maximumBounds.Front, back - minimumDimensions.Z);
+					front = Valvaren.Hrs.Helpers.Clamp(front, maximumBounds.Front, back - minimumDimensions.Z);
 					break;
 				case CubeFace.Back:
 					back = maximumBounds.Back + distance;
-					back = Helpers.Clamp(back, front + minimumDimensions.Z, maximumBounds.Back);
+					back = Valvaren.Hrs.Helpers.Clamp(back, front + minimumDimensions.Z, maximumBounds.Back);
 					break;
 				case CubeFace.Left:
 					left = maximumBounds.Left + distance;
-					left = Helpers.Clamp(left, maximumBounds.Left, right - minimumDimensions.X);
+					left = Valvaren.Hrs.Helpers.Clamp(left, maximumBounds.Left, right - minimumDimensions.X);
 					break;
 				case CubeFace.Right:
 					right = maximumBounds.Right + distance;
-					right = Helpers.Clamp(right, left + minimumDimensions.X, maximumBounds.Right);
+					right = Valvaren.Hrs.Helpers.Clamp(right, left + minimumDimensions.X, maximumBounds.Right);
 					break;
 			}
 

@@ -142,7 +142,7 @@ namespace Valvaren.Hrs.VR.Control
 
             var results = new List<IDrawList>();
 
-            var dl = new DrawList("Progress");
+            var dl = new DrawList("Progress", Emphasis.None);
             results.Add(dl);
 
             // Line i is rotated by -2π/12·i, i.e. 30 degrees per step, starting from straight up
@@ -150,7 +150,7 @@ namespace Valvaren.Hrs.VR.Control
             IntegerSize2 viewDimensions = ViewSize.Value;
 
             // Get the center of the view. This is what we'll rotate about.
-            Vector2 pivot = viewDimensions.Center();
+            Vector2 pivot = new Vector2(viewDimensions.Width * 0.5, viewDimensions.Height * 0.5);
 
             // Draw the lines surrounding the circle.
             for (int i = 0; i < _NumberOfIndicators; i++)
@@ -171,7 +171,7 @@ namespace Valvaren.Hrs.VR.Control
             var size = new Size2(_LineDirection.Magnitude(), _LineDirection.Magnitude());
             // The ellipse is placed by its top-left corner, so half its size is subtracted from
             // the view center to center it; with length 30 it spans 30×30 around the pivot.
-            Vector2 center = viewDimensions.Center() - new Vector2(size.Width / 2, size.Height / 2);
+            Vector2 center = pivot - new Vector2(size.Width / 2, size.Height / 2);
             dl.Add(new FilledEllipse(center, size, HrsBrushes.Background));
 
             // The timer is restarted on every computation; each tick advances the counter once and

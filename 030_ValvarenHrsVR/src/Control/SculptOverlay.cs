@@ -287,7 +287,7 @@ namespace Valvaren.Hrs.VR.Control
                 return true;
             }
 
-            IDrawList drawList = new Framework.Primitives.Presentation.DrawList(nameof(SculptOverlay), Emphasis.Normal);
+            IDrawList drawList = new Framework.Primitives.Presentation.DrawList(nameof(SculptOverlay), Emphasis.None);
             if (IsActive && !_drawingComplete)
             {
                 if (_autoClosedCompletedSegment.Value.Any())
@@ -310,7 +310,7 @@ namespace Valvaren.Hrs.VR.Control
                 drawList.Add(new Framework.Primitives.Presentation.Polyline(_drawnPointsInView.Value, HrsPens.SculptShapeComplete));
             }
 
-            value = new ImmutableCollection<IDrawList>(drawList);
+            value = new ImmutableCollection<IDrawList>(new IDrawList[] { drawList });
             return true;
         }
 
@@ -457,7 +457,7 @@ namespace Valvaren.Hrs.VR.Control
                 {
                     // Directions count as unchanged while the angle between them is within
                     // SingleEpsilon radians.
-                    return currentLookDirection.Value.AngleInRadians(_storedLookDirection.Value) > Helpers.SingleEpsilon;
+                    return currentLookDirection.Value.AngleInRadians(_storedLookDirection.Value) > Valvaren.Hrs.Helpers.SingleEpsilon;
                 }
                 else
                 {

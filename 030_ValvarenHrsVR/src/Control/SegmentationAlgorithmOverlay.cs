@@ -92,8 +92,8 @@ namespace Valvaren.Hrs.VR.Control
         private static readonly IDictionary<Tool, AnatomicalRegion> _ToolToAlgorithmId =
             new Dictionary<Tool, AnatomicalRegion>
                 {
-                    { CommonTools.ApplyGeneralAlgorithm, AnatomicalRegion.General },
-                    { CommonTools.ApplyThighAlgorithm, AnatomicalRegion.Thigh },
+                    { CommonTools.ApplyGeneralAlgorithm, AnatomicalRegion.All },
+                    { CommonTools.ApplyThighAlgorithm, AnatomicalRegion.Thighs },
                     { CommonTools.ApplyThoraxAlgorithm, AnatomicalRegion.Thorax },
                     { CommonTools.ApplyAbdomenAlgorithm, AnatomicalRegion.Abdomen }
                 };

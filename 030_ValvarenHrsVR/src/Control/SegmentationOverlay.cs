@@ -109,7 +109,7 @@ namespace Valvaren.Hrs.VR.Control
                 var opacityChange = _boneDomainOpacity.Value + increaseOrDecreaseOpacity * distance / scaleFactor;
 
                 // Keeps opacity within 0 to 1 however far the drag goes.
-                var clampedBoneDomainOpacity = Helpers.Clamp(opacityChange, 0.0, 1.0);
+                var clampedBoneDomainOpacity = Valvaren.Hrs.Helpers.Clamp(opacityChange, 0.0, 1.0);
                 MessageBroadcaster.Instance.Broadcast(new SetBoneDomainOpacityMessage(CreateMessageSource(), clampedBoneDomainOpacity));
             }
         }

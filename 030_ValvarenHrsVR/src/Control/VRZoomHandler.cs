@@ -42,7 +42,7 @@ namespace Valvaren.Hrs.VR.Control
 		{
 			// The fit factor is read at call time, so it reflects the current fit state; the
 			// message contents are not used.
-			_zoomModeAndImageToViewMutator.SetZoom(_zoomToFitImageMMToViewMM.Value, ZoomMode.Relative);
+			_zoomModeAndImageToViewMutator.SetZoom(_zoomToFitImageMMToViewMM.Value, ZoomMode.RelativeToView);
 			// Centring runs after the zoom is set, so the view ends up centred at the new scale.
 			_panMutator.CentreView();
 		}

@@ -102,7 +102,7 @@ namespace Valvaren.Hrs.VR.ViewControl
                 // resolution, whatever level the on-screen view is using.
                 _volumeServices.SaveIPTo(payload, callbackAddress, RenderOverlaysToTransparentBitmap(), SecondaryCaptureSize.Value, 
                     volumeToSecondaryCaptureTransform, _patientToVolumeTransform.Value, ProjectionMode.Maximum, _clippedVolumeBoundsInVolumeSpace.Value,
-                    DownsizeLevel.Full, _doInvertedBodySegmentation.Value, _doBoneSegmentation.Value, _showBodyDomainOnly.Value, _boneDomainOpacity.Value, _sculptDomain.Value,
+                    DownsizeLevel.FullVolume, _doInvertedBodySegmentation.Value, _doBoneSegmentation.Value, _showBodyDomainOnly.Value, _boneDomainOpacity.Value, _sculptDomain.Value,
                     brightnessTable);
             }
             catch (VolumeServiceAvailabilityException exception)

@@ -41,7 +41,7 @@ namespace Valvaren.Hrs.VR.ViewControl
             IReadOnlyState<bool> doBoneSegmentation, IReadOnlyState<bool> showBodyDomainOnly, IReadOnlyState<double> boneDomainOpacity, 
             IReadOnlyState<ImmutableCollection<UserSculptAction>> sculptDomain)
             :
-            base(UpdateType.MultiResolution, Resolution.Full, new[] { Resolution.Medium, Resolution.Minimum })
+            base(UpdateType.ValidAtExactResolutionOrHigher, Resolution.Full, new[] { Resolution.Medium, Resolution.Minimum })
         {
             _renderedImage = new MipRenderedImage(volumeServices, dimensionsInPixels, volumeToViewTransform,
                 patientToVolumeTransform, volumeDataCookie, boneDomainAvailableAndRequiredByPreset, 
@@ -76,7 +76,7 @@ namespace Valvaren.Hrs.VR.ViewControl
             {
                 // When rendering is disabled the bitmap is filled with black and the call still
                 // reports success, so no error state is shown.
-                ViewPresentation.FillBitmap(backBuffer, length, Colors.Black);
+                ViewPresentation.FillBitmap(underlayBitmap, Colors.Black);
                 underlayBitmap.AddDirtyRect(new Int32Rect(0, 0, width, height));
                 return StatusCode.Success;
             }
@@ -93,7 +93,7 @@ namespace Valvaren.Hrs.VR.ViewControl
 
             // Each 16-bit sample is mapped through the brightness table into the 32-bit back
             // buffer.
-            Helpers.ConvertFrom16BitTo32BitImage(buffer, backBuffer, _brightnessTable.Value);
+            Framework.Underlay.Helpers.ConvertFrom16BitTo32BitImage(buffer, backBuffer, _brightnessTable.Value);
 
             underlayBitmap.AddDirtyRect(new Int32Rect(0, 0, width, height));
 

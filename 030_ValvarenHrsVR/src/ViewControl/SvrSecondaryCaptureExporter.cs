@@ -118,7 +118,7 @@ namespace Valvaren.Hrs.VR.ViewControl
                     imageDataValueRange,
                     _volumeBoundsInVolumeSpace.Value,
                     _clippedVolumeBoundsInVolumeSpace.Value, 
-                    DownsizeLevel.Full, 
+                    DownsizeLevel.FullVolume, 
                     _superSamplingLevel.Value, 
                     _doInvertedBodySegmentation.Value, 
                     _doBoneSegmentation.Value, 

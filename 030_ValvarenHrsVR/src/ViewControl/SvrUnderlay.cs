@@ -43,7 +43,7 @@ namespace Valvaren.Hrs.VR.ViewControl
             IReadOnlyState<bool> showBodyDomainOnly,
             IReadOnlyState<double> boneDomainOpacity,
             IReadOnlyState<ImmutableCollection<UserSculptAction>> sculptDomain) : 
-                base (Valvaren.Hrs.Framework.Cache.UpdateType.Swap, Valvaren.Hrs.Framework.Primitives.Resolution.Full, new Valvaren.Hrs.Framework.Primitives.Resolution[] 
+                base (Valvaren.Hrs.Framework.Cache.UpdateType.ValidAtExactResolutionOrHigher, Valvaren.Hrs.Framework.Primitives.Resolution.Full, new Valvaren.Hrs.Framework.Primitives.Resolution[] 
                     { Valvaren.Hrs.Framework.Primitives.Resolution.Medium, Valvaren.Hrs.Framework.Primitives.Resolution.Minimum })
         {
             _renderedImage = new SvrRenderedImage (volumeServices, volumeProperties, volumeToViewTransform, volumeDataCookie, 
@@ -74,7 +74,7 @@ namespace Valvaren.Hrs.VR.ViewControl
             // image, and no rendered buffer is read.
             if (_disableRendering.Value)
             {
-                ViewPresentation.FillBitmap (underlayBitmap.BackBuffer, expectedLen, Colors.Black);
+                ViewPresentation.FillBitmap (underlayBitmap, Colors.Black);
                 // Marking the whole area dirty is needed so WPF presents the back-buffer writes.
                 underlayBitmap.AddDirtyRect (new System.Windows.Int32Rect (0, 0, width, height));
                 return StatusCode.Success;
