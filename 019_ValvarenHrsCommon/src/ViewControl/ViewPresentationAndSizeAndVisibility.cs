@@ -48,6 +48,20 @@ namespace Valvaren.Hrs.Common.ViewControl
             WeakPropertyChangedListeners.AddListener(_uncachedIsVisibleState, _isVisibleHandler);
         }
 
+        /// <summary>
+        ///   Creates the instance for a view: its visibility is read from the uncached view context,
+        ///   its monitor pixels per mm from the display area of the cached one.
+        /// </summary>
+        public static ViewPresentationAndSizeAndVisibility Create(Valvaren.Hrs.PresentationModel.IViewContext uncachedViewContext,
+            Valvaren.Hrs.PresentationModel.IViewContext cachedViewContext, Func<MessageSource> createMessageSource)
+        {
+            PreconditionHelper.CheckNotNull(uncachedViewContext, "uncachedViewContext");
+            PreconditionHelper.CheckNotNull(cachedViewContext, "cachedViewContext");
+
+            return new ViewPresentationAndSizeAndVisibility(uncachedViewContext.IsVisible,
+                Cache.StateAdapters.PixelsPerMMFromDisplayAreaMonitorInformation(cachedViewContext), createMessageSource);
+        }
+
         #endregion
 
         #region Public Properties

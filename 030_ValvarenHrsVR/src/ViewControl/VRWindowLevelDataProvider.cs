@@ -36,7 +36,7 @@ namespace Valvaren.Hrs.VR.ViewControl
 			
 			// The rounded value is derived from the same state that ChangeWindowAndLevel writes,
 			// so fractional nudges reach the post-processing only after rounding.
-			_integerPrecisionWindowLevel = windowLevel.Derived(o => o.RoundToIntegerWindowLevel());
+			_integerPrecisionWindowLevel = windowLevel.Derived(o => WindowLevelHelpers.RoundToIntegerWindowLevel(o));
 			_windowLevel = windowLevel;
 		}
 
