@@ -317,9 +317,11 @@ namespace Valvaren.Hrs.Common.Presentation.Tools
 				case ToolType.MouseDragWithTolerance:
 					pair = InputCommandHandlerPair.Create(new MouseDragWithToleranceHandler(ViewControl, supportedTools, false, _cursorManager, this, _reentrantEventHelper), preExecuteHandler, postExecuteHandler);
 					break;
+				case ToolType.SecondaryDrag:
 				case ToolType.MouseDrag:
 					pair = InputCommandHandlerPair.Create(new MouseDragHandler(ViewControl, supportedTools, true, _cursorManager, this, _reentrantEventHelper), preExecuteHandler, postExecuteHandler);
 					break;
+				case ToolType.TertiaryDrag:
 				case ToolType.MouseContextualDrag:
 					pair = InputCommandHandlerPair.Create(new MouseDragHandler(ViewControl, supportedTools, false, _cursorManager, this, _reentrantEventHelper), preExecuteHandler, postExecuteHandler);
 					break;
