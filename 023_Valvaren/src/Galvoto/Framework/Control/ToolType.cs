@@ -8,12 +8,22 @@ namespace Valvaren.Hrs.Framework.Control
 	{
 		None,
 		MouseDrag,
+		/// <summary>A drag with the secondary (right) mouse button.</summary>
+		SecondaryDrag,
+		/// <summary>A drag with the tertiary (middle) mouse button.</summary>
+		TertiaryDrag,
 		MouseDragWithTolerance,
 		MouseBoundedDraggableObject,
 		MouseClick,
 		MouseContextualClickAndMove,
 		MouseContextualDrag,
 		MouseWheel,
-		ImperativeEventTool
+		ImperativeEventTool,
+		// The kinds 019's tool catalogue also names: pointer motion with no button held, and the
+		// left-button-only click, press and drag.
+		MouseMove,
+		MouseLeftButtonClick,
+		MouseLeftButtonDown,
+		MouseLeftButtonDrag
 	}
 }
