@@ -1,3 +1,6 @@
+using BitVolume = Ok.Rendering.BitVolume;
+using ImageStack = Ok.Analysis.ImageStack;
+using AnatomicalRegion = Valvaren.Hrs.DomainObjects.AnatomicalRegion;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,12 +11,13 @@ using Valvaren.Hrs.Framework.Services.Segmentation;
 using Valvaren.Hrs.Services.Client;
 using Ok.Analysis;
 using Ok.Rendering;
-using Bounds3 = Ok.Primitives.Bounds3;
 using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using Image = Valvaren.Hrs.Services.Client.Image;
 
 namespace Valvaren.Hrs.Framework.Services
 {
+    using Bounds3 = Ok.Primitives.Bounds3;
+
     public partial class VolumeSegmentation : IVolumeSegmentation
     {
         #pragma warning disable 414
@@ -49,10 +53,10 @@ namespace Valvaren.Hrs.Framework.Services
                     }
                     _segmentationThreadCount = segmentationThreadCount;
 
-                    // Body inputs always use AnatomicalRegion.None, so a change of region alone
+                    // Body inputs always use AnatomicalRegion.All, so a change of region alone
                     // does not restart body analysis. A change in any other input, including the
                     // thread count, stops the running task and invalidates that domain.
-                    VolumeAnalyzerInputs analyzerInputs = new VolumeAnalyzerInputs(volumeInformation, AnatomicalRegion.None, state, _analysisImageStack, renderImageStackBounds, _segmentationThreadCount);
+                    VolumeAnalyzerInputs analyzerInputs = new VolumeAnalyzerInputs(volumeInformation, AnatomicalRegion.All, state, _analysisImageStack, renderImageStackBounds, _segmentationThreadCount);
                     if (!analyzerInputs.Equals(_bodyDomainAnalyzerInputs))
                     {
                         StopBodyAnalysis();
