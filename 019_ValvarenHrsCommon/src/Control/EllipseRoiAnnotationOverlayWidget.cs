@@ -1,3 +1,4 @@
+using AnnotationMeasurementUnits = Valvaren.Hrs.Configuration.AnnotationMeasurementUnits;
 using Valvaren.Hrs.Common.Cache;
 using Valvaren.Hrs.Common.Control.Helpers;
 using Valvaren.Hrs.Common.Control.Tools;
@@ -143,7 +144,7 @@ namespace Valvaren.Hrs.Common.Control
                             stdDevOfDataValues: 0.0,
                             areaSquareMillimeters: 0.0,
                             perimeterMillimeters: 0.0,
-                            rescaleType: RescaleType.Hu,
+                            rescaleType: RescaleType.HounsfieldUnits,
                             annotation.Calibration,
                             annotation.Id,
                             annotation.Temporary,
