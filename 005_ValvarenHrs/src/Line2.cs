@@ -108,6 +108,24 @@ namespace Valvaren.Hrs
         }
 
         /// <summary>
+        /// Intersection of a segment with the infinite line through a point in a direction; false
+        /// when they are parallel or the line misses the segment.
+        /// </summary>
+        public static bool TryGetIntersectionPointOfTwoLines(Line2 segment, Vector2 lineDirection, Vector2 linePoint, out Vector2 intersection)
+        {
+            double s, t;
+            var epsilon = Helpers.DoubleEpsilon;
+            if (!TryGetParameters(segment.Start, segment.Direction, linePoint, lineDirection, out s, out t) || s < -epsilon || s > 1 + epsilon)
+            {
+                intersection = default(Vector2);
+                return false;
+            }
+
+            intersection = segment.Start + segment.Direction.ScalarMultiply(s);
+            return true;
+        }
+
+        /// <summary>
         /// The overlap of two collinear segments; false when they are not collinear or do not overlap.
         /// </summary>
         public static bool TryGetIntersectionLineOfTwoCollinearLines(Line2 first, Line2 second, out Line2 intersection)

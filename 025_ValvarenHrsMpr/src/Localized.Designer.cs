@@ -109,5 +109,33 @@ namespace Valvaren.Hrs.Mpr {
                 return ResourceManager.GetString("SagittalObliqueMprButton", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Not for diagnosis.
+        /// </summary>
+        public static string NotForDiagnosis {
+            get {
+                return ResourceManager.GetString("NotForDiagnosis", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DOB: {0}.
+        /// </summary>
+        public static string PatientBirthDate {
+            get {
+                return ResourceManager.GetString("PatientBirthDate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Volume is incomplete.
+        /// </summary>
+        public static string VolumeIsIncomplete {
+            get {
+                return ResourceManager.GetString("VolumeIsIncomplete", resourceCulture);
+            }
+        }
+
     }
 }

@@ -8,7 +8,14 @@ namespace Valvaren.Hrs.Policies
     /// </summary>
     public enum PolicyId
     {
-        CopyMprToGroup
+        CopyMprToGroup,
+        ResetView,
+        ResetViewOnDisplayProtocol,
+        FitToWindowDisplayProtocol,
+        CopyValuesToGroupOnFloatingDisplayArea,
+        CopyValuesToSprViewOnFloatingDisplayArea,
+        CopyLegacyDisplayProtocolValues,
+        Copy2DPresentationValues
     }
 
     /// <summary>

@@ -21,7 +21,7 @@ namespace Valvaren.Hrs.Common.Tools
 
         public static readonly Vector3 ImageDown = new Vector3(0, 1, 0);
 
-        public static Vector3 ViewCenter(IntegerSize2 viewSize)
+        public static Vector3 ViewCenter(this IntegerSize2 viewSize)
         {
             // This is the center of the pixel grid from index 0 to size-1. For a width of 512, the
             // center x is 255.5.

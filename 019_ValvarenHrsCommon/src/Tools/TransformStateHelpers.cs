@@ -9,7 +9,7 @@ namespace Valvaren.Hrs.Common.Tools
     public static class TransformStateHelpers
     {
         public static IReadOnlyState<Vector3> Transform33(
-            IReadOnlyState<Matrix44> transformState,
+            this IReadOnlyState<Matrix44> transformState,
             IReadOnlyState<Vector3> vectorState)
         {
             return DelegateDerivedState.Create(transformState, vectorState, (transform, vector) => transform.Transform33(vector));

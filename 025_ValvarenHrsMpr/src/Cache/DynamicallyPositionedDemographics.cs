@@ -17,10 +17,10 @@ namespace Valvaren.Hrs.Mpr.Cache
     public class DynamicallyPositionedDemographics : SimpleDerivedStateCache<Demographics>
     {
         private static readonly ImmutableCollection<TextOverlaysPosition> _CornerPositions =
-                        ImmutableCollection.Create(TextOverlaysPosition.TopLeft,
-                                                   TextOverlaysPosition.BottomLeft,
-                                                   TextOverlaysPosition.TopRight,
-                                                   TextOverlaysPosition.BottomRight);
+                        ImmutableCollection.Create(new[] { TextOverlaysPosition.Top_Left,
+                                                   TextOverlaysPosition.Bottom_Left,
+                                                   TextOverlaysPosition.Top_Right,
+                                                   TextOverlaysPosition.Bottom_Right });
         private readonly IReadOnlyState<Demographics> _leftAlignedDemographics;
         private readonly IReadOnlyState<ViewEdge> _viewEdgeToAlignTo;
 
@@ -45,13 +45,13 @@ namespace Valvaren.Hrs.Mpr.Cache
             switch (anteriorViewEdge)
             {
                 case ViewEdge.Left:
-                    return TextOverlaysPosition.TopLeft;
+                    return TextOverlaysPosition.Top_Left;
                 case ViewEdge.Right:
-                    return TextOverlaysPosition.TopRight;
+                    return TextOverlaysPosition.Top_Right;
                 case ViewEdge.Top:
-                    return TextOverlaysPosition.TopLeft;
+                    return TextOverlaysPosition.Top_Left;
                 case ViewEdge.Bottom:
-                    return TextOverlaysPosition.BottomLeft;
+                    return TextOverlaysPosition.Bottom_Left;
                 default:
                     throw new ArgumentOutOfRangeException(String.Format(CultureInfo.InvariantCulture, "Unknown viewEdge {0}", anteriorViewEdge));
             }
@@ -66,13 +66,13 @@ namespace Valvaren.Hrs.Mpr.Cache
             switch (anteriorViewEdge)
             {
                 case ViewEdge.Left:
-                    return TextOverlaysPosition.BottomLeft;
+                    return TextOverlaysPosition.Bottom_Left;
                 case ViewEdge.Right:
-                    return TextOverlaysPosition.BottomRight;
+                    return TextOverlaysPosition.Bottom_Right;
                 case ViewEdge.Top:
-                    return TextOverlaysPosition.TopRight;
+                    return TextOverlaysPosition.Top_Right;
                 case ViewEdge.Bottom:
-                    return TextOverlaysPosition.BottomRight;
+                    return TextOverlaysPosition.Bottom_Right;
                 default:
                     throw new ArgumentOutOfRangeException(String.Format(CultureInfo.InvariantCulture, "Unknown viewEdge {0}", anteriorViewEdge));
             }
@@ -97,11 +97,11 @@ namespace Valvaren.Hrs.Mpr.Cache
             // neither overwrites the other.
             positionToTextMap[BlockBPosition(viewEdgeToAlignTo)] = anteriorEdgeBlockBText;
 
-            return new Demographics(positionToTextMap[TextOverlaysPosition.TopLeft],
-                                    positionToTextMap[TextOverlaysPosition.TopRight],
-                                    positionToTextMap[TextOverlaysPosition.BottomLeft],
+            return new Demographics(positionToTextMap[TextOverlaysPosition.Top_Left],
+                                    positionToTextMap[TextOverlaysPosition.Top_Right],
+                                    positionToTextMap[TextOverlaysPosition.Bottom_Left],
                                     leftAlignedDemographics.BottomCenter,
-                                    positionToTextMap[TextOverlaysPosition.BottomRight]);
+                                    positionToTextMap[TextOverlaysPosition.Bottom_Right]);
         }
     }
 }

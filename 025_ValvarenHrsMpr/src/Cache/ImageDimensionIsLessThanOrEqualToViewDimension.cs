@@ -37,10 +37,10 @@ namespace Valvaren.Hrs.Mpr.Cache
 
             switch (_comparisonDimension.Value)
             {
-                case Axis2D.YAxis:
+                case Axis2D.Y:
                     // The epsilon lets a value equal up to float rounding still count as fitting.
                     return imageSizeInPhysicalDisplaySpace.Height <= viewSizeInImagePlane.Height + Helpers.SingleEpsilon;
-                case Axis2D.XAxis:
+                case Axis2D.X:
                     return imageSizeInPhysicalDisplaySpace.Width <= viewSizeInImagePlane.Width + Helpers.SingleEpsilon;
                 default:
                     // Only X and Y axes are supported; any other value throws.

@@ -126,7 +126,7 @@ namespace Valvaren.Hrs.Mpr.Cache
         {
             // This falls back to the primary orientation marked as not oblique, so the result is
             // never an oblique value.
-            value = ComputeDescription(_primaryOrientation.Value, ObliqueIndicator.None);
+            value = ComputeDescription(_primaryOrientation.Value, ObliqueIndicator.Orthogonal);
 
             return true;
         }
@@ -141,13 +141,13 @@ namespace Valvaren.Hrs.Mpr.Cache
         {          
             // Obliqueness with respect to the plane wins over the orientation, and no plane is
             // checked on this path.
-            if (indicator == ObliqueIndicator.Plane)
+            if (indicator == ObliqueIndicator.FullOblique)
             {
                 return OrientationDescriptions.ArbitraryOblique;
             }
 
             // A boolean condition so we only need to write the switch condition once.
-            bool isOblique = indicator == ObliqueIndicator.PrimaryOrientation;
+            bool isOblique = indicator == ObliqueIndicator.PartOblique;
 
             switch (plane)
             {

@@ -2,7 +2,7 @@ using System;
 using Valvaren.Hrs.Common.Cache;
 using Valvaren.Hrs.Framework.Cache;
 using Valvaren.Hrs.Framework.Primitives;
-using Orientation = Valvaren.Hrs.DomainObjects.Orientation;
+using Orientation = Valvaren.Hrs.Orientation;
 
 namespace Valvaren.Hrs.Mpr.Cache
 {

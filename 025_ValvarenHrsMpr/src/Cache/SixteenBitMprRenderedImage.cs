@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using System.ServiceModel;
 using Valvaren.Hrs.Common.Cache;
 using Valvaren.Hrs.Framework.Cache;
@@ -43,7 +44,7 @@ namespace Valvaren.Hrs.Mpr.Cache
         /// <exception cref="CommunicationObjectFaultedException">Other proxy failure</exception>
         /// <exception cref="CommunicationException">The connection to the service channel is lost</exception>
         public SixteenBitMprRenderedImage(IAbortableRenderMprClient volumeServices, IReadOnlyState<IntegerSize2> dimensionsInPixels, IReadOnlyState<ProjectionMode> projectionMode, IReadOnlyState<VolumeProperties> volumeProperties, IReadOnlyState<Matrix44> volumeToViewTransform, IMultiResolutionReadOnlyState<SlabSampling> slabSampling, IReadOnlyState<int> volumeDataCookie, IReadOnlyState<bool> firstTime)
-            : base(volumeServices, dimensionsInPixels, UpdateType.OnMouseUp, Resolution.Full, Resolution.Minimum)
+            : base(volumeServices, dimensionsInPixels, UpdateType.ValidAtExactResolutionOrHigher, Resolution.Full, Resolution.Minimum)
         {
             if (dimensionsInPixels == null)
             {
@@ -145,7 +146,7 @@ namespace Valvaren.Hrs.Mpr.Cache
                         // I will not be able to render my image so lets bail
                         if (_firstTime.Value || dimensionsInPixels.IsEmpty)
                         {
-                            status = StatusCode.Reject;
+                            status = StatusCode.Failed;
                         }
                         else
                         {
@@ -161,7 +162,7 @@ namespace Valvaren.Hrs.Mpr.Cache
                             }
                             catch (FaultException<VolumeServiceCallAbortedFault>)
                             {
-                                status = StatusCode.Abort;
+                                status = StatusCode.Aborted;
                             }
                         }
 

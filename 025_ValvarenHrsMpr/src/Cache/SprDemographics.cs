@@ -68,16 +68,16 @@ namespace Valvaren.Hrs.Mpr.Cache
 
             // Each field is keyed by the name later used to look it up in the Construct methods;
             // renaming a key here without changing those lookups throws at display time.
-            _demographicsFields[ "PatientName" ] = new DemographicsField( StateAdapters.NameFromPatient( patientState ), Localized.SingleStringFormat );
+            _demographicsFields[ "PatientName" ] = new DemographicsField( StateAdapters.NameFromPatient( patientState ), Common.Localized.SingleStringFormat );
 
-            _demographicsFields[ "PatientId" ] = new DemographicsField( StateAdapters.IdFromPatient( patientState ), Localized.PatientIdFormat );
+            _demographicsFields[ "PatientId" ] = new DemographicsField( StateAdapters.IdFromPatient( patientState ), Common.Localized.PatientIdFormat );
 
             _demographicsFields[ "PatientBirthDate" ] = new DemographicsField( new DemographicsDateField( StateAdapters.BirthDateFromPatient( patientState ), dateAndTimeFormat ), 
                                                                                Localized.PatientBirthDate );
 
             _demographicsFields[ "ImageDateTime" ] = new DemographicsDateTimeField( StateAdapters.ImageDateTimeFromVolume( volume3D ), dateAndTimeFormat );
 
-            _demographicsFields[ "InstitutionName" ] = new DemographicsField( StateAdapters.InstitutionNameFromStudy( studyState ), Localized.SingleStringFormat );
+            _demographicsFields[ "InstitutionName" ] = new DemographicsField( StateAdapters.InstitutionNameFromStudy( studyState ), Common.Localized.SingleStringFormat );
 
             _demographicsFields[ "WindowLevel" ] = new DemographicsWindowLevelField( windowLevel );
 
@@ -88,7 +88,7 @@ namespace Valvaren.Hrs.Mpr.Cache
             // The field is null when the volume is for diagnosis, so AppendFieldIfItExists leaves
             // it out of the overlay.
             _demographicsFields[ "NotForDiagnosis" ] = new DemographicsField( notForDiagnosis.Derived( b => b ? Localized.NotForDiagnosis : null ),
-                                                                              Localized.SingleStringFormat );
+                                                                              Common.Localized.SingleStringFormat );
 
             _demographicsFields[ "LossyCompressedWarning" ] = new LossyCompressedCautionMessage( compressionInfo );
 

@@ -32,7 +32,7 @@ namespace Valvaren.Hrs.Mpr.Control
         private readonly IReadOnlyState<ProjectionMode> _projectionMode;
         private readonly IReadOnlyState<RescaleSlopeAndIntercept> _rescaleSlopeAndIntercept;
         private readonly IRenderMprClient _volumeServices;
-        private readonly IReadOnlyState<PresentationModel.AnnotationMeasurementUnits> _measurementUnits;
+        private readonly IReadOnlyState<Configuration.AnnotationMeasurementUnits> _measurementUnits;
         private readonly IReadOnlyState<int> _annotationHandleRadius;
         private readonly IReadOnlyState<int> _measurementPrecision;
         private readonly IReadOnlyState<int> _volumeDataCookie;

@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 namespace Valvaren.Hrs.Mpr.Control
 {
     using System.ComponentModel;

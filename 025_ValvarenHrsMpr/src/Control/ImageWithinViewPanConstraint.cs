@@ -37,8 +37,8 @@ namespace Valvaren.Hrs.Mpr.Control
             double maxPanX = widthOverhangFromCenter;
 
             // clamp to allow OverhangFromCenter so we don't pan too far away and disappear image
-            Vector2 mutatedPan = unconstrainedPan.WithX(Helpers.Clamp(unconstrainedPan.X, minPanX, maxPanX))
-                                                 .WithY(Helpers.Clamp(unconstrainedPan.Y, minPanY, maxPanY));
+            Vector2 mutatedPan = unconstrainedPan.WithX(Valvaren.Hrs.Helpers.Clamp(unconstrainedPan.X, minPanX, maxPanX))
+                                                 .WithY(Valvaren.Hrs.Helpers.Clamp(unconstrainedPan.Y, minPanY, maxPanY));
 
             return mutatedPan;
         }

@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 namespace Valvaren.Hrs.Mpr.Control
 {
     using System;
@@ -513,7 +514,7 @@ namespace Valvaren.Hrs.Mpr.Control
                 // follows the angle of that direction to the x axis.
                 var direction = horizontal ? _relativeViewDirection.Value.First : _relativeViewDirection.Value.Second;
 
-                var angle = Helpers.RadiansToDegrees(Vector2.SignedAngleInRadians(direction, new Vector2(1, 0)));
+                var angle = Valvaren.Hrs.Helpers.RadiansToDegrees(Vector2.SignedAngleInRadians(direction, new Vector2(1, 0)));
 
                 // Note: these cutoffs are adjusted to allow for a bias in the cursor instead of
                 //       symmetric regions.
@@ -649,7 +650,7 @@ namespace Valvaren.Hrs.Mpr.Control
             // If the current intersection is off screen, or the eroded view polygon is not usable,
             // the point is returned unchanged. The clamp below casts a line from the intersection,
             // so that line must start inside the view.
-            if (!displayAreaBounds.Contains(intersection, Helpers.DoubleEpsilon) ||
+            if (!displayAreaBounds.Contains(intersection, Valvaren.Hrs.Helpers.DoubleEpsilon) ||
                 !viewPolygon.Valid || !viewPolygon.IsConvex)
             {
                 return point;

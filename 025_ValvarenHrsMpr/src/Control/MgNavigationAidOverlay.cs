@@ -105,11 +105,11 @@ namespace Valvaren.Hrs.Mpr.Control
             double breastArcRadiusInPixels = _BreastArcRadiusAsPercentageOfWidth * graphicWidthInPixels;
 
             const double chestWallHeightDegrees = 27.0;
-            var chestWallHeightAngle = Helpers.DegreesToRadians(chestWallHeightDegrees);
+            var chestWallHeightAngle = Valvaren.Hrs.Helpers.DegreesToRadians(chestWallHeightDegrees);
             const double chestWallFlatBottomAngle = 9;
             // The axilla arc spans twice the chest wall angle plus 9 degrees: 2 * 27 + 9 = 63
             // degrees.
-            var axillaArcAngle = chestWallHeightAngle * 2 + Helpers.DegreesToRadians(chestWallFlatBottomAngle);
+            var axillaArcAngle = chestWallHeightAngle * 2 + Valvaren.Hrs.Helpers.DegreesToRadians(chestWallFlatBottomAngle);
 
             // The breast arc runs from 180 - 27 = 153 degrees to 360 + 27 = 387 degrees, a
             // 234-degree sweep that leaves a gap for the chest wall.

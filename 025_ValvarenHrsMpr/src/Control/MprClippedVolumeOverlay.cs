@@ -7,6 +7,7 @@ using Valvaren.Hrs.Framework.Control;
 using Valvaren.Hrs.Framework.Presentation;
 using Valvaren.Hrs.Framework.Primitives;
 using Valvaren.Hrs.Framework.Primitives.Presentation;
+using Valvaren.Hrs.Framework.Tools;
 using System;
 using System.Windows.Threading;
 
@@ -36,7 +37,7 @@ namespace Valvaren.Hrs.Mpr.Control
             AcceptInput("HighlightingActive", _highlightingActive);
         }
 
-        public void HandleBoundsHighlighted(Message<HighlightClippedVolumeBoundsMessage> message)
+        public void HandleBoundsHighlighted(Framework.Message.Message<HighlightClippedVolumeBoundsMessage> message)
         {
             // The message may arrive off the UI thread, so the highlight flag is set through the
             // dispatcher.

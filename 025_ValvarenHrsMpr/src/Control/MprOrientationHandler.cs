@@ -56,7 +56,7 @@ namespace Valvaren.Hrs.Mpr.Control
                 _imageRotationMutator.SetImageRotation(0);
             }
 
-            _viewpointMutator.SetViewpoint();
+            _viewpointMutator.SetViewpoint(null, false);
 
             _zoomToFit.ZoomToFit();
 

@@ -229,7 +229,7 @@ namespace Valvaren.Hrs.Mpr.Control
         {
             ScrollByDistance(distanceAlongNormal);
 
-            if (CachedScrollMode == ScrollMode.StackScroll)
+            if (CachedScrollMode == ScrollMode.Proportional)
             {
                 // Several scroll steps within 400 ms extend a single pending restore instead of
                 // starting new ones.

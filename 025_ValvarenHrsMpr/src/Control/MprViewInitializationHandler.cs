@@ -96,7 +96,7 @@ namespace Valvaren.Hrs.Mpr.Control
                 case PolicyId.ResetViewOnDisplayProtocol:
                     ResetViewOnApplyDisplayProtocol();
                     break;
-                case PolicyId.CopyMprViewValuesToGroup:
+                case PolicyId.CopyMprToGroup:
                 case PolicyId.CopyValuesToGroupOnFloatingDisplayArea:
                     // The policy id alone does not say which values come with it; the concrete
                     // extension type decides. A full MPR copy also takes the intersection point
@@ -177,7 +177,7 @@ namespace Valvaren.Hrs.Mpr.Control
             if (defaultIntersectionPoint.HasValue)
                 _intersectionPointMutator.SetIntersectionPoint(defaultIntersectionPoint.Value, Matrix44.Identity);
 
-            _viewpointMutator.SetViewpoint();
+            _viewpointMutator.SetViewpoint(null, false);
             _zoomToFit.ZoomToFit();
 
             // Before setting the bounds, the above processing and view rendering must be complete.

@@ -24,7 +24,7 @@ namespace Valvaren.Hrs.Mpr.Control
         public void HandleZoomToFit(ZoomToFitMessage message)
         {
             // The zoom is set before the view is centred, so centring is done at the new scale.
-            _zoomMutator.SetZoom(message.ScaleFactor, ZoomMode.SetFactor);
+            _zoomMutator.SetZoom(message.ScaleFactor, ZoomMode.Absolute);
             _panMutator.CentreView();
         }
     }

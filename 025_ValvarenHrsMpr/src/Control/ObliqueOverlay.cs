@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -66,8 +66,8 @@ namespace Valvaren.Hrs.Mpr.Control
             if (tool == CommonTools.RemoveActiveSeriesRegistration)
             {
                 // Removing the active series' registration is only enabled at the
-                // two-degree-of-freedom stage.
-                return _registrationStage.Value == RegistrationStage.TwoDegreeOfFreedom;
+                // registered stage.
+                return _registrationStage.Value == RegistrationStage.Registered;
             }
             if (tool == CommonTools.RemoveAllRegistration)
             {

@@ -61,7 +61,7 @@ namespace Valvaren.Hrs.Mpr.Control
         protected override void PowerScrollByDistance(double distanceAlongNormal)
         {
             double scrollDistance = distanceAlongNormal;
-            if (CachedScrollMode == ScrollMode.VariableRate)
+            if (CachedScrollMode == ScrollMode.Velocity)
             {
                 // Sub-slice movement accumulates, so slow drags still advance once they add up to
                 // about half a slice.
@@ -97,7 +97,7 @@ namespace Valvaren.Hrs.Mpr.Control
             base.OnBeginActive(inputEvent, tool);
             // The accumulator is kept only for a mouse-captured variable-rate drag. Any other
             // start discards leftover movement.
-            if (IsMouseCaptured && CachedScrollMode == ScrollMode.VariableRate)
+            if (IsMouseCaptured && CachedScrollMode == ScrollMode.Velocity)
             {
                 _proportionalScrollActive = true;
             }

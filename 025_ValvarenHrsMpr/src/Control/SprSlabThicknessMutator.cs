@@ -52,7 +52,7 @@ namespace Valvaren.Hrs.Mpr.Control
             
             // The lower bound is one slice, so the result is always an odd multiple of the
             // spacing.
-            return Helpers.Clamp(nominalSlabThickness, sliceSpacing, maximumUniformSlabThickness);
+            return Valvaren.Hrs.Helpers.Clamp(nominalSlabThickness, sliceSpacing, maximumUniformSlabThickness);
         }
 
         private static double RoundToNearestIncrement(double slabThickness, double sliceSpacing)

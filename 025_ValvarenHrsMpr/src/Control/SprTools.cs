@@ -8,6 +8,6 @@ namespace Valvaren.Hrs.Mpr.Control
     /// </summary>
     public static class SprTools
     {
-        public static readonly Tool ZoomToFitAnatomy = new Tool(SprToolIds.ZoomToFitAnatomy, ToolType.ImperativeOneShot);
+        public static readonly Tool ZoomToFitAnatomy = new Tool(SprToolIds.ZoomToFitAnatomy, ToolType.ImperativeEventTool);
     }
 }

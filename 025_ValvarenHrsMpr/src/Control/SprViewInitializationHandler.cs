@@ -180,7 +180,7 @@ namespace Valvaren.Hrs.Mpr.Control
 
             _slabThicknessMutator.SetSlabThickness(0);
 
-            _projectionMode.Value = ProjectionMode.OnePointPerVoxel;
+            _projectionMode.Value = ProjectionMode.Average;
         }
 
         private void ResetViewOnApplyDisplayProtocol()
@@ -214,7 +214,7 @@ namespace Valvaren.Hrs.Mpr.Control
             _intersectionPointAndPanMutator.SetIntersectionPoint(copy2DPresentationValues.PointOfInterestInPatientSpace, frameOfReferenceTransform);
             _viewpointMutator.SetViewpoint(Vector3.Fill(0), false);
             _slabThicknessMutator.SetSlabThickness(0);
-            _projectionMode.Value = ProjectionMode.OnePointPerVoxel;
+            _projectionMode.Value = ProjectionMode.Average;
         }
 
         /// <summary>
@@ -239,16 +239,16 @@ namespace Valvaren.Hrs.Mpr.Control
                 // By convention in the viewer Positive Rotation is in the direction counter-clockwise
                 // when viewed from Superior to patient inferior.  Since we're looking from inferior
                 // to superior we need to flip the direction.
-                Quaternion.FromAngleAndAxis(Helpers.DegreesToRadians(-presentationValues.ViewRotationInDegrees), new Vector3(0, 0, 1))
+                Quaternion.FromAngleAndAxis(Valvaren.Hrs.Helpers.DegreesToRadians(-presentationValues.ViewRotationInDegrees), new Vector3(0, 0, 1))
             };
 
-            // The flips are expressed as the quaternions for Rotation0 and Rotation90, appended
+            // The flips are expressed as the quaternions for the horizontal and vertical flips, appended
             // after the view rotation, so they are applied after it.
             if (presentationValues.FlipHorizontal)
-                flipRotateQuaternions.Add(Rotations.QuaternionFor(Rotation.Rotation0));
+                flipRotateQuaternions.Add(Rotations.QuaternionFor(Rotation.FlipHorizontal));
 
             if (presentationValues.FlipVertical)
-                flipRotateQuaternions.Add(Rotations.QuaternionFor(Rotation.Rotation90));
+                flipRotateQuaternions.Add(Rotations.QuaternionFor(Rotation.FlipVertical));
 
             return flipRotateQuaternions;
         }

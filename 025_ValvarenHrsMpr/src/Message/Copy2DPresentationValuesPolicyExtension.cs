@@ -17,7 +17,7 @@ namespace Valvaren.Hrs.Mpr.Message
             Vector3 pointOfInterestInPatientSpace,
             Lut lut,
             Zoom zoomModeAndScaleFactorFromModeToMonitorPixels)
-            : base(source, PolicyId.Copy2dPresentationValues)
+            : base(source, PolicyId.Copy2DPresentationValues)
         {
             FlipHorizontal = flipHorizontal;
             FlipVertical = flipVertical;

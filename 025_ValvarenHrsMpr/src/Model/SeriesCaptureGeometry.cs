@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using System.Linq;
 using Valvaren.Hrs.Common.SeriesCapture;
 using Valvaren.Hrs.Common.Cache;

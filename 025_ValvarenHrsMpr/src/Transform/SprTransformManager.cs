@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using System;
 using System.Linq;
 using Valvaren.Hrs.Common.Dictionary.ReadWriteStateId;
@@ -8,6 +9,7 @@ using Valvaren.Hrs.Common.Transform;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.Framework;
 using Valvaren.Hrs.Framework.Cache;
+using Valvaren.Hrs.Framework.Tools;
 using Valvaren.Hrs.Framework.Transform;
 
 namespace Valvaren.Hrs.Mpr.Transform

@@ -33,7 +33,7 @@ namespace Valvaren.Hrs.Mpr.Transform {
 
             // The min corner and the three edge vectors from it span all eight corners of the
             // volume box, so rotated volumes are fully covered.
-            Vector3 originalVolumeBoundsPoi = _volumeProperties.Value.VolumeBoundsInVolumeSpace.GetCorner(CubeCorner.Min);
+            Vector3 originalVolumeBoundsPoi = _volumeProperties.Value.VolumeBoundsInVolumeSpace.GetCorner(CubeCorner.TopLeftFront);
             Vector3 originalVolumeBoundsDimensions = _volumeProperties.Value.VolumeBoundsInVolumeSpace.Dimensions;
 
             // Transform33 applies only rotation and scale to the edge vectors; the translation is
@@ -99,11 +99,11 @@ namespace Valvaren.Hrs.Mpr.Transform {
             // by 200 by 100 mm extent gives 300 by 200 for Horizontal and 200 by 100 for
             // Posterior.
             switch (_primaryOrientation.Value) {
-                case Orientation.Horizontal:
+                case Orientation.Axial:
                     return new Size2(patientToViewTransDim.X, patientToViewTransDim.Y);
-                case Orientation.Left:
+                case Orientation.Coronal:
                     return new Size2(patientToViewTransDim.X, patientToViewTransDim.Z);
-                case Orientation.Posterior:
+                case Orientation.Sagittal:
                     return new Size2(patientToViewTransDim.Y, patientToViewTransDim.Z);
                 // Any other orientation throws, so a new orientation value must be added here
                 // before it can be used as a primary orientation.

@@ -47,7 +47,7 @@ namespace Valvaren.Hrs.Mpr.Transform
             if (!zoomStateValues.ViewHasBeenShownOrHasMatchedAnatomyOfShownView)
             {
                 var zoomMode = zoomStateValues.ZoomModeAndScaleFactorFromModeToMonitorPixels.Mode;
-                if (zoomMode == ZoomMode.Fit)
+                if (zoomMode == ZoomMode.RelativeToView)
                 {
                     imageMMToViewMMScaleFactor = GetImageMMToViewMMScaleFactor(zoomStateValues.ZoomModeAndScaleFactorFromModeToMonitorPixels);
                 }

@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 namespace Valvaren.Hrs.Mpr.ViewControl
 {
     using System;
@@ -29,7 +30,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
             IReadOnlyState<int> volumeDataCookie,
             IReadOnlyState<IntegerSize2> dimensionsInPixels,
             System.Windows.Threading.Dispatcher dispatcher)
-            : base(UpdateType.Continuous, Resolution.Full, new[] { Resolution.Minimum })
+            : base(UpdateType.ValidAtExactResolutionOrHigher, Resolution.Full, new[] { Resolution.Minimum })
         {
             if (lut == null)
             {
@@ -134,7 +135,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
             underlayBitmap.AddDirtyRect(new Int32Rect(0, 0, underlayWidth, underlayHeight));
 
             // Completed render.
-            return StatusCode.Converged;
+            return StatusCode.Success;
         }
 
         protected override void Dispose(bool disposing)

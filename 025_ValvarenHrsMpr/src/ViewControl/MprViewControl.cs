@@ -41,8 +41,8 @@ using Valvaren.Hrs.Mpr.Message;
 using Valvaren.Hrs.Mpr.Transform;
 using Valvaren.Hrs.Framework.Tools;
 using Valvaren.Hrs.Mpr.Tools;
-using Quaternion = Valvaren.Hrs.PresentationModel.Quaternion;
-using Vector3 = Valvaren.Hrs.PresentationModel.Vector3;
+using Quaternion = Valvaren.Hrs.Quaternion;
+using Vector3 = Valvaren.Hrs.Vector3;
 using ViewType = Valvaren.Hrs.PresentationModel.ViewType;
 
 namespace Valvaren.Hrs.Mpr.ViewControl

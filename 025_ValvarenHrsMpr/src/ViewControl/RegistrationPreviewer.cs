@@ -70,8 +70,8 @@ namespace Valvaren.Hrs.Mpr.ViewControl
       {
          if( _isViewVisible.Value )
          {
-            // Only the perspective-selected flag counts; other selection bits are ignored.
-            bool isSelected = ( _viewSelectionState.Value & SelectionState.PerspectiveSelectedFlag ) != 0;
+            // Only the selected flag counts; other selection bits are ignored.
+            bool isSelected = ( _viewSelectionState.Value & SelectionState.Selected ) != 0;
 
             message.AddExtension( new IsRegistrationAmbiguousExtension( _messageSourceDelegate(), _viewId, _frameOfReference.ID, isSelected ) );
          }
@@ -80,7 +80,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
 
       public void PreviewRegisterAllView( Message<RegisterAllMessage> message )
       {
-         bool isSelected = ( _viewSelectionState.Value & SelectionState.PerspectiveSelectedFlag ) != 0;
+         bool isSelected = ( _viewSelectionState.Value & SelectionState.Selected ) != 0;
 
          bool viewIsVisible = _isViewVisible.Value;
 

@@ -55,7 +55,7 @@ namespace Valvaren.Hrs.Mpr.Control.Tools
             {
                 // Kept between 1 ms and 2^30 ms (about 12.4 days), a range that
                 // System.Timers.Timer accepts as an interval.
-                TimeSpan actual = Helpers.Clamp(value, _MinimumInterval,
+                TimeSpan actual = Valvaren.Hrs.Helpers.Clamp(value, _MinimumInterval,
                     _MaximumInterval);
 
                 if (_running)

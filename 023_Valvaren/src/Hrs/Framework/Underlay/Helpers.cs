@@ -6,7 +6,7 @@ namespace Valvaren.Hrs.Framework.Underlay
 {
 	public static class Helpers
 	{
-		public static void ConvertFrom16BitTo32BitImage(IBuffer<UInt16> buffer, IntPtr data, byte[] brightnessTable)
+		public static void ConvertFrom16BitTo32BitImage(this IBuffer<UInt16> buffer, IntPtr data, byte[] brightnessTable)
 		{
 			ColorLookup.SixteenToArgb(buffer, data, brightnessTable);
 		}

@@ -1,8 +1,8 @@
 using System;
-using Valvaren.Galvoto.Common.Message;
+using Valvaren.Hrs.Common.Message;
 using Valvaren.Hrs.Framework.Tools;
 
-namespace Valvaren.Galvoto.Mpr.Control
+namespace Valvaren.Hrs.Mpr.Control
 {
     /// <summary>
     /// Resets a volume rendering so the whole volume is visible again inside a clipping box that is

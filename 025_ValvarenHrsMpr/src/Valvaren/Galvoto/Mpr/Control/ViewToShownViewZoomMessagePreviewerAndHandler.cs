@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Valvaren.Galvoto.Common.Message;
+using Valvaren.Hrs.Common.Message;
 using Valvaren.Hrs.Framework.Message;
 using Valvaren.Hrs.Framework.Tools;
-using Valvaren.Galvoto.Mpr.Message;
-using Valvaren.Galvoto.Mpr.Transform;
+using Valvaren.Hrs.Mpr.Message;
+using Valvaren.Hrs.Mpr.Transform;
 
-namespace Valvaren.Galvoto.Mpr.Control
+namespace Valvaren.Hrs.Mpr.Control
 {
     /// <summary>
     /// Carries zoom from another linked view into this view. Scale factors from a view of a

@@ -1,11 +1,11 @@
 using Valvaren.Hrs.Framework.Cache;
 using Valvaren.Hrs.Framework.Transform;
 using Valvaren.Hrs.Framework.Tools;
-using Valvaren.Galvoto.DomainObjects;
-using Valvaren.Galvoto.Mpr.Transform;
-using Valvaren.Galvoto.Common.Transform;
+using Valvaren.Hrs.DomainObjects;
+using Valvaren.Hrs.Mpr.Transform;
+using Valvaren.Hrs.Common.Transform;
 
-namespace Valvaren.Galvoto.Mpr.Control
+namespace Valvaren.Hrs.Mpr.Control
 {
     /// <summary>
     /// Zooms and pans an image so the worst-case anatomy bounds of the sequence fill the view. The
