@@ -94,6 +94,35 @@ namespace Tests.Mpr
         }
 
         [Fact]
+        public void AnSprViewFollowsAScrollThroughAParallelPlane()
+        {
+            var scrolledPlane = new ReadWriteState<AnnotationPlane?>(
+                new AnnotationPlane(new Vector3(1, 0, 0), new Vector3(0, 1, 0), new Vector3(0, 0, 12), new Size2(100, 100)));
+            var message = new Message<ScrollMessage>(new ScrollMessage(new Source(), new Vector3(3, 4, 12), new Frame()));
+            new ScrollPreviewer(() => new Source(), scrolledPlane).PreviewScroll(message);
+
+            var view = new Recorder();
+            var registrations = new ReadWriteState<ImmutableDictionary<string, Matrix44>>(new ImmutableDictionary<string, Matrix44>(
+                new[] { new KeyValuePair<string, Matrix44>("1.2.3", Matrix44.Identity) }));
+            var viewNormal = new ReadWriteState<Vector3>(new Vector3(0, 0, -1));
+            var handler = new SprScrollHandler(registrations, new ReadWriteState<double>(0.01), viewNormal, view);
+            handler.Scroll(message);
+            Assert.Equal(new Vector3(3, 4, 12), view.IntersectionPoint);
+
+            // A view across the scrolled plane stays where it is, as does any view when the
+            // scrolling view had no plane to tell.
+            view.Calls.Clear();
+            viewNormal.Value = new Vector3(1, 0, 0);
+            handler.Scroll(message);
+            viewNormal.Value = new Vector3(0, 0, 1);
+            scrolledPlane.Value = null;
+            var planeless = new Message<ScrollMessage>(new ScrollMessage(new Source(), new Vector3(3, 4, 12), new Frame()));
+            new ScrollPreviewer(() => new Source(), scrolledPlane).PreviewScroll(planeless);
+            handler.Scroll(planeless);
+            Assert.Empty(view.Calls);
+        }
+
+        [Fact]
         public void SlabThicknessIsKeptToWhatTheViewCanShow()
         {
             var thickness = new ReadWriteState<double>(0);
