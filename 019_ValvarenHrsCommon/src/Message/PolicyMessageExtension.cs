@@ -13,7 +13,14 @@ namespace Valvaren.Hrs.Policies
         ShowBodyDomainOnly,
         ShowSculptOnly,
         ShowClipOnly,
-        ApplyDisplayProtocol
+        ApplyDisplayProtocol,
+        ResetView,
+        ResetViewOnDisplayProtocol,
+        FitToWindowDisplayProtocol,
+        CopyValuesToGroupOnFloatingDisplayArea,
+        CopyValuesToSprViewOnFloatingDisplayArea,
+        CopyLegacyDisplayProtocolValues,
+        Copy2DPresentationValues
     }
 
     /// <summary>
