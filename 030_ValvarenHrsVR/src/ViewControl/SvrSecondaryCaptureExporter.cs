@@ -10,7 +10,6 @@ using System.ServiceModel;
 using Valvaren.Hrs.Framework.Control;
 using Valvaren.Hrs.Framework.Events;
 using Valvaren.Hrs.Framework.Services;
-using Valvaren.Hrs.Framework.Logging;
 using Valvaren.Hrs.Framework.Tools;
 using Valvaren.Hrs.Framework.Primitives;
 using Valvaren.Hrs.Framework.ImageProcessing;
