@@ -426,7 +426,7 @@ namespace Valvaren.Hrs.Mpr.Control
         {
             var drawLists = new List<IDrawList>();
 
-            var drawList = new DrawList(nameof(IntersectionOverlay), Emphasis.Unmodulated);
+            var drawList = new DrawList(nameof(IntersectionOverlay), Emphasis.None);
             drawLists.Add(drawList);
 
             var pointsOnView = new List<Vector2>();

@@ -107,7 +107,7 @@ namespace Valvaren.Hrs.Mpr.Control
             textBounds = textBounds.Offset(offsetVectorInPixels.X, offsetVectorInPixels.Y);
 
             IDrawList drawList;
-            DrawList labelDrawList = new DrawList("MgLateralityAndProjectionLabelOverlay", Emphasis.Default);
+            DrawList labelDrawList = new DrawList("MgLateralityAndProjectionLabelOverlay", Emphasis.None);
             // Top-left justification keeps the text anchored at the shifted bounds corner.
             labelDrawList.Add(new JustifiedText(textBounds, JustifyIds.TopLeft, fontInfo, _fontBrush.Value, labelText));
             drawList = labelDrawList;
