@@ -40,7 +40,7 @@ namespace Valvaren.Hrs.UI
                     {
                         UIHelpers.RegisterWindowAsModless(windowInterop.Handle, false);
                     }
-                    else if (hrsWindowMode == HrsWindowMode.Modal)
+                    else if (hrsWindowMode == HrsWindowMode.PseudoModal)
                     {
                         RegisterAsModal(windowInterop.Handle, false);
                     }
@@ -49,7 +49,7 @@ namespace Valvaren.Hrs.UI
             // Modal windows register when shown and unregister when hidden, following IsVisible.
             window.IsVisibleChanged += (s, e) =>
                 {
-                    if (hrsWindowMode != HrsWindowMode.Modal)
+                    if (hrsWindowMode != HrsWindowMode.PseudoModal)
                     {
                         return;
                     }

@@ -23,15 +23,15 @@ namespace Valvaren.Hrs.UI
 
       // update with model data
       this.fullRadioButton.IsChecked = 
-        (presenter.CrosshairLength == CrosshairLength.Full);
+        (presenter.CrosshairLength == CrosshairLength.Long);
       this.minimumRadioButton.IsChecked = 
-        (presenter.CrosshairLength == CrosshairLength.Minimum);
+        (presenter.CrosshairLength == CrosshairLength.Short);
       // Only Checked is handled: within a group the button being cleared needs no handler, because
       // the newly checked one sets the value.
       this.fullRadioButton.Checked += (s, e) => 
-          presenter.CrosshairLength = CrosshairLength.Full;
+          presenter.CrosshairLength = CrosshairLength.Long;
       this.minimumRadioButton.Checked += (s, e) => 
-          presenter.CrosshairLength = CrosshairLength.Minimum;
+          presenter.CrosshairLength = CrosshairLength.Short;
 
       this.createRadioButton.IsChecked = 
         (presenter.AutomaticallyCreateDerivedImages);
@@ -47,15 +47,15 @@ namespace Valvaren.Hrs.UI
       this.displayMPRRadioButton.IsChecked =
         (presenter.MPRVRDisplayTypeForAuxMonitor == MPRVRDisplayType.MPR);
       this.display3DColorRadioButton.IsChecked =
-        (presenter.MPRVRDisplayTypeForAuxMonitor == MPRVRDisplayType.VR3DColor);
+        (presenter.MPRVRDisplayTypeForAuxMonitor == MPRVRDisplayType.SVR);
       this.display3DMIPRadioButton.IsChecked =
-        (presenter.MPRVRDisplayTypeForAuxMonitor == MPRVRDisplayType.VR3DMIP);
+        (presenter.MPRVRDisplayTypeForAuxMonitor == MPRVRDisplayType.MIP);
       this.displayMPRRadioButton.Checked += (s, e) =>
         presenter.MPRVRDisplayTypeForAuxMonitor = MPRVRDisplayType.MPR;
       this.display3DColorRadioButton.Checked += (s, e) =>
-        presenter.MPRVRDisplayTypeForAuxMonitor = MPRVRDisplayType.VR3DColor;
+        presenter.MPRVRDisplayTypeForAuxMonitor = MPRVRDisplayType.SVR;
       this.display3DMIPRadioButton.Checked += (s, e) =>
-        presenter.MPRVRDisplayTypeForAuxMonitor = MPRVRDisplayType.VR3DMIP;
+        presenter.MPRVRDisplayTypeForAuxMonitor = MPRVRDisplayType.MIP;
         
       // Both buttons derive from the single ResetMPR flag, so exactly one of them starts checked.
       this.seiesInMPRRadioButton.IsChecked = 

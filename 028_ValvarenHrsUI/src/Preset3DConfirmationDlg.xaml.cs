@@ -78,17 +78,17 @@ namespace Valvaren.Hrs.UI
             // collapsed from the XAML on first use.
             switch (_presenter.ConfirmationData.Icon)
             {
-                case WarningMessageType.WarningQuestion:
+                case WarningMessageType.Question:
                     warningIcon.Visibility = Visibility.Collapsed;
                     questionIcon.Visibility = Visibility.Visible;
                     errorIcon.Visibility = Visibility.Collapsed;
                     break;
-                case WarningMessageType.WarningMessage:
+                case WarningMessageType.Warning:
                     warningIcon.Visibility = Visibility.Visible;
                     questionIcon.Visibility = Visibility.Collapsed;
                     errorIcon.Visibility = Visibility.Collapsed;
                     break;
-                case WarningMessageType.ErrorMessage:
+                case WarningMessageType.Error:
                     errorIcon.Visibility = Visibility.Visible;
                     questionIcon.Visibility = Visibility.Collapsed;
                     warningIcon.Visibility = Visibility.Collapsed;

@@ -60,11 +60,11 @@ namespace Valvaren.Hrs.UI
             // leave it shown with an empty text.
             switch (_presenter.SaveAsData.Icon)
             {
-                case WarningMessageType.WarningMessage:
+                case WarningMessageType.Warning:
                     warningIcon.Visibility = Visibility.Visible;
                     textBlock1.Text = _presenter.SaveAsData.Warning;
                     break;
-                case WarningMessageType.InfoMessage:
+                case WarningMessageType.Information:
                     warningIcon.Visibility = Visibility.Collapsed;
                     textBlock1.Visibility = Visibility.Collapsed;
                     break;

@@ -6,6 +6,7 @@ using System.Windows.Input;
 using Valvaren.Hrs.Services.SaveDerivedSeries;
 using Valvaren.Hrs.UILogic;
 using Valvaren.Hrs.UILogic.Presenters;
+using Valvaren.Hrs.UIIntegration;
 using log4net;
 
 namespace Valvaren.Hrs.UI

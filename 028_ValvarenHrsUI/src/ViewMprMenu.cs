@@ -34,7 +34,7 @@ namespace Valvaren.Hrs.UI
 			// point at index 1.
 			var viewContext = (Valvaren.Hrs.PresentationModel.IViewContext)values[0];
 			var point = (Point)values[1];
-			var ctxtMenu = new ContextMenu();
+			var ctxtMenu = new System.Windows.Controls.ContextMenu();
 			new HrsContextMenuManager(ctxtMenu, true);
 			ctxtMenu.Placement = PlacementMode.Absolute;
 

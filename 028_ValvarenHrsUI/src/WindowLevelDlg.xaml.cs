@@ -217,12 +217,12 @@ namespace Valvaren.Hrs.UI
 
                 btnDelete.Click += (s, e) =>
                     {
-                        HrsCommandManager.ExecuteCommand(WindowLevel3DCommands.Delete3DPreset);
+                        HrsCommandManager.ExecuteCommand(WindowLevel3DCommands.Delete3DPreset, null);
                     };
 
                 btnSaveAs.Click += (s, e) =>
                     {
-                        HrsCommandManager.ExecuteCommand(WindowLevel3DCommands.Save3DPreset);
+                        HrsCommandManager.ExecuteCommand(WindowLevel3DCommands.Save3DPreset, null);
                     };
             }
         }
