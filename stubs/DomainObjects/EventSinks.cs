@@ -31,6 +31,35 @@ namespace Valvaren.Hrs.DomainObjects
     internal struct CDOFrameOfReferenceEventsSink { public DOEventsSinkHeader Header; }
 }
 
+namespace Valvaren.Hrs.DomainObjects
+{
+    /// <summary>022's native sink functions as the image listeners call them.</summary>
+    internal static unsafe class NativeMethods
+    {
+        public static CDOImageEventsSink3* GetCDOImageEventsSink3Instance()
+        {
+            return (CDOImageEventsSink3*)Module1.NewSink();
+        }
+
+        public static void StartListeningForEvents(CliUtils.EventSinkNative* sink, Image target, msclr.com.ComImageHandle source)
+        {
+            Module1.Advise(&sink->Header, target, Module1.SourceOf(source.GetInterface()), (count, entries) =>
+                Module1.OnImageDeleteEvents((CDOImageEventsSink3*)sink, target, count, (_SRenterixPBNotification*)entries, null));
+        }
+
+        public static CDOImageEventsSink* AllocateImageEventsSink()
+        {
+            return (CDOImageEventsSink*)Module1.NewSink();
+        }
+
+        public static void InitializeImageEventsSink(CDOImageEventsSink* sink, ImageThumbnailProvider target, msclr.com.ComImageHandle source)
+        {
+            Module1.Advise(&sink->Header, target, Module1.SourceOf(source.GetInterface()), (count, entries) =>
+                Module1.OnThumbnailImageEvents(sink, target, count, (_SRenterixPBNotification*)entries, null));
+        }
+    }
+}
+
 namespace Valvaren.Hrs.CliUtils
 {
     /// <summary>The native base classes of the sinks, as the listeners name them.</summary>
@@ -40,29 +69,4 @@ namespace Valvaren.Hrs.CliUtils
     internal struct EventSinkNative2 { public DomainObjects.DOEventsSinkHeader Header; }
     internal struct eg { public DomainObjects.DOEventsSinkHeader Header; }
 
-    /// <summary>022's native sink functions as the image listeners call them.</summary>
-    internal static unsafe class NativeMethods
-    {
-        public static DomainObjects.CDOImageEventsSink3* GetCDOImageEventsSink3Instance()
-        {
-            return (DomainObjects.CDOImageEventsSink3*)DomainObjects.Module1.NewSink();
-        }
-
-        public static void StartListeningForEvents(EventSinkNative* sink, DomainObjects.Image target, msclr.com.ComImageHandle source)
-        {
-            DomainObjects.Module1.Advise(&sink->Header, target, DomainObjects.Module1.SourceOf(source.GetInterface()), (count, entries) =>
-                DomainObjects.Module1.OnImageDeleteEvents((DomainObjects.CDOImageEventsSink3*)sink, target, count, (_SRenterixPBNotification*)entries, null));
-        }
-
-        public static DomainObjects.CDOImageEventsSink* AllocateImageEventsSink()
-        {
-            return (DomainObjects.CDOImageEventsSink*)DomainObjects.Module1.NewSink();
-        }
-
-        public static void InitializeImageEventsSink(DomainObjects.CDOImageEventsSink* sink, DomainObjects.ImageThumbnailProvider target, msclr.com.ComImageHandle source)
-        {
-            DomainObjects.Module1.Advise(&sink->Header, target, DomainObjects.Module1.SourceOf(source.GetInterface()), (count, entries) =>
-                DomainObjects.Module1.OnThumbnailImageEvents(sink, target, count, (_SRenterixPBNotification*)entries, null));
-        }
-    }
 }

@@ -1,8 +1,5 @@
 using System.Windows;
 
-using MTI=ComMarshaledTypes.Integrity;
-using PMSpace=Valvaren.Hrs.PresentationModel.Space;
-using OVR=Valvaren.Hrs.PresentationModel.Viewports.Rotation;
 using PM=Valvaren.Hrs.PresentationModel;
 
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer

@@ -1,8 +1,5 @@
 using System;
 using System.Windows;
-using PMViewport=Valvaren.Hrs.PresentationModel.Viewport;
-using PMSequenceViewport=Valvaren.Hrs.PresentationModel.SequenceViewport;
-using PMVideoViewport=Valvaren.Hrs.PresentationModel.VideoSequenceViewport;
 using PMRoot=Valvaren.Hrs.PresentationModel;
 
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer

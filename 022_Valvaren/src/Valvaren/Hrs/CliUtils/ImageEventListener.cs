@@ -17,9 +17,9 @@ namespace Valvaren.Hrs.CliUtils
                 // Only one native sink may be attached per listener; a second start without
                 // releasing throws.
                 if (_eventHandler != null) throw new InvalidOperationException();
-                CDOImageEventsSink3* handler = NativeMethods.GetCDOImageEventsSink3Instance();
+                CDOImageEventsSink3* handler = DomainObjects.NativeMethods.GetCDOImageEventsSink3Instance();
                 _eventHandler = handler;
-                NativeMethods.StartListeningForEvents((EventSinkNative*)handler, target, source);
+                DomainObjects.NativeMethods.StartListeningForEvents((EventSinkNative*)handler, target, source);
             }
         }
 

@@ -33,9 +33,9 @@ namespace Valvaren.Hrs.CliUtils
                 }
                 // The field is set before initialization so a failing initializer still leaves the
                 // sink reachable for StopListening.
-                CDOImageEventsSink* sink = NativeMethods.AllocateImageEventsSink();
+                CDOImageEventsSink* sink = DomainObjects.NativeMethods.AllocateImageEventsSink();
                 _eventHandler = sink;
-                NativeMethods.InitializeImageEventsSink(sink, target, source);
+                DomainObjects.NativeMethods.InitializeImageEventsSink(sink, target, source);
             }
         }
 
