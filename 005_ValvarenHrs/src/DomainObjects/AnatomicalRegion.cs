@@ -9,6 +9,9 @@ namespace Valvaren.Hrs.DomainObjects
         Thorax,
         Abdomen,
         Thighs,
-        All = 4
+        All = 4,
+        NotDetermined,
+        Upper,
+        Lower
     }
 }

@@ -9,6 +9,8 @@ namespace Valvaren.Hrs.DomainObjects
         Interactive = 0,
         Preset = 1,
         External = 2,
-        Estimated = 3
+        Estimated = 3,
+        Dicom = 4,
+        Custom = 5
     }
 }

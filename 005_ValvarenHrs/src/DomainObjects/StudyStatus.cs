@@ -66,6 +66,15 @@ namespace Valvaren.Hrs.DomainObjects
         /// Indicates a studyInfo object's status indicating a study could not be determined - most likely a delayed RIS request.
         /// Maps to SAL RequestStatus.Unknown
         /// </summary>
-		Unknown
+		Unknown,
+        Displayed,
+        MprReady,
+        Closed,
+        ReopenPending,
+        Archived,
+        Locked,
+        ClosedByBackend,
+        ClosedByDb,
+        ClosedByBackup
     }
 }
