@@ -11,6 +11,7 @@ namespace msclr.com {
     using System.Diagnostics;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
+    using Marshal = global::msclr.Marshal;
 
     internal partial class IPDataComPtr : IDisposable {
       private object obj_rcw;  // managed class wrapper
@@ -110,6 +111,7 @@ namespace msclr.com {
     using System.Diagnostics;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
+    using Marshal = global::msclr.Marshal;
 
     internal partial class StudyPresentationComPtr : IDisposable {
       private object obj_rcw;  // managed class wrapper
@@ -247,6 +249,7 @@ namespace msclr.com {
     using System.Diagnostics;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
+    using Marshal = global::msclr.Marshal;
 
     internal partial class JitSessionComPtr : IDisposable {
       private object obj_rcw;  // managed class wrapper
@@ -631,6 +634,7 @@ namespace msclr.com {
     using System.Diagnostics;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
+    using Marshal = global::msclr.Marshal;
 
     internal partial class PatientComPtr : IDisposable {
       private object obj_rcw;  // managed class wrapper

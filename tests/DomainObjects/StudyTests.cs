@@ -1,0 +1,51 @@
+using System;
+using System.Linq;
+using DO;
+using Valvaren.Hrs.DomainObjects;
+using Xunit;
+
+namespace Tests.DomainObjects
+{
+    public class StudyTests
+    {
+        /// <summary>
+        /// A made-up patient with one CT study of two (empty) series, held by the DO server
+        /// stand-in. Images stay out: IImage names WPF's ImageSource, which Mono lacks.
+        /// </summary>
+        internal static StudyObject MadeUpStudy(long id)
+        {
+            var patient = DomainObjectServer.Current.AddPatient(new PatientObject { Number = id, PatientId = "P" + id, Name = "Doe^Jane", BirthDate = new DateTime(1970, 5, 4) });
+            var study = new StudyObject { Id = id, Patient = patient, AccessionNumber = "A" + id, Modality = "CT" };
+            for (int series = 1; series <= 2; series++)
+            {
+                var sequence = new SequenceObject { SeriesDescription = "Series " + series, SeriesNumber = series, Modality = "CT", BodyPart = "CHEST" };
+                study.Sequences.Add(sequence);
+                sequence.Study = study;
+            }
+            return DomainObjectServer.Current.AddStudy(study);
+        }
+
+        [Fact]
+        public void FromIdGivesTheStudyWithItsPatientAndSequences()
+        {
+            MadeUpStudy(7101);
+
+            Study study = Study.FromId(7101);
+
+            Assert.Same(study, Study.FromId(7101));
+            Assert.Equal("A7101", study.AccessionNumber);
+            Assert.Equal("Doe^Jane", study.Patient.Name);
+            Assert.Same(study, study.Patient.Studies.Single());
+            Assert.Equal(new[] { "Series 1", "Series 2" }, study.Sequences.Select(s => s.SeriesDescription).ToArray());
+        }
+
+        [Fact]
+        public void FromIdOfAnUnknownOrNonPositiveIdIsOutOfRange()
+        {
+            var unknown = Assert.Throws<ArgumentOutOfRangeException>(() => Study.FromId(7199));
+            Assert.Equal(7199L, unknown.ActualValue);
+            Assert.Throws<ArgumentOutOfRangeException>(() => Study.FromId(0));
+            Assert.Throws<ArgumentOutOfRangeException>(() => Patient.FromId(7199));
+        }
+    }
+}
