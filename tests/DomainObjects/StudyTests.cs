@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Windows.Threading;
 using DO;
 using Valvaren.Hrs.DomainObjects;
 using Xunit;
@@ -46,6 +47,30 @@ namespace Tests.DomainObjects
             Assert.Equal(7199L, unknown.ActualValue);
             Assert.Throws<ArgumentOutOfRangeException>(() => Study.FromId(0));
             Assert.Throws<ArgumentOutOfRangeException>(() => Patient.FromId(7199));
+        }
+
+        /// <summary>Runs what the server's events posted to this thread's dispatcher.</summary>
+        private static void RunPosted()
+        {
+            var frame = new DispatcherFrame();
+            Dispatcher.CurrentDispatcher.BeginInvoke(DispatcherPriority.Background, new DispatcherOperationCallback(f => { ((DispatcherFrame)f).Continue = false; return null; }), frame);
+            Dispatcher.PushFrame(frame);
+        }
+
+        [Fact]
+        public void ServerEventsReachTheStudy()
+        {
+            StudyObject server = MadeUpStudy(7102);
+            server.CanLock = true;
+            Study study = Study.FromId(7102);
+
+            server.AddSequence(new SequenceObject { SeriesDescription = "Derived" });
+            Assert.True(study.TryLockStudy());
+            Assert.False(study.TryLockStudy());
+            RunPosted();
+
+            Assert.Equal("Derived", study.Sequences.Last().SeriesDescription);
+            Assert.Equal(StudyStatus.Locked, study.StudyStatus);
         }
     }
 }
