@@ -1,4 +1,3 @@
-using Valvaren.Hrs.PresentationManager;
 using msclr.com;
 using Valvaren.Hrs.CliUtils;
 using Valvaren.Hrs;

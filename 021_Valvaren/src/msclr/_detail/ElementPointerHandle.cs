@@ -10,9 +10,9 @@ namespace msclr._detail
         /// <summary>
         /// Stored as given, with no reference count taken; a null pointer is accepted.
         /// </summary>
-        private unsafe GALVOTO.IRenterixPEPresentationElement* ptr;
+        private unsafe HRS.IRenterixPEPresentationElement* ptr;
 
-        public unsafe ElementPointerHandle(GALVOTO.IRenterixPEPresentationElement* p)
+        public unsafe ElementPointerHandle(HRS.IRenterixPEPresentationElement* p)
         {
             ptr = p;
         }
@@ -21,7 +21,7 @@ namespace msclr._detail
         /// Returns the same pointer without adding a reference, so it is valid only while its owner
         /// keeps the element alive.
         /// </summary>
-        public unsafe GALVOTO.IRenterixPEPresentationElement* op_MemberSelection()
+        public unsafe HRS.IRenterixPEPresentationElement* op_MemberSelection()
         {
             return ptr;
         }

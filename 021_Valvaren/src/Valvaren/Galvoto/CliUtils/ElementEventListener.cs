@@ -1,8 +1,8 @@
 using System;
 using System.Runtime.ExceptionServices;
-using Valvaren.Galvoto.DisplayProtocolSynchronizer;
+using Valvaren.Hrs.DisplayProtocolSynchronizer;
 
-namespace Valvaren.Galvoto.CliUtils
+namespace Valvaren.Hrs.CliUtils
 {
     /// <summary>
     /// Connects a presentation element event target to a native element source.
@@ -48,11 +48,11 @@ namespace Valvaren.Galvoto.CliUtils
                     throw new InvalidOperationException();
                 }
 
-                EventHandlerPointer* handler = global::Module1.bfw();
+                EventHandlerPointer* handler = DisplayProtocolSynchronizer.Module1.bfw();
                 // The handler is stored before bfx runs, so if bfx throws the listener still
                 // counts as started.
                 _eventHandler = handler;
-                global::Module1.bfx((EventSinkPointer*)handler, target, source);
+                DisplayProtocolSynchronizer.Module1.bfx((EventSinkPointer*)handler, target, source);
             }
         }
     }

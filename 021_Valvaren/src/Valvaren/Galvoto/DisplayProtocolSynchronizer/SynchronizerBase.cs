@@ -4,12 +4,12 @@ using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
-using Valvaren.Galvoto.Configuration;
-using Valvaren.Galvoto.CliUtils;
+
+using Valvaren.Hrs.CliUtils;
 using log4net;
 using System.Windows.Threading;
 
-namespace Valvaren.Galvoto.DisplayProtocolSynchronizer
+namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
     /// <summary>
     /// This class represents the base element of a managed tree.
@@ -139,7 +139,7 @@ namespace Valvaren.Galvoto.DisplayProtocolSynchronizer
         /// 
         /// This callback is invoked whenever a child is temporarily removed from the presentation element.
         /// </summary>
-        protected virtual unsafe void ChildRemoved(GALVOTO.IRenterixPEPresentationElement* child){}
+        protected virtual unsafe void ChildRemoved(HRS.IRenterixPEPresentationElement* child){}
 
         /// <summary>
         /// Usage: SynchronizerNodeManager.ChildRemoved
@@ -148,7 +148,7 @@ namespace Valvaren.Galvoto.DisplayProtocolSynchronizer
         /// This callback is invoked whenever a child is temporarily removed from the presentation element.
         /// </summary>
 		#pragma warning disable 7025
-        unsafe void IPresentationElementEvents.ChildRemoved(GALVOTO.IRenterixPEPresentationElement* child)
+        unsafe void IPresentationElementEvents.ChildRemoved(HRS.IRenterixPEPresentationElement* child)
         {
             // Each explicit interface method only forwards to its protected virtual hook, so
             // subclasses override the hook, whose base version ignores the event.
@@ -161,7 +161,7 @@ namespace Valvaren.Galvoto.DisplayProtocolSynchronizer
         /// 
         /// This callback is invoked whenever a child is added to the presentation element.
         /// </summary>
-        protected virtual unsafe void ChildAdded(GALVOTO.IRenterixPEPresentationElement* child){}
+        protected virtual unsafe void ChildAdded(HRS.IRenterixPEPresentationElement* child){}
 
         /// <summary>
         /// Usage: SynchronizerNodeManager.ChildAdded
@@ -170,7 +170,7 @@ namespace Valvaren.Galvoto.DisplayProtocolSynchronizer
         /// This callback is invoked whenever a child is added to the presentation element.
         /// </summary>
 		#pragma warning disable 7025
-        unsafe void IPresentationElementEvents.ChildAdded(GALVOTO.IRenterixPEPresentationElement* child)
+        unsafe void IPresentationElementEvents.ChildAdded(HRS.IRenterixPEPresentationElement* child)
         {
             ChildAdded(child);            
         }
@@ -182,8 +182,8 @@ namespace Valvaren.Galvoto.DisplayProtocolSynchronizer
         /// This callback is invoked whenever a child is removed and another added to the presentation element.
         /// </summary>
         protected virtual unsafe void ChildReplaced(
-            GALVOTO.IRenterixPEPresentationElement* first, 
-            GALVOTO.IRenterixPEPresentationElement* second){}
+            HRS.IRenterixPEPresentationElement* first, 
+            HRS.IRenterixPEPresentationElement* second){}
 
         /// <summary>
         /// Usage: SynchronizerNodeManager.ChildReplaced
@@ -193,8 +193,8 @@ namespace Valvaren.Galvoto.DisplayProtocolSynchronizer
         /// </summary>
 		#pragma warning disable 7025
         unsafe void IPresentationElementEvents.ChildReplaced(
-            GALVOTO.IRenterixPEPresentationElement* first,
-            GALVOTO.IRenterixPEPresentationElement* second)
+            HRS.IRenterixPEPresentationElement* first,
+            HRS.IRenterixPEPresentationElement* second)
         {
             ChildReplaced(first, second);            
         }
@@ -205,7 +205,7 @@ namespace Valvaren.Galvoto.DisplayProtocolSynchronizer
         /// 
         /// This callback is invoked whenever an addon is bound to the presentation element.
         /// </summary>
-        protected virtual unsafe void AddonBound(GALVOTO.IRenterixPEAddonEventInfo* eventInfo){}
+        protected virtual unsafe void AddonBound(HRS.IRenterixPEAddonEventInfo* eventInfo){}
 
         /// <summary>
         /// Usage: SynchronizerNodeManager.AddonBound
@@ -214,7 +214,7 @@ namespace Valvaren.Galvoto.DisplayProtocolSynchronizer
         /// This callback is invoked whenever an addon is bound to the presentation element.
         /// </summary>
 		#pragma warning disable 7025
-        unsafe void IPresentationElementEvents.AddonBound(GALVOTO.IRenterixPEAddonEventInfo* eventInfo)
+        unsafe void IPresentationElementEvents.AddonBound(HRS.IRenterixPEAddonEventInfo* eventInfo)
         {
             AddonBound(eventInfo);            
         }
@@ -225,7 +225,7 @@ namespace Valvaren.Galvoto.DisplayProtocolSynchronizer
         /// 
         /// This callback is invoked whenever an addon is unbound from the presentation element.
         /// </summary>
-        protected virtual unsafe void AddonUnbound(GALVOTO.IRenterixPEAddonEventInfo* eventInfo){}
+        protected virtual unsafe void AddonUnbound(HRS.IRenterixPEAddonEventInfo* eventInfo){}
 
         /// <summary>
         /// Usage: SynchronizerNodeManager.AddonUnbound
@@ -234,7 +234,7 @@ namespace Valvaren.Galvoto.DisplayProtocolSynchronizer
         /// This callback is invoked whenever an addon is unbound from the presentation element.
         /// </summary>
 		#pragma warning disable 7025
-        unsafe void IPresentationElementEvents.AddonUnbound(GALVOTO.IRenterixPEAddonEventInfo* eventInfo)
+        unsafe void IPresentationElementEvents.AddonUnbound(HRS.IRenterixPEAddonEventInfo* eventInfo)
         {
             AddonUnbound(eventInfo);            
         }
@@ -245,7 +245,7 @@ namespace Valvaren.Galvoto.DisplayProtocolSynchronizer
         /// 
         /// This callback is invoked whenever an addon is bound to the presentation element, replacing another addon.
         /// </summary>
-        protected virtual unsafe void AddonReplaced(GALVOTO.IRenterixPEAddonEventInfo* eventInfo){}
+        protected virtual unsafe void AddonReplaced(HRS.IRenterixPEAddonEventInfo* eventInfo){}
 
         /// <summary>
         /// Usage: SynchronizerNodeManager.AddonReplaced
@@ -254,7 +254,7 @@ namespace Valvaren.Galvoto.DisplayProtocolSynchronizer
         /// This callback is invoked whenever an addon is bound to the presentation element, replacing another addon.
         /// </summary>
 		#pragma warning disable 7025
-        unsafe void IPresentationElementEvents.AddonReplaced(GALVOTO.IRenterixPEAddonEventInfo* eventInfo)
+        unsafe void IPresentationElementEvents.AddonReplaced(HRS.IRenterixPEAddonEventInfo* eventInfo)
         {
             AddonReplaced(eventInfo);           
         }
@@ -338,7 +338,7 @@ namespace Valvaren.Galvoto.DisplayProtocolSynchronizer
         /// </summary>
         protected virtual unsafe void CreateAddonSynchronizer(
             _GUID* roleId, 
-            GALVOTO.IRenterixPEPresentationElement* addon)
+            HRS.IRenterixPEPresentationElement* addon)
         {
             // The native GUID and pointer become a managed Guid and a SequenceViewport before the
             // thread hop; the handler receives them as args[0] and args[1].

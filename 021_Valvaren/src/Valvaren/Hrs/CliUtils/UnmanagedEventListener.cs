@@ -26,9 +26,9 @@ namespace Valvaren.Hrs.CliUtils
                 {
                     throw new InvalidOperationException();
                 }
-                NativeEventHandler* eventHandler = global::Module1.apv();
+                NativeEventHandler* eventHandler = DisplayProtocolSynchronizer.Module1.apv();
                 this._eventHandler = eventHandler;
-                global::Module1.apw((NativeEventSink*)eventHandler, target, source);
+                DisplayProtocolSynchronizer.Module1.apw((NativeEventSink*)eventHandler, target, source);
             }
         }
 

@@ -5,10 +5,8 @@ using System.Runtime.ExceptionServices;
 using System.Windows.Threading;
 using Valvaren.Hrs.Configuration;
 using Valvaren.Hrs.CliUtils;
-using Valvaren.Hrs.Core.Linking;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.PresentationModel;
-using Valvaren.Hrs.PresentationModel.Backbone.ApplicationServices;
 
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {

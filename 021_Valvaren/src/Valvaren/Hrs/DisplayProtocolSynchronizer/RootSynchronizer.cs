@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using Valvaren.Hrs.Core;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.PresentationModel;
 using HRS;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Threading;
 
 using HRS;
-using MTI=ComMarshaledTypes.Integrity;
 using COM=System.Runtime.InteropServices;
 using PMRoot=Valvaren.Hrs.PresentationModel;
 

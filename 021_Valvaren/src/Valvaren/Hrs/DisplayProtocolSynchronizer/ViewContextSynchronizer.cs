@@ -7,9 +7,6 @@ using Valvaren.Hrs.Configuration;
 using Valvaren.Hrs.CliUtils;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.PresentationModel;
-using Valvaren.Hrs.PresentationModel.Backbone.ApplicationServices;
-using Policies = Valvaren.Hrs.Policies;
-using Valvaren.Hrs.Policies;
 
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
