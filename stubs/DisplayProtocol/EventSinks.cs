@@ -121,6 +121,15 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
             });
         }
 
+        /// <summary>The host's root presentation element, held.</summary>
+        internal static msclr.com.SequenceViewport GetPresentationRoot()
+        {
+            HRS.IRenterixPEPresentationElement* root = HRS.IRenterixPEPresentationElement.Pointer(HRS.PresentationElement.Root);
+            msclr.com.SequenceViewport node = new msclr.com.SequenceViewport(root);
+            SAL.ComObject.Release(root);
+            return node;
+        }
+
         internal static NativeEventHandler* apv()
         {
             return (NativeEventHandler*)NewSink();

@@ -12,6 +12,9 @@ namespace HRS
     /// <summary>One element of the presentation tree.</summary>
     public class PresentationElement
     {
+        /// <summary>The host's root element: its children are the study contexts.</summary>
+        public static readonly PresentationElement Root = new PresentationElement("Root");
+
         public Guid Id = Guid.NewGuid();
         public string Kind;
         public readonly List<PresentationElement> Children = new List<PresentationElement>();
@@ -60,6 +63,26 @@ namespace HRS
             AddonUnbound?.Invoke(role, addon);
         }
 
+        /// <summary>The element of the id in this one's tree (children and add-ons), or null.</summary>
+        public PresentationElement Find(Guid id)
+        {
+            if (Id == id)
+            {
+                return this;
+            }
+            List<PresentationElement> below;
+            lock (this) { below = new List<PresentationElement>(Children); below.AddRange(Addons.Values); }
+            foreach (PresentationElement element in below)
+            {
+                PresentationElement found = element.Find(id);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
         public T Value<T>(string name)
         {
             object value;
@@ -102,6 +125,29 @@ namespace HRS
         {
             PresentationElement element = Object;
             lock (element) { return element.Values.TryGetValue(name, out value) ? 0 : E_FAIL; }
+        }
+
+        /// <summary>Adds a child element of the id and kind at a position (the end when past it).</summary>
+        public int AddChild(Guid id, string kind, int position)
+        {
+            PresentationElement element = Object;
+            PresentationElement child = new PresentationElement(kind) { Id = id };
+            lock (element) { element.Children.Insert(Math.Min(Math.Max(0, position), element.Children.Count), child); }
+            return 0;
+        }
+
+        /// <summary>Removes the child of the id (with its event); fails when there is none.</summary>
+        public int RemoveChild(Guid id)
+        {
+            PresentationElement element = Object;
+            PresentationElement child;
+            lock (element) { child = element.Children.Find(c => c.Id == id); }
+            if (child == null)
+            {
+                return E_FAIL;
+            }
+            element.RemoveChild(child);
+            return 0;
         }
 
         public int SetValue(string name, object value)
@@ -155,6 +201,7 @@ namespace LINK
         public string CrossReferenceFrameOfReference;
         public double[][] CrossReferencePlanes;
         public int LinkedViewsChanges;
+        public readonly List<Guid> BoundViews = new List<Guid>();
 
         public event Action<string, ValueType> ScrollToPoint;
         public event Action<string, string, ValueType> MprScroll;
@@ -188,6 +235,20 @@ namespace LINK
             {
                 linker.CrossReferenceFrameOfReference = frameOfReference;
                 linker.CrossReferencePlanes = new[] { target, first, last };
+            }
+            return 0;
+        }
+
+        /// <summary>Binds a view to the linker (once).</summary>
+        public int BindView(Guid view)
+        {
+            Linker linker = Object;
+            lock (linker)
+            {
+                if (!linker.BoundViews.Contains(view))
+                {
+                    linker.BoundViews.Add(view);
+                }
             }
             return 0;
         }
@@ -260,7 +321,21 @@ namespace DPControl
     {
         internal SelectionControl Object { get { fixed (IMcKEXSelectionControl* self = &this) { return SAL.ComObject.Server<SelectionControl>(self); } } }
 
-        /// <summary>Selects the given elements (by id, among the selectable ones) with the first as active.</summary>
+        /// <summary>Selects the elements of the ids (found in the host's tree) with the first as active.</summary>
+        public int SelectByIds(Guid[] ids)
+        {
+            List<HRS.PresentationElement> elements = new List<HRS.PresentationElement>();
+            foreach (Guid id in ids)
+            {
+                HRS.PresentationElement element = HRS.PresentationElement.Root.Find(id);
+                if (element != null)
+                {
+                    elements.Add(element);
+                }
+            }
+            return Select(elements.ToArray());
+        }
+
         public int Select(HRS.PresentationElement[] elements)
         {
             SelectionControl control = Object;

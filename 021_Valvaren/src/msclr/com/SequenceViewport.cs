@@ -46,6 +46,11 @@ namespace msclr.com
             }
         }
 
+        public static implicit operator bool(SequenceViewport viewport)
+        {
+            return viewport.obj_rcw != null;
+        }
+
         public string op_Implicit()
         {
             return obj_rcw != null ? _detail_class._safe_true : _detail_class._safe_false;

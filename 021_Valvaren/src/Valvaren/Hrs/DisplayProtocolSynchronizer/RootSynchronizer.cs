@@ -13,7 +13,7 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
     /// <summary>
     /// Represents the root <see cref="SynchronizerBase"/> entity.
     /// </summary>
-    internal sealed class RootSynchronizer : SynchronizerBase
+    internal sealed partial class RootSynchronizer : SynchronizerBase
     {
         #region fields
 

@@ -12,7 +12,7 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
     /// <summary>
     /// Provides COM to CLR synchronization of a IMcKDPStage node and its children.
     /// </summary>
-    internal sealed class StageSynchronizer : SynchronizerBase
+    internal sealed partial class StageSynchronizer : SynchronizerBase
     {
         private PMRoot.Stage _stage;
         private readonly PresentationElementListener _eventListener;

@@ -10,7 +10,7 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
     /// Synchronizer that keeps one managed StudyContext in step with its unmanaged node. Shutdown
     /// runs through the application thread and is guarded so it runs at most once.
     /// </summary>
-    internal sealed class StudyContextSynchronizer : SynchronizerBase
+    internal sealed partial class StudyContextSynchronizer : SynchronizerBase
     {
         /// <summary>
         /// Set by CreateStudyContext, either to a new context or to one already in the root list,

@@ -7,6 +7,8 @@ using Valvaren.Hrs.Configuration;
 using Valvaren.Hrs.CliUtils;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.PresentationModel;
+using Policies = Valvaren.Hrs.Policies;
+using Valvaren.Hrs.Policies;
 
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
@@ -460,7 +462,7 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 
                     if (null != ca)
                     {
-                        var sg = ca.CreateSocketGroup(ModalityViewTypes.GetViewTypesForModality(Modalities.CT));
+                        var sg = ((ISocketGroupFactory)ca).CreateSocketGroup(ModalityViewTypes.GetViewTypesForModality(Modalities.CT));
 
                         if (null != sg)
                         {

@@ -1,0 +1,114 @@
+using System;
+using System.Windows.Threading;
+using Valvaren.Hrs.CliUtils;
+using Valvaren.Hrs.PresentationModel;
+
+namespace Valvaren.Hrs.DisplayProtocolSynchronizer
+{
+    /// <summary>
+    /// The rest of DisplayAreaSynchronizer: a display area element (on the monitor its "Monitor"
+    /// value names) mirrored into its stage's display areas, and view contexts the managed side
+    /// adds made as elements of the area.
+    /// </summary>
+    internal sealed partial class DisplayAreaSynchronizer
+    {
+        internal DisplayAreaSynchronizer(msclr.com.SequenceViewport node, Stage stage) : base(node)
+        {
+            _eventListener = new UnmanagedEventListener();
+            ApplicationThread.Execute(_InvocationMode, DispatcherPriority.Normal,
+                new ApplicationThread.FunctionInvoke(CreateDisplayArea), new object[] { ElementId(node), stage, ElementValue<Guid>(node, "Monitor") });
+            MtaThread.Execute(false, Initialize, null);
+        }
+
+        /// <summary>A view element: its synchronizer makes the area's view context.</summary>
+        protected override void CreateChildSynchronizer(object[] args)
+        {
+            CreateViewContextSynchronizer((msclr.com.SequenceViewport)args[0]);
+        }
+
+        /// <summary>Written beside ViewContextSynchronizer, which comes with it.</summary>
+        partial void CreateViewContextSynchronizer(msclr.com.SequenceViewport node);
+
+        protected override unsafe void ChildAdded(HRS.IRenterixPEPresentationElement* element)
+        {
+            CreateChildSynchronizer(element);
+        }
+
+        protected override unsafe void ChildRemoved(HRS.IRenterixPEPresentationElement* element)
+        {
+            RemoveChildSynchronizerWithCollect(element);
+        }
+
+        /// <summary>View contexts the managed side removed: their elements go from the area (the native side then removes their synchronizers).</summary>
+        private unsafe void RemoveOldViewContextSynchronizers(System.Collections.IList oldItems)
+        {
+            if (oldItems == null)
+            {
+                return;
+            }
+            HRS.IRenterixPEPresentationElement* area = _unmanagedNode.GetInterface();
+            try
+            {
+                foreach (IViewContext viewContext in oldItems)
+                {
+                    area->RemoveChild(viewContext.Id);
+                }
+            }
+            finally
+            {
+                SAL.ComObject.Release(area);
+            }
+        }
+
+        /// <summary>The managed area was cleared: every view element goes.</summary>
+        private unsafe void RemoveAllViewContextSynchronizer()
+        {
+            HRS.IRenterixPEPresentationElement* area = _unmanagedNode.GetInterface();
+            try
+            {
+                int count;
+                area->GetChildCount(out count);
+                for (int i = count - 1; i >= 0; i--)
+                {
+                    HRS.IRenterixPEPresentationElement* child;
+                    if (area->GetChild(i, &child) >= 0)
+                    {
+                        area->RemoveChild(ElementId(child));
+                        SAL.ComObject.Release(child);
+                    }
+                }
+            }
+            finally
+            {
+                SAL.ComObject.Release(area);
+            }
+        }
+
+        private void ReplaceViewContextSyncronizer(IViewContext oldViewContext, IViewContext newViewContext)
+        {
+            RemoveOldViewContextSynchronizers(new[] { oldViewContext });
+            if (newViewContext != null)
+            {
+                CreateUnmanagedSequenceViewport(newViewContext, 0);
+            }
+        }
+
+        /// <summary>A view context the managed side added: the area's element gets a view element of the same id.</summary>
+        private unsafe void CreateUnmanagedSequenceViewport(IViewContext viewContext, int position)
+        {
+            if (ChildSynchronizerExists(viewContext.Id))
+            {
+                return;
+            }
+            HRS.IRenterixPEPresentationElement* area = _unmanagedNode.GetInterface();
+            try
+            {
+                area->AddChild(viewContext.Id, "ViewContext", position);
+            }
+            finally
+            {
+                SAL.ComObject.Release(area);
+            }
+        }
+    }
+}

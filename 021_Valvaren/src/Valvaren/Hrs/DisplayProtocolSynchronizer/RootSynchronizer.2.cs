@@ -1,0 +1,25 @@
+using System.Windows.Threading;
+using Valvaren.Hrs.CliUtils;
+using Valvaren.Hrs.PresentationModel;
+
+namespace Valvaren.Hrs.DisplayProtocolSynchronizer
+{
+    /// <summary>The rest of RootSynchronizer: it mirrors the host's root element into 005's Root.</summary>
+    internal sealed partial class RootSynchronizer
+    {
+        internal RootSynchronizer() : base(Module1.GetPresentationRoot())
+        {
+            _eventListener = new PresentationElementListener2();
+            ApplicationThread.Execute(ApplicationThread.InvocationMode.Synchronous, DispatcherPriority.Normal,
+                new ApplicationThread.FunctionInvoke(CreateRoot), null);
+            MtaThread.Execute(true, AdviseToUnmanaged, null);
+        }
+
+        /// <summary>A study context element: its synchronizer makes the managed study context.</summary>
+        protected override void CreateChildSynchronizer(object[] args)
+        {
+            var node = (msclr.com.SequenceViewport)args[0];
+            TryAddChildSynchronizer(node, () => new StudyContextSynchronizer(node, _root));
+        }
+    }
+}
