@@ -4,9 +4,6 @@ using msclr.com;
 
 namespace Valvaren.Hrs.DomainObjects
 {
-    /// <summary>The handler the loader raises when its image is loaded.</summary>
-    public delegate void Action();
-
     /// <summary>
     /// The rest of ImageLoader: it listens to the load events of its image and loads it through a
     /// just-in-time session of the SAL on an MTA thread.

@@ -6,7 +6,12 @@ namespace Valvaren.Hrs.Framework.Control
 	/// </summary>
 	public enum ToolType
 	{
+		None,
 		MouseDrag,
+		/// <summary>A drag with the secondary (right) mouse button.</summary>
+		SecondaryDrag,
+		/// <summary>A drag with the tertiary (middle) mouse button.</summary>
+		TertiaryDrag,
 		MouseDragWithTolerance,
 		MouseBoundedDraggableObject,
 		MouseClick,

@@ -11,6 +11,7 @@ using Valvaren.Hrs.Framework.Dictionary.Services;
 using Valvaren.Hrs.Framework.Primitives;
 using Valvaren.Hrs.Framework.Tools;
 using Valvaren.Hrs.Services.Client;
+using Image = Valvaren.Hrs.Services.Client.Image;
 using log4net;
 
 namespace Valvaren.Hrs.Framework.Services
@@ -238,7 +239,7 @@ namespace Valvaren.Hrs.Framework.Services
                 _ignoreImageLoadedCallbacks = false;
 
                 if (_volumeLoading.State.ResourcesAvailableForVolume.Value !=
-                    ResourcesStatus.Unavailable)
+                    ResourcesStatus.None)
                 {
                     // When nothing new is needed, no request is sent and the previously requested
                     // set is kept. The periodic memory check is still started.
@@ -358,7 +359,7 @@ namespace Valvaren.Hrs.Framework.Services
                     _resourcesStatusManager.StopPeriodicMemoryCheck();
                     _resourcesStatusManager.StartPeriodicMemoryCheck();
 
-                    if (_resourcesStatusManager.MemoryCheck() == ResourcesStatus.Unavailable)
+                    if (_resourcesStatusManager.MemoryCheck() == ResourcesStatus.None)
                     {
                         AbortImageLoading();
                     }
