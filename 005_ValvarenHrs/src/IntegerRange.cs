@@ -43,6 +43,22 @@ namespace Valvaren.Hrs
         }
 
         /// <summary>
+        /// The integers in both ranges (empty when they do not overlap).
+        /// </summary>
+        public IntegerRange And(IntegerRange other)
+        {
+            return new IntegerRange(System.Math.Max(Min, other.Min), System.Math.Min(Max, other.Max));
+        }
+
+        /// <summary>
+        /// The range moved by offset.
+        /// </summary>
+        public IntegerRange Shift(int offset)
+        {
+            return new IntegerRange(Min + offset, Max + offset);
+        }
+
+        /// <summary>
         /// The range holding the one value given.
         /// </summary>
         public static IntegerRange Val(int value)
