@@ -5,6 +5,7 @@ using Xunit;
 
 namespace Tests.DomainObjects
 {
+    [Collection("DomainObjects")]
     public class DerivedImageHelperTests
     {
         private static Payload PayloadFor(long studyId, byte[] commonAttributes)

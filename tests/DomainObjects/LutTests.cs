@@ -5,6 +5,7 @@ using Xunit;
 
 namespace Tests.DomainObjects
 {
+    [Collection("DomainObjects")]
     public class LutTests
     {
         [Fact]

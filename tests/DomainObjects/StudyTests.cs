@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Tests.DomainObjects
 {
+    [Collection("DomainObjects")]
     public class StudyTests
     {
         /// <summary>
