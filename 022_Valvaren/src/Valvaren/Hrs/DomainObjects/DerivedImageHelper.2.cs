@@ -9,8 +9,19 @@ namespace Valvaren.Hrs.DomainObjects
     /// </summary>
     public partial class DerivedImageHelper
     {
-        private unsafe void SaveToFileInMtaThread(Payload payload, DerivedImageInfo info, DerivedImageInfo derivedImageInfo, SecondaryCaptureInfo secondaryCaptureInfo, bool forDerivedSeries)
+        /// <summary>Saves either info: the derived image's or the secondary capture's (info is the one given).</summary>
+        private unsafe void SaveToFileInMtaThread(Payload payload, object info, DerivedImageInfo derivedImageInfo, SecondaryCaptureInfo secondaryCaptureInfo, bool forDerivedSeries)
         {
+            bool derived = derivedImageInfo != null;
+            int rows = derived ? derivedImageInfo.Rows : secondaryCaptureInfo.Rows;
+            int columns = derived ? derivedImageInfo.Columns : secondaryCaptureInfo.Columns;
+            int bitsAllocated = derived ? derivedImageInfo.BitsAllocated : secondaryCaptureInfo.BitsAllocated;
+            int bitsUsed = derived ? derivedImageInfo.BitsUsed : secondaryCaptureInfo.BitsUsed;
+            double samplesPerPixel = derived ? derivedImageInfo.SamplesPerPixel : secondaryCaptureInfo.SamplesPerPixel;
+            PhotometricInterpretation photometric = derived ? derivedImageInfo.PhotometricInterpretation : secondaryCaptureInfo.PhotometricInterpretation;
+            byte[] pixelData = (derived ? derivedImageInfo.PixelData : secondaryCaptureInfo.PixelData) ?? new byte[0];
+            double windowWidth = derived ? derivedImageInfo.WindowWidth : 0.0;
+            double windowLevel = derived ? derivedImageInfo.WindowLevel : 0.0;
             CleanUpBuffers();
             void* metaInfo = null;
             void** dcm = null;
@@ -21,7 +32,6 @@ namespace Valvaren.Hrs.DomainObjects
                 return;
             }
             Module1.FreeTaskMem(metaInfo);
-            byte[] pixelData = info.PixelData ?? new byte[0];
             _pixelData = (sbyte*)Module1.AllocHeapBlock((uint)Math.Max(1, pixelData.Length));
             System.Runtime.InteropServices.Marshal.Copy(pixelData, 0, new IntPtr(_pixelData), pixelData.Length);
             if (payload.KeyviewStateBuffer != null)
@@ -31,9 +41,9 @@ namespace Valvaren.Hrs.DomainObjects
             }
             // One stored value a pixel: two bytes for more than eight bits allocated, else one
             // (the first sample of a colour pixel).
-            int bytesPerValue = info.BitsAllocated > 8 ? 2 : 1;
-            int samples = Math.Max(1, (int)info.SamplesPerPixel);
-            ushort[] values = new ushort[info.Rows * info.Columns];
+            int bytesPerValue = bitsAllocated > 8 ? 2 : 1;
+            int samples = Math.Max(1, (int)samplesPerPixel);
+            ushort[] values = new ushort[rows * columns];
             for (int i = 0; i < values.Length && (i * samples + 1) * bytesPerValue <= pixelData.Length; i++)
             {
                 int offset = i * samples * bytesPerValue;
@@ -43,13 +53,13 @@ namespace Valvaren.Hrs.DomainObjects
             {
                 SopInstanceUid = payload.imageInstanceUid,
                 ImageNumber = payload.imageNumber,
-                Columns = info.Columns,
-                Rows = info.Rows,
-                BitsStored = info.BitsUsed,
+                Columns = columns,
+                Rows = rows,
+                BitsStored = bitsUsed,
                 Pixels = values,
-                Windows = info.WindowWidth > 0 ? new[] { info.WindowWidth } : new double[0],
-                Levels = info.WindowWidth > 0 ? new[] { info.WindowLevel } : new double[0],
-                PhotometricInterpretation = info.PhotometricInterpretation == PhotometricInterpretation.Rgb ? "RGB" : info.PhotometricInterpretation == PhotometricInterpretation.Monochrome1 ? "MONOCHROME1" : "MONOCHROME2",
+                Windows = windowWidth > 0 ? new[] { windowWidth } : new double[0],
+                Levels = windowWidth > 0 ? new[] { windowLevel } : new double[0],
+                PhotometricInterpretation = photometric == PhotometricInterpretation.Rgb ? "RGB" : photometric == PhotometricInterpretation.Monochrome1 ? "MONOCHROME1" : "MONOCHROME2",
                 Flagged = payload.Flag,
             };
             image.Modality = secondaryCaptureInfo != null ? "OT" : null;
