@@ -10,6 +10,9 @@ namespace Valvaren.Hrs
     {
         ShowInHrsPrefs = 0x0001,
         ShowInHrsContextMenu = 0x0002,
-        ShowInHrsToolBar = 0x0004
+        ShowInHrsToolBar = 0x0004,
+        ActiveViewMenu = 0x0008,
+        OverlayMenu = 0x0010,
+        All = ShowInHrsPrefs | ShowInHrsContextMenu | ShowInHrsToolBar | ActiveViewMenu | OverlayMenu
     }
 }

@@ -10,6 +10,7 @@ namespace Valvaren.Hrs
     {
         None = 0x0000,
         Selected = 0x0001,
-        Active = 0x0002
+        Active = 0x0002,
+        Drag = 0x0004
     }
 }

@@ -50,7 +50,7 @@ namespace Valvaren.Hrs.UILogic
             // Unboxes without a check, so the "IsWebSession" application property must be set to a
             // bool before the first CanExecute query, or this throws.
             bool bIsWebSession = (bool)Application.Current.Properties["IsWebSession"];
-            bool bSaveKeyViewLicensed = ContextApplication.Instance.IsFeatureAvailable(AvailableFeatures.SaveKeyView);
+            bool bSaveKeyViewLicensed = ContextApplication.Instance.IsFeatureAvailable(AvailableFeatures.SaveKeyViewInHRSD);
 
             // Saving key views is blocked only in a web session without the SaveKeyView feature;
             // outside a web session it is always available, whatever the licence.
@@ -265,7 +265,7 @@ namespace Valvaren.Hrs.UILogic
             // general one.
             bool bPersistentAnnotationsAllowed = (bSprEditing) ? ApplicationSettings.Instance.SprAutomaticallyCreateDerivedImages : ApplicationSettings.Instance.AutomaticallyCreateDerivedImages;
             bool bPersistentAnnotationsLicensed = bSprEditing ||
-                ContextApplication.Instance.IsFeatureAvailable(AvailableFeatures.SaveKeyView);
+                ContextApplication.Instance.IsFeatureAvailable(AvailableFeatures.SaveKeyViewInHRSD);
 
             // Only a web session can deny this. For example, a web session without the SaveKeyView
             // licence denies it for non-SPR contexts, and so does an auto-create setting of false;
@@ -473,8 +473,8 @@ namespace Valvaren.Hrs.UILogic
         {
             FeatureAvailabilityFailureReason reason;
             // Any failure reason, not only an unlicensed feature, counts as an invalid licence.
-            ContextApplication.Instance.IsFeatureAvailableEx(AvailableFeatures.MPR, out reason);
-            if (reason != FeatureAvailabilityFailureReason.None)
+            ContextApplication.Instance.IsFeatureAvailableEx(AvailableFeatures.MprOblique, out reason);
+            if (reason != FeatureAvailabilityFailureReason.NoFailure)
             {
                 ApplicationSettings.Instance.Reload();
                 if (false == ApplicationSettings.Instance.DoNotAskMeAgainZeusLicence)

@@ -1,8 +1,6 @@
 using System;
 using System.Windows;
 using Valvaren.Hrs.PresentationModel;
-using Valvaren.Hrs.UILogic.Core;
-using Valvaren.Hrs.UIIntegration.Core;
 
 namespace Valvaren.Hrs.UILogic
 {

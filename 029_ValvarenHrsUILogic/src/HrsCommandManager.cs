@@ -127,7 +127,7 @@ namespace Valvaren.Hrs.UILogic
         /// <param name="hrsCommand">The hrs command.</param>
         /// <param name="param">The input parameters for the command.</param>
         /// <exception cref="System.ArgumentNullException">hrsCommand</exception>
-        public static void SendCommandToHrs(RoutedHrsCommand hrsCommand, object param)
+        public static void SendCommandToHrs(RoutedHrsCommand hrsCommand, object param = null)
         {
             if (hrsCommand == null)
                 throw new ArgumentNullException("hrsCommand");
@@ -297,11 +297,11 @@ namespace Valvaren.Hrs.UILogic
             var powerScrollRowMode = ApplicationSettings.Instance.PowerScrollBySlab;
 
             RoutedHrsCommand command = pageMode ? ManagedImageViewportCommands.PageBackward : ManagedImageViewportCommands.RowBackward;
-            InputGesture gesture = new MouseWheelUpGesture(ModifierKeys.None);
+            InputGesture gesture = new MouseWheelUpGesture(System.Windows.Input.ModifierKeys.None);
             yield return new KeyValuePair<RoutedHrsCommand, InputGesture>(command, gesture);
 
             command = pageMode ? ManagedImageViewportCommands.PageForward : ManagedImageViewportCommands.RowForward;
-            gesture = new MouseWheelDownGesture(ModifierKeys.None);
+            gesture = new MouseWheelDownGesture(System.Windows.Input.ModifierKeys.None);
             yield return new KeyValuePair<RoutedHrsCommand, InputGesture>(command, gesture);
 
             command = powerScrollRowMode ? ManagedImageViewportCommands.PowerScrollSlab : ManagedImageViewportCommands.PowerScrollSlice;

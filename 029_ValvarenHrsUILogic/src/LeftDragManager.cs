@@ -13,7 +13,7 @@ namespace Valvaren.Hrs.UILogic
         /// <summary>
         /// The same gesture instance is added and removed each time, so removal works by reference.
         /// </summary>
-        private static InputGesture _gesture = new HrsMouseGesture(MouseButton.Left, ModifierKeys.None, MouseButtonState.Pressed);
+        private static InputGesture _gesture = new HrsMouseGesture(MouseButton.Left, System.Windows.Input.ModifierKeys.None, MouseButtonState.Pressed);
 
         /// <summary>Binds the command provided with the left mouse drag input gesture.</summary>
         public static void SetCommand(RoutedHrsCommand cmd, string cursor)

@@ -45,9 +45,9 @@ namespace Valvaren.Hrs.UILogic
                 // into both lists. The Hrs preferences flag has an effect only together with
                 // ContextMenu.
                 RegisterMenuProvider(menuProvider, menuProvider.ViewType, 
-                                     (menuProvider.Mode & MenuProviderModes.Toolbar) == MenuProviderModes.Toolbar, 
-                                     (menuProvider.Mode & MenuProviderModes.ContextMenu) == MenuProviderModes.ContextMenu,
-                                     (menuProvider.Mode & MenuProviderModes.ViewSpecificHrsDefinedByPreferences) == MenuProviderModes.ViewSpecificHrsDefinedByPreferences);
+                                     (menuProvider.Mode & MenuProviderModes.ShowInHrsToolBar) == MenuProviderModes.ShowInHrsToolBar, 
+                                     (menuProvider.Mode & MenuProviderModes.ShowInHrsContextMenu) == MenuProviderModes.ShowInHrsContextMenu,
+                                     (menuProvider.Mode & MenuProviderModes.ShowInHrsPrefs) == MenuProviderModes.ShowInHrsPrefs);
             }
         }
         #endregion

@@ -23,8 +23,6 @@ using Valvaren.Hrs.PresentationModel.Providers;
 using Valvaren.Hrs.Services.Implementation;
 using Valvaren.Hrs.Services.SaveDerivedSeries;
 using Valvaren.Hrs.UIIntegration;
-using Valvaren.Hrs.UIIntegration.State;
-using Valvaren.Hrs.UIIntegration.State.StateInterfaces;
 
 namespace Valvaren.Hrs.UILogic
 {
@@ -622,13 +620,13 @@ namespace Valvaren.Hrs.UILogic
                 var currentLength = vc.CrosshairLength.Value;
                 // This writes the application-wide setting, not the view, so the change applies to
                 // every MPR view. Any value other than Large or Small is left as it is.
-                if (CrosshairLength.Large == currentLength)
+                if (CrosshairLength.Long == currentLength)
                 {
-                    Valvaren.Hrs.Configuration.ApplicationSettings.Instance.CrosshairLength = CrosshairLength.Small;
+                    Valvaren.Hrs.Configuration.ApplicationSettings.Instance.CrosshairLength = CrosshairLength.Short;
                 }
-                else if (CrosshairLength.Small == currentLength)
+                else if (CrosshairLength.Short == currentLength)
                 {
-                    Valvaren.Hrs.Configuration.ApplicationSettings.Instance.CrosshairLength = CrosshairLength.Large;
+                    Valvaren.Hrs.Configuration.ApplicationSettings.Instance.CrosshairLength = CrosshairLength.Long;
                 }
             }
             e.Handled = true;

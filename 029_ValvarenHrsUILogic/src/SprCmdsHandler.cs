@@ -387,7 +387,7 @@ namespace Valvaren.Hrs.UILogic
                 // An initial zoom is recorded only in zoom-to-fit-anatomy mode and only when both
                 // pan components are non-zero. A pan with either component at zero records
                 // nothing.
-                if (zoom.Mode == ZoomMode.ZoomToFitAnatomy && pan.X != 0 && pan.Y != 0)
+                if (zoom.Mode == ZoomMode.RelativeToView && pan.X != 0 && pan.Y != 0)
                 {
                     // Dictionary.Add throws on a duplicate key, so any earlier entry for this view
                     // is dropped before it is added again.
@@ -407,7 +407,7 @@ namespace Valvaren.Hrs.UILogic
                         _Log.DebugFormat("Added initial zoom: factor {0}, center ({1}, {2})", zoomFactor, zoomCenter.X, zoomCenter.Y);
                         // The entry is stored as a plain Factor zoom with the finalized pan. The
                         // load-completed branch compares against exactly these values.
-                        _initialZooms.Add(id, new ZoomPanParam(new Zoom(zoomFactor, ZoomMode.Factor), panf));
+                        _initialZooms.Add(id, new ZoomPanParam(new Zoom(zoomFactor, ZoomMode.Absolute), panf));
                     }
                 }
             }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Threading;
+using JetBrains.Annotations;
 using log4net;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.DomainObjects.Annotations;

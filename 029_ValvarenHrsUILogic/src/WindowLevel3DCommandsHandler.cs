@@ -612,7 +612,7 @@ namespace Valvaren.Hrs.UILogic
             // limit how many users can save.
             var user3DPresetsCount =
             ApplicationSettings.Instance.Presets3DSettings.User3DPresets.Where(
-                pair => pair.Value.ConfigLevel == ConfigFamilyFile.USER_PREF).Count();
+                pair => pair.Value.ConfigLevel == ConfigFamilyFile.User).Count();
 
             if (user3DPresetsCount >=
                    ApplicationSettings.Instance.Presets3DSettings.MaxNoOfUser3DPresets)
@@ -765,7 +765,7 @@ namespace Valvaren.Hrs.UILogic
                             {
                                 // Updating marks the data as USER_PREF, so the overwritten preset
                                 // counts as a user preset from then on.
-                                originalPresetData.ConfigLevel = ConfigFamilyFile.USER_PREF;
+                                originalPresetData.ConfigLevel = ConfigFamilyFile.User;
 
                                 ApplicationSettings.Instance.Presets3DSettings.SetUser3DPreset(currSelectedPreset, originalPresetData);
                                 // A new pair is assigned here rather than the same key, so the
@@ -893,21 +893,21 @@ namespace Valvaren.Hrs.UILogic
                 // as one merged, sorted group. For example, user {B, A} with factory {D} and
                 // global {C} gives A, B, C, D.
                 var userPresetsQuery = from p in dict
-                                       where p.Value.ConfigLevel == ConfigFamilyFile.USER_PREF
+                                       where p.Value.ConfigLevel == ConfigFamilyFile.User
                                        orderby p.Key.Key
                                        select string.Format(CultureInfo.CurrentCulture, "{0}", p.Key.Key);
 
                 var userPresets = userPresetsQuery.ToList<string>();
 
                 var factoryPresetsQuery = from p in dict
-                                          where p.Value.ConfigLevel == ConfigFamilyFile.DEFAULT
+                                          where p.Value.ConfigLevel == ConfigFamilyFile.Base
                                           orderby p.Key.Key
                                           select string.Format(CultureInfo.CurrentCulture, "{0}", p.Key.Key);
 
                 var factoryPresets = factoryPresetsQuery.ToList<string>();
 
                 var globalPresetsQuery = from p in dict
-                                         where p.Value.ConfigLevel == ConfigFamilyFile.GLOBAL
+                                         where p.Value.ConfigLevel == ConfigFamilyFile.Site
                                          orderby p.Key.Key
                                          select string.Format(CultureInfo.CurrentCulture, "{0}", p.Key.Key);
 
@@ -951,7 +951,7 @@ namespace Valvaren.Hrs.UILogic
             {
                 // A preset holds only the context's current intensity transform. The modality is
                 // checked but not stored in the data.
-                VRPresetData presetData = new VRPresetData(id, ConfigFamilyFile.USER_PREF, contextVR.IntensityTransform.Value);
+                VRPresetData presetData = new VRPresetData(id, ConfigFamilyFile.User, contextVR.IntensityTransform.Value);
                 return presetData;
             }
 
@@ -1021,7 +1021,7 @@ namespace Valvaren.Hrs.UILogic
             // Only USER_PREF presets may be overwritten after confirmation. A name that belongs to
             // a factory or global preset reopens Save As with a warning.
             if (ApplicationSettings.Instance.Presets3DSettings.User3DPresets[new KeyValuePair<string, PresetAltKey>(presetName,
-                                new PresetAltKey(displayType.ToString(), modality))].ConfigLevel == ConfigFamilyFile.USER_PREF)
+                                new PresetAltKey(displayType.ToString(), modality))].ConfigLevel == ConfigFamilyFile.User)
             {
                 confirm = ShowUserPresetConfirmationDialog(
                     Localized.Presets3DConfirmCaption1,

@@ -71,8 +71,8 @@ namespace Valvaren.Hrs.UILogic
                         // follow as one list sorted together, so shared levels are interleaved by
                         // name rather than grouped by level.
                         List<string> user3DPresets = presetsList.Where(p => p.Value.ConfigLevel == ConfigFamilyFile.User).OrderBy(p => p.Key.Key).Select(p => string.Format(CultureInfo.CurrentCulture, "{0}", p.Key.Key)).ToList();
-                        List<string> customer3DPresets = presetsList.Where(p => p.Value.ConfigLevel == ConfigFamilyFile.Customer).OrderBy(p => p.Key.Key).Select(p => string.Format(CultureInfo.CurrentCulture, "{0}", p.Key.Key)).ToList();
-                        List<string> internal3DPresets = presetsList.Where(p => p.Value.ConfigLevel == ConfigFamilyFile.Internal).OrderBy(p => p.Key.Key).Select(p => string.Format(CultureInfo.CurrentCulture, "{0}", p.Key.Key)).ToList();
+                        List<string> customer3DPresets = presetsList.Where(p => p.Value.ConfigLevel == ConfigFamilyFile.Site).OrderBy(p => p.Key.Key).Select(p => string.Format(CultureInfo.CurrentCulture, "{0}", p.Key.Key)).ToList();
+                        List<string> internal3DPresets = presetsList.Where(p => p.Value.ConfigLevel == ConfigFamilyFile.Base).OrderBy(p => p.Key.Key).Select(p => string.Format(CultureInfo.CurrentCulture, "{0}", p.Key.Key)).ToList();
                         List<string> sharedPresets = customer3DPresets.Concat(internal3DPresets).ToList();
                         sharedPresets.Sort();
                         presets = user3DPresets.Concat(sharedPresets).ToList();
@@ -335,7 +335,7 @@ namespace Valvaren.Hrs.UILogic
                         if (viewContext is IViewContextVR)
                             if (((IContextVR)viewContext).IntensityTransform3DPreset.Value != null)
                                 if (ApplicationSettings.Instance.Presets3DSettings.User3DPresets.ContainsKey(((IContextVR)viewContext).IntensityTransform3DPreset.Value.Value))
-                                    if(ApplicationSettings.Instance.Presets3DSettings.User3DPresets[((IContextVR)viewContext).IntensityTransform3DPreset.Value.Value].ConfigLevel == ConfigFamilyFile.Customer)
+                                    if(ApplicationSettings.Instance.Presets3DSettings.User3DPresets[((IContextVR)viewContext).IntensityTransform3DPreset.Value.Value].ConfigLevel == ConfigFamilyFile.Site)
                                         ((IContextVR)viewContext).IntensityTransform3DPreset.Value = null;
         }
     }

@@ -324,23 +324,23 @@ namespace Valvaren.Hrs.UILogic
             {
                 // Fixed zooms set both the factor and the mode, replacing any relative zoom built
                 // up before.
-                newZoom = new Zoom(1.0, ZoomMode.FIT);
+                newZoom = new Zoom(1.0, ZoomMode.RelativeToView);
             }
             else if (e.Command == ZoomPanCommands.Zoom50)
             {
-                newZoom = new Zoom(0.5, ZoomMode.IMAGE);
+                newZoom = new Zoom(0.5, ZoomMode.Absolute);
             }
             else if (e.Command == ZoomPanCommands.Zoom100)
             {
-                newZoom = new Zoom(1.0, ZoomMode.IMAGE);
+                newZoom = new Zoom(1.0, ZoomMode.Absolute);
             }
             else if (e.Command == ZoomPanCommands.Zoom200)
             {
-                newZoom = new Zoom(2.0, ZoomMode.IMAGE);
+                newZoom = new Zoom(2.0, ZoomMode.Absolute);
             }
             else if (e.Command == ZoomPanCommands.LifeSize)
             {
-                newZoom = new Zoom(1.0, ZoomMode.LIFESIZE);
+                newZoom = new Zoom(1.0, ZoomMode.LifeSize);
             }
             else
             {

@@ -58,7 +58,7 @@ namespace Valvaren.Hrs.UILogic.MenuProviders
 
         public MenuProviderModes Mode
         {
-            get { return MenuProviderModes.ContextMenu; }
+            get { return MenuProviderModes.ShowInHrsContextMenu; }
         }
 
         #endregion

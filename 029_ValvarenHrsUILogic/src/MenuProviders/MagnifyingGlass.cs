@@ -67,7 +67,7 @@ namespace Valvaren.Hrs.UILogic.MenuProviders
         {
             get
             {
-                return MenuProviderModes.ContextMenu;
+                return MenuProviderModes.ShowInHrsContextMenu;
             }
         }
 

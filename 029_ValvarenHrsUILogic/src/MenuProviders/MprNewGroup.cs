@@ -97,7 +97,7 @@ namespace Valvaren.Hrs.UILogic.MenuProviders
         {
             // Both flags are set, so MenuManager adds this provider to the Hrs preference list as
             // an all-views entry, since ViewType is null.
-            get { return MenuProviderModes.ContextMenu | MenuProviderModes.ViewSpecificHrsDefinedByPreferences; }
+            get { return MenuProviderModes.ShowInHrsContextMenu | MenuProviderModes.ShowInHrsPrefs; }
         }
 
         #endregion

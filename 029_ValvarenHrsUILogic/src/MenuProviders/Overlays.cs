@@ -57,15 +57,15 @@ namespace Valvaren.Hrs.UILogic.MenuProviders
 
             // At most one of the three mode items ends up checked; an unrecognised mode leaves all
             // three unchecked.
-            if (viewContextText.TextMode.Value == TextOverlaysMode.FullTextMode)
+            if (viewContextText.TextMode.Value == TextOverlaysMode.Full)
             {
                 fullChecked = true;
             }
-            else if (viewContextText.TextMode.Value == TextOverlaysMode.MinTextMode)
+            else if (viewContextText.TextMode.Value == TextOverlaysMode.Minimal)
             {
                 minChecked = true;
             }
-            else if (viewContextText.TextMode.Value == TextOverlaysMode.NoTextMode)
+            else if (viewContextText.TextMode.Value == TextOverlaysMode.None)
             {
                 noneChecked = true;
             }

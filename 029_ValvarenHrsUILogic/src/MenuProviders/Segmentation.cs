@@ -168,10 +168,10 @@ namespace Valvaren.Hrs.UILogic.MenuProviders
         {
             switch (anatomicalRegion)
             {
-                case AnatomicalRegion.General: return VRCommands.ApplyGeneralAlgorithm;
+                case AnatomicalRegion.All: return VRCommands.ApplyGeneralAlgorithm;
                 case AnatomicalRegion.Thorax: return VRCommands.ApplyThoraxAlgorithm;
                 case AnatomicalRegion.Abdomen: return VRCommands.ApplyAbdomenAlgorithm;
-                case AnatomicalRegion.Thigh: return VRCommands.ApplyThighAlgorithm;
+                case AnatomicalRegion.Thighs: return VRCommands.ApplyThighAlgorithm;
 
                 default: return null;
             }

@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+
+namespace Valvaren.Hrs.UILogic
+{
+    /// <summary>
+    /// What the user picked in the layout window: a grid size (columns, rows), a clinical layout,
+    /// stretch-to-next, or nothing (canceled).
+    /// </summary>
+    public struct PanelSelection
+    {
+        private readonly bool _picked;
+
+        public PanelSelection(Pair<int> layoutSize) : this()
+        {
+            LayoutSize = layoutSize;
+            _picked = true;
+        }
+
+        public PanelSelection(bool stretchToNext) : this()
+        {
+            StretchToNextSelected = stretchToNext;
+            _picked = stretchToNext;
+        }
+
+        public PanelSelection(KeyValuePair<ClinicalLayout, string> clinicalLayoutWithId) : this()
+        {
+            ClinicalLayoutWithId = clinicalLayoutWithId;
+            LayoutSelected = true;
+            _picked = true;
+        }
+
+        public bool Canceled
+        {
+            get { return !_picked; }
+        }
+
+        public Pair<int> LayoutSize { get; private set; }
+
+        public bool StretchToNextSelected { get; private set; }
+
+        public bool LayoutSelected { get; private set; }
+
+        public KeyValuePair<ClinicalLayout, string> ClinicalLayoutWithId { get; private set; }
+    }
+}
