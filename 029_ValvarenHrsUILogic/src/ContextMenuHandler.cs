@@ -1,5 +1,4 @@
 using System.Windows.Input;
-using Valvaren.Hrs.HospitalCustomization;
 using Valvaren.Hrs.PresentationModel;
 
 namespace Valvaren.Hrs.UILogic

@@ -1,6 +1,5 @@
 using System.Linq;
 using Valvaren.Hrs.DomainObjects.Annotations;
-using Valvaren.Hrs.DomainObjects.Images;
 using Valvaren.Hrs.Sal;
 
 namespace Valvaren.Hrs.UILogic

@@ -41,7 +41,7 @@ namespace Valvaren.Hrs.UILogic
             // in.
             if (_viewContextSocket.ViewContext != null)
             {
-                _viewContextSocket.Unplug(_viewContextSocket.ViewContext);
+                _viewContextSocket.Unplug((T)_viewContextSocket.ViewContext);
             }
             // Throws InvalidCastException if the context is not of the socket's type.
             _viewContextSocket.Plug((T)viewContext);

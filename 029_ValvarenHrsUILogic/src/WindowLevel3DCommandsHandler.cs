@@ -508,13 +508,13 @@ namespace Valvaren.Hrs.UILogic
         {
             var command = new RoutedHrsPrefixedDisplayCommand(
                id: presetId,
-               cmdCategory: CommandCategories.WindowLevel3D,
-               cmdClassType: HrsCommandClassTypes.DisplaySpecific,
+               category: CommandCategories.WindowLevel3D,
+               classType: HrsCommandClassTypes.DisplaySpecific,
                viewType: HrsCommandViewType.VR,
-               name: presetName,
-               description: Localized.Preset3DDescription,
+               text: presetName,
+               name: Localized.Preset3DDescription,
                prefix: Localized.Preset3DPrefix,
-               registerKeyBinding: true);
+               isUserPrivate: true);
 
             HrsCommandsUtils.AddManagedRuntimeCommand(command);
             CommandManager.RegisterClassCommandBinding(
@@ -1087,7 +1087,7 @@ namespace Valvaren.Hrs.UILogic
         }
 
 
-        public Context3DPresets Context3DPresetsInstance
+        public IContext3DPresets Context3DPresetsInstance
         {
             get;
             set;

@@ -234,7 +234,7 @@ namespace Valvaren.Hrs.UILogic
             return false;
         }
 
-        public static object GetActive3DPresetKey4Context(IContextVR contextVR, bool forUserPresetOnly)
+        public static KeyValuePair<string, PresetAltKey>? GetActive3DPresetKey4Context(IContextVR contextVR, bool forUserPresetOnly)
         {
             if(IsCurrentPresetValid(contextVR, forUserPresetOnly))
                 return contextVR.IntensityTransform3DPreset.Value;
@@ -293,7 +293,7 @@ namespace Valvaren.Hrs.UILogic
         /// <para>find last some valid 3Dpreset information</para>
         /// <para>prefer last applied key if still valid</para>
         /// </summary>
-        public static object FindLastValidUsed3DPresetKey()
+        public static KeyValuePair<string, PresetAltKey>? FindLastValidUsed3DPresetKey()
         {
             if (Application.Current.Properties[LastUsed3DPreset] != null)
             {

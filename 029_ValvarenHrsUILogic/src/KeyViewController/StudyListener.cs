@@ -9,8 +9,6 @@ using System.ComponentModel;
 using System.IO;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.DomainObjects.Dicom;
-using Valvaren.Hrs.DomainObjects.DomainEvents;
-using Valvaren.Hrs.LinqTracking;
 using Valvaren.Hrs.PresentationModel;
 using log4net;
 
