@@ -1,0 +1,47 @@
+using System;
+using System.Windows;
+using Valvaren.Hrs.UIIntegration;
+using Valvaren.Hrs.UILogic;
+using Xunit;
+
+namespace Tests.UILogic
+{
+    public class UILogicTests
+    {
+        // The presenters are WPF dialogs or read the WPF-backed settings, so here only the lookup
+        // in the shipped ViewPresenters.xml (beside the main library) runs.
+        [Fact]
+        public void UIFactory_finds_the_presenters_the_code_asks_for_in_the_shipped_ViewPresenters_xml()
+        {
+            Assert.True(UIFactory.Contains<IPresenterLayout>());
+            Assert.True(UIFactory.Contains<IPresenterYesNo>());
+            Assert.True(UIFactory.Contains<IPresenterWarning>());
+            Assert.True(UIFactory.Contains("IPresenterWarning"));
+            Assert.True(UIFactory.Contains<IPresenterPreset3DConfirmation>());
+
+            // A presenter whose view the repository lacks is not declared: TryGet answers false and
+            // Get throws instead of building something else.
+            IPresenterContextMenu contextMenu;
+            Assert.False(UIFactory.TryGet(out contextMenu));
+            Assert.ThrowsAny<Exception>(() => UIFactory.Get("NoSuchPresenter"));
+        }
+
+        [Fact]
+        public void FindPositionForWindow_keeps_a_window_attached_to_its_parent_on_the_monitor()
+        {
+            var monitor = new Rect(0, 0, 1920, 1080);
+
+            // Right of the parent fits: the window stays at the wished top-left.
+            var fits = UIHelpers.FindPositionForWindow(new HrsWindowPosition { TopLeft = new Point(500, 100), ParentRect = new Rect(100, 100, 400, 300), MonitorRect = monitor, Alignment = HrsWindowAlignment.ParentRect }, 300, 200);
+            Assert.Equal(new Rect(500, 100, 300, 200), fits);
+
+            // Right of the parent would leave the monitor: the window goes on the parent's left.
+            var left = UIHelpers.FindPositionForWindow(new HrsWindowPosition { TopLeft = new Point(1800, 100), ParentRect = new Rect(1400, 100, 400, 300), MonitorRect = monitor, Alignment = HrsWindowAlignment.ParentRect }, 300, 200);
+            Assert.Equal(new Point(1100, 100), left.TopLeft);
+
+            // Without a parent the window is pushed back inside the monitor.
+            var clamped = UIHelpers.FindPositionForWindow(new HrsWindowPosition { TopLeft = new Point(1800, 1000), MonitorRect = monitor, Alignment = HrsWindowAlignment.TopLeft }, 300, 200);
+            Assert.Equal(new Point(1620, 880), clamped.TopLeft);
+        }
+    }
+}
