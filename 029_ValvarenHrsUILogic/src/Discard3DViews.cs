@@ -6,6 +6,7 @@ using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.PresentationModel;
 using Valvaren.Hrs;
 using System.Windows.Threading;
+using Action = System.Action;
 
 public static class Discard3DViews
 {
