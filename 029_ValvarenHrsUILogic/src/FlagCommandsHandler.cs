@@ -473,7 +473,7 @@ namespace Valvaren.Hrs.UILogic
         {
             FeatureAvailabilityFailureReason reason;
             // Any failure reason, not only an unlicensed feature, counts as an invalid licence.
-            ContextApplication.Instance.IsFeatureAvailableEx(AvailableFeatures.MprOblique, out reason);
+            ContextApplication.Instance.IsFeatureAvailableEx(AvailableFeatures.Mpr, out reason);
             if (reason != FeatureAvailabilityFailureReason.NoFailure)
             {
                 ApplicationSettings.Instance.Reload();

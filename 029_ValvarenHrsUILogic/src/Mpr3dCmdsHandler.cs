@@ -12,14 +12,10 @@ using System.Windows.Threading;
 using log4net;
 using Valvaren.Hrs.Configuration;
 using Valvaren.Hrs.DomainObjects;
-using Valvaren.Hrs.DomainObjects.DataLocationObjects;
 using Valvaren.Hrs.DomainObjects.Dicom;
-using Valvaren.Hrs.DomainObjects.Rendering.Interactions;
 using Valvaren.Hrs.Input;
 using Valvaren.Hrs.Policies;
 using Valvaren.Hrs.PresentationModel;
-using Valvaren.Hrs.PresentationModel.Annotations;
-using Valvaren.Hrs.PresentationModel.Providers;
 using Valvaren.Hrs.Services.Implementation;
 using Valvaren.Hrs.Services.SaveDerivedSeries;
 using Valvaren.Hrs.UIIntegration;
@@ -201,7 +197,7 @@ namespace Valvaren.Hrs.UILogic
                 {
                     // We should wait until new viewport were opened in HRS.
                     Application.Current.Dispatcher.Invoke(DispatcherPriority.Background,
-                        (Action)(() => da.Stage.Selection.Select(newViewContext as Selectable)));
+                        (System.Action)(() => da.Stage.Selection.Select(newViewContext as Selectable)));
                 }
                 else
                 {
@@ -1068,11 +1064,11 @@ namespace Valvaren.Hrs.UILogic
             {
                 if (_projectionMode.Value == ProjectionMode.Off)
                 {
-                    _projectionMode.Value = ProjectionMode.MIP;
+                    _projectionMode.Value = ProjectionMode.Maximum;
                 }
-                else if (_projectionMode.Value == ProjectionMode.MIP)
+                else if (_projectionMode.Value == ProjectionMode.Maximum)
                 {
-                    _projectionMode.Value = ProjectionMode.AIP;
+                    _projectionMode.Value = ProjectionMode.Average;
                 }
                 else
                 {
