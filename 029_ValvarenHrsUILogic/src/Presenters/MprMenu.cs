@@ -29,7 +29,7 @@ namespace Valvaren.Hrs.UILogic.Presenters
         {
             get
             {
-                var mpr = new Mpr();
+                var mpr = new MenuProviders.Mpr();
                 // Yields exactly one item, built from a new Mpr on every enumeration.
                 yield return mpr.GetMenu();                
             }
@@ -39,7 +39,7 @@ namespace Valvaren.Hrs.UILogic.Presenters
         public static MenuItem GetPopupMenu(IViewContext targetViewContext)
         {
             // Returns null when the menu Mpr builds for this context is not a MenuItem.
-            return Mpr.GetMenu(targetViewContext) as MenuItem;
+            return MenuProviders.Mpr.GetMenu(targetViewContext) as MenuItem;
         }
     }
 }

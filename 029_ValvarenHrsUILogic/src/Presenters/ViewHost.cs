@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Windows;
 using Valvaren.Hrs.PresentationModel;
 
@@ -103,9 +104,13 @@ namespace Valvaren.Hrs.UILogic.Presenters
             _view.Invalidate();
         }
 
+        /// <summary>Terminates the host unless Terminate already ran.</summary>
         public void Dispose()
         {
-            Terminate();
+            if (AllViewHosts.ViewHosts.Contains(this))
+            {
+                Terminate();
+            }
         }
     }
 }
