@@ -43,5 +43,50 @@ namespace Tests.UILogic
             var clamped = UIHelpers.FindPositionForWindow(new HrsWindowPosition { TopLeft = new Point(1800, 1000), MonitorRect = monitor, Alignment = HrsWindowAlignment.TopLeft }, 300, 200);
             Assert.Equal(new Point(1620, 880), clamped.TopLeft);
         }
+
+        private sealed class DropTarget : IHrsDropTarget
+        {
+            public bool IsDropTargetValid(int left, int top, bool isThumbnail, bool isUnviewedSequence) { return true; }
+            public bool PerformDrop(int left, int top, bool isThumbnail, long studyId, Guid seqId, string seqDescription, Guid viewId) { return true; }
+            public Guid Id { get { return Guid.Empty; } }
+        }
+
+        private sealed class HostTool : IHrsDragDropHandler
+        {
+            public readonly System.Collections.Generic.Dictionary<IntPtr, IHrsDropTarget> Targets = new System.Collections.Generic.Dictionary<IntPtr, IHrsDropTarget>();
+            public void RegisterHrsDropTarget(IntPtr wndHandle, IHrsDropTarget dropTarget, bool bRegister)
+            {
+                if (bRegister) Targets[wndHandle] = dropTarget; else Targets.Remove(wndHandle);
+            }
+        }
+
+        // A window registers as drop target (028) before or after the host's drag and drop tool
+        // (034) sets itself; either way the tool gets the window, and an unregistered one leaves it.
+        [Fact]
+        public void Drop_targets_reach_the_host_tool_whenever_it_is_set()
+        {
+            var early = new DropTarget();
+            var late = new DropTarget();
+            var gone = new DropTarget();
+            var tool = new HostTool();
+            try
+            {
+                HrsDragDropHandler.Get().RegisterHrsDropTarget(new IntPtr(1), early, true);
+                HrsDragDropHandler.Get().RegisterHrsDropTarget(new IntPtr(3), gone, true);
+                HrsDragDropHandler.Get().RegisterHrsDropTarget(new IntPtr(3), gone, false);
+                HrsDragDropHandler.Get().SetHrsDragDropHandler(tool);
+                HrsDragDropHandler.Get().RegisterHrsDropTarget(new IntPtr(2), late, true);
+
+                Assert.Same(early, tool.Targets[new IntPtr(1)]);
+                Assert.Same(late, tool.Targets[new IntPtr(2)]);
+                Assert.False(tool.Targets.ContainsKey(new IntPtr(3)));
+            }
+            finally
+            {
+                HrsDragDropHandler.Get().RegisterHrsDropTarget(new IntPtr(1), early, false);
+                HrsDragDropHandler.Get().RegisterHrsDropTarget(new IntPtr(2), late, false);
+                HrsDragDropHandler.Get().SetHrsDragDropHandler(null);
+            }
+        }
     }
 }
