@@ -1,4 +1,3 @@
-using Valvaren.Hrs.Core;
 using Valvaren.Hrs.PresentationModel;
 using System;
 
