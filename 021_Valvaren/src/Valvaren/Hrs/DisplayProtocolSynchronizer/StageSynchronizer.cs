@@ -2,7 +2,6 @@ using System;
 using System.Windows.Threading;
 
 using HRS;
-using MTI=ComMarshaledTypes.Integrity;
 using COM=System.Runtime.InteropServices;
 using PMRoot=Valvaren.Hrs.PresentationModel;
 
@@ -13,7 +12,7 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
     /// <summary>
     /// Provides COM to CLR synchronization of a IMcKDPStage node and its children.
     /// </summary>
-    internal sealed class StageSynchronizer : SynchronizerBase
+    internal sealed partial class StageSynchronizer : SynchronizerBase
     {
         private PMRoot.Stage _stage;
         private readonly PresentationElementListener _eventListener;
