@@ -33,6 +33,7 @@ namespace Valvaren.Hrs.Framework.Services
 
         private volatile VolumeServicesManager _volumeServicesManager;
         private volatile ThreadedServiceHost _resourceManagerService;
+        private volatile ThreadedServiceHost _imageProviderService;
         private volatile IPlatformServices _platformServices;
         private static volatile IConfigNode _staticConfig;
         private volatile ILicenses _licenses;
@@ -126,6 +127,9 @@ namespace Valvaren.Hrs.Framework.Services
                             // Reading VolumeServices again after the manager is set does not start
                             // a second resource manager.
                             _resourceManagerService.Start();
+                            // The image provider the volume services load their images from.
+                            _imageProviderService = new JalteNia.ImageProviderHost();
+                            _imageProviderService.Start();
 
                             _volumeServicesManager = new VolumeServicesManager(
                              new CreateVolumeProcessPool(delegate
@@ -425,6 +429,11 @@ namespace Valvaren.Hrs.Framework.Services
                     {
                         _resourceManagerService.Dispose();
                         _resourceManagerService = null;
+                    }
+                    if (_imageProviderService != null)
+                    {
+                        _imageProviderService.Dispose();
+                        _imageProviderService = null;
                     }
                 }
             }
