@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using Valvaren.Hrs;
+using Valvaren.Hrs.DomainObjects;
+using Valvaren.Hrs.DomainObjects.Dicom;
+using Valvaren.Hrs.Services.SaveDerivedSeries;
 using Valvaren.Hrs.Services.SaveDerivedSeries.Dicom;
 using Xunit;
 
@@ -122,6 +125,37 @@ namespace Tests.Services
             Assert.Equal(1u, BitConverter.ToUInt32(elements[0x37110024], 0));
             Assert.Equal((ushort)1, BitConverter.ToUInt16(elements[0x00280103], 0));
             Assert.Equal(pixels, elements[0x7FE00010]);
+        }
+
+        [Fact]
+        public void DerivedSeriesImageIsMadeFromItsPayloadsCommonAttributes()
+        {
+            var payload = new Payload { CommonAttributes = Template(), seriesInstanceUid = "1.2.3.4.5", seriesNumber = 901, seriesDescription = "MPR Axial" };
+            var info = new DerivedImageInfo
+            {
+                Rows = 2, Columns = 1, BitsAllocated = 16, BitsUsed = 12, HighBit = 11, SamplesPerPixel = 1,
+                PhotometricInterpretation = PhotometricInterpretation.Monochrome2, PixelRepresentation = PixelRepresentation.Signed,
+                PixelData = new byte[] { 9, 0, 8, 0 }, PixelSpacing = new Vector2(0.5, 0.75),
+                RowImageOrientation = new Vector3(1, 0, 0), ColumnImageOrientation = new Vector3(0, 1, 0),
+                ImagePositionPatient = new Vector3(0, 0, -2.5), SliceThickness = 2.5, FORId = "1.2.3.9",
+                WindowLevel = 40, WindowWidth = 400, IsVolumeComplete = false
+            };
+
+            Dictionary<uint, byte[]> elements = Read(DerivedSeries.CreateDicom(payload, 3, info));
+
+            Assert.Equal("1.2.3.4.5.3", Text(elements, 0x00080018));
+            Assert.Equal("1.2.3.4.5", Text(elements, 0x0020000E));
+            Assert.Equal("901", Text(elements, 0x00200011));
+            Assert.Equal("3", Text(elements, 0x00200013));
+            Assert.Equal("MONOCHROME2", Text(elements, 0x00280004));
+            Assert.Equal("0.5\\0.75", Text(elements, 0x00280030));
+            Assert.Equal("1\\0\\0\\0\\1\\0", Text(elements, 0x00200037));
+            Assert.Equal("1.2.3.9", Text(elements, 0x00200052));
+            Assert.Equal("400", Text(elements, 0x00281051));
+            Assert.Equal("MPR Axial", Text(elements, 0x00082111));
+            Assert.Equal(new byte[] { 9, 0, 8, 0 }, elements[0x7FE00010]);
+            // Without a slope/intercept the template's rescale (none here) is left as it is.
+            Assert.False(elements.ContainsKey(0x00281053));
         }
 
         [Fact]
