@@ -24,7 +24,7 @@ namespace Valvaren.Hrs.Common.Cache
 			IReadOnlyState<ProjectionMode> projectionMode,
 			IReadOnlyState<double> slabThicknessMM,
 			IReadOnlyState<double> voxelDimensionsMM)
-			: base(UpdateType.Normal, Resolution.Full,
+			: base(UpdateType.ValidOnlyAtExactResolution, Resolution.Full,
 				new[]
 				{
 					Resolution.Minimum
@@ -68,7 +68,7 @@ namespace Valvaren.Hrs.Common.Cache
 			{
 				value = _lowQualitySlabSampling.Value;
 			}
-			else if (_projectionMode.Value == ProjectionMode.Avip)
+			else if (_projectionMode.Value == ProjectionMode.Average)
 			{
 				value = _aveIpSlab.Value;
 			}

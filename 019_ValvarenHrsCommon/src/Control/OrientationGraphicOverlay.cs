@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using System;
 using System.Collections.Generic;
 using Valvaren.Hrs.Common.Model;
@@ -84,7 +85,7 @@ namespace Valvaren.Hrs.Common.Control
 				return true;
 			}
 
-			value = new ImmutableCollection<IDrawList>(drawList);
+			value = new ImmutableCollection<IDrawList>(new IDrawList[] { drawList });
 			return true;
 		}
 

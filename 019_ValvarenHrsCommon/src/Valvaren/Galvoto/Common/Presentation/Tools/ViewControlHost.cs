@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
-using Valvaren.Galvoto.Common.Control;
+using Valvaren.Hrs.Common.Control;
 using Valvaren.Hrs.Framework.Control;
 using Valvaren.Hrs.Framework.Presentation;
 using Valvaren.Hrs.Framework.Primitives;
@@ -16,11 +16,11 @@ using Valvaren.Hrs.Framework.Primitives.Update;
 using Valvaren.Hrs.Framework.Services;
 using Valvaren.Hrs.Framework.Tools;
 using Valvaren.Hrs.Framework.ViewControl;
-using Valvaren.Galvoto.Input;
-using Valvaren.Galvoto.Logging;
+using Valvaren.Hrs.Input;
+using Valvaren.Hrs.Logging;
 using log4net;
 
-namespace Valvaren.Galvoto.Common.Presentation.Tools
+namespace Valvaren.Hrs.Common.Presentation.Tools
 {
 	public class ViewControlHost : ContentControl, IViewControlHost, IDisposable
 	{
@@ -301,28 +301,34 @@ namespace Valvaren.Galvoto.Common.Presentation.Tools
 			// ArgumentException.
 			switch(tool.ToolFlags)
 			{
-				case ToolType.PrimarySingleClick:
+				case ToolType.MouseClick:
+				case ToolType.MouseLeftButtonClick:
+				case ToolType.MouseLeftButtonDown:
 					pair = InputCommandHandlerPair.Create(new MouseClickHandler(ViewControl, supportedTools, _cursorManager), preExecuteHandler, postExecuteHandler);
 					break;
-				case ToolType.PrimarySingleClickAndMove:
+				case ToolType.MouseContextualClickAndMove:
 					pair = InputCommandHandlerPair.Create(new MouseClickAndMoveHandler(ViewControl, supportedTools, false, _cursorManager, this, _reentrantEventHelper), preExecuteHandler, postExecuteHandler);
 					break;
-				case ToolType.PrimaryDrag:
+				case ToolType.MouseLeftButtonDrag:
+				case ToolType.MouseBoundedDraggableObject:
+				case ToolType.MouseMove:
 					pair = InputCommandHandlerPair.Create(new MouseDragHandler(ViewControl, supportedTools, false, _cursorManager, this, _reentrantEventHelper), preExecuteHandler, postExecuteHandler);
 					break;
-				case ToolType.PrimaryDragWithTolerance:
+				case ToolType.MouseDragWithTolerance:
 					pair = InputCommandHandlerPair.Create(new MouseDragWithToleranceHandler(ViewControl, supportedTools, false, _cursorManager, this, _reentrantEventHelper), preExecuteHandler, postExecuteHandler);
 					break;
 				case ToolType.SecondaryDrag:
+				case ToolType.MouseDrag:
 					pair = InputCommandHandlerPair.Create(new MouseDragHandler(ViewControl, supportedTools, true, _cursorManager, this, _reentrantEventHelper), preExecuteHandler, postExecuteHandler);
 					break;
 				case ToolType.TertiaryDrag:
+				case ToolType.MouseContextualDrag:
 					pair = InputCommandHandlerPair.Create(new MouseDragHandler(ViewControl, supportedTools, false, _cursorManager, this, _reentrantEventHelper), preExecuteHandler, postExecuteHandler);
 					break;
 				case ToolType.MouseWheel:
 					pair = InputCommandHandlerPair.Create(new MouseWheelHandler(ViewControl, supportedTools), preExecuteHandler, postExecuteHandler);
 					break;
-				case ToolType.ImperativeTool:
+				case ToolType.ImperativeEventTool:
 					pair = InputCommandHandlerPair.Create(new ImperativeHandler(ViewControl, supportedTools), preExecuteHandler, postExecuteHandler);
 					break;
 				default:
@@ -525,7 +531,7 @@ namespace Valvaren.Galvoto.Common.Presentation.Tools
 						if (moveGesture != null &&
 							moveGesture.MouseButtons.Contains(MouseButton.Left) &&
 							moveGesture.MouseButtons.Count == 1 &&
-							moveGesture.Modifiers == ModifierKeys.None)
+							moveGesture.Modifiers == System.Windows.Input.ModifierKeys.None)
 						{
 							command = commandCandidate;
 							break;
