@@ -216,7 +216,7 @@ namespace Valvaren.Hrs.DomainObjects
                 if (_imageLoader == null)
                 {
                     _imageLoader = new ImageLoader(this);
-                    _imageLoader.ImageLoaded += new Valvaren.Hrs.DomainObjects.Action(OnImageLoaded);
+                    _imageLoader.ImageLoaded += new Action(OnImageLoaded);
                     _imageLoader.InitiateImageLoading();
                 }
                 imageData = null;

@@ -430,7 +430,7 @@ namespace Valvaren.Hrs.DomainObjects
         {
             if (_imageLoader != null)
             {
-                _imageLoader.ImageLoaded -= new Valvaren.Hrs.DomainObjects.Action(OnImageLoaded);
+                _imageLoader.ImageLoaded -= new Action(OnImageLoaded);
                 _imageLoader = null;
                 string propertyName = "ImageData";
                 raise_PropertyChanged(this, new PropertyChangedEventArgs(propertyName));

@@ -10,6 +10,18 @@ namespace Valvaren.Hrs.Framework.Services {
 	/// </summary>
 	public static class VolumeServiceHelpers {
 		/// <summary>
+		///   True for single-channel 16-bit greyscale pixel data, signed or unsigned: the only kind
+		///   a volume is built from.
+		/// </summary>
+		public static bool Is16BitSignedOrUnsignedGrayscaleData(this Valvaren.Hrs.Services.Client.Image image) {
+			if (image == null) {
+				throw new ArgumentNullException("image");
+			}
+			var pixelBuffer = image.PixelBuffer;
+			return pixelBuffer != null && !pixelBuffer.IsColour && pixelBuffer.NumberOfChannels == 1 && pixelBuffer.BytesPerChannel == 2;
+		}
+
+		/// <summary>
 		///   Binding for inter-process messaging via net.pipe.
 		/// </summary>
 		public static NetNamedPipeBinding LocalBinding {
@@ -23,6 +35,30 @@ namespace Valvaren.Hrs.Framework.Services {
 				binding.MaxReceivedMessageSize = Int32.MaxValue;
 
 				return binding;
+			}
+		}
+
+		/// <summary>
+		///   Bytes per channel of the grey values the volume services render and hold (16 bit).
+		/// </summary>
+		public const int SupportedBytesPerChannel = 2;
+
+		/// <summary>
+		///   Throws unless the buffer is a mask the measurements can read: one channel of one byte.
+		/// </summary>
+		public static void ThrowIfNonSupportedMaskBufferFormat(ISimplePixelBuffer buffer) {
+			if (buffer.NumberOfChannels != 1 || buffer.BytesPerChannel != 1) {
+				throw new ArgumentException("Unsupported mask buffer format: one channel of one byte expected");
+			}
+		}
+
+		/// <summary>
+		///   Throws unless the buffer is rendered grey data the measurements can read: one channel of
+		///   SupportedBytesPerChannel bytes.
+		/// </summary>
+		public static void ThrowIfNonSupportedRenderingBufferFormat(ISimplePixelBuffer buffer) {
+			if (buffer.NumberOfChannels != 1 || buffer.BytesPerChannel != SupportedBytesPerChannel) {
+				throw new ArgumentException("Unsupported rendering buffer format: one channel of two bytes expected");
 			}
 		}
 	}
