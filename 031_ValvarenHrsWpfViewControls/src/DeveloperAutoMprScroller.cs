@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Threading;
 using Valvaren.Hrs.Framework.Services;
 using Valvaren.Hrs.PresentationModel;
-using Valvaren.Hrs.Mpr.Presentation;
 using Valvaren.Hrs.Common.Cache;
 using Valvaren.Hrs.Common.Policies;
 using Valvaren.Hrs.Input;

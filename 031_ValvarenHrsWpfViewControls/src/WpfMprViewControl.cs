@@ -27,24 +27,16 @@ namespace Valvaren.Hrs.WpfViewControls
 	using Valvaren.Hrs.Common.Model;
 	using Valvaren.Hrs.Common.Policies;
 	using Valvaren.Hrs.Common.Presentation.Tools;
-	using Valvaren.Hrs.Common.Settings;
-	using Valvaren.Hrs.CompatibilityDictionaries;
-	using Valvaren.Hrs.Core.Geometry;
 	using Valvaren.Hrs.DomainObjects.Dicom;
-	using Valvaren.Hrs.Graphics.Conversion;
-	using Valvaren.Hrs.Graphics.Drawing.Primitives;
 	using Valvaren.Hrs.DomainObjects;
-	using Valvaren.Hrs.DomainObjects.Serialization;
 	using Valvaren.Hrs.Input;
 	using Valvaren.Hrs.Mpr.Cache;
 	using Valvaren.Hrs.Mpr.Message;
 	using Valvaren.Hrs.Mpr.Model;
-	using Valvaren.Hrs.Mpr.Rendering.Model;
-	using Valvaren.Hrs.Mpr.Settings;
 	using Valvaren.Hrs.Mpr.Tools;
 	using Valvaren.Hrs.Mpr.ViewControl;
 	using Valvaren.Hrs.UILogic;
-	using Valvaren.Hrs.Vr.Model;
+	using Valvaren.Hrs.VR.Model;
 	using Valvaren.Hrs.PresentationModel;
 	
 	/// <summary>

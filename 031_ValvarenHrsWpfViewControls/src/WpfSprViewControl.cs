@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
-using Valvaren.Hrs.Commands;
 using Valvaren.Hrs.Common.Cache;
 using Valvaren.Hrs.Common.Control;
 using Valvaren.Hrs.Common.Message;
