@@ -278,9 +278,9 @@ namespace Valvaren.Hrs.WpfViewControls
 		private readonly Dictionary<ProjectionMode, string> _supportedProjectionModes = 
 			new Dictionary<ProjectionMode, string>()
 			{
-				{ProjectionMode.MaximumIp, Localized.ProjectionModeMaximumIP},
-				{ProjectionMode.AverageIp, Localized.ProjectionModeAverageIP},
-				{ProjectionMode.MinimumIp, Localized.ProjectionModeMinimumIP}
+				{ProjectionMode.Maximum, Localized.ProjectionModeMaximumIP},
+				{ProjectionMode.Average, Localized.ProjectionModeAverageIP},
+				{ProjectionMode.Minimum, Localized.ProjectionModeMinimumIP}
 			};
 
 		/// <summary>

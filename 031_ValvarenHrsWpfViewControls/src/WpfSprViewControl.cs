@@ -48,9 +48,9 @@ namespace Valvaren.Hrs.WpfViewControls
         private readonly Dictionary<ProjectionMode, string> _supportedProjectionModes =
             new Dictionary<ProjectionMode, string>
                 {
-                    {ProjectionMode.MaximumIntensity, Localized.ProjectionModeMaximumIP},
-                    {ProjectionMode.AverageIntensity, Localized.ProjectionModeAverageIP},
-                    {ProjectionMode.MinimumIntensity, Localized.ProjectionModeMinimumIP}
+                    {ProjectionMode.Maximum, Localized.ProjectionModeMaximumIP},
+                    {ProjectionMode.Average, Localized.ProjectionModeAverageIP},
+                    {ProjectionMode.Minimum, Localized.ProjectionModeMinimumIP}
                 };
 
         private bool _disposed;
