@@ -150,6 +150,7 @@ namespace Valvaren.Hrs.ClinicalLogic
 
             _viewContext = context;
             _pluggedViewControl = _createViewControl(context);
+            PluggedViewControls.Register(context.Id, _pluggedViewControl);
             _loopbackMessageReceiver = _pluggedViewControl.CreateAndAttachLoopbackMessageReceiver();
             _externalMessageReceiver = _pluggedViewControl.CreateAndAttachExternalMessageReceiver();
             OnPropertyChanged("ViewContext");
@@ -224,6 +225,10 @@ namespace Valvaren.Hrs.ClinicalLogic
 
             if (_pluggedViewControl != null)
             {
+                if (_viewContext != null)
+                {
+                    PluggedViewControls.Unregister(_viewContext.Id, _pluggedViewControl);
+                }
                 _pluggedViewControl.Dispose();
                 _pluggedViewControl = null;
             }

@@ -124,7 +124,7 @@ namespace Valvaren.Hrs.WpfViewControls
 			// it with one that follows the live view transform.
 			IReadOnlyState<DomainObjects.Dicom.OrientationDescription> orientationDescription =
 				new Mpr.Cache.OrientationDescription(
-					new ReadWriteState<ObliqueIndicator>(ObliqueIndicator.PositiveLast),
+					new ReadWriteState<ObliqueIndicator>(ObliqueIndicator.Orthogonal),
 					new ReadWriteState<NearestOrthogonalPlane>(primary),
 					Context.PrimaryOrientation);
 
@@ -768,7 +768,7 @@ namespace Valvaren.Hrs.WpfViewControls
                 w.Message2 = Localized.AmbiguousRegistrationTextBody2;
                 w.CheckBoxVisible = false;
                 w.NavigateUriVisible = false;
-                w.MessageType = WarningMessageType.Error2;
+                w.MessageType = WarningMessageType.Error;
                 w.Execute();
             }
             else

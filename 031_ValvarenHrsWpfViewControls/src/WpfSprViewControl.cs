@@ -205,10 +205,10 @@ namespace Valvaren.Hrs.WpfViewControls
             // These bindings were evaluated before Context, Linked and the adapters had their
             // final values. Pulling each target again makes the link button, menu, exit button and
             // label show the current state.
-            _linkButton.GetBindingExpression(CommandTargetProperty).UpdateTarget();
-            _linkButton.GetBindingExpression(CommandProperty).UpdateTarget();
+            _linkButton.GetBindingExpression(System.Windows.Controls.Primitives.ButtonBase.CommandTargetProperty).UpdateTarget();
+            _linkButton.GetBindingExpression(System.Windows.Controls.Primitives.ButtonBase.CommandProperty).UpdateTarget();
             _projectionModeMenu.GetBindingExpression(IsEnabledProperty).UpdateTarget();
-            _exitSlabbingButton.GetBindingExpression(CommandParameterProperty).UpdateTarget();
+            _exitSlabbingButton.GetBindingExpression(System.Windows.Controls.Primitives.ButtonBase.CommandParameterProperty).UpdateTarget();
             _projectionLateralityLabel.GetBindingExpression(ContentProperty).UpdateTarget();
             
             // Starts at Double.MinValue so the first label always wins. The dictionary is never

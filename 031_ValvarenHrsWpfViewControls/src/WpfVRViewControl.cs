@@ -54,8 +54,8 @@ namespace Valvaren.Hrs.WpfViewControls
             InputBindingModes.Instance.AddBindingToMode(ModeIds.Default, WpfCommands.ClippedVolumeCenterRotate, new MouseMoveGesture(MouseButton.Middle));
             InputBindingModes.Instance.AddBindingToMode(ModeIds.Default, WpfCommands.VolumeCenterScrollForwardVertically, new MouseWheelUpGesture());
             InputBindingModes.Instance.AddBindingToMode(ModeIds.Default, WpfCommands.VolumeCenterScrollBackwardVertically, new MouseWheelDownGesture());
-            InputBindingModes.Instance.AddBindingToMode(ModeIds.Default, WpfCommands.VolumeCenterScrollForwardHorizontally, new MouseWheelDownGesture(ModifierKeys.Shift));
-            InputBindingModes.Instance.AddBindingToMode(ModeIds.Default, WpfCommands.VolumeCenterScrollBackwardHorizontally, new MouseWheelUpGesture(ModifierKeys.Shift));
+            InputBindingModes.Instance.AddBindingToMode(ModeIds.Default, WpfCommands.VolumeCenterScrollForwardHorizontally, new MouseWheelDownGesture(System.Windows.Input.ModifierKeys.Shift));
+            InputBindingModes.Instance.AddBindingToMode(ModeIds.Default, WpfCommands.VolumeCenterScrollBackwardHorizontally, new MouseWheelUpGesture(System.Windows.Input.ModifierKeys.Shift));
 
             // The presets button is wired before UpdateDisplay, so the first display already has
             // its click handler in place.
@@ -549,10 +549,10 @@ namespace Valvaren.Hrs.WpfViewControls
                     boneVisibilityMenuItem,
                     hideTableMenuItem,
                     new Separator(),
-                    CreateSegmentationAlgorithmMenuItem(AnatomicalRegion.Unspecified, Localized.ApplyGeneralAlgorithm, VRCommands.ApplyGeneralAlgorithm, commandTargetBinding),
+                    CreateSegmentationAlgorithmMenuItem(AnatomicalRegion.All, Localized.ApplyGeneralAlgorithm, VRCommands.ApplyGeneralAlgorithm, commandTargetBinding),
                     CreateSegmentationAlgorithmMenuItem(AnatomicalRegion.Thorax, Localized.ApplyThoraxAlgorithm, VRCommands.ApplyThoraxAlgorithm, commandTargetBinding),
                     CreateSegmentationAlgorithmMenuItem(AnatomicalRegion.Abdomen, Localized.ApplyAbdomenAlgorithm, VRCommands.ApplyAbdomenAlgorithm, commandTargetBinding),
-                    CreateSegmentationAlgorithmMenuItem(AnatomicalRegion.Thigh, Localized.ApplyThighAlgorithm, VRCommands.ApplyThighAlgorithm, commandTargetBinding)
+                    CreateSegmentationAlgorithmMenuItem(AnatomicalRegion.Thighs, Localized.ApplyThighAlgorithm, VRCommands.ApplyThighAlgorithm, commandTargetBinding)
                 }
             };
 

@@ -22,7 +22,9 @@ namespace Valvaren.Hrs.Framework.ViewControl
         InsufficientResourcesForVolume,
         ViewUnlicensed,
         // The volume service cannot be reached (019's VisualizerError).
-        ConnectionFailed
+        ConnectionFailed,
+        // The volume's patient orientation cannot be used (031's VR view clears only itself).
+        InvalidPatientAnatomicalOrientation
     }
 
     /// <summary>
