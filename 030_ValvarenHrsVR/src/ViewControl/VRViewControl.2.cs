@@ -61,7 +61,13 @@ namespace Valvaren.Hrs.VR.ViewControl
             _volumeMayBeIncomplete = VolumeStateHelper.CreateVolumeMayBeIncompleteState(_volumeServiceState.ImagesToLoad, _volumeServiceState.ImagesLoaded, sequence);
             _imagesAreBeingReplaced = new ImagesAreBeingReplaced(_volumeServiceState.ImagesLoaded, _volumeDataCookie);
             _disableRendering = BooleanStateHelpers.Or(_volumeMayBeIncomplete, _imagesAreBeingReplaced);
-            _viewIsValid = BooleanStateHelpers.Not(_disableRendering);
+            // The volume-render view shows the modalities MPR and VR support (CT and MR).
+            _viewIsValid = new ModalityValidator(modality, ModalityValidator.SupportedMprVrModalities);
+            // The view is in error while the volume service is unavailable, released or lacks the
+            // resources volume rendering needs.
+            VisualizerHadError = VisualizerError.Create(ViewControlError.ExceptionDuringUpdate, new ReadWriteState<bool>(true),
+                _volumeServiceState.IsAvailable, _volumeServiceState.HasBeenReleasedDueToInsufficientResources,
+                _volumeServiceState.ResourcesAvailableForVolume, ResourcesStatus.VRAvailable);
 
             Linked = new IsLinked(CachedViewContext.Id, CachedDisplayProtocolContext.LinkedViews);
             var viewLinkId = StateAdapters.ViewLinkIdFromViewContext(CachedViewContext);
