@@ -27,7 +27,7 @@ namespace Tests.Mpr
             public Source() : base(Guid.NewGuid(), typeof(Source), null, "1.2.3", null) { }
         }
 
-        private class Frame : IFrameOfReference
+        internal class Frame : IFrameOfReference
         {
             public string ID { get { return "1.2.3"; } }
             public event PropertyChangedEventHandler PropertyChanged { add { } remove { } }
