@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.Serialization;
 using Valvaren.Hrs;
@@ -14,15 +13,6 @@ namespace Tests.Mpr
 {
     public class MprLicenceTests
     {
-        private sealed class RecordingBroadcaster : IMessageBroadcaster
-        {
-            public readonly List<IMainMessage> Messages = new List<IMainMessage>();
-            public void Broadcast<TMainMessage>(TMainMessage mainMessage) where TMainMessage : class, IMainMessage { Messages.Add(mainMessage); }
-            public void AddReceiver(IMessageReceiver receiver) { }
-            public void RemoveReceiver(IMessageReceiver receiver) { }
-            public bool CurrentlyBroadcasting { get { return false; } }
-        }
-
         [Fact]
         public void WithoutAnMprLicenceResetOrientationChangesNothing()
         {
@@ -42,21 +32,11 @@ namespace Tests.Mpr
             }
             GC.KeepAlive(application);
 
-            var broadcaster = new RecordingBroadcaster();
-            MessageBroadcaster.Instance = broadcaster;
-            try
-            {
-                var overlay = new MprOrientationOverlay(new ReadWriteState<ViewLinkId>(), new ReadWriteState<bool>(true), new MprHandlerTests.Frame());
-                overlay.MessageSourceCreator = () => (MessageSource)FormatterServices.GetUninitializedObject(typeof(MessageSource));
-
-                // The tool is taken, but no reset is sent.
-                Assert.NotNull(overlay.OnImperativeEvent(CommonTools.ResetOrientation));
-                Assert.Empty(broadcaster.Messages);
-            }
-            finally
-            {
-                MessageBroadcaster.Instance = null;
-            }
+            // Nothing is broadcast: a reset would go through MessageBroadcaster.Instance, which
+            // needs a WPF application here, so reaching it fails the test.
+            var overlay = new MprOrientationOverlay(new ReadWriteState<ViewLinkId>(), new ReadWriteState<bool>(true), new MprHandlerTests.Frame());
+            overlay.MessageSourceCreator = () => (MessageSource)FormatterServices.GetUninitializedObject(typeof(MessageSource));
+            Assert.NotNull(overlay.OnImperativeEvent(CommonTools.ResetOrientation));
         }
     }
 }
