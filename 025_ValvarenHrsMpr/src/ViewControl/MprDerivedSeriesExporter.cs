@@ -30,7 +30,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
 		private readonly ICaptureDerivedImageAndSeriesMpr _volumeServices;
 		private readonly IMultiResolutionReadOnlyState<SlabSampling> _slabSampling;
 		private readonly IReadOnlyState<SequenceStatus> _sequenceStatus;
-		private readonly IDerivedState<double> _sliceThicknessMm;
+		private readonly IMultiResolutionReadOnlyState<double> _sliceThicknessMm;
 
 		internal MprDerivedSeriesExporter(
 			IVolume3d selectedVolume,

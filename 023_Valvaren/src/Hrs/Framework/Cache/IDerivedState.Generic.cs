@@ -6,7 +6,7 @@ namespace Valvaren.Hrs.Framework.Cache
     /// A derived state whose value, of type <typeparamref name="TValue"/>, can be read at any of its
     /// resolutions; reading brings the resolution up to date first.
     /// </summary>
-    public interface IDerivedState<TValue> : IDerivedState, IInvalidatingReadOnlyState<TValue>
+    public interface IDerivedState<TValue> : IDerivedState, IInvalidatingReadOnlyState<TValue>, IMultiResolutionReadOnlyState<TValue>
     {
         /// <summary>
         /// Throws InvalidDerivedStateException when the value cannot be produced.
