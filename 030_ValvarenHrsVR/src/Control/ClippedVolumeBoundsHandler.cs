@@ -1,13 +1,14 @@
 using System.Linq;
 using Valvaren.Hrs.Common.Message;
+using Valvaren.Hrs.Framework.Message;
 using Valvaren.Hrs.Framework.Tools;
 
 namespace Valvaren.Hrs.Common.Control
 {
     /// <summary>
     /// Applies the clipping-box messages of a view group to the view's states: the bounds (sent as
-    /// patient-space corners, kept in volume space), whether they are shown, and a mode's request
-    /// that overrides the view's own setting.
+    /// patient-space corners or attached to a message in volume space, kept in volume space),
+    /// whether they are shown, and a mode's request that overrides the view's own setting.
     /// </summary>
     public class ClippedVolumeBoundsHandler
     {
@@ -29,6 +30,17 @@ namespace Valvaren.Hrs.Common.Control
         {
             var patientToVolume = _patientToVolume.Value;
             _clippedVolumeBoundsInVolume.Value = new Bounds3(message.ClippedVolumeBoundsInPatient.Select(corner => patientToVolume.Transform(corner)).ToList());
+        }
+
+        /// <summary>
+        /// Takes the clipping box (in volume space) a view of the group attached to the message.
+        /// </summary>
+        public void UpdateClippedVolumeBoundsFromExtensions(IMessage message)
+        {
+            foreach (var extension in message.Extensions.OfType<ClippedVolumeBoundsExtension>())
+            {
+                _clippedVolumeBoundsInVolume.Value = extension.ClippedVolumeBoundsInVolume;
+            }
         }
 
         public void HandleVolumeBoundsVisibilityChanged(ChangeClippedVolumeBoundsVisibilityMessage message)
