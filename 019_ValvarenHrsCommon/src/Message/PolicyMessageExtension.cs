@@ -8,7 +8,19 @@ namespace Valvaren.Hrs.Policies
     /// </summary>
     public enum PolicyId
     {
-        CopyMprToGroup
+        CopyMprToGroup,
+        ShowWholeVolume,
+        ShowBodyDomainOnly,
+        ShowSculptOnly,
+        ShowClipOnly,
+        ApplyDisplayProtocol,
+        ResetView,
+        ResetViewOnDisplayProtocol,
+        FitToWindowDisplayProtocol,
+        CopyValuesToGroupOnFloatingDisplayArea,
+        CopyValuesToSprViewOnFloatingDisplayArea,
+        CopyLegacyDisplayProtocolValues,
+        Copy2DPresentationValues
     }
 
     /// <summary>
