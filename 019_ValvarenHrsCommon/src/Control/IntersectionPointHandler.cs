@@ -1,6 +1,5 @@
 namespace Valvaren.Hrs.Common.Control
 {
-	using System.Collections.Immutable;
 	using Valvaren.Hrs.Common.Message;
 	using Valvaren.Hrs.Framework;
 	using Valvaren.Hrs.Framework.Message;

@@ -46,6 +46,9 @@ namespace Valvaren.Hrs.Framework.Control
         /// </summary>
         protected Vector2 DragDelta { get; private set; }
 
+        /// <summary>The point of the mouse event before the current one.</summary>
+        protected Vector2 PreviousMousePoint { get; private set; }
+
         /// <summary>What the last hit test found; the drag that follows it reads it back.</summary>
         protected object HitTestCookie { get; set; }
 
@@ -80,11 +83,13 @@ namespace Valvaren.Hrs.Framework.Control
             }
             _newCursorPosition = null;
             DragDelta = inputEvent.Point - _lastPoint;
+            PreviousMousePoint = _lastPoint;
             _lastPoint = inputEvent.Point;
             switch (inputEvent.EventType)
             {
                 case EventType.MouseDown:
                     InitialClickPoint = inputEvent.Point;
+                    PreviousMousePoint = inputEvent.Point;
                     DragDelta = new Vector2();
                     IsActive = true;
                     OnBeginActive(inputEvent, tool);

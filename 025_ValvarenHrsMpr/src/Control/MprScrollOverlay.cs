@@ -200,7 +200,7 @@ namespace Valvaren.Hrs.Mpr.Control
                     tool.Id == ToolIds.ClickScrollSlab)
                 {
                     // boost up the size of the MPR crosshair while scroll is active
-                    _toolRequestedCrosshairLength.Value = CrosshairLength.Big;
+                    _toolRequestedCrosshairLength.Value = CrosshairLength.Normal;
                 }
             }
         }
@@ -243,7 +243,7 @@ namespace Valvaren.Hrs.Mpr.Control
                     else
                     {
                         // prepare to restore crosshair to size it was before scrolling
-                        _toolRequestedCrosshairLength.Value = CrosshairLength.Big;
+                        _toolRequestedCrosshairLength.Value = CrosshairLength.Normal;
 
                         // set up delegate to handle crosshair restoration
                         Action restoreCrosshairDelegate = RestoreCrosshairLengthAfterDelay;
