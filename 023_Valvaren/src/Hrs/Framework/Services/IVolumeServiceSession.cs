@@ -33,7 +33,7 @@ namespace Valvaren.Hrs.Framework.Services
     /// <summary>
     /// The client side of <see cref="IVolumeServices"/>: renders come back as buffers.
     /// </summary>
-    public interface IVolumeServicesClient : IAbortVolumeRendering, IRenderMprClient, IAbortableRenderVrClient, IAbortableRenderIpClient,
+    public interface IVolumeServicesClient : IAbortVolumeRendering, IAbortableRenderMprClient, IAbortableRenderVrClient, IAbortableRenderIpClient,
         ICaptureDerivedImageAndSeriesMpr, ICaptureIp, ICaptureVr, IHitTestIp, IHitTestVr, IQueryImagePixelData, IVolumeStates
     {
     }
