@@ -2,3 +2,4 @@
 // (ApplicationThread, MtaThread), of which each C++/CLI DLL had its own copy.
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Part012")]
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Part011")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("HostExample")]

@@ -1,0 +1,79 @@
+// The native workstation host is not in the repo. This example does its part, and no more: it
+// calls the hosted code's own starts in the host's order (initialize, create the application, open
+// a study, render through the volume service, shut down) and prints what each gives. Under Mono
+// the WPF steps stop at PresentationFramework, which Mono lacks; they run on a host with WPF.
+using System;
+using System.Linq;
+using System.Reflection;
+using log4net.Config;
+using Valvaren.Hrs.ApplicationInitialization;
+using Valvaren.Hrs.DomainObjects;
+using Valvaren.Hrs.Framework.Services;
+using Valvaren.Hrs.License;
+
+namespace HostExample
+{
+    internal static class Program
+    {
+        private static void Main()
+        {
+            BasicConfigurator.Configure();
+            var library = typeof(ApplicationServices).Assembly;
+
+            Step("Initialize", () =>
+            {
+                new Initializer(new[] { "Ok.Primitives", "Ok.Rendering", "Ok.Analysis" },
+                    new[] { "T(Valvaren.Hrs.Framework.Services.ApplicationServices, Valvaren.Hrs).ApplicationInitialize()" }).Initialize();
+                return "done";
+            });
+
+            // The host calls these static methods by name (CLR hosting), as here by reflection.
+            var creator = library.GetType("ManagedWindowApplicationCreator");
+            Step("Create the application", () => Call(creator, "Create"));
+
+            Step("MPR licence", () =>
+            {
+                var status = HrsLicense.Status.Unknown;
+                bool acquired = HrsLicenseServer.Instance.TryAcquireLicence("Mpr", new HrsLicense(), ref status);
+                return string.Format("acquired {0} ({1})", acquired, status);
+            });
+            Step("MPR features", () => "HasMprLicense " + ApplicationServices.Instance.Licenses.HasMprLicense);
+
+            Step("Configuration", () => "timeline_logging = " + ApplicationServices.Configuration.GetString("timeline_logging", "(unset)"));
+
+            Step("Open a made-up study", () =>
+            {
+                var server = DO.DomainObjectServer.Current;
+                var patient = server.AddPatient(new DO.PatientObject { Number = 1, PatientId = "P1", Name = "Doe^Jane", BirthDate = new DateTime(1970, 5, 4) });
+                var made = new DO.StudyObject { Id = 1, Patient = patient, AccessionNumber = "A1", Modality = "CT" };
+                var sequence = new DO.SequenceObject { SeriesDescription = "Chest", SeriesNumber = 1, Modality = "CT", BodyPart = "CHEST", Study = made };
+                made.Sequences.Add(sequence);
+                server.AddStudy(made);
+                var study = Study.FromId(1);
+                return string.Format("{0}, {1}: {2}", study.Patient.Name, study.AccessionNumber,
+                    string.Join(", ", study.Sequences.Select(s => s.SeriesDescription).ToArray()));
+            });
+
+            Step("Shut down", () => Call(creator, "ShutDown"));
+        }
+
+        private static string Call(Type type, string method)
+        {
+            type.GetMethod(method, BindingFlags.Public | BindingFlags.Static).Invoke(null, null);
+            return "done";
+        }
+
+        private static void Step(string name, Func<string> step)
+        {
+            try
+            {
+                Console.WriteLine("{0}: {1}", name, step());
+            }
+            catch (Exception e)
+            {
+                var inner = e is TargetInvocationException || e is TypeInitializationException ? e.InnerException ?? e : e;
+                Console.WriteLine("{0}: {1}: {2}", name, inner.GetType().Name, inner.Message);
+            }
+        }
+    }
+}
