@@ -12,19 +12,13 @@ using System.Windows.Threading;
 using log4net;
 using Valvaren.Hrs.Configuration;
 using Valvaren.Hrs.DomainObjects;
-using Valvaren.Hrs.DomainObjects.DataLocationObjects;
 using Valvaren.Hrs.DomainObjects.Dicom;
-using Valvaren.Hrs.DomainObjects.Rendering.Interactions;
 using Valvaren.Hrs.Input;
 using Valvaren.Hrs.Policies;
 using Valvaren.Hrs.PresentationModel;
-using Valvaren.Hrs.PresentationModel.Annotations;
-using Valvaren.Hrs.PresentationModel.Providers;
 using Valvaren.Hrs.Services.Implementation;
 using Valvaren.Hrs.Services.SaveDerivedSeries;
 using Valvaren.Hrs.UIIntegration;
-using Valvaren.Hrs.UIIntegration.State;
-using Valvaren.Hrs.UIIntegration.State.StateInterfaces;
 
 namespace Valvaren.Hrs.UILogic
 {
@@ -203,7 +197,7 @@ namespace Valvaren.Hrs.UILogic
                 {
                     // We should wait until new viewport were opened in HRS.
                     Application.Current.Dispatcher.Invoke(DispatcherPriority.Background,
-                        (Action)(() => da.Stage.Selection.Select(newViewContext as Selectable)));
+                        (System.Action)(() => da.Stage.Selection.Select(newViewContext as Selectable)));
                 }
                 else
                 {
@@ -622,13 +616,13 @@ namespace Valvaren.Hrs.UILogic
                 var currentLength = vc.CrosshairLength.Value;
                 // This writes the application-wide setting, not the view, so the change applies to
                 // every MPR view. Any value other than Large or Small is left as it is.
-                if (CrosshairLength.Large == currentLength)
+                if (CrosshairLength.Long == currentLength)
                 {
-                    Valvaren.Hrs.Configuration.ApplicationSettings.Instance.CrosshairLength = CrosshairLength.Small;
+                    Valvaren.Hrs.Configuration.ApplicationSettings.Instance.CrosshairLength = CrosshairLength.Short;
                 }
-                else if (CrosshairLength.Small == currentLength)
+                else if (CrosshairLength.Short == currentLength)
                 {
-                    Valvaren.Hrs.Configuration.ApplicationSettings.Instance.CrosshairLength = CrosshairLength.Large;
+                    Valvaren.Hrs.Configuration.ApplicationSettings.Instance.CrosshairLength = CrosshairLength.Long;
                 }
             }
             e.Handled = true;
@@ -1070,11 +1064,11 @@ namespace Valvaren.Hrs.UILogic
             {
                 if (_projectionMode.Value == ProjectionMode.Off)
                 {
-                    _projectionMode.Value = ProjectionMode.MIP;
+                    _projectionMode.Value = ProjectionMode.Maximum;
                 }
-                else if (_projectionMode.Value == ProjectionMode.MIP)
+                else if (_projectionMode.Value == ProjectionMode.Maximum)
                 {
-                    _projectionMode.Value = ProjectionMode.AIP;
+                    _projectionMode.Value = ProjectionMode.Average;
                 }
                 else
                 {

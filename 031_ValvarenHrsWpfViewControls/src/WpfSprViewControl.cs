@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
-using Valvaren.Hrs.Commands;
 using Valvaren.Hrs.Common.Cache;
 using Valvaren.Hrs.Common.Control;
 using Valvaren.Hrs.Common.Message;
@@ -49,9 +48,9 @@ namespace Valvaren.Hrs.WpfViewControls
         private readonly Dictionary<ProjectionMode, string> _supportedProjectionModes =
             new Dictionary<ProjectionMode, string>
                 {
-                    {ProjectionMode.MaximumIntensity, Localized.ProjectionModeMaximumIP},
-                    {ProjectionMode.AverageIntensity, Localized.ProjectionModeAverageIP},
-                    {ProjectionMode.MinimumIntensity, Localized.ProjectionModeMinimumIP}
+                    {ProjectionMode.Maximum, Localized.ProjectionModeMaximumIP},
+                    {ProjectionMode.Average, Localized.ProjectionModeAverageIP},
+                    {ProjectionMode.Minimum, Localized.ProjectionModeMinimumIP}
                 };
 
         private bool _disposed;
@@ -206,10 +205,10 @@ namespace Valvaren.Hrs.WpfViewControls
             // These bindings were evaluated before Context, Linked and the adapters had their
             // final values. Pulling each target again makes the link button, menu, exit button and
             // label show the current state.
-            _linkButton.GetBindingExpression(CommandTargetProperty).UpdateTarget();
-            _linkButton.GetBindingExpression(CommandProperty).UpdateTarget();
+            _linkButton.GetBindingExpression(System.Windows.Controls.Primitives.ButtonBase.CommandTargetProperty).UpdateTarget();
+            _linkButton.GetBindingExpression(System.Windows.Controls.Primitives.ButtonBase.CommandProperty).UpdateTarget();
             _projectionModeMenu.GetBindingExpression(IsEnabledProperty).UpdateTarget();
-            _exitSlabbingButton.GetBindingExpression(CommandParameterProperty).UpdateTarget();
+            _exitSlabbingButton.GetBindingExpression(System.Windows.Controls.Primitives.ButtonBase.CommandParameterProperty).UpdateTarget();
             _projectionLateralityLabel.GetBindingExpression(ContentProperty).UpdateTarget();
             
             // Starts at Double.MinValue so the first label always wins. The dictionary is never

@@ -12,7 +12,6 @@ using Valvaren.Hrs.Framework.Control;
 using Valvaren.Hrs.Framework.Dictionary;
 using Valvaren.Hrs.Framework.Message;
 using Valvaren.Hrs.Framework.Primitives;
-using Valvaren.Hrs.Framework.Primitives.Layout;
 using Valvaren.Hrs.Framework.Primitives.Update;
 using Valvaren.Hrs.Framework.Services;
 using Valvaren.Hrs.Framework.ViewControl;
@@ -22,7 +21,6 @@ using Valvaren.Hrs.UILogic.MenuProviders;
 using Valvaren.Hrs.VR;
 using Valvaren.Hrs.VR.Model;
 using Valvaren.Hrs.VR.Tools;
-using Valvaren.Hrs.WpfViewControls.Properties;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -56,8 +54,8 @@ namespace Valvaren.Hrs.WpfViewControls
             InputBindingModes.Instance.AddBindingToMode(ModeIds.Default, WpfCommands.ClippedVolumeCenterRotate, new MouseMoveGesture(MouseButton.Middle));
             InputBindingModes.Instance.AddBindingToMode(ModeIds.Default, WpfCommands.VolumeCenterScrollForwardVertically, new MouseWheelUpGesture());
             InputBindingModes.Instance.AddBindingToMode(ModeIds.Default, WpfCommands.VolumeCenterScrollBackwardVertically, new MouseWheelDownGesture());
-            InputBindingModes.Instance.AddBindingToMode(ModeIds.Default, WpfCommands.VolumeCenterScrollForwardHorizontally, new MouseWheelDownGesture(ModifierKeys.Shift));
-            InputBindingModes.Instance.AddBindingToMode(ModeIds.Default, WpfCommands.VolumeCenterScrollBackwardHorizontally, new MouseWheelUpGesture(ModifierKeys.Shift));
+            InputBindingModes.Instance.AddBindingToMode(ModeIds.Default, WpfCommands.VolumeCenterScrollForwardHorizontally, new MouseWheelDownGesture(System.Windows.Input.ModifierKeys.Shift));
+            InputBindingModes.Instance.AddBindingToMode(ModeIds.Default, WpfCommands.VolumeCenterScrollBackwardHorizontally, new MouseWheelUpGesture(System.Windows.Input.ModifierKeys.Shift));
 
             // The presets button is wired before UpdateDisplay, so the first display already has
             // its click handler in place.
@@ -551,10 +549,10 @@ namespace Valvaren.Hrs.WpfViewControls
                     boneVisibilityMenuItem,
                     hideTableMenuItem,
                     new Separator(),
-                    CreateSegmentationAlgorithmMenuItem(AnatomicalRegion.Unspecified, Localized.ApplyGeneralAlgorithm, VRCommands.ApplyGeneralAlgorithm, commandTargetBinding),
+                    CreateSegmentationAlgorithmMenuItem(AnatomicalRegion.All, Localized.ApplyGeneralAlgorithm, VRCommands.ApplyGeneralAlgorithm, commandTargetBinding),
                     CreateSegmentationAlgorithmMenuItem(AnatomicalRegion.Thorax, Localized.ApplyThoraxAlgorithm, VRCommands.ApplyThoraxAlgorithm, commandTargetBinding),
                     CreateSegmentationAlgorithmMenuItem(AnatomicalRegion.Abdomen, Localized.ApplyAbdomenAlgorithm, VRCommands.ApplyAbdomenAlgorithm, commandTargetBinding),
-                    CreateSegmentationAlgorithmMenuItem(AnatomicalRegion.Thigh, Localized.ApplyThighAlgorithm, VRCommands.ApplyThighAlgorithm, commandTargetBinding)
+                    CreateSegmentationAlgorithmMenuItem(AnatomicalRegion.Thighs, Localized.ApplyThighAlgorithm, VRCommands.ApplyThighAlgorithm, commandTargetBinding)
                 }
             };
 

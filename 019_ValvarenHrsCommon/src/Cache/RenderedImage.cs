@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -126,7 +127,7 @@ namespace Valvaren.Hrs.Common.Cache
                 }
                 else
                 {
-                    Helpers.CopySourceBufferToDestinationBuffer(newRenderedImage, currentRenderedImage);
+                    Valvaren.Hrs.Framework.Underlay.Helpers.CopySourceBufferToDestinationBuffer(newRenderedImage, currentRenderedImage);
                 }
 
                 _currentBuffers[resolution] = currentRenderedImage;

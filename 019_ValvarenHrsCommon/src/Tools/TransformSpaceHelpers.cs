@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 namespace Valvaren.Hrs.Common.Tools
 {
     using System;
@@ -20,7 +21,7 @@ namespace Valvaren.Hrs.Common.Tools
 
         public static readonly Vector3 ImageDown = new Vector3(0, 1, 0);
 
-        public static Vector3 ViewCenter(IntegerSize2 viewSize)
+        public static Vector3 ViewCenter(this IntegerSize2 viewSize)
         {
             // This is the center of the pixel grid from index 0 to size-1. For a width of 512, the
             // center x is 255.5.
@@ -44,7 +45,7 @@ namespace Valvaren.Hrs.Common.Tools
         /// Position is taken as the first pixel's center, and the offset runs half the extent along
         /// the row and column orientations.
         /// </summary>
-        public static Vector3 ImageCenterInMM(IImage image)
+        public static Vector3 ImageCenterInMM(this IImage image)
         {
             var imageSizeInMM = ImageSizeInMM(image);
             var columnDirection = image.RowOrientation.ScalarMultiply(imageSizeInMM.Width * 0.5);
@@ -72,7 +73,7 @@ namespace Valvaren.Hrs.Common.Tools
         /// The result is normalized. It is undefined if the transform maps across and down onto
         /// parallel directions.
         /// </summary>
-        public static Vector3 GetViewLook(Matrix44 transformFromViewToTargetSpace)
+        public static Vector3 GetViewLook(this Matrix44 transformFromViewToTargetSpace)
         {
             // Where the view across and view down vectors lie in the target space.
             var viewAcrossDirectionInTargetSpace = transformFromViewToTargetSpace.Transform33(ViewAcross);

@@ -200,7 +200,7 @@ namespace Valvaren.Hrs.Mpr.Control
                     tool.Id == ToolIds.ClickScrollSlab)
                 {
                     // boost up the size of the MPR crosshair while scroll is active
-                    _toolRequestedCrosshairLength.Value = CrosshairLength.Big;
+                    _toolRequestedCrosshairLength.Value = CrosshairLength.Normal;
                 }
             }
         }
@@ -229,7 +229,7 @@ namespace Valvaren.Hrs.Mpr.Control
         {
             ScrollByDistance(distanceAlongNormal);
 
-            if (CachedScrollMode == ScrollMode.StackScroll)
+            if (CachedScrollMode == ScrollMode.Proportional)
             {
                 // Several scroll steps within 400 ms extend a single pending restore instead of
                 // starting new ones.
@@ -243,7 +243,7 @@ namespace Valvaren.Hrs.Mpr.Control
                     else
                     {
                         // prepare to restore crosshair to size it was before scrolling
-                        _toolRequestedCrosshairLength.Value = CrosshairLength.Big;
+                        _toolRequestedCrosshairLength.Value = CrosshairLength.Normal;
 
                         // set up delegate to handle crosshair restoration
                         Action restoreCrosshairDelegate = RestoreCrosshairLengthAfterDelay;

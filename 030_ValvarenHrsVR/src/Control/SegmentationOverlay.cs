@@ -71,7 +71,7 @@ namespace Valvaren.Hrs.VR.Control
             base.OnBeginActive(inputEvent, tool);
 
             // can dim using changes in the x or y axis
-            _dimmingToolEnabled = _displayType.Value == VRDisplayType.Standard &&
+            _dimmingToolEnabled = _displayType.Value == VRDisplayType.SVR &&
                 ((_presetHasBoneCurve.Value && _boneDomainAvailable.Value) ||
                 (!_presetHasBoneCurve.Value && Modalities.CT.Equals(_modality.Value)));
 
@@ -109,7 +109,7 @@ namespace Valvaren.Hrs.VR.Control
                 var opacityChange = _boneDomainOpacity.Value + increaseOrDecreaseOpacity * distance / scaleFactor;
 
                 // Keeps opacity within 0 to 1 however far the drag goes.
-                var clampedBoneDomainOpacity = Helpers.Clamp(opacityChange, 0.0, 1.0);
+                var clampedBoneDomainOpacity = Valvaren.Hrs.Helpers.Clamp(opacityChange, 0.0, 1.0);
                 MessageBroadcaster.Instance.Broadcast(new SetBoneDomainOpacityMessage(CreateMessageSource(), clampedBoneDomainOpacity));
             }
         }
@@ -138,7 +138,7 @@ namespace Valvaren.Hrs.VR.Control
                 // Unlike the dimming drag, a preset bone curve allows the toggle in any display
                 // type; without one it needs the standard display and CT.
                 return (_presetHasBoneCurve.Value && _boneDomainAvailable.Value) ||
-                   (!_presetHasBoneCurve.Value && _displayType.Value == VRDisplayType.Standard &&
+                   (!_presetHasBoneCurve.Value && _displayType.Value == VRDisplayType.SVR &&
                    Modalities.CT.Equals(_modality.Value));
             }
 

@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using log4net;
 using Valvaren.Hrs.VR.Control;
 using Valvaren.Hrs.Common.Cache;
@@ -9,7 +10,6 @@ using System.ServiceModel;
 using Valvaren.Hrs.Framework.Control;
 using Valvaren.Hrs.Framework.Events;
 using Valvaren.Hrs.Framework.Services;
-using Valvaren.Hrs.Framework.Logging;
 using Valvaren.Hrs.Framework.Tools;
 using Valvaren.Hrs.Framework.Primitives;
 using Valvaren.Hrs.Framework.ImageProcessing;
@@ -117,7 +117,7 @@ namespace Valvaren.Hrs.VR.ViewControl
                     imageDataValueRange,
                     _volumeBoundsInVolumeSpace.Value,
                     _clippedVolumeBoundsInVolumeSpace.Value, 
-                    DownsizeLevel.Full, 
+                    DownsizeLevel.FullVolume, 
                     _superSamplingLevel.Value, 
                     _doInvertedBodySegmentation.Value, 
                     _doBoneSegmentation.Value, 

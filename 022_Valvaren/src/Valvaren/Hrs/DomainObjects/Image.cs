@@ -17,6 +17,7 @@ namespace Valvaren.Hrs.DomainObjects
     using global::log4net;
     using global::log4net.Config;
     using global::msclr.com;
+    using IntegerSize2 = global::Ok.Primitives.IntegerSize2;
 
 
     /// <summary>
@@ -429,7 +430,7 @@ namespace Valvaren.Hrs.DomainObjects
         {
             if (_imageLoader != null)
             {
-                _imageLoader.ImageLoaded -= new Valvaren.Hrs.DomainObjects.Action(OnImageLoaded);
+                _imageLoader.ImageLoaded -= new Action(OnImageLoaded);
                 _imageLoader = null;
                 string propertyName = "ImageData";
                 raise_PropertyChanged(this, new PropertyChangedEventArgs(propertyName));

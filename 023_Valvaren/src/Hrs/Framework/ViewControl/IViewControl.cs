@@ -20,7 +20,11 @@ namespace Valvaren.Hrs.Framework.ViewControl
         UnhandledException,
         InsufficientResourcesForView,
         InsufficientResourcesForVolume,
-        ViewUnlicensed
+        ViewUnlicensed,
+        // The volume service cannot be reached (019's VisualizerError).
+        ConnectionFailed,
+        // The volume's patient orientation cannot be used (031's VR view clears only itself).
+        InvalidPatientAnatomicalOrientation
     }
 
     /// <summary>
