@@ -3,9 +3,16 @@
 // a study, render through the volume service, shut down) and prints what each gives. Under Mono
 // the WPF steps stop at PresentationFramework, which Mono lacks; they run on a host with WPF.
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.ServiceModel;
+using System.Threading;
 using System.Reflection;
 using log4net.Config;
+using Valvaren.Hrs;
 using Valvaren.Hrs.ApplicationInitialization;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.Framework.Services;
@@ -54,7 +61,42 @@ namespace HostExample
                     string.Join(", ", study.Sequences.Select(s => s.SeriesDescription).ToArray()));
             });
 
+            Step("Volume service", RenderThroughTheVolumeService);
+
             Step("Shut down", () => Call(creator, "ShutDown"));
+        }
+
+        [CallbackBehavior(UseSynchronizationContext = false)]
+        private class VolumeEvents : IVolumeEvents
+        {
+            public void NotifyStatesChanged(string[] stateNames)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Starts the volume service host as the UI side does ("uri parent-pid", waiting for its start
+        /// line), on a loopback net.tcp URI (Mono has no named pipes), and has it render a slice.
+        /// </summary>
+        private static string RenderThroughTheVolumeService()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var uri = new Uri("net.tcp://127.0.0.1:" + port + "/Valvaren.Hrs.Framework.VolumeService/1");
+            var started = new ManualResetEvent(false);
+            var host = new Process { StartInfo = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Valvaren.Hrs.LocalVolumeService.exe"),
+                uri + " " + Process.GetCurrentProcess().Id) { UseShellExecute = false, RedirectStandardOutput = true } };
+            host.OutputDataReceived += (sender, line) => { if (LocalProcessServiceRegistryClient.IsAddServiceMessage(line)) started.Set(); };
+            host.Start();
+            host.BeginOutputReadLine();
+            if (!started.WaitOne(TimeSpan.FromSeconds(60)))
+                return "no start line";
+            var session = LocalVolumeServiceConfiguration.Create(uri).CreateClient();
+            session.ReconnectWithCallback(new VolumeEvents());
+            using (var slice = session.ServiceSession.RenderMpr(8, 6, Matrix44.Identity, ProjectionMode.Maximum, 1, 1f))
+                return string.Format("started at {0}; an 8x6 MPR slice of {1} bytes (no volume loaded)", uri, slice.SizeInBytes);
         }
 
         private static string Call(Type type, string method)
