@@ -7,13 +7,14 @@ using System.Windows;
 namespace JalteNia
 {
     /// <summary>
-    /// Hosts the image provider service on its own thread at ServiceUris.ImageProviderUri, where the
-    /// volume services' VolumeLoader asks for images.
+    /// Hosts the image provider service on its own thread at the address VolumeLoader asks for images
+    /// (its image_provider_endpoint setting, ServiceUris.ImageProviderUri by default), so that a
+    /// platform without named pipes can host it on a net.tcp address the setting gives.
     /// </summary>
     public class ImageProviderHost : Valvaren.Hrs.Framework.Services.ThreadedServiceHost
     {
         public ImageProviderHost()
-            : base(typeof(Valvaren.Hrs.Services.ImageProvider.ImageProviderService), Valvaren.Hrs.Framework.Services.ServiceUris.ImageProviderUri, typeof(Valvaren.Hrs.Services.ImageProvider.IImageProvider).FullName)
+            : base(typeof(Valvaren.Hrs.Services.ImageProvider.ImageProviderService), Valvaren.Hrs.Framework.Services.VolumeLoader.ImageProviderEndpoint.Uri, typeof(Valvaren.Hrs.Services.ImageProvider.IImageProvider).FullName)
         {
         }
     }

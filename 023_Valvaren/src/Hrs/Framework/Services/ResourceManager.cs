@@ -239,7 +239,12 @@ namespace Valvaren.Hrs.Framework.Services
 
             // Total physical memory is assumed here to be in bytes, converted to KiB after the
             // 0.95 factor.
-            long physicalKilobytesAvailable = Convert.ToInt64(_PhysicalMemoryFactor * ApplicationServices.Instance.PlatformServices.TotalPhysicalMemory / 1024);
+            // A platform without WPF (Mono) can't load IPlatformServices (its DisableScreensaver takes a
+            // WPF Window) nor call kernel32: there the runtime's own counter gives the figure.
+            ulong totalPhysicalMemory = Type.GetType("Mono.Runtime") != null
+                ? (ulong)new PerformanceCounter("Mono Memory", "Total Physical Memory").RawValue
+                : ApplicationServices.Instance.PlatformServices.TotalPhysicalMemory;
+            long physicalKilobytesAvailable = Convert.ToInt64(_PhysicalMemoryFactor * totalPhysicalMemory / 1024);
 
             // For newer services, WPF etc use actual mem usage, not tracked resource allocations
             long valvarenKilobytesAvailable = checked(physicalKilobytesAvailable - (kilobytesInUse / 1024));

@@ -95,7 +95,9 @@ namespace Valvaren.Hrs.Framework.Services {
 
 			try {
 				_host = new ServiceHost( _serviceType, new Uri[]{} );
-				_host.AddServiceEndpoint( _serviceContract, VolumeServiceHelpers.LocalBinding, _serviceUri );
+				// The binding follows the URI's scheme (net.pipe here on Windows; net.tcp where a platform
+				// has no named pipes).
+				_host.AddServiceEndpoint( _serviceContract, LocalVolumeServiceConfiguration.CreateBinding( _serviceUri ), _serviceUri );
 				_host.Open();
 
 				EventWaitHandle initializeEvent = (EventWaitHandle)parameter;
