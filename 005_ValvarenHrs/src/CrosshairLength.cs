@@ -9,6 +9,8 @@ namespace Valvaren.Hrs
 		Long = 1,
 		VeryLong = 2,
 		// The full-length crosshair that 019's IntersectionLineHelpers leaves as it is.
-		Normal = 3
+		Normal = 3,
+		// No crosshair drawn (a tool hides it while it drags).
+		Invisible = 4
 	}
 }

@@ -40,6 +40,9 @@ namespace Valvaren.Hrs.Common.Control
                         double shortenByLength = _LongCrosshairGap * pixelsPerMM;
                         outputLineStart += normalizedDirection.ScalarMultiply(shortenByLength);
                         break;
+                    case CrosshairLength.Invisible:
+                        outputLineStart = outputLineEnd;
+                        break;
                     case CrosshairLength.Short:
                         double shortLengthInView = _ShortCrosshairLength * pixelsPerMM;
                         outputLineStart = outputLineEnd - normalizedDirection.ScalarMultiply(shortLengthInView);

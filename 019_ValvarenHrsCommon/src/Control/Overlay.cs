@@ -15,6 +15,7 @@ namespace Valvaren.Hrs.Framework.Control
         private readonly IList<Tool> _tools;
         private Vector2 _lastPoint;
         private Vector2? _newCursorPosition;
+        private const double _HandleSizesViewSize = 512.0;
 
         protected Overlay() : this(new Tool[0]) { }
 
@@ -51,6 +52,22 @@ namespace Valvaren.Hrs.Framework.Control
 
         /// <summary>What the last hit test found; the drag that follows it reads it back.</summary>
         protected object HitTestCookie { get; set; }
+
+        /// <summary>
+        /// The view's smaller side against the view size the overlays' handle sizes are given for,
+        /// so handles grow and shrink with the view.
+        /// </summary>
+        protected double ViewSizeScale()
+        {
+            var size = ViewSize.Value;
+            return System.Math.Min(size.Width, size.Height) / _HandleSizesViewSize;
+        }
+
+        /// <summary>True when the point lies outside a view of the given size.</summary>
+        protected static bool IsPointOutsideView(Vector2 point, IntegerSize2 viewSize)
+        {
+            return point.X < 0 || point.Y < 0 || point.X > viewSize.Width || point.Y > viewSize.Height;
+        }
 
         public override bool OnTestImperativeEvent(Tool tool)
         {

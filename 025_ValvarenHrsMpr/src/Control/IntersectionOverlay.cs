@@ -552,11 +552,11 @@ namespace Valvaren.Hrs.Mpr.Control
         {
             if (horizontalEnabled && verticalEnabled)
             {
-                _toolRequestedCrosshairLength.Value = CrosshairLength.FullView;
+                _toolRequestedCrosshairLength.Value = CrosshairLength.Normal;
             }
             else
             {
-                _toolRequestedCrosshairLength.Value = CrosshairLength.HalfView;
+                _toolRequestedCrosshairLength.Value = CrosshairLength.Long;
             }
         }
 
