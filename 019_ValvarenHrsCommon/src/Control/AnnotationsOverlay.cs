@@ -16,6 +16,7 @@ using Valvaren.Hrs.Framework.Presentation;
 using Valvaren.Hrs.Framework.Primitives;
 using Valvaren.Hrs.Framework.Primitives.Presentation;
 using Valvaren.Hrs.Framework.Tools;
+using Valvaren.Hrs.PresentationModel;
 
 namespace Valvaren.Hrs.Common.Control
 {
@@ -47,6 +48,7 @@ namespace Valvaren.Hrs.Common.Control
         private IAnnotationOverlayWidget _activeWidget;
         private ITool _activeTool;
         private bool _disposed;
+        private readonly ViewOutline _viewOutline;
 
         /// <summary>The input devices an overlay can hold for itself.</summary>
         public enum InputDevices
@@ -65,6 +67,7 @@ namespace Valvaren.Hrs.Common.Control
             AnnotationPlacementContext placementContext,
             IReadOnlyState<Polygon> volumeBoundsInView,
             IReadOnlyState<Guid> focusedAnnotationId,
+            IContextAnnotationStyle contextAnnotationStyle,
             IVolume3d volume3D,
             IReadOnlyState<double> pixelsPerMM,
             IReadOnlyState<bool> showAnnotationOverlay,
@@ -78,8 +81,11 @@ namespace Valvaren.Hrs.Common.Control
             ImageToView = PreconditionHelper.CheckNotNull(imageToView, "imageToView");
             _annotationPlane = PreconditionHelper.CheckNotNull(annotationPlane, "annotationPlane");
             _placementContext = placementContext;
-            VolumeBoundsInView = PreconditionHelper.CheckNotNull(volumeBoundsInView, "volumeBoundsInView");
+            // A view without a volume outline of its own (the volume-rendered one) keeps its
+            // annotations within the whole view.
+            VolumeBoundsInView = volumeBoundsInView ?? (_viewOutline = new ViewOutline());
             FocusedAnnotationId = PreconditionHelper.CheckNotNull(focusedAnnotationId, "focusedAnnotationId");
+            ContextAnnotationStyle = PreconditionHelper.CheckNotNull(contextAnnotationStyle, "contextAnnotationStyle");
             Volume3D = PreconditionHelper.CheckNotNull(volume3D, "volume3D");
             PixelsPerMM = PreconditionHelper.CheckNotNull(pixelsPerMM, "pixelsPerMM");
             _showAnnotationOverlay = PreconditionHelper.CheckNotNull(showAnnotationOverlay, "showAnnotationOverlay");
@@ -95,6 +101,19 @@ namespace Valvaren.Hrs.Common.Control
 
         #region Properties
 
+        public override IReadOnlyState<Ok.Primitives.IntegerSize2> ViewSize
+        {
+            get { return base.ViewSize; }
+            set
+            {
+                base.ViewSize = value;
+                if (_viewOutline != null && value != null)
+                {
+                    _viewOutline.SetViewSize(value);
+                }
+            }
+        }
+
         public IReadOnlyState<Polygon> VolumeBoundsInView { get; private set; }
 
         protected IReadOnlyState<Matrix44> ViewToPatient { get; private set; }
@@ -106,6 +125,9 @@ namespace Valvaren.Hrs.Common.Control
         protected IReadOnlyState<double> PixelsPerMM { get; private set; }
         protected IReadOnlyState<ITextExtents> TextExtents { get; private set; }
         protected IVolume3d Volume3D { get; private set; }
+
+        /// <summary>The styles the context gives each kind of annotation.</summary>
+        protected IContextAnnotationStyle ContextAnnotationStyle { get; private set; }
 
         protected IObservableDictionary<Guid, Annotation> Annotations
         {
@@ -439,5 +461,33 @@ namespace Valvaren.Hrs.Common.Control
         }
 
         #endregion Overlay
+
+        /// <summary>The outline of the whole view, once the view control gives the view size.</summary>
+        private sealed class ViewOutline : SimpleDerivedStateCache<Polygon>
+        {
+            private IReadOnlyState<Ok.Primitives.IntegerSize2> _viewSize;
+
+            public void SetViewSize(IReadOnlyState<Ok.Primitives.IntegerSize2> viewSize)
+            {
+                if (_viewSize != null)
+                {
+                    RemoveInput("ViewSize");
+                }
+
+                _viewSize = viewSize;
+                AcceptInput("ViewSize", _viewSize);
+            }
+
+            protected override Polygon DoComputation()
+            {
+                if (_viewSize == null)
+                {
+                    return default(Polygon);
+                }
+
+                var bounds = new Bounds2(_viewSize.Value);
+                return new Polygon(new[] { bounds.LeftTop, bounds.RightTop, bounds.RightBottom, bounds.LeftBottom });
+            }
+        }
     }
 }

@@ -39,6 +39,31 @@ namespace Valvaren.Hrs.VR.Control
         private readonly IReadOnlyState<Bounds2> _editableTextCalloutConstraintInView;
 
         /// <summary>
+        /// Annotations of the volume-rendered view lie in the plane through the volume's centre
+        /// facing the viewer; arrows and text take the context's styles while focused.
+        /// </summary>
+        public AnnotationsOverlay(IReadOnlyState<Matrix44> viewToPatient, IReadOnlyState<Matrix44> patientToView,
+            IReadOnlyState<Matrix44> patientToVolume, IReadOnlyState<Matrix44> volumeToPatient, IReadOnlyState<Matrix44> imageToView,
+            IReadOnlyState<AnnotationPlane?> annotationPlane, IReadOnlyState<Guid> focusedAnnotationId,
+            IContextAnnotationStyle contextAnnotationStyle, IViewContext viewContext, IVolume3d volume3D,
+            IReadOnlyState<Valvaren.Hrs.Configuration.AnnotationCursorSetting> annotationCursor, IReadOnlyState<int> annotationHandleRadius,
+            IReadOnlyState<double> pixelsPerMM, IReadOnlyState<int> defaultCalloutDistance,
+            IReadOnlyState<bool> showAnnotationOverlay, IReadOnlyState<Valvaren.Hrs.Framework.Presentation.ITextExtents> textExtents)
+            : base(viewToPatient, patientToView, patientToVolume, volumeToPatient, imageToView, annotationPlane,
+                AnnotationPlacementContext.VR, null, focusedAnnotationId, contextAnnotationStyle, volume3D, pixelsPerMM,
+                showAnnotationOverlay, textExtents)
+        {
+            _annotationHandleRadius = annotationHandleRadius;
+            _editableTextCalloutConstraintInView = VolumeBoundsInView.Derived(bounds => bounds.Valid ? new Bounds2(bounds.Points) : new Bounds2());
+
+            _propertyChangedListeners = new WeakPropertyChangedEventListeners();
+            _arrowStyleHandler = (sender, e) => ApplyStyleToFocusedAnnotation<Arrow>(arrow => arrow.WithArrowStyle(ContextAnnotationStyle.ArrowStyle.Value));
+            _textStyleHandler = (sender, e) => ApplyStyleToFocusedAnnotation<Text>(text => text.WithCommonStyle(ContextAnnotationStyle.TextStyle.Value));
+            _propertyChangedListeners.AddListener(ContextAnnotationStyle.ArrowStyle, _arrowStyleHandler);
+            _propertyChangedListeners.AddListener(ContextAnnotationStyle.TextStyle, _textStyleHandler);
+        }
+
+        /// <summary>
         /// Attaches the handler that implies the end of annotation editing.
         /// </summary>
         /// <param name="messageReceiver">Message receiver.</param>

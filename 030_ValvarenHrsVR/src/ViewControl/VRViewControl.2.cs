@@ -182,7 +182,7 @@ namespace Valvaren.Hrs.VR.ViewControl
                 _volumeServiceState.BodyDomainStatus.Derived(s => s == SegmentationStatus.Completed)));
             AddOverlayOnTop(VROverlayIds.IntensityTransform, new IntensityTransformOverlay(intensityTransform));
 
-            _annotationOverlay = new AnnotationsOverlay(viewToPatient, patientToView, patientToVolume, volumeToPatient,
+            _annotationOverlay = new VR.Control.AnnotationsOverlay(viewToPatient, patientToView, patientToVolume, volumeToPatient,
                 _transformManager.Transforms.GetTransform(TransformSpaceIds.ImageSpace, TransformSpaceIds.ViewSpace),
                 new VR.Cache.DerivedAnnotationPlane(volumeCenterInPatient, viewToPatient), CachedViewContext.FocusedAnnotationId,
                 CachedViewContext.ContextAnnotationStyle, CachedViewContext, _volume, CachedViewContext.AnnotationCursor,

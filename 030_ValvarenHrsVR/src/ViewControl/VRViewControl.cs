@@ -80,7 +80,7 @@ namespace Valvaren.Hrs.VR.ViewControl
 
         private VRDisplayType _currentDisplayType;
         private readonly ImmutableCollection<Guid> _overlaysDisabledDuringLoading;
-        private readonly AnnotationsOverlay _annotationOverlay;
+        private readonly VR.Control.AnnotationsOverlay _annotationOverlay;
         private readonly SvrSecondaryCaptureExporter _svrSecondaryCaptureExporter;
         private readonly MipSecondaryCaptureExporter _mipSecondaryCaptureExporter;
         private readonly IReadOnlyState<bool> _viewIsValid;
