@@ -50,13 +50,6 @@ namespace Valvaren.Hrs.Common.Control
         private bool _disposed;
         private readonly ViewOutline _viewOutline;
 
-        /// <summary>The input devices an overlay can hold for itself.</summary>
-        public enum InputDevices
-        {
-            Mouse,
-            Keyboard
-        }
-
         protected AnnotationsOverlay(
             IReadOnlyState<Matrix44> viewToPatient,
             IReadOnlyState<Matrix44> patientToView,

@@ -29,6 +29,13 @@ namespace Valvaren.Hrs.Framework.Control
             DrawMode = drawMode;
         }
 
+        /// <summary>The input devices an overlay can hold for itself.</summary>
+        public enum InputDevices
+        {
+            Mouse,
+            Keyboard
+        }
+
         public override IList<Tool> Tools => _tools;
 
         public override IReadOnlyState<IntegerSize2> ViewSize { get; set; }

@@ -8,7 +8,7 @@ namespace Valvaren.Hrs.Mpr.Control
     using Framework.Control;
     using Common.Control;
     using Framework.Primitives;
-    using Framework.Logging;
+    using Logging;
     using Framework.Message;
     using Framework.Services;
     using Common.Model;
@@ -27,6 +27,9 @@ namespace Valvaren.Hrs.Mpr.Control
 
         // This class will implement the IDisposable pattern.
         private bool _disposed;
+
+        // A click just on the volume's surface still counts as inside it.
+        private const double _VolumeBoundsInflation = 1.0;
 
         private readonly IReadOnlyState<SlabSampling> _slabSampling;
         private readonly IReadOnlyState<ProjectionMode> _projectionMode;
@@ -52,6 +55,69 @@ namespace Valvaren.Hrs.Mpr.Control
         private readonly EventHandler<PropertyChangedEventArgs> _vertebraSpineLabelStyleHandler;
         private readonly EventHandler<PropertyChangedEventArgs> _textStyleHandler;
         #endregion Private Fields
+
+        #region Constructors
+
+        /// <summary>
+        /// Annotations of a slice view lie in the plane the view cuts through the volume, within
+        /// the volume's outline in the view; the measuring ones read the voxels through the render
+        /// client. The focused annotation takes the context's style of its kind.
+        /// </summary>
+        public AnnotationsOverlay(IReadOnlyState<Matrix44> viewToPatient, IReadOnlyState<Matrix44> patientToView,
+            IReadOnlyState<Matrix44> patientToVolume, IReadOnlyState<Matrix44> volumeToPatient, IReadOnlyState<Matrix44> viewToVolume,
+            IReadOnlyState<Matrix44> imageToView, IReadOnlyState<Bounds3> volumeBounds, IReadOnlyState<Polygon> volumeBoundsInView,
+            IReadOnlyState<Guid> focusedAnnotationId, PresentationModel.IContextAnnotationStyle contextAnnotationStyle,
+            PresentationModel.IContextSpineLabel contextSpineLabel, IReadOnlyState<int> measurementPrecision,
+            PresentationModel.IViewContext viewContext, IReadOnlyState<SlabSampling> slabSampling,
+            IReadOnlyState<ProjectionMode> projectionMode, IReadOnlyState<RescaleSlopeAndIntercept> rescaleSlopeAndIntercept,
+            IRenderMprClient volumeServices, DomainObjects.IVolume3d volume3D, IReadOnlyState<int> volumeDataCookie,
+            IReadOnlyState<Configuration.AnnotationMeasurementUnits> measurementUnits, IReadOnlyState<bool> annotationsAreHistorical,
+            IReadOnlyState<string> annotationsLastSavedBy, IReadOnlyState<string> annotationsLastSavedOn,
+            IReadOnlyState<Configuration.AnnotationCursorSetting> annotationCursor, IReadOnlyState<int> annotationHandleRadius,
+            IReadOnlyState<double> pixelsPerMM, IReadOnlyState<int> defaultCalloutDistance, IReadOnlyState<bool> showAnnotationOverlay,
+            IReadOnlyState<Framework.Presentation.ITextExtents> textExtents, IReadOnlyState<ImmutableCollection<Guid>> validPointAnalyses)
+            : base(viewToPatient, patientToView, patientToVolume, volumeToPatient, imageToView,
+                new Common.Cache.DerivedAnnotationPlane(viewToPatient, volumeBoundsInView), AnnotationPlacementContext.MPR,
+                volumeBoundsInView, focusedAnnotationId, contextAnnotationStyle, volume3D, pixelsPerMM, showAnnotationOverlay, textExtents)
+        {
+            _slabSampling = slabSampling;
+            _projectionMode = projectionMode;
+            _rescaleSlopeAndIntercept = rescaleSlopeAndIntercept;
+            _volumeServices = volumeServices;
+            _measurementUnits = measurementUnits;
+            _annotationHandleRadius = annotationHandleRadius;
+            _measurementPrecision = measurementPrecision;
+            _volumeDataCookie = volumeDataCookie;
+            _validPointAnalyses = validPointAnalyses;
+            _slightlyInflatedVolumeBounds = volumeBounds.Derived(bounds => bounds.Inflated(_VolumeBoundsInflation));
+            _editableTextCalloutConstraintInView = volumeBoundsInView.Derived(bounds => bounds.Valid ? new Bounds2(bounds.Points) : new Bounds2());
+
+            var styles = ContextAnnotationStyle;
+            _angleStyleHandler = (sender, e) => ApplyStyleToFocusedAnnotation<Angle>(a => a.WithAngleStyle(styles.AngleStyle.Value));
+            _arrowStyleHandler = (sender, e) => ApplyStyleToFocusedAnnotation<Arrow>(a => a.WithArrowStyle(styles.ArrowStyle.Value));
+            _cobbAngleStyleHandler = (sender, e) => ApplyStyleToFocusedAnnotation<CobbAngle>(a => a.WithCommonStyle(styles.CobbAngleStyle.Value));
+            _distanceStyleHandler = (sender, e) => ApplyStyleToFocusedAnnotation<Distance>(a => a.WithDistanceStyle(styles.DistanceStyle.Value));
+            _ellipseRoiStyleHandler = (sender, e) => ApplyStyleToFocusedAnnotation<EllipseROI>(a => a.WithEllipseRoiStyle(styles.EllipseRoiStyle.Value));
+            _ellipseStyleHandler = (sender, e) => ApplyStyleToFocusedAnnotation<Ellipse>(a => a.WithEllipseStyle(styles.EllipseWithTextStyle.Value));
+            _pointAnalysisStyleHandler = (sender, e) => ApplyStyleToFocusedAnnotation<PointAnalysis>(a => a.WithPointAnalysisStyle(styles.PointAnalysisStyle.Value));
+            _discSpineLabelStyleHandler = (sender, e) => ApplyStyleToFocusedAnnotation<DiscSpineLabel>(a => a.WithCommonStyle(styles.DiscLabelStyle.Value));
+            _vertebraSpineLabelStyleHandler = (sender, e) => ApplyStyleToFocusedAnnotation<VertebraSpineLabel>(a => a.WithCommonStyle(styles.VertebraLabelStyle.Value));
+            _textStyleHandler = (sender, e) => ApplyStyleToFocusedAnnotation<Text>(a => a.WithCommonStyle(styles.TextStyle.Value));
+
+            _propertyChangedListeners = new WeakPropertyChangedEventListeners();
+            _propertyChangedListeners.AddListener(styles.AngleStyle, _angleStyleHandler);
+            _propertyChangedListeners.AddListener(styles.ArrowStyle, _arrowStyleHandler);
+            _propertyChangedListeners.AddListener(styles.CobbAngleStyle, _cobbAngleStyleHandler);
+            _propertyChangedListeners.AddListener(styles.DistanceStyle, _distanceStyleHandler);
+            _propertyChangedListeners.AddListener(styles.EllipseRoiStyle, _ellipseRoiStyleHandler);
+            _propertyChangedListeners.AddListener(styles.EllipseWithTextStyle, _ellipseStyleHandler);
+            _propertyChangedListeners.AddListener(styles.PointAnalysisStyle, _pointAnalysisStyleHandler);
+            _propertyChangedListeners.AddListener(styles.DiscLabelStyle, _discSpineLabelStyleHandler);
+            _propertyChangedListeners.AddListener(styles.VertebraLabelStyle, _vertebraSpineLabelStyleHandler);
+            _propertyChangedListeners.AddListener(styles.TextStyle, _textStyleHandler);
+        }
+
+        #endregion Constructors
 
         #region Public Methods
 
@@ -128,7 +194,7 @@ namespace Valvaren.Hrs.Mpr.Control
             var distance = annotation as Distance;
             if (distance != null)
             {
-                var annotationProxy = new Helpers.DistanceAnnotationTransactionProxy(CreateAnnotationProxy(distance));
+                var annotationProxy = new Common.Control.Helpers.DistanceAnnotationTransactionProxy(CreateAnnotationProxy(distance));
                 widget = new DistanceAnnotationOverlayWidget(distance.Id, annotationProxy, _annotationHandleRadius,
                     PixelsPerMM, PatientToView, ViewToPatient, CreateAnnotationIsViewable(annotationProxy),
                     FocusedAnnotationId, TextExtents, _measurementUnits, _measurementPrecision, this, MessageSourceCreator);
@@ -153,7 +219,7 @@ namespace Valvaren.Hrs.Mpr.Control
             {
                 // Unlike the other proxies, the ROI proxy also takes the volume transforms,
                 // rescale values, render client and data cookie.
-                var transactionProxy = new Helpers.EllipseRoiAnnotationTransactionProxy(CreateAnnotationProxy(((EllipseROI)annotation)), VolumeToPatient, PatientToVolume,
+                var transactionProxy = new Common.Control.Helpers.EllipseRoiAnnotationTransactionProxy(CreateAnnotationProxy(((EllipseROI)annotation)), VolumeToPatient, PatientToVolume,
                     _rescaleSlopeAndIntercept, _volumeServices, _volumeDataCookie);
                 // Viewability follows the derived EllipseRoiWrapper model rather than the raw
                 // transaction proxy.
@@ -183,13 +249,13 @@ namespace Valvaren.Hrs.Mpr.Control
             }
             else if (annotation is Angle)
             {
-                var annotationProxy = new Helpers.AngleAnnotationTransactionProxy(CreateAnnotationProxy(annotation as Angle));
+                var annotationProxy = new Common.Control.Helpers.AngleAnnotationTransactionProxy(CreateAnnotationProxy(annotation as Angle));
                 widget = new AngleAnnotationOverlayWidget((Guid)annotation.Id, annotationProxy, _annotationHandleRadius, PixelsPerMM, PatientToView, ViewToPatient,
                     CreateAnnotationIsViewable(annotationProxy), VolumeBoundsInView, FocusedAnnotationId, TextExtents, _measurementPrecision, Annotations, this, MessageSourceCreator);
             }
             else if (annotation is CobbAngle)
             {
-                var annotationProxy = new Helpers.CobbAngleAnnotationTransactionProxy(CreateAnnotationProxy(annotation as CobbAngle));
+                var annotationProxy = new Common.Control.Helpers.CobbAngleAnnotationTransactionProxy(CreateAnnotationProxy(annotation as CobbAngle));
                 widget = new CobbAngleAnnotationOverlayWidget((Guid)annotation.Id, annotationProxy, _annotationHandleRadius, PixelsPerMM, PatientToView, ViewToPatient,
                     CreateAnnotationIsViewable(annotationProxy), VolumeBoundsInView, FocusedAnnotationId, TextExtents, _measurementPrecision, Volume3D, this, MessageSourceCreator);
             }
