@@ -44,6 +44,7 @@ using Valvaren.Hrs.Mpr.Tools;
 using Quaternion = Valvaren.Hrs.Quaternion;
 using Vector3 = Valvaren.Hrs.Vector3;
 using ViewType = Valvaren.Hrs.PresentationModel.ViewType;
+using OverlayIds = Valvaren.Hrs.Mpr.Dictionary.Control.OverlayIds;
 
 namespace Valvaren.Hrs.Mpr.ViewControl
 {
@@ -166,11 +167,11 @@ namespace Valvaren.Hrs.Mpr.ViewControl
             _volumeProperties = new DerivedVolumeProperties(validatedVolumeState);
             _volumeDataCookie = _volumeServiceState.VolumeDataCookie;
 
-            // The view counts as valid only when the display type resolves to an image display for
+            // The view counts as valid only when the display type resolves to the selected volume for
             // the supported MPR/VR modalities; any other display type makes ViewIsValid false.
             _viewIsValid = new ViewControlDisplay(sequence, _volume, validatedVolumeState,
                 ModalityValidator.SupportedMprVrModalities).Derived(displayType =>
-                    displayType == ViewControlDisplayType.ImageDisplay);
+                    displayType == ViewControlDisplayType.SelectedVolume);
 
             _pixelsPerMM = viewPresentationAndSize.PixelsPerMM;
 
@@ -253,7 +254,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
              VisualizerHadError = VisualizerError.Create(ViewControlError.ExceptionDuringUpdate, visualizerHadError,
                  _volumeServiceState.IsAvailable, _volumeServiceState.HasBeenReleasedDueToInsufficientResources,
                  _volumeServiceState.ResourcesAvailableForVolume,
-                 ResourcesStatus.Available);
+                 ResourcesStatus.MprAvailable);
 
              var slabThicknessMM = CachedViewContext.SlabThicknessMm;
              var volumeVoxelDimensionMM = _volumeProperties.Derived(properties => properties.VoxelDimensionMM);
@@ -266,9 +267,9 @@ namespace Valvaren.Hrs.Mpr.ViewControl
              // it in the order they are added below.
              SetUnderlay(underlay);
 
-             AddOverlayOnTop(OverlayIds.MouseTranslationOverlay, new MouseTranslationOverlay(CachedViewContext, this,
+             AddOverlayOnTop(Common.Dictionary.Control.OverlayIds.MouseTranslationOverlay, new MouseTranslationOverlay(CachedViewContext, this,
                  new ReadWriteState<bool>(true)));
-             AddOverlayOnTop(OverlayIds.WindowLevel, new WindowLevelOverlay(CachedViewContext.Lut));
+             AddOverlayOnTop(Common.Dictionary.Control.OverlayIds.WindowLevel, new WindowLevelOverlay(CachedViewContext.Lut));
 
             // The intersection bounds use a thickness of minus one single-precision epsilon, and
             // the overlay bounds use 0.001 mm. The two bound sets therefore differ slightly, which
@@ -381,7 +382,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
             var annotationsLastSavedOn = StateAdapters.AnnotationsLastSavedOnFromVolume(_volume);
 
 
-            _annotationOverlay = new AnnotationsOverlay(_transformManager.Transforms.GetTransform(TransformSpaceIds.ViewSpace, TransformSpaceIds.PatientSpace),
+            _annotationOverlay = new Mpr.Control.AnnotationsOverlay(_transformManager.Transforms.GetTransform(TransformSpaceIds.ViewSpace, TransformSpaceIds.PatientSpace),
                 _transformManager.Transforms.GetTransform(TransformSpaceIds.PatientSpace, TransformSpaceIds.ViewSpace),
                 _transformManager.Transforms.GetTransform(TransformSpaceIds.PatientSpace, TransformSpaceIds.VolumeSpace),
                 _transformManager.Transforms.GetTransform(TransformSpaceIds.VolumeSpace, TransformSpaceIds.PatientSpace),
@@ -457,7 +458,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
             // and is shown only when at least one coplanar key view is flagged.
             var flagOverlay = new FlagOverlay(flagSizeAndlocation.Derived(sizeAndLocation => sizeAndLocation.First),
                 flagSizeAndlocation.Derived(sizeAndLocation => sizeAndLocation.Second),
-                new ReadWriteState<TextOverlaysPosition>(TextOverlaysPosition.TopRight),
+                new ReadWriteState<TextOverlaysPosition>(TextOverlaysPosition.Top_Right),
                 isFlagged);
             AddOverlayOnTop(OverlayIds.FlagOverlay, flagOverlay);
 
@@ -548,7 +549,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
                 _transformManager.Transforms.GetTransform(TransformSpaceIds.ViewSpace, TransformSpaceIds.PatientSpace));
             var obliqueIndicator = new DerivedObliqueIndicator(nearestOrthogonalPlane);
 
-            var primaryOrientationDescription = new OrientationDescription(obliqueIndicator, nearestOrthogonalPlane,
+            var primaryOrientationDescription = new Mpr.Cache.OrientationDescription(obliqueIndicator, nearestOrthogonalPlane,
                 CachedViewContext.PrimaryOrientation);
                                                     
             var volumeBounds = _volumeProperties.Derived(vp => vp.VolumeBoundsInVolumeSpace);
@@ -703,7 +704,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
         private readonly IMultiResolutionReadOnlyState<SlabSampling> _slabSampling;
         private readonly ILicenses _licenses;
         private readonly IReadOnlyState<int> _volumeDataCookie;
-        private readonly AnnotationsOverlay _annotationOverlay;
+        private readonly Mpr.Control.AnnotationsOverlay _annotationOverlay;
 
         private readonly IFrameOfReference _frameOfReference;
         private readonly IReadWriteState<bool> _triangulationMode;
@@ -998,22 +999,22 @@ namespace Valvaren.Hrs.Mpr.ViewControl
         }
 
         /// <summary>
-        /// Any ScaleEdge value not listed falls back to BottomLeft.
+        /// Any ScaleEdge value not listed falls back to Bottom.
         /// </summary>
         private static ViewEdge ConvertScaleEdgeToViewEdge(ScaleEdge scaleEdge)
         {
             switch (scaleEdge)
             {
-                case ScaleEdge.TopLeft:
-                    return ViewEdge.TopLeft;
-                case ScaleEdge.TopRight:
-                    return ViewEdge.TopRight;
-                case ScaleEdge.BottomLeft:
-                    return ViewEdge.BottomLeft;
-                case ScaleEdge.BottomRight:
-                    return ViewEdge.BottomRight;
+                case ScaleEdge.Top:
+                    return ViewEdge.Top;
+                case ScaleEdge.Right:
+                    return ViewEdge.Right;
+                case ScaleEdge.Left:
+                    return ViewEdge.Left;
+                case ScaleEdge.Bottom:
+                    return ViewEdge.Bottom;
                 default:
-                    return ViewEdge.BottomLeft;
+                    return ViewEdge.Bottom;
             }
         }
     }

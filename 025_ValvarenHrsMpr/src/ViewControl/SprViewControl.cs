@@ -57,7 +57,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
         private readonly IMatchROI _matchROI;
         private readonly SprTransformManager _transformManager;
         private readonly IMultiResolutionReadOnlyState<VolumeProperties> _volumeProperties;
-        private readonly AnnotationsOverlay _annotationOverlay;
+        private readonly Mpr.Control.AnnotationsOverlay _annotationOverlay;
         private readonly IInvalidatingReadOnlyState<double> _smallestSliceSpacingInMM;
         private readonly IReadOnlyState<double> _pixelsPerMM;
         private readonly IInvalidatingReadOnlyState<ViewLinkId> _viewLinkId;
@@ -152,9 +152,9 @@ namespace Valvaren.Hrs.Mpr.ViewControl
             _volumeMayBeIncomplete = VolumeStateHelper.CreateVolumeMayBeIncompleteState(imagesToLoad, imagesLoaded, sequence);
 
             IReadOnlyState<ViewControlDisplayType> viewControlDisplayType = new ViewControlDisplay(sequence, _volume, validatedVolumeState, ModalityValidator.SupportedSprModalities);
-            // True only while the display type is DemoView. It is one input to the validity state
+            // True only while the display type is the selected volume. It is one input to the validity state
             // below.
-            var viewControlDisplayTypeIsDemoMode = viewControlDisplayType.Derived(displayType => displayType == ViewControlDisplayType.DemoView);
+            var viewControlDisplayTypeIsDemoMode = viewControlDisplayType.Derived(displayType => displayType == ViewControlDisplayType.SelectedVolume);
 
             // Linked state is taken from the cached context id and the display protocol's linked
             // views list.
@@ -246,9 +246,9 @@ namespace Valvaren.Hrs.Mpr.ViewControl
             // and otherwise fits to the image.
             _zoomToFitAnatomyOnImageDataLoaded = ZoomToFitAnatomyOnImageDataLoaded.Create(validatedVolumeImagesSortedInViewDirection, CachedViewContext.EnableZoomToFitAnatomy,
                 new ZoomToFitBehaviour(CachedViewContext.EnableZoomToFitAnatomy, zoomToFitImage,
-                    zoomToFitAnatomy.WithZoomMutator(new ZoomImageToViewInZoomModeMutator(_zoomMutator, ZoomMode.ZoomToFitAnatomy))));
+                    zoomToFitAnatomy.WithZoomMutator(new ZoomImageToViewInZoomModeMutator(_zoomMutator, ZoomMode.RelativeToView))));
 
-            // The view counts as valid only while both parts hold: the display type is demo mode,
+            // The view counts as valid only while both parts hold: the selected volume is displayed,
             // and zoom-to-fit is not waiting for image data.
             _viewIsValid = BooleanStateHelpers.And(viewControlDisplayTypeIsDemoMode, BooleanStateHelpers.Not(_zoomToFitAnatomyOnImageDataLoaded.WaitingForImageData));
 
@@ -263,7 +263,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
             // resources, and the resource status.
             VisualizerHadError = VisualizerError.Create(ViewControlError.ExceptionDuringUpdate, visualizerHadError,
                 volumeServiceState.IsAvailable, volumeServiceState.HasBeenReleasedDueToInsufficientResources,
-                volumeServiceState.ResourcesAvailableForVolume, ResourcesStatus.InsufficientResources);
+                volumeServiceState.ResourcesAvailableForVolume, ResourcesStatus.None);
 
             var underlay = new MprUnderlay(queryImagePixelData, _volume, CachedViewContext.Lut, CachedViewContext.ProjectionMode, _volumeProperties,
                 _transformManager.Transforms.GetTransform(TransformSpaceIds.VolumeSpace, TransformSpaceIds.ViewSpace), imageOnlySlabSampling,
@@ -273,7 +273,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
 
             // Overlays added later with AddOverlayOnTop sit above earlier ones. The order of the
             // calls below is the drawing and hit-test order.
-            AddOverlayOnTop(OverlayIds.MouseTranslationOverlay, new MouseTranslationOverlay(CachedViewContext, this, new ReadWriteState<bool>(true)));
+            AddOverlayOnTop(Common.Dictionary.Control.OverlayIds.MouseTranslationOverlay, new MouseTranslationOverlay(CachedViewContext, this, new ReadWriteState<bool>(true)));
 
             var viewVolumeIntersection = new VolumePlaneIntersection(volumeBounds, _transformManager.Transforms.GetTransform(TransformSpaceIds.ViewSpace, TransformSpaceIds.VolumeSpace));
             var textExtents = new DerivedTextExtents(_pixelsPerMM);
@@ -301,7 +301,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
 
             var volumeViewIntersection = new VolumeViewIntersection(viewVolumeIntersection, ViewSize);
 
-            _annotationOverlay = new AnnotationsOverlay(
+            _annotationOverlay = new Mpr.Control.AnnotationsOverlay(
                 _transformManager.Transforms.GetTransform(TransformSpaceIds.ViewSpace, TransformSpaceIds.PatientSpace),
                 _transformManager.Transforms.GetTransform(TransformSpaceIds.PatientSpace, TransformSpaceIds.ViewSpace),
                 _transformManager.Transforms.GetTransform(TransformSpaceIds.PatientSpace, TransformSpaceIds.VolumeSpace),
@@ -451,7 +451,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
             var volumeBoundsInVolumeSpace = _volumeProperties.Derived(vp => vp.VolumeBoundsInVolumeSpace);
             // Captured views are exported with a fixed orientation description of UserDefined.
             _capturedViewExporter = new MprDerivedSeriesExporter(_volume, volumeBoundsInVolumeSpace, _transformManager.Transforms.GetTransform(TransformSpaceIds.ViewSpace, TransformSpaceIds.PatientSpace),
-                _transformManager.Transforms.GetTransform(TransformSpaceIds.PatientSpace, TransformSpaceIds.VolumeSpace), new ReadWriteState<OrientationDescription>(OrientationDescription.UserDefined),
+                _transformManager.Transforms.GetTransform(TransformSpaceIds.PatientSpace, TransformSpaceIds.VolumeSpace), new ReadWriteState<DomainObjects.Dicom.OrientationDescription>(DomainObjects.Dicom.OrientationDescription.UserDefined),
                 CachedViewContext, queryImagePixelData, imageOnlySlabSampling, StateAdapters.StatusFromSequence(sequence), CachedViewContext.SlabThicknessMm, _smallestSliceSpacingInMM);
 
             // These filters choose which senders each handler accepts: this view only, or this

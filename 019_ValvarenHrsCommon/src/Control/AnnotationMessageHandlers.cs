@@ -6,7 +6,7 @@ using Valvaren.Hrs.DomainObjects.Annotations;
 using Valvaren.Hrs.Framework.Message;
 using Valvaren.Hrs.Framework.Tools;
 
-namespace Valvaren.Hrs.Common.ViewControl
+namespace Valvaren.Hrs.Common.Control
 {
     /// <summary>
     /// Routes the annotation messages that change the volume's annotations (not one widget's
