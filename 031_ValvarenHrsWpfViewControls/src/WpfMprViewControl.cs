@@ -27,24 +27,16 @@ namespace Valvaren.Hrs.WpfViewControls
 	using Valvaren.Hrs.Common.Model;
 	using Valvaren.Hrs.Common.Policies;
 	using Valvaren.Hrs.Common.Presentation.Tools;
-	using Valvaren.Hrs.Common.Settings;
-	using Valvaren.Hrs.CompatibilityDictionaries;
-	using Valvaren.Hrs.Core.Geometry;
 	using Valvaren.Hrs.DomainObjects.Dicom;
-	using Valvaren.Hrs.Graphics.Conversion;
-	using Valvaren.Hrs.Graphics.Drawing.Primitives;
 	using Valvaren.Hrs.DomainObjects;
-	using Valvaren.Hrs.DomainObjects.Serialization;
 	using Valvaren.Hrs.Input;
 	using Valvaren.Hrs.Mpr.Cache;
 	using Valvaren.Hrs.Mpr.Message;
 	using Valvaren.Hrs.Mpr.Model;
-	using Valvaren.Hrs.Mpr.Rendering.Model;
-	using Valvaren.Hrs.Mpr.Settings;
 	using Valvaren.Hrs.Mpr.Tools;
 	using Valvaren.Hrs.Mpr.ViewControl;
 	using Valvaren.Hrs.UILogic;
-	using Valvaren.Hrs.Vr.Model;
+	using Valvaren.Hrs.VR.Model;
 	using Valvaren.Hrs.PresentationModel;
 	
 	/// <summary>
@@ -132,7 +124,7 @@ namespace Valvaren.Hrs.WpfViewControls
 			// it with one that follows the live view transform.
 			IReadOnlyState<DomainObjects.Dicom.OrientationDescription> orientationDescription =
 				new Mpr.Cache.OrientationDescription(
-					new ReadWriteState<ObliqueIndicator>(ObliqueIndicator.PositiveLast),
+					new ReadWriteState<ObliqueIndicator>(ObliqueIndicator.Orthogonal),
 					new ReadWriteState<NearestOrthogonalPlane>(primary),
 					Context.PrimaryOrientation);
 
@@ -286,9 +278,9 @@ namespace Valvaren.Hrs.WpfViewControls
 		private readonly Dictionary<ProjectionMode, string> _supportedProjectionModes = 
 			new Dictionary<ProjectionMode, string>()
 			{
-				{ProjectionMode.MaximumIp, Localized.ProjectionModeMaximumIP},
-				{ProjectionMode.AverageIp, Localized.ProjectionModeAverageIP},
-				{ProjectionMode.MinimumIp, Localized.ProjectionModeMinimumIP}
+				{ProjectionMode.Maximum, Localized.ProjectionModeMaximumIP},
+				{ProjectionMode.Average, Localized.ProjectionModeAverageIP},
+				{ProjectionMode.Minimum, Localized.ProjectionModeMinimumIP}
 			};
 
 		/// <summary>
@@ -776,7 +768,7 @@ namespace Valvaren.Hrs.WpfViewControls
                 w.Message2 = Localized.AmbiguousRegistrationTextBody2;
                 w.CheckBoxVisible = false;
                 w.NavigateUriVisible = false;
-                w.MessageType = WarningMessageType.Error2;
+                w.MessageType = WarningMessageType.Error;
                 w.Execute();
             }
             else

@@ -75,7 +75,9 @@ namespace Valvaren.Hrs.Framework.Services
 
             // Returns before any loading starts. The work runs later on the loader dispatcher, and
             // once any queued action has failed, this one is skipped as well.
-            _volumeLoaderDispacher.Dispatcher.BeginInvoke(
+            // The priority overload: Mono lacks BeginInvoke(Delegate, params object[]); Normal is
+            // what that overload uses.
+            _volumeLoaderDispacher.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
                 new Action(() => TryInvokeActionAndHandleError(() => CheckMemoryUsageAndLoadImages(volumeInformation))));
         }
 
@@ -87,7 +89,7 @@ namespace Valvaren.Hrs.Framework.Services
         {
             // Called by the image service. The image is queued on the same dispatcher as load
             // requests, so it is handled under the same lock and error rules.
-            _volumeLoaderDispacher.Dispatcher.BeginInvoke(
+            _volumeLoaderDispacher.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
                 new Action(() => TryInvokeActionAndHandleError(() => AddImageAndCheckMemoryUsage(image))));
         }
 
@@ -399,11 +401,25 @@ namespace Valvaren.Hrs.Framework.Services
         {
             // This instance is the callback object, so images sent over the new channel arrive
             // through ImageLoaded.
+            // The endpoint is a setting, so its binding follows its scheme (net.pipe or net.tcp).
+            var endpoint = ImageProviderEndpoint;
             _imageProviderFactory =
                 new DuplexChannelFactory<IImageProvider>(this,
-                VolumeServiceHelpers.LocalBinding, ImageProviderEndpoint);
+                LocalVolumeServiceConfiguration.CreateBinding(endpoint.Uri), endpoint);
 
-            _imageProvider = _imageProviderFactory.CreateChannel();
+            try
+            {
+                _imageProvider = _imageProviderFactory.CreateChannel();
+            }
+            catch (InvalidOperationException e)
+            {
+                // A runtime without the named-pipe transport (Mono) can't make a net.pipe channel:
+                // the service then runs without an image provider and a load fails through the
+                // loader's error path.
+                _Log.Warn("VolumeLoader: No channel to the image provider at " + endpoint.Uri, e);
+                _imageProviderFactory.Abort();
+                _imageProviderFactory = null;
+            }
         }
 
         private void CloseImageProviderChannel()
