@@ -43,7 +43,7 @@ namespace Valvaren.Hrs.UI
 
                     var savedDerivedCaption = (SavedDerivedCaption)values[0];
                     string imagePath;
-                    if (savedDerivedCaption == SavedDerivedCaption.Error)
+                    if (savedDerivedCaption == SavedDerivedCaption.UploadFailed)
                     {
                         imagePath = ErrorIcon;
                     }
@@ -71,7 +71,7 @@ namespace Valvaren.Hrs.UI
                     var savedDerivedCaption = (SavedDerivedCaption)values[0];
                     switch (savedDerivedCaption)
                     {
-                        case SavedDerivedCaption.Error:
+                        case SavedDerivedCaption.UploadFailed:
                             {
                                 return Localized._derivedSeriesDlgErrorMsg;
                             }
@@ -107,7 +107,7 @@ namespace Valvaren.Hrs.UI
                     }
 
                     var savedDerivedCaption = (SavedDerivedCaption)values[0];
-                    if (savedDerivedCaption == SavedDerivedCaption.Error)
+                    if (savedDerivedCaption == SavedDerivedCaption.UploadFailed)
                     {
                         return Visibility.Visible;
                     }

@@ -1038,7 +1038,7 @@ namespace Valvaren.Hrs.UILogic
             IViewContextSpr sprVC = mprViewContext as IViewContextSpr;
             // A throwaway state, used only when neither view kind qualifies. In that case the
             // toggle flag stays false and this state is never written.
-            IPrimaryState<ProjectionMode> _projectionMode = new PrimaryState<ProjectionMode>(ProjectionMode.Off);
+            IPrimaryState<ProjectionMode> _projectionMode = new PrimaryState<ProjectionMode>(ProjectionMode.Average);
             bool toggleIntensityProjectionMode = false;
 
             if (baseMpr != null)
@@ -1059,10 +1059,11 @@ namespace Valvaren.Hrs.UILogic
             }
             
 
-            // Cycle Off -> MIP -> AIP -> Off
+            // Cycle Off -> MIP -> AIP -> Off; "off" is the view's plain slab, Average (005's projection
+            // modes have no Off: a view without projection is a slab at its minimum thickness)
             if (toggleIntensityProjectionMode)
             {
-                if (_projectionMode.Value == ProjectionMode.Off)
+                if (_projectionMode.Value == ProjectionMode.Average)
                 {
                     _projectionMode.Value = ProjectionMode.Maximum;
                 }
@@ -1072,7 +1073,7 @@ namespace Valvaren.Hrs.UILogic
                 }
                 else
                 {
-                    _projectionMode.Value = ProjectionMode.Off;
+                    _projectionMode.Value = ProjectionMode.Average;
                 }
                 if (baseMpr != null)
                 {

@@ -19,6 +19,12 @@ namespace Valvaren.Hrs.UILogic
         /// <summary>Something else is going on ... </summary>
         AttemptSweep,
         /// <summary>Something else is going on ... </summary>
-        AttemptExit
+        AttemptExit,
+        /// <summary>Warnings are always shown with the series.</summary>
+        AlwaysWarnings,
+        /// <summary>Only oblique series warn; errors are shown.</summary>
+        ObliqueOnlyWarningsAndErrors,
+        /// <summary>Coronal, sagittal and oblique series warn.</summary>
+        CoronalSagittalWarningsAndOblique
     }
 }
