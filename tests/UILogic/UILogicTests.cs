@@ -18,6 +18,8 @@ namespace Tests.UILogic
             Assert.True(UIFactory.Contains<IPresenterWarning>());
             Assert.True(UIFactory.Contains("IPresenterWarning"));
             Assert.True(UIFactory.Contains<IPresenterPreset3DConfirmation>());
+            // The layout window's advanced UI, asked for by the clinical application's id.
+            Assert.True(UIFactory.Contains("MprCompare"));
 
             // A presenter whose view the repository lacks is not declared: TryGet answers false and
             // Get throws instead of building something else.
