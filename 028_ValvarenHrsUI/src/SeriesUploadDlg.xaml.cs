@@ -31,7 +31,7 @@ namespace Valvaren.Hrs.UI
             {
                 case "headerIcon":
                 {
-                    // Both inputs are required. Error always shows the error icon, and any other
+                    // Both inputs are required. UploadFailed always shows the error icon, and any other
                     // caption shows the warning icon only when values[1] is true.
                     if (values[0] == null || values[1] == null)
                     {
