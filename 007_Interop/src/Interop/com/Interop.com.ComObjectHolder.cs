@@ -9,6 +9,18 @@ namespace Interop.com
             obj_rcw = null;
         }
 
+        // Przejecie referencji com (msclr com::ptr Attach)
+        public void Attach(object _right)
+        {
+            ReleaseObject();
+            obj_rcw = _right;
+        }
+
+        public object GetInterface()
+        {
+            return obj_rcw;
+        }
+
         private void ReleaseObject()
         {
             // Clearing the field after the release makes repeated calls do nothing, so Dispose can
