@@ -10,6 +10,9 @@ namespace Valvaren.Hrs.DomainObjects
         Abdomen,
         Thighs,
         HeadAndNeck = 3,
-        All = 4
+        All = 4,
+        NotDetermined,
+        Upper,
+        Lower
     }
 }

@@ -11,6 +11,7 @@ namespace msclr.com {
     using System.Diagnostics;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
+    using Marshal = global::msclr.Marshal;
 
     internal partial class IPDataComPtr : IDisposable {
       private object obj_rcw;  // managed class wrapper
@@ -110,6 +111,7 @@ namespace msclr.com {
     using System.Diagnostics;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
+    using Marshal = global::msclr.Marshal;
 
     internal partial class StudyPresentationComPtr : IDisposable {
       private object obj_rcw;  // managed class wrapper
@@ -213,11 +215,11 @@ namespace Valvaren.Hrs.CliUtils {
               if(this._eventHandler != null) {
                   throw new InvalidOperationException();
               } else {
-                  DomainObjects.CDOImageEventsSink2* sink = Module1.new_CDOImageEventsSink2();
+                  DomainObjects.CDOImageEventsSink2* sink = DomainObjects.Module1.new_CDOImageEventsSink2();
                   // The sink is stored before it is wired up, so __sync_dtor can still reach it if
                   // PointToSelfImageLoader throws.
                   this._eventHandler = sink;
-                  Module1.PointToSelfImageLoader((CDOImageEventsSinkNative*)sink, target, source);
+                  DomainObjects.Module1.PointToSelfImageLoader((CDOImageEventsSinkNative*)sink, target, source);
               }
           }
       }
@@ -247,6 +249,7 @@ namespace msclr.com {
     using System.Diagnostics;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
+    using Marshal = global::msclr.Marshal;
 
     internal partial class JitSessionComPtr : IDisposable {
       private object obj_rcw;  // managed class wrapper
@@ -616,11 +619,11 @@ namespace Valvaren.Hrs.CliUtils {
               if(this._eventHandler != null) {
                   throw new InvalidOperationException();
               } else {
-                  DomainObjects.CDOPatientEventsSink* sink = Module1.new_CDOPatientEventsSink();
+                  DomainObjects.CDOPatientEventsSink* sink = DomainObjects.Module1.new_CDOPatientEventsSink();
                   // The sink is stored before wiring so that disposal can free it even if
                   // PointToSelfPatient throws.
                   this._eventHandler = sink;
-                  Module1.PointToSelfPatient((PatientEventsSinkNative*)sink, target, source);
+                  DomainObjects.Module1.PointToSelfPatient((PatientEventsSinkNative*)sink, target, source);
               }
           }
       }
@@ -631,6 +634,7 @@ namespace msclr.com {
     using System.Diagnostics;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
+    using Marshal = global::msclr.Marshal;
 
     internal partial class PatientComPtr : IDisposable {
       private object obj_rcw;  // managed class wrapper
@@ -751,12 +755,12 @@ internal struct NativeRefHandle
   [SpecialName]
   public static unsafe void CopyHandle(NativeRefHandle* target, NativeRefHandle* source)
   {
-    Module1.CopyGcHandle(target, source);
+    Valvaren.Hrs.DomainObjects.Module1.CopyGcHandle(target, source);
   }
 
   [SpecialName]
   public static unsafe void ReleaseHandle(NativeRefHandle* handle)
   {
-    Module1.FreeGcHandle(handle);
+    Valvaren.Hrs.DomainObjects.Module1.FreeGcHandle(handle);
   }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
-using Valvaren.Hrs.Core;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.PresentationModel;
 using HRS;
@@ -14,7 +13,7 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
     /// <summary>
     /// Represents the root <see cref="SynchronizerBase"/> entity.
     /// </summary>
-    internal sealed class RootSynchronizer : SynchronizerBase
+    internal sealed partial class RootSynchronizer : SynchronizerBase
     {
         #region fields
 

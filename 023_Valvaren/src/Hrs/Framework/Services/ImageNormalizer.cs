@@ -2,6 +2,7 @@ using System;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.Framework.Tools;
 using Valvaren.Hrs.Services.Client;
+using Image = Valvaren.Hrs.Services.Client.Image;
 
 namespace Valvaren.Hrs.Framework.Services
 {

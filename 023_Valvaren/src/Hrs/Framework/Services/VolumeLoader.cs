@@ -11,6 +11,7 @@ using Valvaren.Hrs.Framework.Dictionary.Services;
 using Valvaren.Hrs.Framework.Primitives;
 using Valvaren.Hrs.Framework.Tools;
 using Valvaren.Hrs.Services.Client;
+using Image = Valvaren.Hrs.Services.Client.Image;
 using log4net;
 
 namespace Valvaren.Hrs.Framework.Services
