@@ -373,7 +373,7 @@ internal unsafe partial class Module1
 		}
 		Guid viewId = ToSystemGuid((_GUID*)(raw + 76));
 		ValueType slabThickness = 0d;
-		Enum projectionMode = Valvaren.Hrs.ProjectionMode.MIP;
+		Enum projectionMode = Valvaren.Hrs.ProjectionMode.Maximum;
 		new ViewContextHelper(viewId).TryGetSlabAndProjection(slabThickness, projectionMode);
 		double thickness = (double)slabThickness;
 		// The same rule as the slab option: with the flag, thickness <= 1 means no slab, otherwise
@@ -388,10 +388,10 @@ internal unsafe partial class Module1
 		// was.
 		switch ((Valvaren.Hrs.ProjectionMode)projectionMode)
 		{
-			case Valvaren.Hrs.ProjectionMode.MIP:
+			case Valvaren.Hrs.ProjectionMode.Maximum:
 				SetProjectionOption(*(int*)(raw + 64), tagEDPEProjectionOptions.eDPEProjectionMIP);
 				break;
-			case Valvaren.Hrs.ProjectionMode.MinIP:
+			case Valvaren.Hrs.ProjectionMode.Minimum:
 				SetProjectionOption(*(int*)(raw + 64), tagEDPEProjectionOptions.eDPEProjectionMinIP);
 				break;
 			case Valvaren.Hrs.ProjectionMode.Average:

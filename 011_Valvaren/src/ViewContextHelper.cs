@@ -340,7 +340,7 @@ internal partial class ViewContextHelper
     {
         List<string>presets = new List<string>();
         // The VR context passed here may be null when the view is not VR.
-        presets= WindowLevel3DPresetsHelpers.Get3DPresetsNames4View(GetVRViewContext());
+        presets= WindowLevel3DPresetsHelpers.Get3DPresetsNames4View(GetVRViewContext()).ToList();
    
         return presets;
     }

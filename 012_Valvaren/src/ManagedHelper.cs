@@ -7,7 +7,6 @@ using Valvaren.Hrs.UILogic;
 using Valvaren.Hrs.UILogic.KeyViewController;
 using Valvaren.Hrs.CliUtils;
 using Valvaren.Hrs.DomainObjects;
-using Valvaren.Hrs.Core;
 using System.Windows.Threading;
 
 

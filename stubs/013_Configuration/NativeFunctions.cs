@@ -895,6 +895,19 @@ internal unsafe partial class Module1
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     internal static extern unsafe ATL.CComBSTR* ndc(ATL.CComBSTR* p0, ATL.CComBSTR* p1);
+
+    // The studies a study context helper holds, and the id of a referenced study (read by osp).
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal static extern unsafe int GetStudyCount(COSupport.StudyContextHelper* p0);
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal static extern unsafe int GetStudyId(COSupport.StudyContextHelper* p0, int p1);
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal static extern unsafe int GetStudyId(ATL.ju* p0);
 }
 
 namespace Valvaren.Hrs.UILogic.CImagingExamApp

@@ -5,7 +5,6 @@ namespace Valvaren.Hrs
     using System.Windows;
     using System.Windows.Threading;
     using Valvaren.Hrs.CliUtils;
-    using Valvaren.Hrs.Core;
     using Valvaren.Hrs.DomainObjects;
     using Valvaren.Hrs.PresentationModel;
     using Valvaren.Hrs.UILogic;
