@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Threading;
 using Valvaren.Hrs.CliUtils;
 using Valvaren.Hrs.DomainObjects;
-using Valvaren.Hrs.PresentationElements.Contexts;
+using HRS;
 using Valvaren.Hrs.PresentationModel;
 using DisplayProtocol = Valvaren.Hrs.PresentationModel.DisplayProtocol;
 using IViewContext = Valvaren.Hrs.PresentationModel.IViewContext;

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Threading;
 using Valvaren.Hrs;
 using Valvaren.Hrs.DomainObjects;
-using Valvaren.Hrs.Local;
 using Valvaren.Hrs.PresentationModel;
 using Valvaren.Hrs.UIIntegration;
 
