@@ -1,3 +1,4 @@
+using IntegerSize2 = Ok.Primitives.IntegerSize2;
 using log4net;
 using Valvaren.Hrs.VR.Cache;
 using Valvaren.Hrs.VR.Control;
@@ -42,7 +43,7 @@ namespace Valvaren.Hrs.VR.ViewControl
             IReadOnlyState<bool> showBodyDomainOnly,
             IReadOnlyState<double> boneDomainOpacity,
             IReadOnlyState<ImmutableCollection<UserSculptAction>> sculptDomain) : 
-                base (Valvaren.Hrs.Framework.Cache.UpdateType.Swap, Valvaren.Hrs.Framework.Primitives.Resolution.Full, new Valvaren.Hrs.Framework.Primitives.Resolution[] 
+                base (Valvaren.Hrs.Framework.Cache.UpdateType.ValidAtExactResolutionOrHigher, Valvaren.Hrs.Framework.Primitives.Resolution.Full, new Valvaren.Hrs.Framework.Primitives.Resolution[] 
                     { Valvaren.Hrs.Framework.Primitives.Resolution.Medium, Valvaren.Hrs.Framework.Primitives.Resolution.Minimum })
         {
             _renderedImage = new SvrRenderedImage (volumeServices, volumeProperties, volumeToViewTransform, volumeDataCookie, 
@@ -73,7 +74,7 @@ namespace Valvaren.Hrs.VR.ViewControl
             // image, and no rendered buffer is read.
             if (_disableRendering.Value)
             {
-                ViewPresentation.FillBitmap (underlayBitmap.BackBuffer, expectedLen, Colors.Black);
+                ViewPresentation.FillBitmap (underlayBitmap, Colors.Black);
                 // Marking the whole area dirty is needed so WPF presents the back-buffer writes.
                 underlayBitmap.AddDirtyRect (new System.Windows.Int32Rect (0, 0, width, height));
                 return StatusCode.Success;
@@ -86,7 +87,7 @@ namespace Valvaren.Hrs.VR.ViewControl
             if (expectedLen * sizeof (uint) != buffer.SizeInBytes)
             {
                 _Log.Warn ("View dimensions don't match, rendering blank.");
-                return StatusCode.Failure;
+                return StatusCode.Failed;
             }
 
             ColorImageHelpers.CopyFromRgbaBufferToArray (buffer, underlayBitmap.BackBuffer);
