@@ -1,0 +1,42 @@
+using System;
+using System.Reflection;
+using System.Runtime.Serialization;
+using Valvaren.Hrs;
+using Valvaren.Hrs.Common.Control;
+using Valvaren.Hrs.Framework.Message;
+using Valvaren.Hrs.Framework.Services;
+using Valvaren.Hrs.Mpr.Control;
+using Valvaren.Hrs.PresentationModel;
+using Xunit;
+
+namespace Tests.Mpr
+{
+    public class MprLicenceTests
+    {
+        [Fact]
+        public void WithoutAnMprLicenceResetOrientationChangesNothing()
+        {
+            // The licence is read from the application context's feature checks; the context is
+            // made without its constructor, whose settings hold WPF commands that don't load
+            // under Mono (as in the 005 tests).
+            var application = FormatterServices.GetUninitializedObject(typeof(ContextApplication));
+            var instance = typeof(ContextApplication).GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic);
+            instance.SetValue(null, new WeakReference(application));
+            try
+            {
+                Assert.False(ApplicationServices.Instance.Licenses.HasMprLicense);
+            }
+            finally
+            {
+                instance.SetValue(null, new WeakReference(null));
+            }
+            GC.KeepAlive(application);
+
+            // Nothing is broadcast: a reset would go through MessageBroadcaster.Instance, which
+            // needs a WPF application here, so reaching it fails the test.
+            var overlay = new MprOrientationOverlay(new ReadWriteState<ViewLinkId>(), new ReadWriteState<bool>(true), new MprHandlerTests.Frame());
+            overlay.MessageSourceCreator = () => (MessageSource)FormatterServices.GetUninitializedObject(typeof(MessageSource));
+            Assert.NotNull(overlay.OnImperativeEvent(CommonTools.ResetOrientation));
+        }
+    }
+}
