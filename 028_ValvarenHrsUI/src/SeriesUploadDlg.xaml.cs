@@ -31,7 +31,7 @@ namespace Valvaren.Hrs.UI
             {
                 case "headerIcon":
                 {
-                    // Both inputs are required. Error always shows the error icon, and any other
+                    // Both inputs are required. UploadFailed always shows the error icon, and any other
                     // caption shows the warning icon only when values[1] is true.
                     if (values[0] == null || values[1] == null)
                     {
@@ -43,7 +43,7 @@ namespace Valvaren.Hrs.UI
 
                     var savedDerivedCaption = (SavedDerivedCaption)values[0];
                     string imagePath;
-                    if (savedDerivedCaption == SavedDerivedCaption.Error)
+                    if (savedDerivedCaption == SavedDerivedCaption.UploadFailed)
                     {
                         imagePath = ErrorIcon;
                     }
@@ -71,7 +71,7 @@ namespace Valvaren.Hrs.UI
                     var savedDerivedCaption = (SavedDerivedCaption)values[0];
                     switch (savedDerivedCaption)
                     {
-                        case SavedDerivedCaption.Error:
+                        case SavedDerivedCaption.UploadFailed:
                             {
                                 return Localized._derivedSeriesDlgErrorMsg;
                             }
@@ -107,7 +107,7 @@ namespace Valvaren.Hrs.UI
                     }
 
                     var savedDerivedCaption = (SavedDerivedCaption)values[0];
-                    if (savedDerivedCaption == SavedDerivedCaption.Error)
+                    if (savedDerivedCaption == SavedDerivedCaption.UploadFailed)
                     {
                         return Visibility.Visible;
                     }
