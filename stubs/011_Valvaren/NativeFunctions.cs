@@ -184,6 +184,10 @@ internal unsafe partial class Module1
 
     [SuppressUnmanagedCodeSecurity]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal static extern unsafe char* GetPreferenceNotificationText(CValvaRenUserPreferencesDialogController* p0, int p1);
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     internal static extern unsafe void GrowPointerVector(std.PointerVector* p0, uint p1);
 
     [SuppressUnmanagedCodeSecurity]

@@ -39,6 +39,21 @@ internal unsafe struct CShortPanel
 [NativeCppClass]
 internal unsafe struct CUserPreferencesW
 {
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal extern int get_SaveSettingOnDialogClose();
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal extern int get_DialogWindow();
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal extern int get_PanelContainerWindow();
+
+    [SuppressUnmanagedCodeSecurity]
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    internal extern void AddManagedPanelEntry(char* p0, int p1);
 }
 [StructLayout(LayoutKind.Sequential, Size = 1)]
 [NativeCppClass]
