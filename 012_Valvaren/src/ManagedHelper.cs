@@ -199,7 +199,7 @@ internal class ManagedHelper
         warning.CheckBoxVisible = false;
         warning.DoNotShowAgain = false;
         warning.NavigateUriVisible = false;
-        warning.MessageType = WarningMessageType.ERROR;
+        warning.MessageType = WarningMessageType.Error;
         warning.Execute();
     }
 }
