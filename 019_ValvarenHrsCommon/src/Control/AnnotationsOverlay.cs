@@ -23,15 +23,31 @@ namespace Valvaren.Hrs.Common.Control
     /// <summary>
     /// The annotations of one view: a widget for each annotation of the volume (the MPR, SPR and
     /// VR overlays say which widget), drawn together, hit-tested for the editing tools, and the
-    /// target of the annotation editing messages, which go to the widget of their annotation.
+    /// target of the annotation editing messages, which go to the widget of their annotation. A
+    /// click of a create tool, where the view allows it, adds an annotation of its kind.
     /// </summary>
     public abstract class AnnotationsOverlay : Overlay, ICommonAnnotationState
     {
-        private static readonly Tool[] _Tools =
+        /// <summary>A click of one of these makes a new annotation of its kind.</summary>
+        private static readonly Tool[] _CreateTools =
         {
-            CommonTools.EditAnnotation,
-            CommonTools.EditAnnotationSelectAll
+            CommonTools.CreateAngleAnnotation,
+            CommonTools.CreateArrowAnnotation,
+            CommonTools.CreateArrowAnnotationOverlapping,
+            CommonTools.CreateCobbAngleAnnotation,
+            CommonTools.CreateDistanceAnnotation,
+            CommonTools.CreateEllipseAnnotation,
+            CommonTools.CreateEllipseAnnotationOverlapping,
+            CommonTools.CreateEllipseRoiAnnotation,
+            CommonTools.CreatePointAnnotation,
+            CommonTools.CreateVertebraSpineLabelAnnotation,
+            CommonTools.CreateDiscSpineLabelAnnotation,
+            CommonTools.CreateTextAnnotation
         };
+
+        // The editing tools come first, so they rank above the create tools where a command binds both.
+        private static readonly Tool[] _Tools =
+            new[] { CommonTools.EditAnnotation, CommonTools.EditAnnotationSelectAll }.Concat(_CreateTools).ToArray();
 
         private readonly Dictionary<Guid, IAnnotationOverlayWidget> _widgets = new Dictionary<Guid, IAnnotationOverlayWidget>();
         private readonly IPrimaryState<Annotation> _annotationUnderConstruction = new PrimaryState<Annotation>();
@@ -39,6 +55,8 @@ namespace Valvaren.Hrs.Common.Control
         private readonly IReadOnlyState<bool> _showAnnotationOverlay;
         private readonly IReadOnlyState<AnnotationPlane?> _annotationPlane;
         private readonly AnnotationPlacementContext _placementContext;
+        private readonly IContextSpineLabel _contextSpineLabel;
+        private readonly IReadOnlyState<int> _defaultCalloutDistance;
         private readonly WeakCollectionChangedEventListeners _collectionChangedListeners = new WeakCollectionChangedEventListeners();
         private readonly WeakPropertyChangedEventListeners _widgetListeners = new WeakPropertyChangedEventListeners();
         private readonly EventHandler<NotifyCollectionChangedEventArgs> _annotationsChangedHandler;
@@ -61,8 +79,10 @@ namespace Valvaren.Hrs.Common.Control
             IReadOnlyState<Polygon> volumeBoundsInView,
             IReadOnlyState<Guid> focusedAnnotationId,
             IContextAnnotationStyle contextAnnotationStyle,
+            IContextSpineLabel contextSpineLabel,
             IVolume3d volume3D,
             IReadOnlyState<double> pixelsPerMM,
+            IReadOnlyState<int> defaultCalloutDistance,
             IReadOnlyState<bool> showAnnotationOverlay,
             IReadOnlyState<ITextExtents> textExtents)
             : base(_Tools)
@@ -79,8 +99,11 @@ namespace Valvaren.Hrs.Common.Control
             VolumeBoundsInView = volumeBoundsInView ?? (_viewOutline = new ViewOutline());
             FocusedAnnotationId = PreconditionHelper.CheckNotNull(focusedAnnotationId, "focusedAnnotationId");
             ContextAnnotationStyle = PreconditionHelper.CheckNotNull(contextAnnotationStyle, "contextAnnotationStyle");
+            // The volume-rendered view places no spine labels and has none.
+            _contextSpineLabel = contextSpineLabel;
             Volume3D = PreconditionHelper.CheckNotNull(volume3D, "volume3D");
             PixelsPerMM = PreconditionHelper.CheckNotNull(pixelsPerMM, "pixelsPerMM");
+            _defaultCalloutDistance = PreconditionHelper.CheckNotNull(defaultCalloutDistance, "defaultCalloutDistance");
             _showAnnotationOverlay = PreconditionHelper.CheckNotNull(showAnnotationOverlay, "showAnnotationOverlay");
             TextExtents = PreconditionHelper.CheckNotNull(textExtents, "textExtents");
 
@@ -270,16 +293,124 @@ namespace Valvaren.Hrs.Common.Control
 
             foreach (var annotation in Annotations.Values.Where(a => !_widgets.ContainsKey(a.Id)).ToList())
             {
-                var widget = CreateWidgetForAnnotation(annotation, false);
-                if (widget != null)
-                {
-                    widget.MessageSourceCreator = MessageSourceCreator;
-                    _widgets.Add(annotation.Id, widget);
-                    _widgetListeners.AddListener(widget, _widgetChangedHandler);
-                }
+                AddWidget(annotation.Id, CreateWidgetForAnnotation(annotation, false));
             }
 
             _widgetsChanged.Value++;
+        }
+
+        private void AddWidget(Guid annotationId, IAnnotationOverlayWidget widget)
+        {
+            if (widget != null)
+            {
+                widget.MessageSourceCreator = MessageSourceCreator;
+                _widgets.Add(annotationId, widget);
+                _widgetListeners.AddListener(widget, _widgetChangedHandler);
+            }
+        }
+
+        /// <summary>
+        /// The new annotation is the one under construction while its widget is made for a fresh
+        /// annotation; it then joins the volume's annotations (which finds its widget made) and
+        /// takes the focus.
+        /// </summary>
+        private void CreateAnnotation(Vector3 pointInPatient, ToolId tool)
+        {
+            var annotation = NewAnnotation(tool, pointInPatient);
+            if (annotation == null)
+            {
+                return;
+            }
+
+            _annotationUnderConstruction.Value = annotation;
+            AddWidget(annotation.Id, CreateWidgetForAnnotation(annotation, true));
+            Annotations.Add(annotation.Id, annotation);
+            MessageBroadcaster.Instance.Broadcast(new SetFocusedAnnotationMessage(CreateMessageSource(), annotation.Id));
+        }
+
+        /// <summary>
+        /// The annotation of the tool's kind with all its points at the clicked point, in this
+        /// view's plane and the context's style, its text the default distance away. A spine
+        /// label takes the context's next label; with none, nothing is made.
+        /// </summary>
+        private Annotation NewAnnotation(ToolId tool, Vector3 point)
+        {
+            var id = Guid.NewGuid();
+            var plane = _annotationPlane.Value.Value;
+            var viewToPatient = ViewToPatient.Value;
+            var calloutDistance = _defaultCalloutDistance.Value;
+            var pixelsPerMM = PixelsPerMM.Value;
+            var textOffset = TextOffset.GetTextOffset(viewToPatient, calloutDistance, pixelsPerMM);
+            var styles = ContextAnnotationStyle;
+
+            if (tool == ToolIds.CreateAngleAnnotation)
+            {
+                var style = styles.AngleStyle.Value;
+                return new Angle(point, point, point, style.MeasurementPosition, 0, id, style.Temporary, plane, point,
+                    TextOffset.GetTextOffset(viewToPatient, style.MeasurementPosition, calloutDistance, pixelsPerMM),
+                    style.Foreground, style.FontSize, style.Thickness, _placementContext);
+            }
+            if (tool == ToolIds.CreateArrowAnnotation || tool == ToolIds.CreateArrowAnnotationOverlapping)
+            {
+                var style = styles.ArrowStyle.Value;
+                return new Arrow(point, point, style.ArrowHeadPosition, string.Empty, style.ShowText, id, style.Temporary, plane, point,
+                    TextOffset.GetTextOffset(viewToPatient, style.ArrowHeadPosition, calloutDistance, pixelsPerMM),
+                    style.Foreground, style.FontSize, style.Thickness, _placementContext);
+            }
+            if (tool == ToolIds.CreateCobbAngleAnnotation)
+            {
+                var style = styles.CobbAngleStyle.Value;
+                return new CobbAngle(point, point, point, point, 0, id, style.Temporary, plane, point, textOffset,
+                    style.Foreground, style.FontSize, style.Thickness, _placementContext);
+            }
+            if (tool == ToolIds.CreateDistanceAnnotation)
+            {
+                var style = styles.DistanceStyle.Value;
+                return new Distance(point, point, style.MeasurementPosition, style.MeasurementStyle, 0, DistanceCalibration.None, id,
+                    style.Temporary, plane, point, TextOffset.GetTextOffset(viewToPatient, style.MeasurementPosition, calloutDistance, pixelsPerMM),
+                    style.Foreground, style.FontSize, style.Thickness, _placementContext);
+            }
+            if (tool == ToolIds.CreateEllipseAnnotation || tool == ToolIds.CreateEllipseAnnotationOverlapping)
+            {
+                var style = styles.EllipseWithTextStyle.Value;
+                return new Ellipse(point, plane.YAxis, plane.XAxis, 0, 0, string.Empty, style.ShowText, id, style.Temporary, plane, point,
+                    textOffset, style.Foreground, style.FontSize, style.Thickness, _placementContext);
+            }
+            if (tool == ToolIds.CreateEllipseRoiAnnotation)
+            {
+                var style = styles.EllipseRoiStyle.Value;
+                return new EllipseROI(style.ShowMinMax, style.ShowAverage, style.ShowStandardDeviation, style.ShowArea, style.ShowPerimeter,
+                    point, plane.YAxis, plane.XAxis, 0, 0, 0, 0, 0, 0, 0, 0, RescaleType.HounsfieldUnits, DistanceCalibration.None, id,
+                    style.Temporary, plane, point, textOffset, style.Foreground, style.FontSize, style.Thickness, _placementContext);
+            }
+            if (tool == ToolIds.CreatePointAnnotation)
+            {
+                var style = styles.PointAnalysisStyle.Value;
+                return new PointAnalysis(point, id, plane, point, textOffset, style.Foreground, style.FontSize, style.Thickness, _placementContext);
+            }
+            if (tool == ToolIds.CreateVertebraSpineLabelAnnotation)
+            {
+                var label = _contextSpineLabel.NextVertebraLabel();
+                var style = styles.VertebraLabelStyle.Value;
+                return label == null ? null : new VertebraSpineLabel(label.Value, id, style.Temporary, plane, point, textOffset,
+                    style.Foreground, style.FontSize, style.Thickness, _placementContext);
+            }
+            if (tool == ToolIds.CreateDiscSpineLabelAnnotation)
+            {
+                var label = _contextSpineLabel.NextDiscLabel();
+                var style = styles.DiscLabelStyle.Value;
+                return label == null ? null : new DiscSpineLabel(label.Value, id, style.Temporary, plane, point, textOffset,
+                    style.Foreground, style.FontSize, style.Thickness, _placementContext);
+            }
+            if (tool == ToolIds.CreateTextAnnotation)
+            {
+                // The text stands at the click itself.
+                var style = styles.TextStyle.Value;
+                return new DomainObjects.Annotations.Text(string.Empty, id, style.Temporary, plane, point, TextOffset.GetTextOffset(),
+                    style.Foreground, style.FontSize, style.Thickness, _placementContext);
+            }
+
+            return null;
         }
 
         /// <summary>The focused widget is asked first, then the others.</summary>
@@ -333,6 +464,14 @@ namespace Valvaren.Hrs.Common.Control
                 }
             }
 
+            // A create tool takes the click where the view can place an annotation of its kind.
+            if (_CreateTools.Contains(tool) && _annotationPlane.Value.HasValue &&
+                CanCreateAnnotationForToolIdAtVolumePoint(tool.Id, PatientToVolume.Value.Transform(ViewToPatient.Value.Transform((Vector3)inputEvent.Point))))
+            {
+                HitTestCookie = tool;
+                return true;
+            }
+
             return false;
         }
 
@@ -345,6 +484,10 @@ namespace Valvaren.Hrs.Common.Control
                 _activeTool = hit.Value;
                 _activeWidget.OnBeginActive();
                 _activeTool.OnBeginActive(inputEvent, tool);
+            }
+            else if (HitTestCookie is Tool)
+            {
+                CreateAnnotation(ViewToPatient.Value.Transform((Vector3)inputEvent.Point), tool.Id);
             }
         }
 

@@ -78,7 +78,8 @@ namespace Valvaren.Hrs.Mpr.Control
             IReadOnlyState<Framework.Presentation.ITextExtents> textExtents, IReadOnlyState<ImmutableCollection<Guid>> validPointAnalyses)
             : base(viewToPatient, patientToView, patientToVolume, volumeToPatient, imageToView,
                 new Common.Cache.DerivedAnnotationPlane(viewToPatient, volumeBoundsInView), AnnotationPlacementContext.MPR,
-                volumeBoundsInView, focusedAnnotationId, contextAnnotationStyle, volume3D, pixelsPerMM, showAnnotationOverlay, textExtents)
+                volumeBoundsInView, focusedAnnotationId, contextAnnotationStyle, contextSpineLabel, volume3D, pixelsPerMM,
+                defaultCalloutDistance, showAnnotationOverlay, textExtents)
         {
             _slabSampling = slabSampling;
             _projectionMode = projectionMode;

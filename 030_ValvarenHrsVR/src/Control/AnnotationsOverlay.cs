@@ -50,8 +50,8 @@ namespace Valvaren.Hrs.VR.Control
             IReadOnlyState<double> pixelsPerMM, IReadOnlyState<int> defaultCalloutDistance,
             IReadOnlyState<bool> showAnnotationOverlay, IReadOnlyState<Valvaren.Hrs.Framework.Presentation.ITextExtents> textExtents)
             : base(viewToPatient, patientToView, patientToVolume, volumeToPatient, imageToView, annotationPlane,
-                AnnotationPlacementContext.VR, null, focusedAnnotationId, contextAnnotationStyle, volume3D, pixelsPerMM,
-                showAnnotationOverlay, textExtents)
+                AnnotationPlacementContext.VR, null, focusedAnnotationId, contextAnnotationStyle, null, volume3D, pixelsPerMM,
+                defaultCalloutDistance, showAnnotationOverlay, textExtents)
         {
             _annotationHandleRadius = annotationHandleRadius;
             _editableTextCalloutConstraintInView = VolumeBoundsInView.Derived(bounds => bounds.Valid ? new Bounds2(bounds.Points) : new Bounds2());
