@@ -11,6 +11,8 @@ namespace Valvaren.Hrs
 		// The full-length crosshair that 019's IntersectionLineHelpers leaves as it is.
 		Normal = 3,
 		// No crosshair drawn (a tool hides it while it drags).
-		Invisible = 4
+		Invisible = 4,
+		// What the MPR annotation tool asks for while it is active; no case of 019's IntersectionLineHelpers shortens it.
+		Mpr = 5
 	}
 }

@@ -359,7 +359,7 @@ internal partial class ManagedAnnotationHelper
                     (viewContextMpr as IContextAnnotation).ContextSpineLabel.VertebraLabel.PropertyChanged -= OnAddVertebraLabel;
                     (viewContextMpr as IContextAnnotation).ContextSpineLabel.VertebraLabel.PropertyChanged += OnAddVertebraLabel;
 
-                    CrosshairLength? defCrosshairLength = CrosshairLength.Short;
+                    CrosshairLength? defCrosshairLength = CrosshairLength.Mpr;
                     SetModeRequestedCrosshairLength(defCrosshairLength);
                 }
 
@@ -958,7 +958,7 @@ internal partial class ManagedAnnotationHelper
             case (NotifyCollectionChangedAction.Add):
                 if (e.NewItems != null)
                 {
-                    defCrosshairLength = CrosshairLength.Short;
+                    defCrosshairLength = CrosshairLength.Mpr;
                     AllManagedViewContextsAccessor.SetModeRequestedCrosshairLength(defCrosshairLength);
                     AllManagedViewContextsAccessor.SetShowClippedVolumeBounds(false, ANNOTATION_TOOL_GUID);
                     SpineLabelHandlerForViewCtx(e.NewItems, true);
@@ -973,7 +973,7 @@ internal partial class ManagedAnnotationHelper
             case (NotifyCollectionChangedAction.Replace):
                 if (e.OldItems != null)
                 {
-                    defCrosshairLength = CrosshairLength.Short;
+                    defCrosshairLength = CrosshairLength.Mpr;
                     AllManagedViewContextsAccessor.SetModeRequestedCrosshairLength(defCrosshairLength);
                     AllManagedViewContextsAccessor.SetShowClippedVolumeBounds(false, ANNOTATION_TOOL_GUID);
                     SpineLabelHandlerForViewCtx(e.OldItems, true);
