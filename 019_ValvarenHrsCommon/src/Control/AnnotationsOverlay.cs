@@ -314,18 +314,20 @@ namespace Valvaren.Hrs.Common.Control
         /// annotation; it then joins the volume's annotations (which finds its widget made) and
         /// takes the focus.
         /// </summary>
-        private void CreateAnnotation(Vector3 pointInPatient, ToolId tool)
+        private IAnnotationOverlayWidget CreateAnnotation(Vector3 pointInPatient, ToolId tool)
         {
             var annotation = NewAnnotation(tool, pointInPatient);
             if (annotation == null)
             {
-                return;
+                return null;
             }
 
             _annotationUnderConstruction.Value = annotation;
-            AddWidget(annotation.Id, CreateWidgetForAnnotation(annotation, true));
+            var widget = CreateWidgetForAnnotation(annotation, true);
+            AddWidget(annotation.Id, widget);
             Annotations.Add(annotation.Id, annotation);
             MessageBroadcaster.Instance.Broadcast(new SetFocusedAnnotationMessage(CreateMessageSource(), annotation.Id));
+            return widget;
         }
 
         /// <summary>
@@ -413,6 +415,12 @@ namespace Valvaren.Hrs.Common.Control
             return null;
         }
 
+        /// <summary>The widget whose text is edited, while the overlay holds the keyboard.</summary>
+        private IAnnotationOverlayWidget WidgetEditingText()
+        {
+            return _keyboardCaptured ? _widgets.Values.FirstOrDefault(w => w.TextBeingEdited) : null;
+        }
+
         /// <summary>The focused widget is asked first, then the others.</summary>
         private IEnumerable<IAnnotationOverlayWidget> WidgetsInHitTestOrder()
         {
@@ -453,14 +461,20 @@ namespace Valvaren.Hrs.Common.Control
                 return false;
             }
 
-            foreach (var widget in WidgetsInHitTestOrder())
+            // The widgets' preview hit test (a widget placing its points or editing its text takes
+            // the input first) comes before their ordinary one.
+            var widgets = WidgetsInHitTestOrder();
+            foreach (var hitTest in new Func<IAnnotationOverlayWidget, ITool>[] { w => w.OnPreviewHitTest(inputEvent, tool), w => w.OnHitTest(inputEvent, tool) })
             {
-                var widgetTool = widget.OnHitTest(inputEvent, tool);
-                if (widgetTool != null)
+                foreach (var widget in widgets)
                 {
-                    SetCursor(widget.GetCursorName(inputEvent, tool));
-                    HitTestCookie = new KeyValuePair<IAnnotationOverlayWidget, ITool>(widget, widgetTool);
-                    return true;
+                    var widgetTool = hitTest(widget);
+                    if (widgetTool != null)
+                    {
+                        SetCursor(widget.GetCursorName(inputEvent, tool));
+                        HitTestCookie = new KeyValuePair<IAnnotationOverlayWidget, ITool>(widget, widgetTool);
+                        return true;
+                    }
                 }
             }
 
@@ -477,6 +491,14 @@ namespace Valvaren.Hrs.Common.Control
 
         protected override void OnBeginActive(InputEvent inputEvent, Tool tool)
         {
+            // A new annotation's widget places the points still to come with its default tool,
+            // from this press on.
+            if (HitTestCookie is Tool)
+            {
+                var widget = CreateAnnotation(ViewToPatient.Value.Transform((Vector3)inputEvent.Point), tool.Id);
+                HitTestCookie = widget == null ? null : (object)new KeyValuePair<IAnnotationOverlayWidget, ITool>(widget, widget.DefaultTool());
+            }
+
             if (HitTestCookie is KeyValuePair<IAnnotationOverlayWidget, ITool>)
             {
                 var hit = (KeyValuePair<IAnnotationOverlayWidget, ITool>)HitTestCookie;
@@ -484,10 +506,6 @@ namespace Valvaren.Hrs.Common.Control
                 _activeTool = hit.Value;
                 _activeWidget.OnBeginActive();
                 _activeTool.OnBeginActive(inputEvent, tool);
-            }
-            else if (HitTestCookie is Tool)
-            {
-                CreateAnnotation(ViewToPatient.Value.Transform((Vector3)inputEvent.Point), tool.Id);
             }
         }
 
@@ -507,18 +525,31 @@ namespace Valvaren.Hrs.Common.Control
                 _activeWidget.OnEndActive();
             }
 
-            // A text tool keeps the keyboard after the click; the others are done.
-            if (!_keyboardCaptured)
-            {
-                _activeTool = null;
-                _activeWidget = null;
-            }
+            _activeTool = null;
+            _activeWidget = null;
         }
 
-        /// <summary>While the keyboard is held, its keys go to the tool that took it.</summary>
+        /// <summary>
+        /// While the overlay holds the keyboard and a widget's text is edited, the mouse events it
+        /// takes ask the view for the keyboard too.
+        /// </summary>
+        public override Feedback OnMouseEvent(Tool tool, InputEvent inputEvent)
+        {
+            var feedback = base.OnMouseEvent(tool, inputEvent);
+            if (feedback != null && WidgetEditingText() != null)
+            {
+                feedback.FocusType |= Feedback.KeyboardFocus;
+            }
+
+            return feedback;
+        }
+
+        /// <summary>While the keyboard is held, its keys go to the tool of the widget whose text is edited.</summary>
         public override Feedback OnKeyEvent(InputEvent inputEvent)
         {
-            if (!_keyboardCaptured || _activeTool == null)
+            var widget = WidgetEditingText();
+            var keyTool = widget == null ? null : widget.DefaultTool();
+            if (keyTool == null)
             {
                 return null;
             }
@@ -527,13 +558,13 @@ namespace Valvaren.Hrs.Common.Control
             switch (inputEvent.EventType)
             {
                 case EventType.KeyboardDown:
-                    handled = _activeTool.OnKeyDown(inputEvent, inputEvent.KeyCode);
+                    handled = keyTool.OnKeyDown(inputEvent, inputEvent.KeyCode);
                     break;
                 case EventType.KeyboardUp:
-                    handled = _activeTool.OnKeyUp(inputEvent, inputEvent.KeyCode);
+                    handled = keyTool.OnKeyUp(inputEvent, inputEvent.KeyCode);
                     break;
                 case EventType.KeyboardChar:
-                    handled = _activeTool.OnChar(inputEvent, inputEvent.KeyValue);
+                    handled = keyTool.OnChar(inputEvent, inputEvent.KeyValue);
                     break;
                 default:
                     handled = false;
@@ -543,7 +574,7 @@ namespace Valvaren.Hrs.Common.Control
             if (!_keyboardCaptured)
             {
                 // The tool let the keyboard go while handling the key.
-                return new Feedback(Feedback.KeyboardFocus | Feedback.ForceLoseKeyboardFocus);
+                return new Feedback(Feedback.ForceLoseKeyboardFocus);
             }
 
             return handled ? new Feedback(Feedback.KeyboardFocus) : null;
