@@ -205,7 +205,7 @@ namespace Valvaren.Hrs.Common.Control
                 _activeWidget.Transaction.CancelTransaction();
             }
 
-            _annotationUnderConstruction.Value = null;
+            DropAnnotationUnderConstruction();
         }
 
         /// <summary>
@@ -285,7 +285,9 @@ namespace Valvaren.Hrs.Common.Control
         {
             _widgetsSynchronized = true;
 
-            foreach (var id in _widgets.Keys.Where(id => !Annotations.ContainsKey(id)).ToList())
+            // The annotation under construction is not in the volume yet and keeps its widget.
+            var underConstruction = _annotationUnderConstruction.Value;
+            foreach (var id in _widgets.Keys.Where(id => !Annotations.ContainsKey(id) && (underConstruction == null || underConstruction.Id != id)).ToList())
             {
                 _widgetListeners.RemoveListener(_widgets[id], _widgetChangedHandler);
                 _widgets.Remove(id);
@@ -310,9 +312,9 @@ namespace Valvaren.Hrs.Common.Control
         }
 
         /// <summary>
-        /// The new annotation is the one under construction while its widget is made for a fresh
-        /// annotation; it then joins the volume's annotations (which finds its widget made) and
-        /// takes the focus.
+        /// The new annotation is the one under construction (kept out of the volume, so its widget
+        /// is made for a fresh annotation) and takes the focus; one still under construction is
+        /// first forced to complete, or dropped.
         /// </summary>
         private IAnnotationOverlayWidget CreateAnnotation(Vector3 pointInPatient, ToolId tool)
         {
@@ -322,12 +324,55 @@ namespace Valvaren.Hrs.Common.Control
                 return null;
             }
 
+            EndConstruction(true);
             _annotationUnderConstruction.Value = annotation;
             var widget = CreateWidgetForAnnotation(annotation, true);
             AddWidget(annotation.Id, widget);
-            Annotations.Add(annotation.Id, annotation);
             MessageBroadcaster.Instance.Broadcast(new SetFocusedAnnotationMessage(CreateMessageSource(), annotation.Id));
             return widget;
+        }
+
+        /// <summary>
+        /// The annotation under construction joins the volume's annotations (which finds its widget
+        /// made) once its widget is complete (a widget without stages is, after its first drag);
+        /// forced, an incomplete one is asked to ForceComplete. An invalid one, or one forced in
+        /// vain, is dropped.
+        /// </summary>
+        private void EndConstruction(bool force)
+        {
+            var annotation = _annotationUnderConstruction.Value;
+            IAnnotationOverlayWidget widget;
+            if (annotation == null || !_widgets.TryGetValue(annotation.Id, out widget))
+            {
+                return;
+            }
+
+            var staged = widget as IStaged;
+            var complete = staged == null || staged.IsComplete() || (force && staged.ForceComplete());
+            if (!widget.Valid || (force && !complete))
+            {
+                DropAnnotationUnderConstruction();
+            }
+            else if (complete)
+            {
+                Annotations.Add(annotation.Id, annotation);
+                _annotationUnderConstruction.Value = null;
+            }
+        }
+
+        /// <summary>The annotation under construction and its widget are dropped.</summary>
+        private void DropAnnotationUnderConstruction()
+        {
+            var annotation = _annotationUnderConstruction.Value;
+            IAnnotationOverlayWidget widget;
+            if (annotation != null && _widgets.TryGetValue(annotation.Id, out widget))
+            {
+                _widgetListeners.RemoveListener(widget, _widgetChangedHandler);
+                _widgets.Remove(annotation.Id);
+                _widgetsChanged.Value++;
+            }
+
+            _annotationUnderConstruction.Value = null;
         }
 
         /// <summary>
@@ -504,6 +549,8 @@ namespace Valvaren.Hrs.Common.Control
                 var hit = (KeyValuePair<IAnnotationOverlayWidget, ITool>)HitTestCookie;
                 _activeWidget = hit.Key;
                 _activeTool = hit.Value;
+                // The widget's edits stay in its transaction until the drag ends.
+                _activeWidget.Transaction.StartTransaction();
                 _activeWidget.OnBeginActive();
                 _activeTool.OnBeginActive(inputEvent, tool);
             }
@@ -523,6 +570,26 @@ namespace Valvaren.Hrs.Common.Control
             {
                 _activeTool.OnEndActive(inputEvent, tool);
                 _activeWidget.OnEndActive();
+
+                // A valid edit reaches the annotation (its proxy computing the measured values),
+                // an invalid one is undone; a delete during the drag has ended it already.
+                var transaction = _activeWidget.Transaction;
+                if (transaction.InTransaction)
+                {
+                    if (_activeWidget.Valid)
+                    {
+                        transaction.CompleteTransaction();
+                    }
+                    else
+                    {
+                        transaction.CancelTransaction();
+                    }
+                }
+
+                if (_annotationUnderConstruction.Value != null && _annotationUnderConstruction.Value.Id == _activeWidget.AnnotationId)
+                {
+                    EndConstruction(false);
+                }
             }
 
             _activeTool = null;
