@@ -17,14 +17,14 @@ namespace Tests.VolumeService
     public class HostProcessTests
     {
         [CallbackBehavior(UseSynchronizationContext = false)]
-        private class Events : IVolumeEvents
+        internal class Events : IVolumeEvents
         {
             public void NotifyStatesChanged(string[] stateNames)
             {
             }
         }
 
-        private static Process StartHost(string arguments, DataReceivedEventHandler output)
+        internal static Process StartHost(string arguments, DataReceivedEventHandler output)
         {
             // Started as the program starts it (VolumeServiceHostProcessConfiguration): the exe
             // itself with "<uri> <parent pid>", standard output redirected.
