@@ -289,8 +289,7 @@ namespace Valvaren.Hrs.Common.Control
             var underConstruction = _annotationUnderConstruction.Value;
             foreach (var id in _widgets.Keys.Where(id => !Annotations.ContainsKey(id) && (underConstruction == null || underConstruction.Id != id)).ToList())
             {
-                _widgetListeners.RemoveListener(_widgets[id], _widgetChangedHandler);
-                _widgets.Remove(id);
+                RemoveWidget(id);
             }
 
             foreach (var annotation in Annotations.Values.Where(a => !_widgets.ContainsKey(a.Id)).ToList())
@@ -309,6 +308,12 @@ namespace Valvaren.Hrs.Common.Control
                 _widgets.Add(annotationId, widget);
                 _widgetListeners.AddListener(widget, _widgetChangedHandler);
             }
+        }
+
+        private void RemoveWidget(Guid annotationId)
+        {
+            _widgetListeners.RemoveListener(_widgets[annotationId], _widgetChangedHandler);
+            _widgets.Remove(annotationId);
         }
 
         /// <summary>
@@ -364,11 +369,9 @@ namespace Valvaren.Hrs.Common.Control
         private void DropAnnotationUnderConstruction()
         {
             var annotation = _annotationUnderConstruction.Value;
-            IAnnotationOverlayWidget widget;
-            if (annotation != null && _widgets.TryGetValue(annotation.Id, out widget))
+            if (annotation != null && _widgets.ContainsKey(annotation.Id))
             {
-                _widgetListeners.RemoveListener(widget, _widgetChangedHandler);
-                _widgets.Remove(annotation.Id);
+                RemoveWidget(annotation.Id);
                 _widgetsChanged.Value++;
             }
 
