@@ -1,18 +1,10 @@
-using System;
-
 namespace Valvaren.Hrs
 {
     /// <summary>
-    /// A high-resolution stopwatch that also gives the last measured interval as a TimeSpan.
+    /// A high-resolution stopwatch: the system stopwatch's ticks, with Elapsed giving the last
+    /// measured interval (Start resets it).
     /// </summary>
     public class AccurateStopwatch : Stopwatch
     {
-        /// <summary>
-        /// The interval between the last Start and Stop.
-        /// </summary>
-        public TimeSpan Elapsed
-        {
-            get { return TimeSpan.FromSeconds((double)LastTicks / Frequency); }
-        }
     }
 }
