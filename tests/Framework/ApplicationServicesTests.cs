@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using log4net;
 using log4net.Appender;
 using log4net.Config;
 using Valvaren.Hrs.ApplicationInitialization;
@@ -14,34 +15,46 @@ namespace Tests.Framework
     public class ApplicationServicesTests
     {
         // Both files are read from the folder of Valvaren.Hrs.dll, where the build ships them.
-        private static readonly string Folder = Path.GetDirectoryName(new Uri(typeof(ApplicationServices).Assembly.EscapedCodeBase).LocalPath);
+        private static readonly string Folder = ToolHelpers.GetExecutingAssemblyPath(typeof(ApplicationServices).Assembly);
+        private static readonly string Settings = Path.Combine(Folder, "settings.xml");
+
+        /// <summary>
+        /// Runs body with settings.xml holding xml, then puts the shipped file back; the cached
+        /// configuration is dropped on the way in and on the way out.
+        /// </summary>
+        internal static void WithSettings(string xml, Action body)
+        {
+            var shipped = File.ReadAllText(Settings);
+            try
+            {
+                File.WriteAllText(Settings, xml);
+                ForgetConfiguration();
+                body();
+            }
+            finally
+            {
+                File.WriteAllText(Settings, shipped);
+                ForgetConfiguration();
+            }
+        }
 
         [Fact]
         public void ConfigurationReadsSettingsXmlOrGivesTheDefaultsWithoutIt()
         {
-            var settings = Path.Combine(Folder, "settings.xml");
-            var shipped = File.ReadAllText(settings);
-            try
+            WithSettings("<configuration><values><value name=\"image_provider_endpoint\" value=\"net.tcp://localhost:8123/ImageProvider\" /></values></configuration>", () =>
             {
-                File.WriteAllText(settings, "<configuration><values><value name=\"image_provider_endpoint\" value=\"net.tcp://localhost:8123/ImageProvider\" /></values></configuration>");
-                ForgetConfiguration();
                 Assert.Equal("net.tcp://localhost:8123/ImageProvider", ApplicationServices.Configuration.GetString("image_provider_endpoint", "default"));
                 Assert.Equal("default", ApplicationServices.Configuration.GetString("logging_level", "default"));
 
-                File.Delete(settings);
+                File.Delete(Settings);
                 ForgetConfiguration();
                 Assert.Equal(0, ApplicationServices.Configuration.Count);
                 Assert.Equal("default", ApplicationServices.Configuration.GetString("image_provider_endpoint", "default"));
 
-                File.WriteAllText(settings, "<settings />");
+                File.WriteAllText(Settings, "<settings />");
                 ForgetConfiguration();
                 Assert.Throws<ConfigNodeException>(() => ApplicationServices.Configuration);
-            }
-            finally
-            {
-                File.WriteAllText(settings, shipped);
-                ForgetConfiguration();
-            }
+            });
         }
 
         [Fact]
@@ -66,6 +79,7 @@ namespace Tests.Framework
             finally
             {
                 File.WriteAllText(definitions, shipped);
+                ((log4net.Repository.Hierarchy.Hierarchy)LogManager.GetRepository()).Root.RemoveAppender(appender);
             }
         }
 

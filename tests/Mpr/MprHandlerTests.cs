@@ -22,7 +22,7 @@ namespace Tests.Mpr
 {
     public class MprHandlerTests
     {
-        private class Source : MessageSource
+        internal class Source : MessageSource
         {
             public Source() : base(Guid.NewGuid(), typeof(Source), null, "1.2.3", null) { }
         }

@@ -22,11 +22,6 @@ namespace Tests.Mpr
             public void Dispose() { }
         }
 
-        internal class Source : Valvaren.Hrs.Framework.Message.MessageSource
-        {
-            public Source() : base(Guid.NewGuid(), typeof(Source), null, "1.2.3", null) { }
-        }
-
         internal class Mpr
         {
             public readonly ReadWriteState<Zoom> Zoom = new ReadWriteState<Zoom>(new Zoom(1, ZoomMode.LifeSize));

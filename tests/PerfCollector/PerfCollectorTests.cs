@@ -1,11 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Valvaren.Hmi.Modules.PerfCollector;
 using Valvaren.Hmi.PerfCollectorServ;
 using Valvaren.Hmi.PerfCollectorServ.Contracts;
+using Tests.VolumeService;
 using Xunit;
 
 namespace Tests.PerfCollector
@@ -42,10 +41,7 @@ namespace Tests.PerfCollector
         {
             var collector = Valvaren.Hmi.Modules.PerfCollector.PerfCollector.Instance();
             collector.Start();
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            collector.RenterixPerfCollectorUri = "net.tcp://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/RenterixPerfCollector";
-            listener.Stop();
+            collector.RenterixPerfCollectorUri = "net.tcp://127.0.0.1:" + HostProcessTests.FreePort() + "/RenterixPerfCollector";
             int ttfi = (int)ClientTranType.TTFI, createStudy = (int)PCTTFIActivityType.CreateStudy;
             using (var service = new PerfCollectorServiceHost(collector.RenterixPerfCollectorUri))
             {

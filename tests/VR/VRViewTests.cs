@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization;
 using System.ServiceModel;
+using Tests.Mpr;
 using Valvaren.Hrs;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.DomainObjects.Dicom;
@@ -23,15 +24,8 @@ namespace Tests.VR
 {
     public class VRViewTests
     {
-        private static readonly MessageSource Source = new ToolSource();
-
         // A message source that is no view (the public constructors need a WPF view context).
-        private class ToolSource : MessageSource
-        {
-            public ToolSource() : base(System.Guid.NewGuid(), typeof(ToolSource), null, "1.2.3", null)
-            {
-            }
-        }
+        private static readonly MessageSource Source = new MprHandlerTests.Source();
 
         private static readonly RescaleSlopeAndIntercept Rescale = new RescaleSlopeAndIntercept(1, -1024, RescaleType.HounsfieldUnits);
 
@@ -107,7 +101,7 @@ namespace Tests.VR
             }
         }
 
-        private static IntensityTransform Preset(RangeDescriptor rangeDescriptor)
+        internal static IntensityTransform Preset(RangeDescriptor rangeDescriptor)
         {
             var shape = new ImmutableDictionary<double, FloatColor>(new Dictionary<double, FloatColor>
             {

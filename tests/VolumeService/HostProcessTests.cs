@@ -42,14 +42,19 @@ namespace Tests.VolumeService
             return process;
         }
 
-        [Fact]
-        public void TheHostProcessAnnouncesItselfServesASessionAtItsUriAndEndsWithItsParent()
+        internal static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
             listener.Stop();
-            var uri = new Uri(string.Format(CultureInfo.InvariantCulture, "net.tcp://127.0.0.1:{0}/Valvaren.Hrs.Framework.VolumeService/1", port));
+            return port;
+        }
+
+        [Fact]
+        public void TheHostProcessAnnouncesItselfServesASessionAtItsUriAndEndsWithItsParent()
+        {
+            var uri = new Uri(string.Format(CultureInfo.InvariantCulture, "net.tcp://127.0.0.1:{0}/Valvaren.Hrs.Framework.VolumeService/1", FreePort()));
 
             using (var parent = Process.Start(new ProcessStartInfo("sleep", "120") { UseShellExecute = false }))
             using (var started = new ManualResetEvent(false))

@@ -1,11 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using log4net;
 using log4net.Appender;
@@ -15,6 +11,7 @@ using Valvaren.Hrs;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.Framework.Primitives;
 using Valvaren.Hrs.Framework.Services;
+using Tests.Framework;
 using Xunit;
 using IntegerSize2 = Ok.Primitives.IntegerSize2;
 
@@ -22,15 +19,6 @@ namespace Tests.VolumeService
 {
     public class LoadThroughHostTests
     {
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
         /// <summary>
         /// A load asked of the host process goes to the image provider at the address the
         /// image_provider_endpoint setting gives (settings.xml beside Valvaren.Hrs.dll, read by the
@@ -51,65 +39,61 @@ namespace Tests.VolumeService
                 SizeInPixels = new IntegerSize2(2, 2),
                 Pixels = new byte[] { (byte)z, 0, 1, 0, 2, 0, 3, 0 }
             }).ToArray());
-            var settings = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.xml");
-            var shipped = File.ReadAllText(settings);
             var log = new MemoryAppender();
             BasicConfigurator.Configure(log);
-            ThreadedServiceHost imageProvider = null;
             try
             {
                 // Mono has no named pipes: the setting names a loopback net.tcp address instead.
-                File.WriteAllText(settings, string.Format(CultureInfo.InvariantCulture, "<configuration><values><value name=\"image_provider_endpoint\" " +
-                    "value=\"net.tcp://127.0.0.1:{0}/Valvaren.Hrs.Services.Client.ImageProvider\" /></values></configuration>", FreePort()));
-                typeof(ApplicationServices).GetField("_staticConfig", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-                imageProvider = new JalteNia.ImageProviderHost();
-                imageProvider.Start();
-
-                var uri = new Uri(string.Format(CultureInfo.InvariantCulture, "net.tcp://127.0.0.1:{0}/Valvaren.Hrs.Framework.VolumeService/1", FreePort()));
-                using (var parent = Process.Start(new ProcessStartInfo("sleep", "120") { UseShellExecute = false }))
-                using (var started = new ManualResetEvent(false))
-                using (var host = HostProcessTests.StartHost(uri + " " + parent.Id,
-                    (sender, line) => { if (LocalProcessServiceRegistryClient.IsAddServiceMessage(line)) started.Set(); }))
+                ApplicationServicesTests.WithSettings(string.Format(CultureInfo.InvariantCulture, "<configuration><values><value name=\"image_provider_endpoint\" " +
+                    "value=\"net.tcp://127.0.0.1:{0}/Valvaren.Hrs.Services.Client.ImageProvider\" /></values></configuration>", HostProcessTests.FreePort()), () =>
                 {
-                    try
+                    using (var imageProvider = new JalteNia.ImageProviderHost())
                     {
-                        Assert.True(started.WaitOne(TimeSpan.FromSeconds(60)), "no start line");
-                        var volume = Guid.NewGuid();
-                        var requested = string.Format(CultureInfo.InvariantCulture, "ImageProvider: loading volume {0} of study {1}", volume, studyId);
-                        using (var session = LocalVolumeServiceConfiguration.Create(uri).CreateClient())
-                        {
-                            session.ReconnectWithCallback(new HostProcessTests.Events());
-                            var client = session.ServiceSession;
-                            client.LoadImages(new VolumeInformation(volume, studyId, 1, new IntegerSize2(2, 2), 1, new Vector3(0, 0, 0), depth,
-                                Modalities.CT, new RescaleSlopeAndIntercept(1, -1024, RescaleType.HounsfieldUnits), AnatomicalRegion.All, false,
-                                new ImmutableCollection<ImageId>(ids)));
-                            for (int i = 0; i < 100 && !log.GetEvents().Any(e => e.RenderedMessage == requested); i++)
-                                Thread.Sleep(100);
-                            Assert.Contains(log.GetEvents(), e => e.RenderedMessage == requested);
-                            Assert.Equal(depth, client.ImagesToLoad());
+                        imageProvider.Start();
 
-                            // Mono closes a duplex channel only at its close timeout (a minute): the
-                            // session here and the host's image provider channel close side by side.
-                            parent.Kill();
+                        var uri = new Uri(string.Format(CultureInfo.InvariantCulture, "net.tcp://127.0.0.1:{0}/Valvaren.Hrs.Framework.VolumeService/1", HostProcessTests.FreePort()));
+                        using (var parent = Process.Start(new ProcessStartInfo("sleep", "120") { UseShellExecute = false }))
+                        using (var started = new ManualResetEvent(false))
+                        using (var host = HostProcessTests.StartHost(uri + " " + parent.Id,
+                            (sender, line) => { if (LocalProcessServiceRegistryClient.IsAddServiceMessage(line)) started.Set(); }))
+                        {
+                            try
+                            {
+                                Assert.True(started.WaitOne(TimeSpan.FromSeconds(60)), "no start line");
+                                var volume = Guid.NewGuid();
+                                var requested = string.Format(CultureInfo.InvariantCulture, "ImageProvider: loading volume {0} of study {1}", volume, studyId);
+                                using (var session = LocalVolumeServiceConfiguration.Create(uri).CreateClient())
+                                {
+                                    session.ReconnectWithCallback(new HostProcessTests.Events());
+                                    var client = session.ServiceSession;
+                                    client.LoadImages(new VolumeInformation(volume, studyId, 1, new IntegerSize2(2, 2), 1, new Vector3(0, 0, 0), depth,
+                                        Modalities.CT, new RescaleSlopeAndIntercept(1, -1024, RescaleType.HounsfieldUnits), AnatomicalRegion.All, false,
+                                        new ImmutableCollection<ImageId>(ids)));
+                                    for (int i = 0; i < 100 && !log.GetEvents().Any(e => e.RenderedMessage == requested); i++)
+                                        Thread.Sleep(100);
+                                    Assert.Contains(log.GetEvents(), e => e.RenderedMessage == requested);
+                                    Assert.Equal(depth, client.ImagesToLoad());
+
+                                    // Mono closes a duplex channel only at its close timeout (a minute): the
+                                    // session here and the host's image provider channel close side by side.
+                                    parent.Kill();
+                                }
+                                Assert.True(host.WaitForExit(30000), "the host did not end with its parent");
+                                Assert.Equal(0, host.ExitCode);
+                            }
+                            finally
+                            {
+                                if (!host.HasExited)
+                                    host.Kill();
+                                if (!parent.HasExited)
+                                    parent.Kill();
+                            }
                         }
-                        Assert.True(host.WaitForExit(30000), "the host did not end with its parent");
-                        Assert.Equal(0, host.ExitCode);
                     }
-                    finally
-                    {
-                        if (!host.HasExited)
-                            host.Kill();
-                        if (!parent.HasExited)
-                            parent.Kill();
-                    }
-                }
+                });
             }
             finally
             {
-                if (imageProvider != null)
-                    imageProvider.Dispose();
-                File.WriteAllText(settings, shipped);
-                typeof(ApplicationServices).GetField("_staticConfig", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
                 ((log4net.Repository.Hierarchy.Hierarchy)LogManager.GetRepository()).Root.RemoveAppender(log);
                 ImageStore.RemoveStudy(studyId);
             }
