@@ -162,8 +162,7 @@ namespace Valvaren.Hmi.Modules.PerfCollector
                 // address; the binding follows the address's scheme (net.pipe or net.tcp).
                 EndpointAddress endpointAddress =
                     new EndpointAddress(RenterixPerfCollectorUri);
-                System.ServiceModel.Channels.Binding binding = endpointAddress.Uri.Scheme == Uri.UriSchemeNetPipe ?
-                    (System.ServiceModel.Channels.Binding)new NetNamedPipeBinding(NetNamedPipeSecurityMode.None) : new NetTcpBinding(SecurityMode.None);
+                System.ServiceModel.Channels.Binding binding = PerfCollectorHelper.CreateBinding(endpointAddress.Uri);
 
                 // Creating the proxy does not reach the pipe. A missing collector shows up on the
                 // first service call, which each wrapper catches and logs.

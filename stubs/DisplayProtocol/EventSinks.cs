@@ -4,74 +4,31 @@
 // advise on the source object, and passes the source's events on to the target's interface.
 using System;
 using System.Collections.ObjectModel;
-using System.Runtime.InteropServices;
 using Valvaren.Hrs.CliUtils;
 
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
-    /// <summary>What every sink holds: the managed target and the advise (an undo) on its source.</summary>
-    internal struct ElementSinkHeader
-    {
-        public IntPtr Target;
-        public IntPtr Advise;
-    }
+    /// <summary>021's name for the sink header, as its listeners cast a sink to free it.</summary>
+    internal struct ElementSinkHeader { public SinkHeader Header; }
 
-    internal struct NativeElementEventSinkEx { public ElementSinkHeader Header; }
-    internal struct NativeElementEventSink { public ElementSinkHeader Header; }
-    internal struct CMcKDPRepositoryEventReceiver { public ElementSinkHeader Header; }
-    internal struct CMcKDPLinkerExplicitEventReceiver { public ElementSinkHeader Header; }
+    internal struct NativeElementEventSinkEx { public SinkHeader Header; }
+    internal struct NativeElementEventSink { public SinkHeader Header; }
+    internal struct CMcKDPRepositoryEventReceiver { public SinkHeader Header; }
+    internal struct CMcKDPLinkerExplicitEventReceiver { public SinkHeader Header; }
 
     /// <summary>021's native functions under their short names (kept apart from the other parts').</summary>
     internal static unsafe class Module1
     {
-        internal static ElementSinkHeader* NewSink()
-        {
-            ElementSinkHeader* sink = (ElementSinkHeader*)Marshal.AllocHGlobal(sizeof(ElementSinkHeader));
-            *sink = default(ElementSinkHeader);
-            return sink;
-        }
-
-        /// <summary>Points the sink at its target and keeps how to undo its advise.</summary>
-        internal static void Advise(ElementSinkHeader* sink, object target, System.Action unadvise)
-        {
-            sink->Target = GCHandle.ToIntPtr(GCHandle.Alloc(target));
-            sink->Advise = GCHandle.ToIntPtr(GCHandle.Alloc(unadvise));
-        }
-
+        /// <summary>Unadvises the sink, lets go of its target and frees it.</summary>
         internal static void DeleteSink(ElementSinkHeader* sink)
         {
-            if (sink == null)
-            {
-                return;
-            }
-            if (sink->Advise != IntPtr.Zero)
-            {
-                GCHandle advise = GCHandle.FromIntPtr(sink->Advise);
-                ((System.Action)advise.Target)();
-                advise.Free();
-            }
-            if (sink->Target != IntPtr.Zero)
-            {
-                GCHandle.FromIntPtr(sink->Target).Free();
-            }
-            Marshal.FreeHGlobal(new IntPtr(sink));
-        }
-
-        internal static T ServerOf<T>(void* pointer) where T : class
-        {
-            if (pointer == null)
-            {
-                return null;
-            }
-            T server = SAL.ComObject.Server<T>(pointer);
-            SAL.ComObject.Release(pointer);
-            return server;
+            NativeSinks.DeleteSink((SinkHeader*)sink);
         }
 
         /// <summary>Advises an element's sink: its child and add-on events go to the target.</summary>
-        internal static void AdviseElement(ElementSinkHeader* sink, IPresentationElementEvents target, msclr.com.SequenceViewport source)
+        internal static void AdviseElement(SinkHeader* sink, IPresentationElementEvents target, msclr.com.SequenceViewport source)
         {
-            HRS.PresentationElement element = ServerOf<HRS.PresentationElement>(source.GetInterface());
+            HRS.PresentationElement element = NativeSinks.ServerOf<HRS.PresentationElement>(source.GetInterface());
             System.Action<HRS.PresentationElement> added = child => WithPointer(child, p => target.ChildAdded(p));
             System.Action<HRS.PresentationElement> removed = child => WithPointer(child, p => target.ChildRemoved(p));
             System.Action<HRS.PresentationElement, HRS.PresentationElement> replaced = (oldChild, newChild) =>
@@ -83,7 +40,7 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
             element.ChildReplaced += replaced;
             element.AddonBound += bound;
             element.AddonUnbound += unbound;
-            Advise(sink, target, () =>
+            NativeSinks.Advise(sink, target, () =>
             {
                 element.ChildAdded -= added;
                 element.ChildRemoved -= removed;
@@ -124,15 +81,25 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
         /// <summary>The host's root presentation element, held.</summary>
         internal static msclr.com.SequenceViewport GetPresentationRoot()
         {
-            HRS.IRenterixPEPresentationElement* root = HRS.IRenterixPEPresentationElement.Pointer(HRS.PresentationElement.Root);
-            msclr.com.SequenceViewport node = new msclr.com.SequenceViewport(root);
-            SAL.ComObject.Release(root);
-            return node;
+            return Viewport(HRS.PresentationElement.Root);
+        }
+
+        /// <summary>The element as a held viewport; an empty one for no element.</summary>
+        internal static msclr.com.SequenceViewport Viewport(HRS.PresentationElement element)
+        {
+            if (element == null)
+            {
+                return new msclr.com.SequenceViewport();
+            }
+            HRS.IRenterixPEPresentationElement* pointer = HRS.IRenterixPEPresentationElement.Pointer(element);
+            msclr.com.SequenceViewport viewport = new msclr.com.SequenceViewport(pointer);
+            SAL.ComObject.Release(pointer);
+            return viewport;
         }
 
         internal static NativeEventHandler* apv()
         {
-            return (NativeEventHandler*)NewSink();
+            return (NativeEventHandler*)NativeSinks.NewSink();
         }
 
         internal static void apw(NativeEventSink* sink, IPresentationElementEvents target, msclr.com.SequenceViewport source)
@@ -142,7 +109,7 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 
         internal static EventHandlerPointer* bfw()
         {
-            return (EventHandlerPointer*)NewSink();
+            return (EventHandlerPointer*)NativeSinks.NewSink();
         }
 
         internal static void bfx(EventSinkPointer* sink, IPresentationElementEvents target, msclr.com.SequenceViewport source)
@@ -156,32 +123,32 @@ namespace Valvaren.Hrs.CliUtils
 {
     using Valvaren.Hrs.DisplayProtocolSynchronizer;
 
-    internal struct NativeElementEventsListener { public ElementSinkHeader Header; }
-    internal struct NativeRepositoryListener { public ElementSinkHeader Header; }
-    internal struct NativeLinkerListener { public ElementSinkHeader Header; }
-    internal struct NativeElementListener { public ElementSinkHeader Header; }
-    internal struct PresentationElementSink { public ElementSinkHeader Header; }
-    internal struct PresentationElementSinkBase { public ElementSinkHeader Header; }
-    internal struct PresentationEventSink { public ElementSinkHeader Header; }
-    internal struct PresentationEventSinkBase { public ElementSinkHeader Header; }
-    internal struct NativeEventHandler { public ElementSinkHeader Header; }
-    internal struct NativeEventSink { public ElementSinkHeader Header; }
-    internal struct EventHandlerPointer { public ElementSinkHeader Header; }
-    internal struct EventSinkPointer { public ElementSinkHeader Header; }
-    internal struct CSelectionEventReceiver { public ElementSinkHeader Header; }
-    internal struct SelectionEventSink { public ElementSinkHeader Header; }
-    internal struct CSequenceIdentifierEventReceiver { public ElementSinkHeader Header; }
-    internal struct SequenceIdentifierEventSink { public ElementSinkHeader Header; }
+    internal struct NativeElementEventsListener { public SinkHeader Header; }
+    internal struct NativeRepositoryListener { public SinkHeader Header; }
+    internal struct NativeLinkerListener { public SinkHeader Header; }
+    internal struct NativeElementListener { public SinkHeader Header; }
+    internal struct PresentationElementSink { public SinkHeader Header; }
+    internal struct PresentationElementSinkBase { public SinkHeader Header; }
+    internal struct PresentationEventSink { public SinkHeader Header; }
+    internal struct PresentationEventSinkBase { public SinkHeader Header; }
+    internal struct NativeEventHandler { public SinkHeader Header; }
+    internal struct NativeEventSink { public SinkHeader Header; }
+    internal struct EventHandlerPointer { public SinkHeader Header; }
+    internal struct EventSinkPointer { public SinkHeader Header; }
+    internal struct CSelectionEventReceiver { public SinkHeader Header; }
+    internal struct SelectionEventSink { public SinkHeader Header; }
+    internal struct CSequenceIdentifierEventReceiver { public SinkHeader Header; }
+    internal struct SequenceIdentifierEventSink { public SinkHeader Header; }
 
     /// <summary>021's native sink functions as its listeners call them.</summary>
     internal static unsafe class NativeMethods
     {
-        public static NativeElementEventSinkEx* CreateElementEventSinkEx() { return (NativeElementEventSinkEx*)DisplayProtocolSynchronizer.Module1.NewSink(); }
-        public static NativeElementEventSink* CreateElementEventSink() { return (NativeElementEventSink*)DisplayProtocolSynchronizer.Module1.NewSink(); }
-        public static CMcKDPRepositoryEventReceiver* CreateRepositoryEventReceiver() { return (CMcKDPRepositoryEventReceiver*)DisplayProtocolSynchronizer.Module1.NewSink(); }
-        public static CMcKDPLinkerExplicitEventReceiver* CreateLinkerExplicitEventReceiver() { return (CMcKDPLinkerExplicitEventReceiver*)DisplayProtocolSynchronizer.Module1.NewSink(); }
-        public static CSelectionEventReceiver* CreateSelectionEventReceiver() { return (CSelectionEventReceiver*)DisplayProtocolSynchronizer.Module1.NewSink(); }
-        public static CSequenceIdentifierEventReceiver* CreateSequenceIdentifierEventReceiver() { return (CSequenceIdentifierEventReceiver*)DisplayProtocolSynchronizer.Module1.NewSink(); }
+        public static NativeElementEventSinkEx* CreateElementEventSinkEx() { return (NativeElementEventSinkEx*)NativeSinks.NewSink(); }
+        public static NativeElementEventSink* CreateElementEventSink() { return (NativeElementEventSink*)NativeSinks.NewSink(); }
+        public static CMcKDPRepositoryEventReceiver* CreateRepositoryEventReceiver() { return (CMcKDPRepositoryEventReceiver*)NativeSinks.NewSink(); }
+        public static CMcKDPLinkerExplicitEventReceiver* CreateLinkerExplicitEventReceiver() { return (CMcKDPLinkerExplicitEventReceiver*)NativeSinks.NewSink(); }
+        public static CSelectionEventReceiver* CreateSelectionEventReceiver() { return (CSelectionEventReceiver*)NativeSinks.NewSink(); }
+        public static CSequenceIdentifierEventReceiver* CreateSequenceIdentifierEventReceiver() { return (CSequenceIdentifierEventReceiver*)NativeSinks.NewSink(); }
 
         public static void InitializeElementEventsListener(NativeElementEventsListener* sink, IPresentationElementEvents target, msclr.com.SequenceViewport source)
         {
@@ -196,7 +163,7 @@ namespace Valvaren.Hrs.CliUtils
         /// <summary>The repository's child events (its studies) go to the target's Repository_ members.</summary>
         public static void InitializeRepositoryListener(NativeRepositoryListener* sink, IRepositoryEvents target, msclr.com.SequenceViewport source)
         {
-            HRS.PresentationElement repository = DisplayProtocolSynchronizer.Module1.ServerOf<HRS.PresentationElement>(source.GetInterface());
+            HRS.PresentationElement repository = NativeSinks.ServerOf<HRS.PresentationElement>(source.GetInterface());
             System.Action<HRS.PresentationElement> added = study => Call(study, p => target.Repository_ChildAdded(p));
             System.Action<HRS.PresentationElement> removed = study => Call(study, p => target.Repository_ChildRemoved(p));
             System.Action<HRS.PresentationElement, HRS.PresentationElement> replaced = (oldStudy, newStudy) =>
@@ -204,7 +171,7 @@ namespace Valvaren.Hrs.CliUtils
             repository.ChildAdded += added;
             repository.ChildRemoved += removed;
             repository.ChildReplaced += replaced;
-            DisplayProtocolSynchronizer.Module1.Advise(&sink->Header, target, () =>
+            NativeSinks.Advise(&sink->Header, target, () =>
             {
                 repository.ChildAdded -= added;
                 repository.ChildRemoved -= removed;
@@ -221,12 +188,12 @@ namespace Valvaren.Hrs.CliUtils
         /// <summary>The linker's scroll requests go to the target.</summary>
         public static void InitializeLinkerListener(NativeLinkerListener* sink, ILinkerExplicitEvents target, msclr.com.ComPointer source)
         {
-            LINK.Linker linker = DisplayProtocolSynchronizer.Module1.ServerOf<LINK.Linker>(source.GetInterface());
+            LINK.Linker linker = NativeSinks.ServerOf<LINK.Linker>(source.GetInterface());
             System.Action<string, ValueType> scroll = target.PerformScrollToPoint;
             System.Action<string, string, ValueType> mprScroll = target.PerformMPRScroll;
             linker.ScrollToPoint += scroll;
             linker.MprScroll += mprScroll;
-            DisplayProtocolSynchronizer.Module1.Advise(&sink->Header, target, () =>
+            NativeSinks.Advise(&sink->Header, target, () =>
             {
                 linker.ScrollToPoint -= scroll;
                 linker.MprScroll -= mprScroll;
@@ -236,7 +203,7 @@ namespace Valvaren.Hrs.CliUtils
         /// <summary>The selection control's events go to the target with the elements as held viewports.</summary>
         public static void StartSelectionEventSink(SelectionEventSink* sink, ISelectionEvents target, msclr.com.SelectionControlPtr source)
         {
-            DPControl.SelectionControl control = DisplayProtocolSynchronizer.Module1.ServerOf<DPControl.SelectionControl>(source.GetInterface());
+            DPControl.SelectionControl control = NativeSinks.ServerOf<DPControl.SelectionControl>(source.GetInterface());
             System.Action<int, HRS.PresentationElement, HRS.PresentationElement[], uint> handler = (kind, active, selected, version) =>
             {
                 if (kind == 4)
@@ -244,11 +211,11 @@ namespace Valvaren.Hrs.CliUtils
                     target.SelectionCleared(version);
                     return;
                 }
-                msclr.com.SequenceViewport activeViewport = Viewport(active);
+                msclr.com.SequenceViewport activeViewport = DisplayProtocolSynchronizer.Module1.Viewport(active);
                 Collection<msclr.com.SequenceViewport> viewports = new Collection<msclr.com.SequenceViewport>();
                 foreach (HRS.PresentationElement element in selected)
                 {
-                    viewports.Add(Viewport(element));
+                    viewports.Add(DisplayProtocolSynchronizer.Module1.Viewport(element));
                 }
                 switch (kind)
                 {
@@ -260,40 +227,28 @@ namespace Valvaren.Hrs.CliUtils
                 }
             };
             control.SelectionEvent += handler;
-            DisplayProtocolSynchronizer.Module1.Advise(&sink->Header, target, () => control.SelectionEvent -= handler);
-        }
-
-        private static msclr.com.SequenceViewport Viewport(HRS.PresentationElement element)
-        {
-            if (element == null)
-            {
-                return new msclr.com.SequenceViewport();
-            }
-            HRS.IRenterixPEPresentationElement* pointer = HRS.IRenterixPEPresentationElement.Pointer(element);
-            msclr.com.SequenceViewport viewport = new msclr.com.SequenceViewport(pointer);
-            SAL.ComObject.Release(pointer);
-            return viewport;
+            NativeSinks.Advise(&sink->Header, target, () => control.SelectionEvent -= handler);
         }
 
         /// <summary>The identifier's description changes go to the target.</summary>
         public static void StartSequenceIdentifierEventSink(SequenceIdentifierEventSink* sink, ISequenceIdentifierEvents target, msclr.com.SequenceIdentifierPtr source)
         {
-            SE.SequenceIdentifier identifier = DisplayProtocolSynchronizer.Module1.ServerOf<SE.SequenceIdentifier>(source.GetInterface());
+            SE.SequenceIdentifier identifier = NativeSinks.ServerOf<SE.SequenceIdentifier>(source.GetInterface());
             System.Action<string> handler = description =>
             {
                 ATL.CComBSTR bstr = new ATL.CComBSTR(description);
                 try { target.SequenceDescriptionChanged(&bstr); } finally { bstr.Empty(); }
             };
             identifier.DescriptionChanged += handler;
-            DisplayProtocolSynchronizer.Module1.Advise(&sink->Header, target, () => identifier.DescriptionChanged -= handler);
+            NativeSinks.Advise(&sink->Header, target, () => identifier.DescriptionChanged -= handler);
         }
     }
 
     /// <summary>The presentation sinks of the element listeners that name them so.</summary>
     internal static unsafe class NativeEventSinks
     {
-        public static PresentationElementSink* CreatePresentationElementSink() { return (PresentationElementSink*)DisplayProtocolSynchronizer.Module1.NewSink(); }
-        public static PresentationEventSink* CreatePresentationEventSink() { return (PresentationEventSink*)DisplayProtocolSynchronizer.Module1.NewSink(); }
+        public static PresentationElementSink* CreatePresentationElementSink() { return (PresentationElementSink*)NativeSinks.NewSink(); }
+        public static PresentationEventSink* CreatePresentationEventSink() { return (PresentationEventSink*)NativeSinks.NewSink(); }
 
         public static void StartPresentationElementSink(PresentationElementSinkBase* sink, IPresentationElementEvents target, msclr.com.SequenceViewport source)
         {

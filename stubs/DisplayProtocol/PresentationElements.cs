@@ -109,7 +109,7 @@ namespace HRS
         {
             PresentationElement element = Object;
             lock (element) { *child = index < element.Children.Count ? Pointer(element.Children[index]) : null; }
-            return *child == null ? E_FAIL : 0;
+            return *child == null ? SAL.ComObject.E_FAIL : 0;
         }
 
         /// <summary>The add-on bound under a role; fails when none is.</summary>
@@ -118,13 +118,13 @@ namespace HRS
             PresentationElement element = Object, found;
             lock (element) { element.Addons.TryGetValue(role, out found); }
             *addon = found == null ? null : Pointer(found);
-            return found == null ? E_FAIL : 0;
+            return found == null ? SAL.ComObject.E_FAIL : 0;
         }
 
         public int GetValue(string name, out object value)
         {
             PresentationElement element = Object;
-            lock (element) { return element.Values.TryGetValue(name, out value) ? 0 : E_FAIL; }
+            lock (element) { return element.Values.TryGetValue(name, out value) ? 0 : SAL.ComObject.E_FAIL; }
         }
 
         /// <summary>Adds a child element of the id and kind at a position (the end when past it).</summary>
@@ -144,7 +144,7 @@ namespace HRS
             lock (element) { child = element.Children.Find(c => c.Id == id); }
             if (child == null)
             {
-                return E_FAIL;
+                return SAL.ComObject.E_FAIL;
             }
             element.RemoveChild(child);
             return 0;
@@ -156,8 +156,6 @@ namespace HRS
             lock (element) { element.Values[name] = value; }
             return 0;
         }
-
-        public const int E_FAIL = unchecked((int)0x80004005);
 
         public static IRenterixPEPresentationElement* Pointer(PresentationElement element)
         {

@@ -42,25 +42,17 @@ namespace DO
 
         public unsafe void Raise(int entrySize, params long[] ids)
         {
-            DomainObjectEventHandler handler = Notified;
-            if (handler == null)
-            {
-                return;
-            }
             byte* entries = stackalloc byte[Math.Max(1, entrySize * ids.Length)];
             for (int i = 0; i < ids.Length; i++)
             {
                 *(long*)(entries + i * entrySize) = ids[i];
             }
-            handler((uint)ids.Length, entries);
+            RaiseEntries((uint)ids.Length, entries);
         }
     }
 
     internal sealed class DomainObjectServer
     {
-        public const int E_FAIL = unchecked((int)0x80004005);
-        public const int S_OK = 0;
-
         public static readonly DomainObjectServer Current = new DomainObjectServer();
 
         private readonly Dictionary<long, PatientObject> _patients = new Dictionary<long, PatientObject>();
@@ -76,7 +68,7 @@ namespace DO
             lock (this) { _studies.TryGetValue(studyId, out study); }
             if (study == null || image == null)
             {
-                return E_FAIL;
+                return SAL.ComObject.E_FAIL;
             }
             SequenceObject derived = study.DerivedSequence;
             if (derived == null || newSeries)
@@ -86,7 +78,7 @@ namespace DO
                 study.AddSequence(derived);
             }
             derived.AddImages(image);
-            return S_OK;
+            return SAL.ComObject.S_OK;
         }
 
         public PatientObject AddPatient(PatientObject patient)
@@ -113,7 +105,7 @@ namespace DO
             PatientObject found;
             lock (this) { _patients.TryGetValue(number, out found); }
             *patient = found == null ? null : SAL.ComObject.Pointer<IMcKDOPatient>(found);
-            return found == null ? E_FAIL : S_OK;
+            return found == null ? SAL.ComObject.E_FAIL : SAL.ComObject.S_OK;
         }
 
         public unsafe int GetStudy(long id, IMcKDOStudy** study)
@@ -121,7 +113,7 @@ namespace DO
             StudyObject found;
             lock (this) { _studies.TryGetValue(id, out found); }
             *study = found == null ? null : SAL.ComObject.Pointer<IMcKDOStudy>(found);
-            return found == null ? E_FAIL : S_OK;
+            return found == null ? SAL.ComObject.E_FAIL : SAL.ComObject.S_OK;
         }
     }
 
@@ -155,7 +147,6 @@ namespace DO
         public StudyStateEnum State = StudyStateEnum.valvarenSTATE_DISPLAYED;
         public readonly List<SequenceObject> Sequences = new List<SequenceObject>();
         public readonly List<StudyPresentationObject> Presentations = new List<StudyPresentationObject>();
-        public readonly List<KeyValuePair<string, bool>> ImageFlags = new List<KeyValuePair<string, bool>>();
         public readonly List<string> Annotations2D = new List<string>();
         public int DerivedSeriesCount;
 

@@ -4,31 +4,20 @@
 // the change on to the Module1.On*Events functions. A sink keeps its managed target through a
 // GCHandle (gcroot) and its advise on the source object.
 using System;
-using System.Runtime.InteropServices;
+using Valvaren.Hrs.CliUtils;
 
 namespace Valvaren.Hrs.DomainObjects
 {
-    /// <summary>What every sink holds: the managed target and the advise on its source.</summary>
-    internal struct DOEventsSinkHeader
-    {
-        public IntPtr Target;
-        public IntPtr Advise;
-    }
+    /// <summary>022's name for the sink header, as its listeners cast a sink to free it.</summary>
+    internal struct DOEventsSinkHeader { public SinkHeader Header; }
 
-    /// <summary>An advise: the source object and the handler the sink put on it.</summary>
-    internal sealed class DOEventsAdvise
-    {
-        public DO.DomainObject Source;
-        public DO.DomainObjectEventHandler Handler;
-    }
-
-    internal struct CDOPatientEventsSink { public DOEventsSinkHeader Header; }
-    internal struct CDOStudyEventsSink { public DOEventsSinkHeader Header; }
-    internal struct CDOSequenceEventsSink { public DOEventsSinkHeader Header; }
-    internal struct CDOImageEventsSink { public DOEventsSinkHeader Header; }
-    internal struct CDOImageEventsSink2 { public DOEventsSinkHeader Header; }
-    internal struct CDOImageEventsSink3 { public DOEventsSinkHeader Header; }
-    internal struct CDOFrameOfReferenceEventsSink { public DOEventsSinkHeader Header; }
+    internal struct CDOPatientEventsSink { public SinkHeader Header; }
+    internal struct CDOStudyEventsSink { public SinkHeader Header; }
+    internal struct CDOSequenceEventsSink { public SinkHeader Header; }
+    internal struct CDOImageEventsSink { public SinkHeader Header; }
+    internal struct CDOImageEventsSink2 { public SinkHeader Header; }
+    internal struct CDOImageEventsSink3 { public SinkHeader Header; }
+    internal struct CDOFrameOfReferenceEventsSink { public SinkHeader Header; }
 }
 
 namespace Valvaren.Hrs.DomainObjects
@@ -38,23 +27,23 @@ namespace Valvaren.Hrs.DomainObjects
     {
         public static CDOImageEventsSink3* GetCDOImageEventsSink3Instance()
         {
-            return (CDOImageEventsSink3*)Module1.NewSink();
+            return (CDOImageEventsSink3*)NativeSinks.NewSink();
         }
 
         public static void StartListeningForEvents(CliUtils.EventSinkNative* sink, Image target, msclr.com.ComImageHandle source)
         {
-            Module1.Advise(&sink->Header, target, Module1.SourceOf(source.GetInterface()), (count, entries) =>
+            Module1.Advise(&sink->Header, target, NativeSinks.ServerOf<DO.DomainObject>(source.GetInterface()), (count, entries) =>
                 Module1.OnImageDeleteEvents((CDOImageEventsSink3*)sink, target, count, (_SRenterixPBNotification*)entries, null));
         }
 
         public static CDOImageEventsSink* AllocateImageEventsSink()
         {
-            return (CDOImageEventsSink*)Module1.NewSink();
+            return (CDOImageEventsSink*)NativeSinks.NewSink();
         }
 
         public static void InitializeImageEventsSink(CDOImageEventsSink* sink, ImageThumbnailProvider target, msclr.com.ComImageHandle source)
         {
-            Module1.Advise(&sink->Header, target, Module1.SourceOf(source.GetInterface()), (count, entries) =>
+            Module1.Advise(&sink->Header, target, NativeSinks.ServerOf<DO.DomainObject>(source.GetInterface()), (count, entries) =>
                 Module1.OnThumbnailImageEvents(sink, target, count, (_SRenterixPBNotification*)entries, null));
         }
     }
@@ -63,10 +52,10 @@ namespace Valvaren.Hrs.DomainObjects
 namespace Valvaren.Hrs.CliUtils
 {
     /// <summary>The native base classes of the sinks, as the listeners name them.</summary>
-    internal struct PatientEventsSinkNative { public DomainObjects.DOEventsSinkHeader Header; }
-    internal struct CDOImageEventsSinkNative { public DomainObjects.DOEventsSinkHeader Header; }
-    internal struct EventSinkNative { public DomainObjects.DOEventsSinkHeader Header; }
-    internal struct EventSinkNative2 { public DomainObjects.DOEventsSinkHeader Header; }
-    internal struct eg { public DomainObjects.DOEventsSinkHeader Header; }
+    internal struct PatientEventsSinkNative { public SinkHeader Header; }
+    internal struct CDOImageEventsSinkNative { public SinkHeader Header; }
+    internal struct EventSinkNative { public SinkHeader Header; }
+    internal struct EventSinkNative2 { public SinkHeader Header; }
+    internal struct eg { public SinkHeader Header; }
 
 }

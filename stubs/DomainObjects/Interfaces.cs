@@ -25,7 +25,7 @@ namespace DO
     {
         private StudyObject Object { get { fixed (IMcKDOStudy* self = &this) { return SAL.ComObject.Server<StudyObject>(self); } } }
 
-        private static int Result(bool succeeded) { return succeeded ? DomainObjectServer.S_OK : DomainObjectServer.E_FAIL; }
+        private static int Result(bool succeeded) { return succeeded ? SAL.ComObject.S_OK : SAL.ComObject.E_FAIL; }
 
         public int GetAccessionNumber(out string value) { value = Object.AccessionNumber; return 0; }
         public int GetModality(out string value) { value = Object.Modality; return 0; }
@@ -83,7 +83,7 @@ namespace DO
                     }
                 }
             }
-            return DomainObjectServer.E_FAIL;
+            return SAL.ComObject.E_FAIL;
         }
 
         public int GetDerivedSeriesId(bool createNew, out string seriesUid, out int seriesNumber)
@@ -119,7 +119,7 @@ namespace DO
                     }
                 }
             }
-            return DomainObjectServer.E_FAIL;
+            return SAL.ComObject.E_FAIL;
         }
 
         public int GetLatestPresentation(IMcKDOStudyPresentation** presentation)
@@ -169,11 +169,10 @@ namespace DO
             StudyObject study = Object;
             if (!study.CanLock || study.LockedBy != null)
             {
-                return DomainObjectServer.E_FAIL;
+                return SAL.ComObject.E_FAIL;
             }
             study.LockedBy = new[] { "", "", "", Environment.MachineName };
-            study.State = StudyStateEnum.valvarenSTATE_LOCKED;
-            study.Raise(40, 1L);
+            study.SetState(StudyStateEnum.valvarenSTATE_LOCKED);
             return 0;
         }
 
@@ -234,7 +233,7 @@ namespace DO
             {
                 *image = index < sequence.Images.Count ? SAL.ComObject.Pointer<IMcKDOImage>(sequence.Images[(int)index]) : null;
             }
-            return *image == null ? DomainObjectServer.E_FAIL : 0;
+            return *image == null ? SAL.ComObject.E_FAIL : 0;
         }
     }
 
@@ -285,7 +284,7 @@ namespace DO
             minimum = maximum = 0;
             if (pixels == null || pixels.Length == 0)
             {
-                return DomainObjectServer.E_FAIL;
+                return SAL.ComObject.E_FAIL;
             }
             minimum = maximum = pixels[0];
             foreach (ushort value in pixels)
@@ -300,18 +299,18 @@ namespace DO
         {
             FrameOfReferenceObject found = Object.FrameOfReference;
             *frameOfReference = found == null ? null : SAL.ComObject.Pointer<IMcKDOFrameOfReference>(found);
-            return found == null ? DomainObjectServer.E_FAIL : 0;
+            return found == null ? SAL.ComObject.E_FAIL : 0;
         }
 
         public int GetAttribute(int attribute, out byte[] value)
         {
-            return Object.Attributes.TryGetValue(attribute, out value) ? 0 : DomainObjectServer.E_FAIL;
+            return Object.Attributes.TryGetValue(attribute, out value) ? 0 : SAL.ComObject.E_FAIL;
         }
 
         public int GetMGAnatomy(out double[] bounds)
         {
             bounds = Object.MGAnatomy;
-            return bounds == null ? DomainObjectServer.E_FAIL : 0;
+            return bounds == null ? SAL.ComObject.E_FAIL : 0;
         }
 
         public int SetFlag(bool flag)
@@ -334,7 +333,7 @@ namespace DO
             ImageObject image = Object;
             image.Loaded = image.Pixels != null;
             image.Raise(32, image.Loaded ? 1L : 4L);
-            return image.Loaded ? 0 : DomainObjectServer.E_FAIL;
+            return image.Loaded ? 0 : SAL.ComObject.E_FAIL;
         }
 
         public int GetLoaded(out bool loaded)
@@ -371,7 +370,7 @@ namespace DO
             FrameOfReferenceObject self = Object;
             transformToOther = self.Registration;
             *other = self.RegisteredTo == null ? null : SAL.ComObject.Pointer<IMcKDOFrameOfReference>(self.RegisteredTo);
-            return self.RegisteredTo == null ? DomainObjectServer.E_FAIL : 0;
+            return self.RegisteredTo == null ? SAL.ComObject.E_FAIL : 0;
         }
     }
 

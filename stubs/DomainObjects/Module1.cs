@@ -9,116 +9,81 @@ namespace Valvaren.Hrs.DomainObjects
 {
     internal static unsafe partial class Module1
     {
-        /// <summary>A new sink, not yet advised: room for the largest sink.</summary>
-        internal static DOEventsSinkHeader* NewSink()
-        {
-            DOEventsSinkHeader* sink = (DOEventsSinkHeader*)Marshal.AllocHGlobal(sizeof(DOEventsSinkHeader));
-            *sink = default(DOEventsSinkHeader);
-            return sink;
-        }
-
         /// <summary>Points the sink at its target and advises it to the source's notifications.</summary>
-        internal static void Advise(DOEventsSinkHeader* sink, object target, object source, DO.DomainObjectEventHandler handler)
+        internal static void Advise(SinkHeader* sink, object target, DO.DomainObject source, DO.DomainObjectEventHandler handler)
         {
-            sink->Target = GCHandle.ToIntPtr(GCHandle.Alloc(target));
-            DO.DomainObject domainObject = source as DO.DomainObject;
-            if (domainObject != null)
+            if (source == null)
             {
-                domainObject.Notified += handler;
-                sink->Advise = GCHandle.ToIntPtr(GCHandle.Alloc(new DOEventsAdvise { Source = domainObject, Handler = handler }));
+                NativeSinks.Advise(sink, target, null);
+                return;
             }
+            source.Notified += handler;
+            NativeSinks.Advise(sink, target, () => source.Notified -= handler);
         }
 
         /// <summary>Unadvises the sink, lets go of its target and frees it.</summary>
         internal static void DeleteSink(DOEventsSinkHeader* sink)
         {
-            if (sink == null)
-            {
-                return;
-            }
-            if (sink->Advise != IntPtr.Zero)
-            {
-                GCHandle advise = GCHandle.FromIntPtr(sink->Advise);
-                DOEventsAdvise subscription = (DOEventsAdvise)advise.Target;
-                subscription.Source.Notified -= subscription.Handler;
-                advise.Free();
-            }
-            if (sink->Target != IntPtr.Zero)
-            {
-                GCHandle.FromIntPtr(sink->Target).Free();
-            }
-            Marshal.FreeHGlobal(new IntPtr(sink));
+            NativeSinks.DeleteSink((SinkHeader*)sink);
         }
 
         internal static CDOImageEventsSink2* new_CDOImageEventsSink2()
         {
-            return (CDOImageEventsSink2*)NewSink();
+            return (CDOImageEventsSink2*)NativeSinks.NewSink();
         }
 
         internal static CDOPatientEventsSink* new_CDOPatientEventsSink()
         {
-            return (CDOPatientEventsSink*)NewSink();
+            return (CDOPatientEventsSink*)NativeSinks.NewSink();
         }
 
         internal static CDOStudyEventsSink* axe()
         {
-            return (CDOStudyEventsSink*)NewSink();
+            return (CDOStudyEventsSink*)NativeSinks.NewSink();
         }
 
         internal static CDOFrameOfReferenceEventsSink* apu()
         {
-            return (CDOFrameOfReferenceEventsSink*)NewSink();
+            return (CDOFrameOfReferenceEventsSink*)NativeSinks.NewSink();
         }
 
         internal static CDOSequenceEventsSink* new_CDOSequenceEventsSink()
         {
-            return (CDOSequenceEventsSink*)NewSink();
+            return (CDOSequenceEventsSink*)NativeSinks.NewSink();
         }
 
         internal static void PointToSelfImageLoader(CDOImageEventsSinkNative* sink, ImageLoader target, msclr.com.ComImageHandle source)
         {
-            Advise(&sink->Header, target, SourceOf(source.GetInterface()), (count, entries) =>
+            Advise(&sink->Header, target, NativeSinks.ServerOf<DO.DomainObject>(source.GetInterface()), (count, entries) =>
                 OnImageLoaderEvents((CDOImageEventsSink2*)sink, target, count, (_SRenterixPBNotification*)entries, null));
         }
 
         internal static void PointToSelfPatient(PatientEventsSinkNative* sink, Patient target, msclr.com.PatientComPtr source)
         {
-            Advise(&sink->Header, target, SourceOf(source.GetInterface()), (count, entries) =>
+            Advise(&sink->Header, target, NativeSinks.ServerOf<DO.DomainObject>(source.GetInterface()), (count, entries) =>
                 OnPatientInformationEvents((CDOPatientEventsSink*)sink, target, count, (_SRenterixPBNotification*)entries, null));
             OnPatientAdvised((CDOPatientEventsSink*)sink, target, source);
         }
 
         internal static void axf(eg* sink, Study target, msclr.com.StudyComPtr source)
         {
-            Advise(&sink->Header, target, SourceOf(source.GetInterface()), (count, entries) =>
+            Advise(&sink->Header, target, NativeSinks.ServerOf<DO.DomainObject>(source.GetInterface()), (count, entries) =>
                 OnStudyEvents((CDOStudyEventsSink*)sink, target, count, (_SMcKDOStudyEventInfo*)entries, null));
             OnStudyAdvised((CDOStudyEventsSink*)sink, target, source);
         }
 
         internal static void apv(EventSinkNative2* sink, FrameOfReference target, msclr.com.FrameOfReferenceComPtr source)
         {
-            Advise(&sink->Header, target, SourceOf(source.GetInterface()), (count, entries) =>
+            Advise(&sink->Header, target, NativeSinks.ServerOf<DO.DomainObject>(source.GetInterface()), (count, entries) =>
                 OnRegistrationChanged((CDOFrameOfReferenceEventsSink*)sink, target, count, (_SRenterixPBNotification*)entries, null));
             OnFrameOfReferenceAdvised((CDOFrameOfReferenceEventsSink*)sink, target, source);
         }
 
         internal static void PointToSelfSequence(CDOSequenceEventsSink* sink, Sequence target, msclr.com.SequenceComPtr source)
         {
-            Advise(&sink->Header, target, SourceOf(source.GetInterface()), (count, entries) =>
+            Advise(&sink->Header, target, NativeSinks.ServerOf<DO.DomainObject>(source.GetInterface()), (count, entries) =>
                 OnSequenceEvents(sink, target, count, (_SMcKDOSequenceEventInfo*)entries, null));
             OnSequenceAdvised(sink, target, source);
-        }
-
-        /// <summary>The server object behind an interface pointer; the pointer's reference is released.</summary>
-        internal static DO.DomainObject SourceOf(void* pointer)
-        {
-            if (pointer == null)
-            {
-                return null;
-            }
-            DO.DomainObject source = SAL.ComObject.Server<DO.DomainObject>(pointer);
-            SAL.ComObject.Release(pointer);
-            return source;
         }
 
         /// <summary>
@@ -129,12 +94,12 @@ namespace Valvaren.Hrs.DomainObjects
         {
             if (data == null || bytes == 0)
             {
-                return DO.DomainObjectServer.E_FAIL;
+                return SAL.ComObject.E_FAIL;
             }
             byte* copy = (byte*)AllocHeapBlock(bytes);
             Buffer.MemoryCopy(data, copy, bytes, bytes);
             *metaInfo = copy;
-            return DO.DomainObjectServer.S_OK;
+            return SAL.ComObject.S_OK;
         }
 
         /// <summary>SysFreeString of a _bstr_t's data.</summary>

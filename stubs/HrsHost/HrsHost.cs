@@ -1,8 +1,7 @@
 // Stand-in for the native HRS host application (its display area windows, 2D viewports, LUTs,
 // DPE state and modal-window list, reached by UIIntegration's UIHelpers). No host runs here: there
-// are no display areas or 2D viewports, and windows registered as modal or modeless are only kept.
+// are no display areas or 2D viewports, and registering a window as modal or modeless does nothing.
 using System;
-using System.Collections.Generic;
 using System.Windows;
 using Valvaren.Hrs.DomainObjects;
 
@@ -10,8 +9,6 @@ namespace Valvaren.Hrs.UIIntegration
 {
     internal static class HrsHost
     {
-        private static readonly Dictionary<IntPtr, bool> _registeredWindows = new Dictionary<IntPtr, bool>();
-
         public static IntPtr GetFloatingDisplayAreaHandle() { return IntPtr.Zero; }
 
         public static IntPtr GetFirstDisplayAreaHandle() { return IntPtr.Zero; }
@@ -44,17 +41,7 @@ namespace Valvaren.Hrs.UIIntegration
 
         public static bool IsViewportFiltered(Guid viewportId) { return false; }
 
-        public static void RegisterWindow(IntPtr handle, bool modal, bool register)
-        {
-            if (register)
-            {
-                _registeredWindows[handle] = modal;
-            }
-            else
-            {
-                _registeredWindows.Remove(handle);
-            }
-        }
+        public static void RegisterWindow(IntPtr handle, bool modal, bool register) { }
 
         public static void Activate2DSequenceViewport(bool leftButtonPressed, bool rightButtonPressed) { }
     }

@@ -1,6 +1,8 @@
 // Stands in for the COM plumbing of the SAL and SI servers (outside code): a stand-in server is a
-// managed object handed out as its COM-callable wrapper, and an interface pointer leads back to it.
+// managed object handed out as its COM-callable wrapper, and an interface pointer leads back to it;
+// a server keeps the sinks advised to it in a SinkList.
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace SAL
@@ -29,6 +31,40 @@ namespace SAL
             if (pointer != null)
             {
                 Marshal.Release(new IntPtr(pointer));
+            }
+        }
+    }
+}
+
+namespace SAL
+{
+    /// <summary>The sinks advised to a server, in the order of their advise, under a lock of their own.</summary>
+    internal sealed class SinkList
+    {
+        private readonly List<IntPtr> _sinks = new List<IntPtr>();
+
+        public unsafe void Add(void* sink)
+        {
+            lock (_sinks)
+            {
+                _sinks.Add(new IntPtr(sink));
+            }
+        }
+
+        public unsafe void Remove(void* sink)
+        {
+            lock (_sinks)
+            {
+                _sinks.Remove(new IntPtr(sink));
+            }
+        }
+
+        /// <summary>The sinks advised now, to call outside the lock.</summary>
+        public IntPtr[] ToArray()
+        {
+            lock (_sinks)
+            {
+                return _sinks.ToArray();
             }
         }
     }

@@ -23,7 +23,7 @@ namespace SAL
         private static ConfigurationServer _current;
 
         private readonly Dictionary<string, Dictionary<string, string[]>> _values = new Dictionary<string, Dictionary<string, string[]>>(StringComparer.OrdinalIgnoreCase);
-        private readonly List<IntPtr> _sinks = new List<IntPtr>();
+        private readonly SinkList _sinks = new SinkList();
 
         /// <summary>The server of this process; its folder is the setting SalConfigurationDirectory.</summary>
         public static ConfigurationServer Current
@@ -205,28 +205,17 @@ namespace SAL
 
         public unsafe void Advise(void* sink)
         {
-            lock (_sinks)
-            {
-                _sinks.Add(new IntPtr(sink));
-            }
+            _sinks.Add(sink);
         }
 
         public unsafe void Unadvise(void* sink)
         {
-            lock (_sinks)
-            {
-                _sinks.Remove(new IntPtr(sink));
-            }
+            _sinks.Remove(sink);
         }
 
         private unsafe void Changed(string family, ConfigLevelEnum level, string group)
         {
-            IntPtr[] sinks;
-            lock (_sinks)
-            {
-                sinks = _sinks.ToArray();
-            }
-            foreach (IntPtr sink in sinks)
+            foreach (IntPtr sink in _sinks.ToArray())
             {
                 Valvaren.Hrs.Configuration.CSalConfigurationEventsSink.OnConfigurationChanged((Valvaren.Hrs.Configuration.CSalConfigurationEventsSink*)sink.ToPointer(), family, level, group);
             }

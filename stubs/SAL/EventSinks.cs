@@ -127,34 +127,7 @@ namespace msclr.com
     /// Stands in for the com::ptr holder of the SI display-area server's event source
     /// (IRenterixSIDisplayAreaInfoManager2), which the monitor sink is advised to.
     /// </summary>
-    internal class MonitorInfoEventSource : IDisposable
+    internal sealed class MonitorInfoEventSource : SalObjectHolder<SI.IRenterixSIDisplayAreaInfoManager2>
     {
-        private object obj_rcw;
-
-        public unsafe void Attach(SI.IRenterixSIDisplayAreaInfoManager2* _right)
-        {
-            if (obj_rcw != null)
-            {
-                throw new InvalidOperationException("COM::ptr.Attach");
-            }
-            if (_right != null)
-            {
-                obj_rcw = Marshal.GetUniqueObjectForIUnknown(new IntPtr(_right));
-            }
-        }
-
-        public unsafe SI.IRenterixSIDisplayAreaInfoManager2* GetInterface()
-        {
-            return obj_rcw == null ? null : (SI.IRenterixSIDisplayAreaInfoManager2*)Marshal.GetIUnknownForObject(obj_rcw).ToPointer();
-        }
-
-        public void Dispose()
-        {
-            if (obj_rcw != null)
-            {
-                Marshal.ReleaseComObject(obj_rcw);
-                obj_rcw = null;
-            }
-        }
     }
 }

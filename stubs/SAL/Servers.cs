@@ -135,7 +135,7 @@ namespace SI
     {
         private static readonly DisplayAreaInfoServer _current = new DisplayAreaInfoServer();
         private readonly List<MonitorDescription> _monitors = new List<MonitorDescription>();
-        private readonly List<IntPtr> _sinks = new List<IntPtr>();
+        private readonly SAL.SinkList _sinks = new SAL.SinkList();
 
         public static DisplayAreaInfoServer Current
         {
@@ -170,7 +170,7 @@ namespace SI
                 _monitors.Clear();
                 _monitors.AddRange(monitors);
             }
-            foreach (IntPtr sink in Sinks())
+            foreach (IntPtr sink in _sinks.ToArray())
             {
                 Valvaren.Hrs.Configuration.CMonitorInfoEventsSink.OnUpdateMonitors((Valvaren.Hrs.Configuration.CMonitorInfoEventsSink*)sink.ToPointer());
             }
@@ -183,7 +183,7 @@ namespace SI
                 _monitors.RemoveAll(m => m.Id == monitor.Id);
                 _monitors.Add(monitor);
             }
-            foreach (IntPtr sink in Sinks())
+            foreach (IntPtr sink in _sinks.ToArray())
             {
                 Valvaren.Hrs.Configuration.CMonitorInfoEventsSink.OnUpdateOneMonitor((Valvaren.Hrs.Configuration.CMonitorInfoEventsSink*)sink.ToPointer(), monitor.Id);
             }
@@ -191,26 +191,12 @@ namespace SI
 
         public unsafe void Advise(void* sink)
         {
-            lock (_sinks)
-            {
-                _sinks.Add(new IntPtr(sink));
-            }
+            _sinks.Add(sink);
         }
 
         public unsafe void Unadvise(void* sink)
         {
-            lock (_sinks)
-            {
-                _sinks.Remove(new IntPtr(sink));
-            }
-        }
-
-        private IntPtr[] Sinks()
-        {
-            lock (_sinks)
-            {
-                return _sinks.ToArray();
-            }
+            _sinks.Remove(sink);
         }
     }
 }
