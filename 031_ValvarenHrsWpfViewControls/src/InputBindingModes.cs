@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
@@ -14,7 +15,12 @@ namespace Valvaren.Hrs.WpfViewControls
     {
         static InputBindingModes _instance;
 
-        readonly Dictionary<ModeId, List<InputBinding>> _bindings = new Dictionary<ModeId, List<InputBinding>>();
+        /// <summary>
+        /// The modes, in the order they were first named. The bindings themselves are not kept:
+        /// nothing reads them, and the gestures' lack of value equality would let them pile up
+        /// with every view built.
+        /// </summary>
+        readonly List<ModeId> _modes = new List<ModeId>();
 
         InputBindingModes()
         {
@@ -33,10 +39,7 @@ namespace Valvaren.Hrs.WpfViewControls
         public static void CreateDefaultZeusBindings()
         {
             var modes = (InputBindingModes)Instance;
-            if (!modes._bindings.ContainsKey(ModeIds.Default))
-            {
-                modes._bindings.Add(ModeIds.Default, new List<InputBinding>());
-            }
+            modes.AddMode(ModeIds.Default);
 
             if (modes.ActiveMode.Value == null)
             {
@@ -46,25 +49,41 @@ namespace Valvaren.Hrs.WpfViewControls
 
         public IList<ModeId> Modes
         {
-            get { return _bindings.Keys.ToList(); }
+            get { return _modes.ToList(); }
         }
 
         public IPrimaryState<ModeId> ActiveMode { get; private set; }
 
         /// <summary>
-        /// A gesture already bound in the mode is bound to the new command instead.
+        /// Records the mode; the binding itself is not kept (nothing reads it). The command and
+        /// gesture are checked as the InputBinding once built here checked them.
         /// </summary>
         public void AddBindingToMode(ModeId modeId, RoutedCommand command, InputGesture gesture)
         {
-            List<InputBinding> bindings;
-            if (!_bindings.TryGetValue(modeId, out bindings))
+            AddMode(modeId);
+
+            if (command == null)
             {
-                bindings = new List<InputBinding>();
-                _bindings.Add(modeId, bindings);
+                throw new ArgumentNullException("command");
             }
 
-            bindings.RemoveAll(o => Equals(o.Gesture, gesture));
-            bindings.Add(new InputBinding(command, gesture));
+            if (gesture == null)
+            {
+                throw new ArgumentNullException("gesture");
+            }
+        }
+
+        void AddMode(ModeId modeId)
+        {
+            if (modeId == null)
+            {
+                throw new ArgumentNullException("modeId");
+            }
+
+            if (!_modes.Contains(modeId))
+            {
+                _modes.Add(modeId);
+            }
         }
     }
 }
