@@ -22,7 +22,7 @@ namespace Valvaren.Hrs.UI
     public partial class SelectLayoutWnd : IViewLayout
     {
         private int _expandedExpandersCount;
-        private PanelSelection? _panelSelection;
+        private PanelSelection _panelSelection;
 
         /// <summary>
         /// Static, so the last expanded clinical group survives closing and is reopened expanded in
@@ -154,7 +154,7 @@ namespace Valvaren.Hrs.UI
         public PanelSelection Execute()
         {
             ShowDialog();
-            return _panelSelection.Value;
+            return _panelSelection;
         }
 
         /// <summary>

@@ -6,23 +6,30 @@ namespace Valvaren.Hrs.UILogic
     /// What the user picked in the layout window: a grid size (columns, rows), a clinical layout,
     /// stretch-to-next, or nothing (canceled).
     /// </summary>
-    public struct PanelSelection
+    public sealed class PanelSelection
     {
         private readonly bool _picked;
 
-        public PanelSelection(Pair<int> layoutSize) : this()
+        /// <summary>
+        /// Nothing picked: the selection is canceled.
+        /// </summary>
+        public PanelSelection()
+        {
+        }
+
+        public PanelSelection(Pair<int> layoutSize)
         {
             LayoutSize = layoutSize;
             _picked = true;
         }
 
-        public PanelSelection(bool stretchToNext) : this()
+        public PanelSelection(bool stretchToNext)
         {
             StretchToNextSelected = stretchToNext;
             _picked = stretchToNext;
         }
 
-        public PanelSelection(KeyValuePair<ClinicalLayout, string> clinicalLayoutWithId) : this()
+        public PanelSelection(KeyValuePair<ClinicalLayout, string> clinicalLayoutWithId)
         {
             ClinicalLayoutWithId = clinicalLayoutWithId;
             LayoutSelected = true;
