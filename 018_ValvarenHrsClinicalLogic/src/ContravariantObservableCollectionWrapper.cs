@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.Linq;
 
 namespace Valvaren.Hrs.ClinicalLogic
 {
@@ -10,7 +12,9 @@ namespace Valvaren.Hrs.ClinicalLogic
     /// </summary>
     public class ContravariantObservableCollectionWrapper<TBase, T> : ICollection<T> where T : TBase
     {
-        readonly List<T> _items = new List<T>();
+        /// <summary>
+        /// The items, each a T: only the wrapper adds to it.
+        /// </summary>
         readonly ObservableCollection<TBase> _observed = new ObservableCollection<TBase>();
 
         public ContravariantObservableCollectionWrapper()
@@ -34,7 +38,7 @@ namespace Valvaren.Hrs.ClinicalLogic
 
         public int Count
         {
-            get { return _items.Count; }
+            get { return _observed.Count; }
         }
 
         public bool IsReadOnly
@@ -44,42 +48,56 @@ namespace Valvaren.Hrs.ClinicalLogic
 
         public void Add(T item)
         {
-            _items.Add(item);
             _observed.Add(item);
         }
 
         public bool Remove(T item)
         {
-            int index = _items.IndexOf(item);
-            if (index < 0)
-            {
-                return false;
-            }
-
-            _items.RemoveAt(index);
-            _observed.RemoveAt(index);
-            return true;
+            return _observed.Remove(item);
         }
 
         public void Clear()
         {
-            _items.Clear();
             _observed.Clear();
         }
 
         public bool Contains(T item)
         {
-            return _items.Contains(item);
+            return _observed.Contains(item);
         }
 
+        /// <summary>
+        /// Checks its arguments as List&lt;T&gt;.CopyTo does before copying anything.
+        /// </summary>
         public void CopyTo(T[] array, int arrayIndex)
         {
-            _items.CopyTo(array, arrayIndex);
+            if (array == null)
+            {
+                throw new ArgumentNullException("array");
+            }
+
+            if (arrayIndex < 0)
+            {
+                throw new ArgumentOutOfRangeException("arrayIndex");
+            }
+
+            if (array.Length - arrayIndex < _observed.Count)
+            {
+                throw new ArgumentException("The array is too short to hold the items from arrayIndex on.");
+            }
+
+            for (int i = 0; i < _observed.Count; i++)
+            {
+                array[arrayIndex + i] = (T)_observed[i];
+            }
         }
 
+        /// <summary>
+        /// Throws, as a list's enumerator does, if the collection changes while enumerating.
+        /// </summary>
         public IEnumerator<T> GetEnumerator()
         {
-            return _items.GetEnumerator();
+            return _observed.Cast<T>().GetEnumerator();
         }
 
         System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
