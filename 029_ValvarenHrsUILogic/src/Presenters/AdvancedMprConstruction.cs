@@ -158,27 +158,39 @@ namespace Valvaren.Hrs.UILogic.Presenters
             {
                 return;
             }
-            Guid displayAreaId;
-            DisplayArea current = null;
-            if (!clearAll && UIHelpers.TryGetDisplayAreaGuidFromPoint(screenPos, out displayAreaId))
+            if (clearAll)
             {
-                DisplayProtocolMapper.TryGetDisplayAreaFromActiveStudy(displayAreaId, out current);
-            }
-            foreach (var displayArea in studyContext.DisplayProtocol.Stages.SelectMany(stage => stage.DisplayAreas))
-            {
-                if (clearAll || displayArea == current)
+                foreach (var displayArea in studyContext.DisplayProtocol.Stages.SelectMany(stage => stage.DisplayAreas))
                 {
                     displayArea.ViewContexts.Clear();
+                }
+            }
+            else
+            {
+                // The area found is the one a scan of the stages' display areas would meet.
+                DisplayArea current;
+                if (TryGetDisplayAreaAt(screenPos, out current))
+                {
+                    current.ViewContexts.Clear();
                 }
             }
         }
 
         private static bool TryGetDisplayAreaAtCursor(out DisplayArea displayArea)
         {
-            displayArea = null;
             var cursor = System.Windows.Forms.Control.MousePosition;
+            return TryGetDisplayAreaAt(new Point(cursor.X, cursor.Y), out displayArea);
+        }
+
+        /// <summary>
+        /// The display area of the active study (under its stages' display areas) at the given
+        /// screen point, if there is one.
+        /// </summary>
+        private static bool TryGetDisplayAreaAt(Point screenPos, out DisplayArea displayArea)
+        {
+            displayArea = null;
             Guid displayAreaId;
-            return UIHelpers.TryGetDisplayAreaGuidFromPoint(new Point(cursor.X, cursor.Y), out displayAreaId)
+            return UIHelpers.TryGetDisplayAreaGuidFromPoint(screenPos, out displayAreaId)
                 && DisplayProtocolMapper.TryGetDisplayAreaFromActiveStudy(displayAreaId, out displayArea);
         }
 
