@@ -9,35 +9,19 @@ namespace Valvaren.Hrs.Framework.Services
     /// </summary>
     public sealed class WeakTimerElapsedEventListeners : WeakEventListeners<Timer, TimerElapsedEventManager, ElapsedEventArgs>
     {
-        // Listeners subscribed directly where the runtime's WeakEventManager can't take them.
-        private readonly System.Collections.Generic.Dictionary<IWeakEventListener, ElapsedEventHandler> _directHandlers =
-            new System.Collections.Generic.Dictionary<IWeakEventListener, ElapsedEventHandler>();
-
         protected override void ManagerAddListener(Timer source,IWeakEventListener listener)
         {
-            try
-            {
-                TimerElapsedEventManager.AddListener(source, listener);
-            }
-            catch (System.NotImplementedException)
-            {
-                // Mono's WindowsBase lacks WeakEventManager.GetCurrentManager: the listener is
-                // subscribed directly (held strongly) and gets the events the manager would pass it.
-                ElapsedEventHandler handler = (sender, e) => listener.ReceiveWeakEvent(typeof(TimerElapsedEventManager), sender, e);
-                _directHandlers[listener] = handler;
-                source.Elapsed += handler;
-            }
+            TimerElapsedEventManager.AddListener(source, listener);
         }
         protected override void ManagerRemoveListener(Timer source,IWeakEventListener listener)
         {
-            ElapsedEventHandler handler;
-            if (_directHandlers.TryGetValue(listener, out handler))
-            {
-                _directHandlers.Remove(listener);
-                source.Elapsed -= handler;
-                return;
-            }
             TimerElapsedEventManager.RemoveListener(source, listener);
+        }
+        protected override System.Action<Timer> SubscribeDirectly(Timer source, IWeakEventListener listener)
+        {
+            ElapsedEventHandler handler = (sender, e) => listener.ReceiveWeakEvent(typeof(TimerElapsedEventManager), sender, e);
+            source.Elapsed += handler;
+            return t => t.Elapsed -= handler;
         }
     }
 
