@@ -71,11 +71,7 @@ namespace Valvaren.Hrs.Services.SaveDerivedSeries
 
     internal void OnUploadFailure()
     {
-      Action handler = UploadFailure;
-      if (handler != null)
-      {
-        handler();
-      }
+      UploadFailure.RaiseEvent();
     }
   }
 
@@ -110,10 +106,9 @@ namespace Valvaren.Hrs.Services.SaveDerivedSeries
 
     internal void OnJobFinished()
     {
-      Action handler = AllJobsCompleted;
-      if (handler != null && !HasJobInProgress)
+      if (!HasJobInProgress)
       {
-        handler();
+        AllJobsCompleted.RaiseEvent();
       }
     }
   }
@@ -228,11 +223,7 @@ namespace Valvaren.Hrs.Services.SaveDerivedSeries
 
     private void OnPropertyChanged(string propertyName)
     {
-      PropertyChangedEventHandler handler = PropertyChanged;
-      if (handler != null)
-      {
-        handler(this, new PropertyChangedEventArgs(propertyName));
-      }
+      PropertyChanged.RaiseEvent(this, new PropertyChangedEventArgs(propertyName));
     }
   }
 }
