@@ -67,16 +67,12 @@ namespace Valvaren.Hrs.Framework.Services.Segmentation
 
             private void Execute()
             {
-                bool reported = false;
                 try
                 {
-                    _work(_aborter, result =>
-                        {
-                            reported = true;
-                            Complete(result, null);
-                        });
-                    if (!reported)
-                        Complete(default(TValue), null);
+                    // Complete ignores all calls after the first, so work that reported a result
+                    // keeps it, and work that returns without reporting completes with the default.
+                    _work(_aborter, result => Complete(result, null));
+                    Complete(default(TValue), null);
                 }
                 catch (Exception e)
                 {
