@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
@@ -40,26 +39,12 @@ namespace Valvaren.Hrs.Framework.Services
 
         public IVolumeServiceSessionProxySession CreateClient()
         {
-            return new ProxySession(new EndpointAddress(Uri), CreateBinding(Uri));
+            return new ProxySession(new EndpointAddress(Uri), VolumeServiceHelpers.CreateBinding(Uri));
         }
 
         public IVolumeServiceSessionHost CreateHost(IErrorHandler errorHandler)
         {
-            return new SessionHost(Uri, CreateBinding(Uri), errorHandler);
-        }
-
-        internal static Binding CreateBinding(Uri uri)
-        {
-            if (uri.Scheme == Uri.UriSchemeNetPipe)
-                return VolumeServiceHelpers.LocalBinding;
-            if (uri.Scheme == Uri.UriSchemeNetTcp)
-            {
-                var binding = new NetTcpBinding(SecurityMode.None);
-                binding.MaxBufferSize = Int32.MaxValue;
-                binding.MaxReceivedMessageSize = Int32.MaxValue;
-                return binding;
-            }
-            throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, "No binding for the scheme of {0}", uri), "uri");
+            return new SessionHost(Uri, VolumeServiceHelpers.CreateBinding(Uri), errorHandler);
         }
 
         /// <summary>

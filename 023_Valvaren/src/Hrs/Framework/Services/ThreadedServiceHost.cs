@@ -97,7 +97,7 @@ namespace Valvaren.Hrs.Framework.Services {
 				_host = new ServiceHost( _serviceType, new Uri[]{} );
 				// The binding follows the URI's scheme (net.pipe here on Windows; net.tcp where a platform
 				// has no named pipes).
-				_host.AddServiceEndpoint( _serviceContract, LocalVolumeServiceConfiguration.CreateBinding( _serviceUri ), _serviceUri );
+				_host.AddServiceEndpoint( _serviceContract, VolumeServiceHelpers.CreateBinding( _serviceUri ), _serviceUri );
 				_host.Open();
 
 				EventWaitHandle initializeEvent = (EventWaitHandle)parameter;

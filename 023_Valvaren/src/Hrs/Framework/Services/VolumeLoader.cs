@@ -405,7 +405,7 @@ namespace Valvaren.Hrs.Framework.Services
             var endpoint = ImageProviderEndpoint;
             _imageProviderFactory =
                 new DuplexChannelFactory<IImageProvider>(this,
-                LocalVolumeServiceConfiguration.CreateBinding(endpoint.Uri), endpoint);
+                VolumeServiceHelpers.CreateBinding(endpoint.Uri), endpoint);
 
             try
             {

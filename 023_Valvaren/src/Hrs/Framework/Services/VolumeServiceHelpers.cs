@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.ServiceModel;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.Framework.Primitives;
@@ -36,6 +37,22 @@ namespace Valvaren.Hrs.Framework.Services {
 
 				return binding;
 			}
+		}
+
+		/// <summary>
+		///   Binding for the URI's scheme: <see cref="LocalBinding"/> for net.pipe, an unsecured
+		///   net.tcp binding with the same limits for net.tcp.
+		/// </summary>
+		internal static System.ServiceModel.Channels.Binding CreateBinding(Uri uri) {
+			if (uri.Scheme == Uri.UriSchemeNetPipe)
+				return LocalBinding;
+			if (uri.Scheme == Uri.UriSchemeNetTcp) {
+				var binding = new NetTcpBinding(SecurityMode.None);
+				binding.MaxBufferSize = Int32.MaxValue;
+				binding.MaxReceivedMessageSize = Int32.MaxValue;
+				return binding;
+			}
+			throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, "No binding for the scheme of {0}", uri), "uri");
 		}
 
 		/// <summary>
