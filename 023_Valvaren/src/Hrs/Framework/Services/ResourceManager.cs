@@ -46,6 +46,15 @@ namespace Valvaren.Hrs.Framework.Services
         private static readonly            HashSet<int>                     _ProcessesDeniedMemory = new HashSet<int>();
         // Lock object for memory reservation/checking tasks
         private static                     object                           _CleanupLockObject   = new object();
+        // Mono's counter of total physical memory, made on first use under Mono (see GetAvailableMemory).
+        // Mono opens a counter on its first read, so that read is made here, before the counter is
+        // shared between threads. A failed creation is not kept: the next use tries again.
+        private static readonly            Lazy<PerformanceCounter>         _MonoTotalPhysicalMemory = new Lazy<PerformanceCounter>(() =>
+        {
+            var counter = new PerformanceCounter("Mono Memory", "Total Physical Memory");
+            _ = counter.RawValue;
+            return counter;
+        }, LazyThreadSafetyMode.PublicationOnly);
 
         #endregion
 
@@ -241,8 +250,8 @@ namespace Valvaren.Hrs.Framework.Services
             // 0.95 factor.
             // A platform without WPF (Mono) can't load IPlatformServices (its DisableScreensaver takes a
             // WPF Window) nor call kernel32: there the runtime's own counter gives the figure.
-            ulong totalPhysicalMemory = Type.GetType("Mono.Runtime") != null
-                ? (ulong)new PerformanceCounter("Mono Memory", "Total Physical Memory").RawValue
+            ulong totalPhysicalMemory = VolumeServiceHelpers.IsMono
+                ? (ulong)_MonoTotalPhysicalMemory.Value.RawValue
                 : ApplicationServices.Instance.PlatformServices.TotalPhysicalMemory;
             long physicalKilobytesAvailable = Convert.ToInt64(_PhysicalMemoryFactor * totalPhysicalMemory / 1024);
 

@@ -11,6 +11,12 @@ namespace Valvaren.Hrs.Framework.Services {
 	/// </summary>
 	public static class VolumeServiceHelpers {
 		/// <summary>
+		///   True when running on Mono, whose WCF and platform services differ from .NET's (see
+		///   ResourceManager.GetAvailableMemory and VolumeServiceSessionProxy's operation timeout).
+		/// </summary>
+		internal static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+
+		/// <summary>
 		///   True for single-channel 16-bit greyscale pixel data, signed or unsigned: the only kind
 		///   a volume is built from.
 		/// </summary>

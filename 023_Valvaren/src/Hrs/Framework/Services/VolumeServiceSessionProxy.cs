@@ -18,7 +18,7 @@ namespace Valvaren.Hrs.Framework.Services
         /// channel puts the timeout in an int of milliseconds, so there it is the longest that holds.
         /// </summary>
         private static readonly TimeSpan _OperationTimeout =
-            Type.GetType("Mono.Runtime") == null ? TimeSpan.MaxValue : TimeSpan.FromMilliseconds(int.MaxValue);
+            !VolumeServiceHelpers.IsMono ? TimeSpan.MaxValue : TimeSpan.FromMilliseconds(int.MaxValue);
         private readonly Binding _binding;
         private readonly ILog _log;
 
