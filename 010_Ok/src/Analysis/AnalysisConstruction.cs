@@ -104,12 +104,6 @@ namespace Ok.Analysis.Segmentation
         private const double BoneMinimumHounsfield = 200.0;
 
         /// <summary>
-        /// Segments the bone: the voxels of the render image stack's bounds whose value is at least
-        /// BoneMinimumHounsfield (the same threshold in every anatomical region). before runs as
-        /// segmentation starts, after once the mask is made.
-        /// </summary>
-        /// <returns>A boxed <see cref="OutputDetails{BitVolume}"/>.</returns>
-        /// <summary>
         /// Memory, in megabytes, that bone segmentation of the stack takes: the stack's voxels as
         /// 16-bit working values plus one bit a voxel for each of the body and bone masks.
         /// </summary>
@@ -125,6 +119,12 @@ namespace Ok.Analysis.Segmentation
             return (bytes + megabyte - 1) / megabyte;
         }
 
+        /// <summary>
+        /// Segments the bone: the voxels of the render image stack's bounds whose value is at least
+        /// BoneMinimumHounsfield (the same threshold in every anatomical region). before runs as
+        /// segmentation starts, after once the mask is made.
+        /// </summary>
+        /// <returns>A boxed <see cref="OutputDetails{BitVolume}"/>.</returns>
         public static ValueType SegmentBone(ImageStack imageStack, Bounds3 renderImageStackBounds, double rescaleSlope, double rescaleIntercept, AnatomicalRegion anatomicalRegion, BitVolume bodyDomain, int threadCount, Aborter aborter, Action before, Action after)
         {
             Conversions.VyAnatRegionFromAnatomicalRegion(anatomicalRegion);

@@ -105,19 +105,12 @@ namespace Valvaren.Hrs.Framework.Services.Cache
 
     public sealed class ComputedStateInputTuple<TInput0> : ComputedStateInputTuple
     {
-
         /// <summary>
-
         /// Inputs compare with their types' default equality.
-
         /// </summary>
-
         public ComputedStateInputTuple(TInput0 input0)
-
             : base(new Object[] { input0 }, new IEqualityComparer[] { EqualityComparer<TInput0>.Default })
-
         {
-
         }
 
         public TInput0 Input0 => (TInput0)InputAt(0);
