@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.ServiceModel;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.Framework.Primitives;
@@ -9,6 +10,12 @@ namespace Valvaren.Hrs.Framework.Services {
 	///   Helper functions and properties for the volume services API.
 	/// </summary>
 	public static class VolumeServiceHelpers {
+		/// <summary>
+		///   True when running on Mono, whose WCF and platform services differ from .NET's (see
+		///   ResourceManager.GetAvailableMemory and VolumeServiceSessionProxy's operation timeout).
+		/// </summary>
+		internal static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
+
 		/// <summary>
 		///   True for single-channel 16-bit greyscale pixel data, signed or unsigned: the only kind
 		///   a volume is built from.
@@ -36,6 +43,22 @@ namespace Valvaren.Hrs.Framework.Services {
 
 				return binding;
 			}
+		}
+
+		/// <summary>
+		///   Binding for the URI's scheme: <see cref="LocalBinding"/> for net.pipe, an unsecured
+		///   net.tcp binding with the same limits for net.tcp.
+		/// </summary>
+		internal static System.ServiceModel.Channels.Binding CreateBinding(Uri uri) {
+			if (uri.Scheme == Uri.UriSchemeNetPipe)
+				return LocalBinding;
+			if (uri.Scheme == Uri.UriSchemeNetTcp) {
+				var binding = new NetTcpBinding(SecurityMode.None);
+				binding.MaxBufferSize = Int32.MaxValue;
+				binding.MaxReceivedMessageSize = Int32.MaxValue;
+				return binding;
+			}
+			throw new ArgumentException(string.Format(CultureInfo.InvariantCulture, "No binding for the scheme of {0}", uri), "uri");
 		}
 
 		/// <summary>
