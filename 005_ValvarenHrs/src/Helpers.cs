@@ -351,10 +351,6 @@ namespace Valvaren.Hrs
         /// <returns>The collection of converted objects.</returns>
         public static ICollection<TOutput> ConvertAll<TInput, TOutput>(this IEnumerable<TInput> input, Converter<TInput, TOutput> converter)
         {
-            if (input == null)
-                throw new ArgumentNullException("input");
-            if (converter == null)
-                throw new ArgumentNullException("converter");
             // The conversion runs eagerly: the converter is called once per item, in input order,
             // before this method returns.
             List<TOutput> output = new List<TOutput>();
