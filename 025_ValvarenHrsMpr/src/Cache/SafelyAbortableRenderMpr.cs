@@ -1,4 +1,3 @@
-using System;
 using Valvaren.Hrs.Framework.Primitives;
 using Valvaren.Hrs.Framework.Services;
 using Valvaren.Hrs.Framework.Tools;
@@ -8,23 +7,20 @@ namespace Valvaren.Hrs.Mpr.Cache
     /// <summary>
     /// Renders MPR images through an abortable render client: while a render runs, the aborter
     /// firing aborts it on the service; each render first resets the service so that an earlier
-    /// abort does not stop it.
+    /// abort does not stop it. The mechanism is SafelyAbortableVolumeRenderingServiceBase's, as
+    /// for the IP and VR renders.
     /// </summary>
-    public class SafelyAbortableRenderMpr : IRenderMprClient, IDisposable
+    public class SafelyAbortableRenderMpr : SafelyAbortableVolumeRenderingServiceBase, IRenderMprClient
     {
-        private readonly IAborter _aborter;
+        /// <summary>
+        /// The wrapped service, typed so that RenderMpr can call it directly.
+        /// </summary>
         private readonly IAbortableRenderMprClient _volumeServices;
-        private readonly object _lock = new object();
-        private bool _rendering;
 
         public SafelyAbortableRenderMpr(IAborter aborter, IAbortableRenderMprClient volumeServices)
+            : base(aborter, volumeServices)
         {
             _volumeServices = PreconditionHelper.CheckNotNull(volumeServices, "volumeServices");
-            _aborter = aborter;
-            if (_aborter != null)
-            {
-                _aborter.AbortedChanged += OnAbortedChanged;
-            }
         }
 
         /// <summary>
@@ -38,46 +34,7 @@ namespace Valvaren.Hrs.Mpr.Cache
 
         public IBuffer<ushort> RenderMpr(int width, int height, Matrix44 volumeToViewTransform, ProjectionMode slabRenderingMode, int sliceCount, float sliceSpacingVoxels)
         {
-            lock (_lock)
-            {
-                _volumeServices.Reset();
-                _rendering = true;
-            }
-            try
-            {
-                // An abort that came before the render started still counts.
-                if (_aborter != null && _aborter.HasAborted)
-                {
-                    _volumeServices.Abort();
-                }
-                return _volumeServices.RenderMpr(width, height, volumeToViewTransform, slabRenderingMode, sliceCount, sliceSpacingVoxels);
-            }
-            finally
-            {
-                lock (_lock)
-                {
-                    _rendering = false;
-                }
-            }
-        }
-
-        private void OnAbortedChanged(object sender, EventArgs e)
-        {
-            lock (_lock)
-            {
-                if (_rendering && _aborter.HasAborted)
-                {
-                    _volumeServices.Abort();
-                }
-            }
-        }
-
-        public void Dispose()
-        {
-            if (_aborter != null)
-            {
-                _aborter.AbortedChanged -= OnAbortedChanged;
-            }
+            return ResetAndRender(() => _volumeServices.RenderMpr(width, height, volumeToViewTransform, slabRenderingMode, sliceCount, sliceSpacingVoxels));
         }
     }
 }

@@ -1,6 +1,14 @@
 namespace Valvaren.Hrs.Framework.Services
 {
     /// <summary>
+    /// An MPR render client whose render in progress can be aborted, and which must be reset
+    /// before it renders again.
+    /// </summary>
+    public interface IAbortableRenderMprClient : IRenderMprClient, IAbortVolumeRendering
+    {
+    }
+
+    /// <summary>
     /// A volume-rendering (VR) client whose render in progress can be aborted, and which must be
     /// reset before it renders again.
     /// </summary>
