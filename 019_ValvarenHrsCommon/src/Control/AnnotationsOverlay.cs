@@ -66,7 +66,6 @@ namespace Valvaren.Hrs.Common.Control
         private IAnnotationOverlayWidget _activeWidget;
         private ITool _activeTool;
         private bool _disposed;
-        private readonly ViewOutline _viewOutline;
 
         protected AnnotationsOverlay(
             IReadOnlyState<Matrix44> viewToPatient,
@@ -94,9 +93,7 @@ namespace Valvaren.Hrs.Common.Control
             ImageToView = PreconditionHelper.CheckNotNull(imageToView, "imageToView");
             _annotationPlane = PreconditionHelper.CheckNotNull(annotationPlane, "annotationPlane");
             _placementContext = placementContext;
-            // A view without a volume outline of its own (the volume-rendered one) keeps its
-            // annotations within the whole view.
-            VolumeBoundsInView = volumeBoundsInView ?? (_viewOutline = new ViewOutline());
+            VolumeBoundsInView = PreconditionHelper.CheckNotNull(volumeBoundsInView, "volumeBoundsInView");
             FocusedAnnotationId = PreconditionHelper.CheckNotNull(focusedAnnotationId, "focusedAnnotationId");
             ContextAnnotationStyle = PreconditionHelper.CheckNotNull(contextAnnotationStyle, "contextAnnotationStyle");
             // The volume-rendered view places no spine labels and has none.
@@ -116,19 +113,6 @@ namespace Valvaren.Hrs.Common.Control
         }
 
         #region Properties
-
-        public override IReadOnlyState<Ok.Primitives.IntegerSize2> ViewSize
-        {
-            get { return base.ViewSize; }
-            set
-            {
-                base.ViewSize = value;
-                if (_viewOutline != null && value != null)
-                {
-                    _viewOutline.SetViewSize(value);
-                }
-            }
-        }
 
         public IReadOnlyState<Polygon> VolumeBoundsInView { get; private set; }
 
@@ -698,33 +682,5 @@ namespace Valvaren.Hrs.Common.Control
         }
 
         #endregion Overlay
-
-        /// <summary>The outline of the whole view, once the view control gives the view size.</summary>
-        private sealed class ViewOutline : SimpleDerivedStateCache<Polygon>
-        {
-            private IReadOnlyState<Ok.Primitives.IntegerSize2> _viewSize;
-
-            public void SetViewSize(IReadOnlyState<Ok.Primitives.IntegerSize2> viewSize)
-            {
-                if (_viewSize != null)
-                {
-                    RemoveInput("ViewSize");
-                }
-
-                _viewSize = viewSize;
-                AcceptInput("ViewSize", _viewSize);
-            }
-
-            protected override Polygon DoComputation()
-            {
-                if (_viewSize == null)
-                {
-                    return default(Polygon);
-                }
-
-                var bounds = new Bounds2(_viewSize.Value);
-                return new Polygon(new[] { bounds.LeftTop, bounds.RightTop, bounds.RightBottom, bounds.LeftBottom });
-            }
-        }
     }
 }

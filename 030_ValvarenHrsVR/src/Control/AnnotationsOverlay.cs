@@ -40,17 +40,19 @@ namespace Valvaren.Hrs.VR.Control
 
         /// <summary>
         /// Annotations of the volume-rendered view lie in the plane through the volume's centre
-        /// facing the viewer; arrows and text take the context's styles while focused.
+        /// facing the viewer; arrows and text take the context's styles while focused. The view
+        /// has no volume outline of its own, so its annotations are kept within the whole view
+        /// (viewSize is the view control's view size, the one it gives its overlays).
         /// </summary>
         public AnnotationsOverlay(IReadOnlyState<Matrix44> viewToPatient, IReadOnlyState<Matrix44> patientToView,
             IReadOnlyState<Matrix44> patientToVolume, IReadOnlyState<Matrix44> volumeToPatient, IReadOnlyState<Matrix44> imageToView,
-            IReadOnlyState<AnnotationPlane?> annotationPlane, IReadOnlyState<Guid> focusedAnnotationId,
+            IReadOnlyState<Ok.Primitives.IntegerSize2> viewSize, IReadOnlyState<AnnotationPlane?> annotationPlane, IReadOnlyState<Guid> focusedAnnotationId,
             IContextAnnotationStyle contextAnnotationStyle, IViewContext viewContext, IVolume3d volume3D,
             IReadOnlyState<Valvaren.Hrs.Configuration.AnnotationCursorSetting> annotationCursor, IReadOnlyState<int> annotationHandleRadius,
             IReadOnlyState<double> pixelsPerMM, IReadOnlyState<int> defaultCalloutDistance,
             IReadOnlyState<bool> showAnnotationOverlay, IReadOnlyState<Valvaren.Hrs.Framework.Presentation.ITextExtents> textExtents)
             : base(viewToPatient, patientToView, patientToVolume, volumeToPatient, imageToView, annotationPlane,
-                AnnotationPlacementContext.VR, null, focusedAnnotationId, contextAnnotationStyle, null, volume3D, pixelsPerMM,
+                AnnotationPlacementContext.VR, viewSize.Derived(ViewOutline), focusedAnnotationId, contextAnnotationStyle, null, volume3D, pixelsPerMM,
                 defaultCalloutDistance, showAnnotationOverlay, textExtents)
         {
             _annotationHandleRadius = annotationHandleRadius;
@@ -61,6 +63,13 @@ namespace Valvaren.Hrs.VR.Control
             _textStyleHandler = (sender, e) => ApplyStyleToFocusedAnnotation<Text>(text => text.WithCommonStyle(ContextAnnotationStyle.TextStyle.Value));
             _propertyChangedListeners.AddListener(ContextAnnotationStyle.ArrowStyle, _arrowStyleHandler);
             _propertyChangedListeners.AddListener(ContextAnnotationStyle.TextStyle, _textStyleHandler);
+        }
+
+        /// <summary>The outline of the whole view.</summary>
+        private static Polygon ViewOutline(Ok.Primitives.IntegerSize2 viewSize)
+        {
+            var bounds = new Bounds2(viewSize);
+            return new Polygon(new[] { bounds.LeftTop, bounds.RightTop, bounds.RightBottom, bounds.LeftBottom });
         }
 
         /// <summary>

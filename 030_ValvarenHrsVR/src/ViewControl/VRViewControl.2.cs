@@ -183,7 +183,7 @@ namespace Valvaren.Hrs.VR.ViewControl
             AddOverlayOnTop(VROverlayIds.IntensityTransform, new IntensityTransformOverlay(intensityTransform));
 
             _annotationOverlay = new VR.Control.AnnotationsOverlay(viewToPatient, patientToView, patientToVolume, volumeToPatient,
-                _transformManager.Transforms.GetTransform(TransformSpaceIds.ImageSpace, TransformSpaceIds.ViewSpace),
+                _transformManager.Transforms.GetTransform(TransformSpaceIds.ImageSpace, TransformSpaceIds.ViewSpace), ViewSize,
                 new VR.Cache.DerivedAnnotationPlane(volumeCenterInPatient, viewToPatient), CachedViewContext.FocusedAnnotationId,
                 CachedViewContext.ContextAnnotationStyle, CachedViewContext, _volume, CachedViewContext.AnnotationCursor,
                 CachedViewContext.AnnotationHandleRadius, _pixelsPerMM, CachedViewContext.DefaultCalloutDistance,
