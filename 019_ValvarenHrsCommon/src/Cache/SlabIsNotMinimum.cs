@@ -1,11 +1,11 @@
 using Valvaren.Hrs.Framework.Cache;
 using Valvaren.Hrs.Framework.Tools;
 
-namespace Valvaren.Hrs.Mpr.Cache
+namespace Valvaren.Hrs.Common.Cache
 {
     /// <summary>
-    /// True while the slab is thicker than the volume's smallest slice spacing, i.e. it holds
-    /// more than one slice and a projection mode applies.
+    /// True while the slab is thicker than its minimum (the volume's smallest slice spacing, or
+    /// its voxel dimension), i.e. it holds more than one slice and a projection mode applies.
     /// </summary>
     public class SlabIsNotMinimum : SimpleDerivedStateCache<bool>
     {
