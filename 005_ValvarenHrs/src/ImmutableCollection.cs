@@ -32,6 +32,14 @@ namespace Valvaren.Hrs
             _items = collection.ToArray();
         }
 
+        /// <summary>
+        /// A collection of the given items, in order; the array is copied.
+        /// </summary>
+        public ImmutableCollection(params T[] items)
+            : this((IEnumerable<T>)items)
+        {
+        }
+
         public static ImmutableCollection<T> Empty
         {
             get { return _Empty; }
@@ -169,6 +177,17 @@ namespace Valvaren.Hrs
         public static ImmutableCollection<T> Create<T>(IEnumerable<T> collection)
         {
             return new ImmutableCollection<T>(collection);
+        }
+
+        /// <summary>
+        /// A collection of the given items, in order. It takes at least two items so that a single
+        /// argument, such as a List&lt;T&gt;, still goes to Create(IEnumerable&lt;T&gt;): with
+        /// params T[] alone, T would be inferred as the list type and the result would be a
+        /// collection holding the one list.
+        /// </summary>
+        public static ImmutableCollection<T> Create<T>(T first, T second, params T[] rest)
+        {
+            return new ImmutableCollection<T>(new[] { first, second }.Concat(rest));
         }
     }
 }

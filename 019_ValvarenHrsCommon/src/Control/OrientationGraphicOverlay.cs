@@ -85,7 +85,7 @@ namespace Valvaren.Hrs.Common.Control
 				return true;
 			}
 
-			value = new ImmutableCollection<IDrawList>(new IDrawList[] { drawList });
+			value = new ImmutableCollection<IDrawList>(drawList);
 			return true;
 		}
 

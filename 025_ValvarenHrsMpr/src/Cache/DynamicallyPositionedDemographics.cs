@@ -17,10 +17,10 @@ namespace Valvaren.Hrs.Mpr.Cache
     public class DynamicallyPositionedDemographics : SimpleDerivedStateCache<Demographics>
     {
         private static readonly ImmutableCollection<TextOverlaysPosition> _CornerPositions =
-                        ImmutableCollection.Create(new[] { TextOverlaysPosition.Top_Left,
+                        ImmutableCollection.Create(TextOverlaysPosition.Top_Left,
                                                    TextOverlaysPosition.Bottom_Left,
                                                    TextOverlaysPosition.Top_Right,
-                                                   TextOverlaysPosition.Bottom_Right });
+                                                   TextOverlaysPosition.Bottom_Right);
         private readonly IReadOnlyState<Demographics> _leftAlignedDemographics;
         private readonly IReadOnlyState<ViewEdge> _viewEdgeToAlignTo;
 

@@ -56,10 +56,10 @@ namespace Valvaren.Hrs.Mpr.Cache
             return
                 imagesSortedInViewDirectionState
                 .InvalidWhen(o => o.Count < 4)
-                .Derived(volumeImageCollection => ImmutableCollection.Create(new[] { volumeImageCollection[0],        // near
+                .Derived(volumeImageCollection => ImmutableCollection.Create(volumeImageCollection[0],        // near
                                                                               volumeImageCollection[1],
                                                                               volumeImageCollection[volumeImageCollection.Count / 2],    // middle
-                                                                              volumeImageCollection[volumeImageCollection.Count - 1] }))      // far
+                                                                              volumeImageCollection[volumeImageCollection.Count - 1]))      // far
                 .FirstValidValue();
         }
 

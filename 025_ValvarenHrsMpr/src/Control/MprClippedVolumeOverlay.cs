@@ -81,7 +81,7 @@ namespace Valvaren.Hrs.Mpr.Control
             foreach (var edge in clippedVolumeBoundsPlaneIntersection.Edges)
                 drawList.Add(new Line(edge.Start, edge.End, pen));
 
-            value = new ImmutableCollection<IDrawList>(new IDrawList[] { drawList });
+            value = new ImmutableCollection<IDrawList>(drawList);
             return true;
         }
 

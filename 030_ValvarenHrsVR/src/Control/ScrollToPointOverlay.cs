@@ -169,7 +169,7 @@ namespace Valvaren.Hrs.VR.Control
 
             // An empty draw list is still returned when there is no point, which clears any
             // crosshair drawn earlier.
-            value = new ImmutableCollection<IDrawList>(new IDrawList[] { drawList });
+            value = new ImmutableCollection<IDrawList>(drawList);
             return true;
         }
 

@@ -310,7 +310,7 @@ namespace Valvaren.Hrs.VR.Control
                 drawList.Add(new Framework.Primitives.Presentation.Polyline(_drawnPointsInView.Value, HrsPens.SculptShapeComplete));
             }
 
-            value = new ImmutableCollection<IDrawList>(new IDrawList[] { drawList });
+            value = new ImmutableCollection<IDrawList>(drawList);
             return true;
         }
 

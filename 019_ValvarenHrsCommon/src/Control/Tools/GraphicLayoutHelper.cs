@@ -12,12 +12,12 @@ namespace Valvaren.Hrs.Common.Control.Tools
 		/// Used to reject edge positions in the offset methods, whose left/right and top/bottom
 		/// tests below cover corners only.
 		/// </summary>
-		private static readonly ImmutableCollection<TextOverlaysPosition> _CornerPositions = ImmutableCollection.Create(new[] {
-			TextOverlaysPosition.Bottom_Left, TextOverlaysPosition.Bottom_Right, TextOverlaysPosition.Top_Left, TextOverlaysPosition.Top_Right });
-		private static readonly ImmutableCollection<TextOverlaysPosition> _CornerAndEdgePositions = ImmutableCollection.Create(new[] {
+		private static readonly ImmutableCollection<TextOverlaysPosition> _CornerPositions = ImmutableCollection.Create(
+			TextOverlaysPosition.Bottom_Left, TextOverlaysPosition.Bottom_Right, TextOverlaysPosition.Top_Left, TextOverlaysPosition.Top_Right);
+		private static readonly ImmutableCollection<TextOverlaysPosition> _CornerAndEdgePositions = ImmutableCollection.Create(
 			TextOverlaysPosition.Bottom_Left, TextOverlaysPosition.Bottom_Center, TextOverlaysPosition.Bottom_Right,
 			TextOverlaysPosition.Center_Left, TextOverlaysPosition.Center_Right, TextOverlaysPosition.Top_Left,
-			TextOverlaysPosition.Top_Center, TextOverlaysPosition.Top_Right });
+			TextOverlaysPosition.Top_Center, TextOverlaysPosition.Top_Right);
 
 		/// <summary>
 		/// Places a graphic of the given size flush against the corner or edge of the view.
