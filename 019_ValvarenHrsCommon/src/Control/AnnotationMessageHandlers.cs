@@ -11,19 +11,25 @@ namespace Valvaren.Hrs.Common.Control
     /// <summary>
     /// Routes the annotation messages that change the volume's annotations (not one widget's
     /// edit) to the volume's annotation set: a deleted annotation is marked for deletion there,
-    /// the way the key views mark and unmark them, so it can still be brought back.
+    /// the way the key views mark and unmark them, so it can still be brought back. A
+    /// SetFocusedAnnotationMessage from this view sets the view's focused annotation.
     /// </summary>
     public class AnnotationMessageHandlers
     {
         private readonly IVolume3d _volume;
+        private readonly IReadWriteState<Guid> _focusedAnnotationId;
         private readonly Func<MessageSource> _messageSourceCreator;
 
-        public AnnotationMessageHandlers(IVolume3d volume, Func<MessageSource> messageSourceCreator)
+        /// <param name="focusedAnnotationId">The view's focused annotation (its view context's
+        /// FocusedAnnotationId, the state its annotation overlay reads).</param>
+        public AnnotationMessageHandlers(IVolume3d volume, IReadWriteState<Guid> focusedAnnotationId, Func<MessageSource> messageSourceCreator)
         {
             PreconditionHelper.CheckNotNull(volume, "volume");
+            PreconditionHelper.CheckNotNull(focusedAnnotationId, "focusedAnnotationId");
             PreconditionHelper.CheckNotNull(messageSourceCreator, "messageSourceCreator");
 
             _volume = volume;
+            _focusedAnnotationId = focusedAnnotationId;
             _messageSourceCreator = messageSourceCreator;
         }
 
@@ -34,6 +40,7 @@ namespace Valvaren.Hrs.Common.Control
         {
             messageReceiver.AddMessageHandler<DeleteAnnotationMessage>(thisView, DeleteAnnotationHandler);
             messageReceiver.AddMessageHandler<DeleteAllAnnotationsMessage>(thisGroupMpr, DeleteAllAnnotationsHandler);
+            messageReceiver.AddMessageHandler<SetFocusedAnnotationMessage>(thisView, SetFocusedAnnotationHandler);
         }
 
         public void AttachAnnotationMessageHandlersForSpr(MessageReceiver messageReceiver, IMessageFilter thisView)
@@ -69,6 +76,12 @@ namespace Valvaren.Hrs.Common.Control
         {
             messageReceiver.AddMessageHandler<DeleteAnnotationMessage>(thisView, DeleteAnnotationHandler);
             messageReceiver.AddMessageHandler<DeleteAllAnnotationsMessage>(thisView, DeleteAllAnnotationsHandler);
+            messageReceiver.AddMessageHandler<SetFocusedAnnotationMessage>(thisView, SetFocusedAnnotationHandler);
+        }
+
+        private void SetFocusedAnnotationHandler(SetFocusedAnnotationMessage message)
+        {
+            _focusedAnnotationId.Value = message.AnnotationId;
         }
 
         private void MarkForDeletion(Guid id)

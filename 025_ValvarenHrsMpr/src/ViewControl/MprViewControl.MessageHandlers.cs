@@ -46,7 +46,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
                 _transformManager.DefaultIntersectionPoint, _transformManager, _transformManager, _transformManager, _transformManager,
                 slabThicknessMutator, _linkedStateHandler, _viewType, CachedViewContext.Lut, CachedViewContext.ProjectionMode, _volumeProperties,
                 CachedViewContext.ClippedVolumeBoundsInVolume, CachedViewContext.ShowClippedVolumeBounds, zoomToFit);
-            _annotationHandlers = new AnnotationMessageHandlers(_volume, CreateMessageSource);
+            _annotationHandlers = new AnnotationMessageHandlers(_volume, CachedViewContext.FocusedAnnotationId, CreateMessageSource);
 
             _linkedViewsMutator = new LinkedViewsMutator(UncachedDisplayProtocolContext);
             var registrationMutator = new RegistrationMutator(UncachedDisplayProtocolContext.LinkedViews, _linkedViewsMutator);

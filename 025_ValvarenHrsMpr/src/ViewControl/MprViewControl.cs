@@ -984,8 +984,6 @@ namespace Valvaren.Hrs.Mpr.ViewControl
         {
             _annotationHandlers.AttachAnnotationMessageHandlersForMpr(messageReceiver, _messageFilters.ThisView, _messageFilters.ThisGroupMpr);
             _annotationOverlay.AttachAnnotationEditingMessageHandlers(messageReceiver, _messageFilters.ThisView);
-            // The view context holds the view's focused annotation.
-            messageReceiver.AddMessageHandler<SetFocusedAnnotationMessage>(_messageFilters.ThisView, message => CachedViewContext.FocusedAnnotationId.Value = message.AnnotationId);
         }
 
         /// <summary>

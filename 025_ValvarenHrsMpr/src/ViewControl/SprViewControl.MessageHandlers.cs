@@ -41,7 +41,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
             _keyViewStateHandler = new KeyViewStateSprHandler(CachedViewContext.PointOfInterest, CachedViewContext.Viewpoint,
                 CachedViewContext.ImagePan, CachedViewContext.ImageRotation, CachedViewContext.Zoom, CachedViewContext.ProjectionMode,
                 CachedViewContext.SlabThicknessMm, CachedViewContext.Lut, _transformManager, _displayProtocolContextMutator);
-            _annotationHandlers = new AnnotationMessageHandlers(_volume, CreateMessageSource);
+            _annotationHandlers = new AnnotationMessageHandlers(_volume, CachedViewContext.FocusedAnnotationId, CreateMessageSource);
             _intersectionPointHandler = new IntersectionPointHandler(_messageFilters.ThisView, _messageFilters.ThisGroup,
                 _registrationTransforms, Linked, _transformManager, _displayProtocolContextMutator, _displayProtocolContextMutator,
                 _displayProtocolContextMutator, this);

@@ -614,8 +614,6 @@ namespace Valvaren.Hrs.Mpr.ViewControl
         {
             _annotationHandlers.AttachAnnotationMessageHandlersForSpr(messageReceiver, _messageFilters.ThisView);
             _annotationOverlay.AttachAnnotationEditingMessageHandlers(messageReceiver, _messageFilters.ThisView);
-            // The view context holds the view's focused annotation.
-            messageReceiver.AddMessageHandler<SetFocusedAnnotationMessage>(_messageFilters.ThisView, message => CachedViewContext.FocusedAnnotationId.Value = message.AnnotationId);
         }
 
         /// <summary>

@@ -234,7 +234,7 @@ namespace Valvaren.Hrs.VR.ViewControl
             _clippedVolumeBoundsHandler = new ClippedVolumeBoundsHandler(patientToVolume, clippedVolumeBounds,
                 CachedViewContext.ShowClippedVolumeBounds, CachedViewContext.ModeRequestedShowClippedVolumeBounds);
             _scrollToPointHandler = new ScrollToPointHandler(_messageFilters.ThisView, Linked, _groupScrollToPointLocation, _displayProtocolContextMutator);
-            _annotationHandlers = new AnnotationMessageHandlers(_volume, CreateMessageSource);
+            _annotationHandlers = new AnnotationMessageHandlers(_volume, CachedViewContext.FocusedAnnotationId, CreateMessageSource);
             _intensityTransformHandler = new IntensityTransformHandler(intensityTransform, this);
             _segmentationHandler = new SegmentationHandler(CachedViewContext.ShowBodyDomainOnly, intensityTransform,
                 CachedViewContext.AnatomicalRegion, userSculptMutator, this);

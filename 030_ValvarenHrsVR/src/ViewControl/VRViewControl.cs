@@ -605,8 +605,6 @@ namespace Valvaren.Hrs.VR.ViewControl
         {
             _annotationHandlers.AttachAnnotationMessageHandlersForVr(messageReceiver, _messageFilters.ThisView);
             _annotationOverlay.AttachAnnotationEditingMessageHandlers(messageReceiver, _messageFilters.ThisView);
-            // The view context holds the view's focused annotation.
-            messageReceiver.AddMessageHandler<SetFocusedAnnotationMessage>(_messageFilters.ThisView, message => CachedViewContext.FocusedAnnotationId.Value = message.AnnotationId);
         }
     }
 }
