@@ -5,7 +5,9 @@ using Valvaren.Hrs.Framework.Tools;
 namespace Valvaren.Hrs.Common.Cache
 {
     /// <summary>
-    /// A series is registered once its frame of reference has any registration transform.
+    /// A series is registered once its frame of reference has any registration transform to
+    /// another frame. The count is that of DerivedRegistrationTransforms, which always holds the
+    /// frame's own identity entry as well, so registered means a count above one.
     /// </summary>
     public class DerivedRegistrationStage : SimpleDerivedStateCache<RegistrationStage>
     {
@@ -19,7 +21,7 @@ namespace Valvaren.Hrs.Common.Cache
 
         protected override RegistrationStage DoComputation()
         {
-            return _registrationTransformCount.Value > 0 ? RegistrationStage.Registered : RegistrationStage.Unregistered;
+            return _registrationTransformCount.Value > 1 ? RegistrationStage.Registered : RegistrationStage.Unregistered;
         }
     }
 }
