@@ -169,21 +169,25 @@ namespace Valvaren.Hrs.DomainObjects
             return result;
         }
 
-        /// <summary>The managed image of a server image, shared by every sequence that holds it.</summary>
+        /// <summary>
+        /// The managed image of a server image, shared by every sequence that holds it; the server
+        /// image goes to the cache as its pointer, so its holder is built only when the cache
+        /// creates the image.
+        /// </summary>
         internal unsafe IImage ImageFrom(DO.IMcKDOImage* image)
         {
             string sopInstanceUid;
             int frameNumber;
             image->GetId(out sopInstanceUid, out frameNumber);
             IImage result;
-            _imagesById.FromKey(new ImageId(frameNumber, sopInstanceUid), out result, new ComImageHandle(image));
+            _imagesById.FromKey(new ImageId(frameNumber, sopInstanceUid), out result, new IntPtr(image));
             SAL.ComObject.Release(image);
             return result;
         }
 
         private unsafe IImage CreateImage(ImageId id, params object[] @params)
         {
-            ComImageHandle image = @params.Length > 0 ? (ComImageHandle)@params[0] : null;
+            ComImageHandle image = @params.Length > 0 ? new ComImageHandle((DO.IMcKDOImage*)((IntPtr)@params[0]).ToPointer()) : null;
             if (image == null)
             {
                 DO.IMcKDOImage* found;
