@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Threading;
+using msclr._detail;
 using Valvaren.Hrs.CliUtils;
 
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer
@@ -17,14 +18,9 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 
         internal static unsafe Guid ElementId(msclr.com.SequenceViewport node)
         {
-            HRS.IRenterixPEPresentationElement* element = node.GetInterface();
-            try
+            using (ElementPointerHandle handle = new ElementPointerHandle(node.GetInterface()))
             {
-                return ElementId(element);
-            }
-            finally
-            {
-                SAL.ComObject.Release(element);
+                return ElementId(handle.op_MemberSelection());
             }
         }
 
@@ -38,15 +34,10 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
         /// <summary>A named value of the element; the type's default when it has none.</summary>
         internal static unsafe T ElementValue<T>(msclr.com.SequenceViewport node, string name)
         {
-            HRS.IRenterixPEPresentationElement* element = node.GetInterface();
-            try
+            using (ElementPointerHandle handle = new ElementPointerHandle(node.GetInterface()))
             {
                 object value;
-                return element->GetValue(name, out value) >= 0 && value is T ? (T)value : default(T);
-            }
-            finally
-            {
-                SAL.ComObject.Release(element);
+                return handle.op_MemberSelection()->GetValue(name, out value) >= 0 && value is T ? (T)value : default(T);
             }
         }
 
@@ -67,24 +58,19 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
         /// <summary>Synchronizers for the children the element has now (on the application thread).</summary>
         protected unsafe void CreateChildrenSynchronizers()
         {
-            HRS.IRenterixPEPresentationElement* element = _unmanagedNode.GetInterface();
-            try
+            using (ElementPointerHandle handle = new ElementPointerHandle(_unmanagedNode.GetInterface()))
             {
                 int count;
-                element->GetChildCount(out count);
+                handle.op_MemberSelection()->GetChildCount(out count);
                 for (int i = 0; i < count; i++)
                 {
                     HRS.IRenterixPEPresentationElement* child;
-                    if (element->GetChild(i, &child) >= 0)
+                    if (handle.op_MemberSelection()->GetChild(i, &child) >= 0)
                     {
                         CreateChildSynchronizer(new object[] { new msclr.com.SequenceViewport(child) });
                         SAL.ComObject.Release(child);
                     }
                 }
-            }
-            finally
-            {
-                SAL.ComObject.Release(element);
             }
         }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Threading;
+using msclr._detail;
 using Valvaren.Hrs.CliUtils;
 using Valvaren.Hrs.PresentationModel;
 
@@ -46,41 +47,31 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
             {
                 return;
             }
-            HRS.IRenterixPEPresentationElement* area = _unmanagedNode.GetInterface();
-            try
+            using (ElementPointerHandle handle = new ElementPointerHandle(_unmanagedNode.GetInterface()))
             {
                 foreach (IViewContext viewContext in oldItems)
                 {
-                    area->RemoveChild(viewContext.Id);
+                    handle.op_MemberSelection()->RemoveChild(viewContext.Id);
                 }
-            }
-            finally
-            {
-                SAL.ComObject.Release(area);
             }
         }
 
         /// <summary>The managed area was cleared: every view element goes.</summary>
         private unsafe void RemoveAllViewContextSynchronizer()
         {
-            HRS.IRenterixPEPresentationElement* area = _unmanagedNode.GetInterface();
-            try
+            using (ElementPointerHandle handle = new ElementPointerHandle(_unmanagedNode.GetInterface()))
             {
                 int count;
-                area->GetChildCount(out count);
+                handle.op_MemberSelection()->GetChildCount(out count);
                 for (int i = count - 1; i >= 0; i--)
                 {
                     HRS.IRenterixPEPresentationElement* child;
-                    if (area->GetChild(i, &child) >= 0)
+                    if (handle.op_MemberSelection()->GetChild(i, &child) >= 0)
                     {
-                        area->RemoveChild(ElementId(child));
+                        handle.op_MemberSelection()->RemoveChild(ElementId(child));
                         SAL.ComObject.Release(child);
                     }
                 }
-            }
-            finally
-            {
-                SAL.ComObject.Release(area);
             }
         }
 
@@ -100,14 +91,9 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
             {
                 return;
             }
-            HRS.IRenterixPEPresentationElement* area = _unmanagedNode.GetInterface();
-            try
+            using (ElementPointerHandle handle = new ElementPointerHandle(_unmanagedNode.GetInterface()))
             {
-                area->AddChild(viewContext.Id, "ViewContext", position);
-            }
-            finally
-            {
-                SAL.ComObject.Release(area);
+                handle.op_MemberSelection()->AddChild(viewContext.Id, "ViewContext", position);
             }
         }
     }

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Threading;
 using System.Windows.Threading;
 using HRS;
+using msclr._detail;
 using Valvaren.Hrs.CliUtils;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.DomainObjects.Annotations;
@@ -205,18 +206,13 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
         private unsafe void PerformBackgroud2DScroll(object state)
         {
             var planeInf = (PatientSpacePlaneInf)state;
-            LINK.IMcKDPLinkerExplicit* linker = _linker.GetInterface();
-            if (linker == null)
+            using (NativeLinkerPointer handle = new NativeLinkerPointer(_linker.GetInterface()))
             {
-                return;
-            }
-            try
-            {
-                linker->Scroll2D(planeInf._forID, PlaneValues(planeInf._targetPlane), planeInf._targetDescription);
-            }
-            finally
-            {
-                SAL.ComObject.Release(linker);
+                if (handle.op_MemberSelection() == null)
+                {
+                    return;
+                }
+                handle.op_MemberSelection()->Scroll2D(planeInf._forID, PlaneValues(planeInf._targetPlane), planeInf._targetDescription);
             }
         }
 
@@ -224,36 +220,26 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
         private unsafe void PerformBackgroud2DXXefLines(object state)
         {
             var xRefInf = (XRefLinesInf)state;
-            LINK.IMcKDPLinkerExplicit* linker = _linker.GetInterface();
-            if (linker == null)
+            using (NativeLinkerPointer handle = new NativeLinkerPointer(_linker.GetInterface()))
             {
-                return;
-            }
-            try
-            {
-                linker->SetCrossReferenceLines(xRefInf._forID, PlaneValues(xRefInf._targetLine), PlaneValues(xRefInf._firstLine), PlaneValues(xRefInf._lastLine), xRefInf._targetDescription);
-            }
-            finally
-            {
-                SAL.ComObject.Release(linker);
+                if (handle.op_MemberSelection() == null)
+                {
+                    return;
+                }
+                handle.op_MemberSelection()->SetCrossReferenceLines(xRefInf._forID, PlaneValues(xRefInf._targetLine), PlaneValues(xRefInf._firstLine), PlaneValues(xRefInf._lastLine), xRefInf._targetDescription);
             }
         }
 
         /// <summary>The linked views changed: the linker marks the display protocol dirty.</summary>
         private unsafe void SetDPDirty(object state)
         {
-            LINK.IMcKDPLinkerExplicit* linker = _linker.GetInterface();
-            if (linker == null)
+            using (NativeLinkerPointer handle = new NativeLinkerPointer(_linker.GetInterface()))
             {
-                return;
-            }
-            try
-            {
-                linker->SetLinkedViewsDirty();
-            }
-            finally
-            {
-                SAL.ComObject.Release(linker);
+                if (handle.op_MemberSelection() == null)
+                {
+                    return;
+                }
+                handle.op_MemberSelection()->SetLinkedViewsDirty();
             }
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using msclr._detail;
 using msclr.com;
 using Valvaren.Hrs.CliUtils;
 using Valvaren.Hrs.PresentationModel;
@@ -63,14 +64,9 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
                     ids.Add(viewContext.Id);
                 }
             }
-            DPControl.IMcKEXSelectionControl* control = _selectionControl.GetInterface();
-            try
+            using (SelectionControlHolder handle = new SelectionControlHolder(_selectionControl.GetInterface()))
             {
-                control->SelectByIds(ids.ToArray());
-            }
-            finally
-            {
-                SAL.ComObject.Release(control);
+                handle.MemberSelection()->SelectByIds(ids.ToArray());
             }
         }
     }

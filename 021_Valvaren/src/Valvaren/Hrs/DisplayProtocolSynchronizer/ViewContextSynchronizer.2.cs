@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Threading;
 using HRS;
+using msclr._detail;
 using msclr.com;
 using Valvaren.Hrs.CliUtils;
 using Valvaren.Hrs.DomainObjects;
@@ -36,16 +37,11 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 
         private unsafe string ElementKind()
         {
-            IRenterixPEPresentationElement* element = _unmanagedNode.GetInterface();
-            try
+            using (ElementPointerHandle handle = new ElementPointerHandle(_unmanagedNode.GetInterface()))
             {
                 string kind;
-                element->GetKind(out kind);
+                handle.op_MemberSelection()->GetKind(out kind);
                 return kind;
-            }
-            finally
-            {
-                SAL.ComObject.Release(element);
             }
         }
 

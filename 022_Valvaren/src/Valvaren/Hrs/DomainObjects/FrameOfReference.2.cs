@@ -4,6 +4,7 @@ namespace Valvaren.Hrs.DomainObjects
 	using global::System.Collections.Generic;
 	using global::System.Windows.Threading;
 	using global::Valvaren.Hrs.CliUtils;
+	using global::msclr._detail;
 	using global::msclr.com;
 
 	/// <summary>
@@ -88,19 +89,14 @@ namespace Valvaren.Hrs.DomainObjects
 			{
 				frames.Add(current);
 				chain.Add(toCurrent);
-				DO.IMcKDOFrameOfReference* self = current._frameOfReference.GetInterface();
 				DO.IMcKDOFrameOfReference* next;
 				double[] elements;
-				try
+				using (FrameOfReferenceHandle handle = new FrameOfReferenceHandle(current._frameOfReference.GetInterface()))
 				{
-					if (self->GetRegistration(&next, out elements) < 0)
+					if (handle.op_MemberSelection()->GetRegistration(&next, out elements) < 0)
 					{
 						break;
 					}
-				}
-				finally
-				{
-					SAL.ComObject.Release(self);
 				}
 				toCurrent = new Matrix44(elements).Multiply(toCurrent);
 				current = FromComPtr(next);
@@ -127,14 +123,9 @@ namespace Valvaren.Hrs.DomainObjects
 		/// <summary>Drops this frame's registration on the server.</summary>
 		private static unsafe void RemoveRegistrationInformation(FrameOfReference frameOfReference)
 		{
-			DO.IMcKDOFrameOfReference* self = frameOfReference._frameOfReference.GetInterface();
-			try
+			using (FrameOfReferenceHandle handle = new FrameOfReferenceHandle(frameOfReference._frameOfReference.GetInterface()))
 			{
-				self->Register(null, null);
-			}
-			finally
-			{
-				SAL.ComObject.Release(self);
+				handle.op_MemberSelection()->Register(null, null);
 			}
 		}
 	}

@@ -6,6 +6,7 @@ namespace Valvaren.Hrs.DomainObjects
     using global::Valvaren.Hrs.CliUtils;
     using global::Valvaren.Hrs.DomainObjects.Dicom;
     using global::Valvaren.Hrs.DomainObjects.IP;
+    using global::msclr._detail;
     using global::msclr.com;
     using IntegerSize2 = global::Ok.Primitives.IntegerSize2;
 
@@ -26,13 +27,12 @@ namespace Valvaren.Hrs.DomainObjects
             _id = id;
             _image = image;
             _dispatcher = Dispatcher.CurrentDispatcher;
-            DO.IMcKDOImage* native = image.GetInterface();
-            try
+            using (ImageHandle handle = new ImageHandle(image.GetInterface()))
             {
                 double[] position, row, column;
                 int columns, rows;
                 double spacingX, spacingY;
-                native->GetGeometry(out position, out row, out column, out columns, out rows, out spacingX, out spacingY);
+                handle.op_MemberSelection()->GetGeometry(out position, out row, out column, out columns, out rows, out spacingX, out spacingY);
                 _position = new Vector3(position[0], position[1], position[2]);
                 _rowOrientation = new Vector3(row[0], row[1], row[2]);
                 _columnOrientation = new Vector3(column[0], column[1], column[2]);
@@ -45,18 +45,14 @@ namespace Valvaren.Hrs.DomainObjects
                 _center = _position + _rowOrientation.ScalarMultiply(_size.Width / 2) + _columnOrientation.ScalarMultiply(_size.Height / 2);
                 _locationAlongNormal = _position.DotProduct(_normal);
                 string photometricInterpretation;
-                native->GetInformation(out _modality, out _imageNumber, out photometricInterpretation);
+                handle.op_MemberSelection()->GetInformation(out _modality, out _imageNumber, out photometricInterpretation);
                 _photometricInterpretation = photometricInterpretation == "MONOCHROME1" ? PhotometricInterpretation.Monochrome1
                     : photometricInterpretation == "RGB" ? PhotometricInterpretation.Rgb : PhotometricInterpretation.Monochrome2;
                 DO.IMcKDOFrameOfReference* frameOfReference;
-                if (native->GetFrameOfReference(&frameOfReference) >= 0)
+                if (handle.op_MemberSelection()->GetFrameOfReference(&frameOfReference) >= 0)
                 {
                     _frameOfReference = DomainObjects.FrameOfReference.FromComPtr(frameOfReference);
                 }
-            }
-            finally
-            {
-                SAL.ComObject.Release(native);
             }
             _eventListener = new ImageEventListener();
             _eventListener.StartListening(this, _image);
@@ -67,14 +63,9 @@ namespace Valvaren.Hrs.DomainObjects
         {
             double[] windows, levels;
             string[] explanations;
-            DO.IMcKDOImage* native = _image.GetInterface();
-            try
+            using (ImageHandle handle = new ImageHandle(_image.GetInterface()))
             {
-                native->GetWindows(out windows, out levels, out explanations);
-            }
-            finally
-            {
-                SAL.ComObject.Release(native);
+                handle.op_MemberSelection()->GetWindows(out windows, out levels, out explanations);
             }
             List<Lut> luts = new List<Lut>();
             for (int i = 0; i < windows.Length; i++)
@@ -100,17 +91,12 @@ namespace Valvaren.Hrs.DomainObjects
                 return _defaultLut;
             }
             double minimum, maximum;
-            DO.IMcKDOImage* native = _image.GetInterface();
-            try
+            using (ImageHandle handle = new ImageHandle(_image.GetInterface()))
             {
-                if (native->GetPixelRange(out minimum, out maximum) < 0)
+                if (handle.op_MemberSelection()->GetPixelRange(out minimum, out maximum) < 0)
                 {
                     return new Lut();
                 }
-            }
-            finally
-            {
-                SAL.ComObject.Release(native);
             }
             _defaultLutDescription = "Full range";
             _defaultLut = new Lut(Math.Max(1.0, maximum - minimum), (maximum + minimum) / 2, _defaultLutDescription, new LutShapeDicomMonochrome(_photometricInterpretation == PhotometricInterpretation.Monochrome1), LutType.Custom);
@@ -122,14 +108,9 @@ namespace Valvaren.Hrs.DomainObjects
             bool marked = _markedForDeletion;
             unsafe
             {
-                DO.IMcKDOImage* native = _image.GetInterface();
-                try
+                using (ImageHandle handle = new ImageHandle(_image.GetInterface()))
                 {
-                    marked = SAL.ComObject.Server<DO.ImageObject>(native).MarkedForDeletion;
-                }
-                finally
-                {
-                    SAL.ComObject.Release(native);
+                    marked = SAL.ComObject.Server<DO.ImageObject>(handle.op_MemberSelection()).MarkedForDeletion;
                 }
             }
             _markedForDeletion = marked;
@@ -138,58 +119,38 @@ namespace Valvaren.Hrs.DomainObjects
 
         public unsafe bool FlagImage(bool flag)
         {
-            DO.IMcKDOImage* native = _image.GetInterface();
-            try
+            using (ImageHandle handle = new ImageHandle(_image.GetInterface()))
             {
-                return native->SetFlag(flag) >= 0;
-            }
-            finally
-            {
-                SAL.ComObject.Release(native);
+                return handle.op_MemberSelection()->SetFlag(flag) >= 0;
             }
         }
 
         public unsafe bool MarkImageForDeletion(bool mark)
         {
-            DO.IMcKDOImage* native = _image.GetInterface();
-            try
+            using (ImageHandle handle = new ImageHandle(_image.GetInterface()))
             {
-                return native->MarkForDeletion(mark) >= 0;
-            }
-            finally
-            {
-                SAL.ComObject.Release(native);
+                return handle.op_MemberSelection()->MarkForDeletion(mark) >= 0;
             }
         }
 
         public unsafe bool TryGetDicomAttribute(DicomAttributeType attributeType, out byte[] attributeValue)
         {
-            DO.IMcKDOImage* native = _image.GetInterface();
-            try
+            using (ImageHandle handle = new ImageHandle(_image.GetInterface()))
             {
-                return native->GetAttribute((int)attributeType, out attributeValue) >= 0;
-            }
-            finally
-            {
-                SAL.ComObject.Release(native);
+                return handle.op_MemberSelection()->GetAttribute((int)attributeType, out attributeValue) >= 0;
             }
         }
 
         public unsafe bool TryGetMGAnatomy(out Bounds2 anatomy)
         {
             double[] bounds;
-            DO.IMcKDOImage* native = _image.GetInterface();
-            try
+            using (ImageHandle handle = new ImageHandle(_image.GetInterface()))
             {
-                if (native->GetMGAnatomy(out bounds) < 0)
+                if (handle.op_MemberSelection()->GetMGAnatomy(out bounds) < 0)
                 {
                     anatomy = default(Bounds2);
                     return false;
                 }
-            }
-            finally
-            {
-                SAL.ComObject.Release(native);
             }
             anatomy = new Bounds2(new Vector2(bounds[0], bounds[1]), new Size2(bounds[2] - bounds[0], bounds[3] - bounds[1]));
             return true;
@@ -202,14 +163,9 @@ namespace Valvaren.Hrs.DomainObjects
         public unsafe bool TryGetImageDataAndLock(out IImageData imageData)
         {
             bool loaded;
-            DO.IMcKDOImage* native = _image.GetInterface();
-            try
+            using (ImageHandle handle = new ImageHandle(_image.GetInterface()))
             {
-                native->GetLoaded(out loaded);
-            }
-            finally
-            {
-                SAL.ComObject.Release(native);
+                handle.op_MemberSelection()->GetLoaded(out loaded);
             }
             if (!loaded)
             {
@@ -222,14 +178,8 @@ namespace Valvaren.Hrs.DomainObjects
                 imageData = null;
                 return false;
             }
-            imageData = new ImageData(new IPDataComPtr((IPP.IRenterixIPData*)ImageInterface()));
+            imageData = new ImageData(new IPDataComPtr((IPP.IRenterixIPData*)_image.GetInterface()));
             return true;
-        }
-
-        /// <summary>The image's interface with a reference of its own; the pixel data is read through it.</summary>
-        private unsafe DO.IMcKDOImage* ImageInterface()
-        {
-            return _image.GetInterface();
         }
 
         public bool TryGetInitialPresentation(out IInitialPresentation initialPresentation)

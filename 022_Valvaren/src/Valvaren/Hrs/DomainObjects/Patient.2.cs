@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.InteropServices;
 using System.Windows.Threading;
+using msclr._detail;
 using Valvaren.Hrs.CliUtils;
 
 namespace Valvaren.Hrs.DomainObjects
@@ -45,17 +46,12 @@ namespace Valvaren.Hrs.DomainObjects
 
         private unsafe void ReadInformation(out IStudy[] studies, out string name, out DateTime birthDate)
         {
-            DO.IMcKDOPatient* patient = _patient.GetInterface();
             long[] studyIds;
-            try
+            using (PatientHandle handle = new PatientHandle(_patient.GetInterface()))
             {
-                patient->GetName(out name);
-                patient->GetBirthDate(out birthDate);
-                patient->GetStudyIds(out studyIds);
-            }
-            finally
-            {
-                SAL.ComObject.Release(patient);
+                handle.op_MemberSelection()->GetName(out name);
+                handle.op_MemberSelection()->GetBirthDate(out birthDate);
+                handle.op_MemberSelection()->GetStudyIds(out studyIds);
             }
             List<IStudy> found = new List<IStudy>();
             foreach (long studyId in studyIds)
@@ -67,16 +63,11 @@ namespace Valvaren.Hrs.DomainObjects
 
         private unsafe string GetPatientID()
         {
-            DO.IMcKDOPatient* patient = _patient.GetInterface();
-            try
+            using (PatientHandle handle = new PatientHandle(_patient.GetInterface()))
             {
                 string id;
-                patient->GetPatientId(out id);
+                handle.op_MemberSelection()->GetPatientId(out id);
                 return id;
-            }
-            finally
-            {
-                SAL.ComObject.Release(patient);
             }
         }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Runtime.InteropServices;
 using System.Windows.Threading;
+using msclr._detail;
 using msclr.com;
 using Valvaren.Hrs.CliUtils;
 using Valvaren.Hrs.DomainObjects.Annotations;
@@ -43,43 +44,27 @@ namespace Valvaren.Hrs.DomainObjects
             _framesOfReference = new ObservableCollection<IFrameOfReference>();
             _sequencesById = new CliUtils.SequenceCache(CreateSequence);
             _imagesById = new CliUtils.ImageCache(CreateImage, 100);
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
                 _id = id;
-                info.Study->GetAccessionNumber(out _accessionNumber);
-                _patientId = DomainObjects.Module1.GetStudyPatientId((DO.IMcKDOStudyInfo*)info.Study);
+                handle.op_MemberSelection()->GetAccessionNumber(out _accessionNumber);
+                _patientId = DomainObjects.Module1.GetStudyPatientId((DO.IMcKDOStudyInfo*)handle.op_MemberSelection());
                 string modality;
-                info.Study->GetModality(out modality);
+                handle.op_MemberSelection()->GetModality(out modality);
                 _modality = Modality.FromString(modality ?? string.Empty);
                 DO.StudyStateEnum state;
-                info.Study->GetState(out state);
+                handle.op_MemberSelection()->GetState(out state);
                 _status = StatusFromStudyStateEnum(state);
-                info.Study->GetCanLock(out _canLockStudy);
-                info.Study->GetInstitutionName(out _institutionName);
-                info.Study->GetDescription(out _studyDescription);
-                info.Study->GetFormattedInfo(out _studyFormattedInfo2);
+                handle.op_MemberSelection()->GetCanLock(out _canLockStudy);
+                handle.op_MemberSelection()->GetInstitutionName(out _institutionName);
+                handle.op_MemberSelection()->GetDescription(out _studyDescription);
+                handle.op_MemberSelection()->GetFormattedInfo(out _studyFormattedInfo2);
             }
             uint version = 0;
             ISequence[] sequences = AcquireSequences(ref version);
             UpdateSequences(sequences, version, true, false);
             _eventListener = new CliUtils.StudyEventListener();
             _eventListener.StartListening(this, _study);
-        }
-
-        /// <summary>The study interface held for one read, released on Dispose.</summary>
-        private unsafe sealed class StudyInfo : IDisposable
-        {
-            public readonly DO.IMcKDOStudy* Study;
-
-            public StudyInfo(StudyComPtr study)
-            {
-                Study = study.GetInterface();
-            }
-
-            public void Dispose()
-            {
-                SAL.ComObject.Release(Study);
-            }
         }
 
         public StudyStatus StudyStatus
@@ -97,9 +82,9 @@ namespace Valvaren.Hrs.DomainObjects
         internal unsafe void StatusChanged()
         {
             DO.StudyStateEnum state;
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                info.Study->GetState(out state);
+                handle.op_MemberSelection()->GetState(out state);
             }
             _dispatcher.BeginInvoke(DispatcherPriority.Normal, _UpdateStatus, this, StatusFromStudyStateEnum(state));
         }
@@ -118,10 +103,10 @@ namespace Valvaren.Hrs.DomainObjects
 
         internal unsafe void AllImagesSequenceChanged()
         {
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
                 DO.IMcKDOSequence* sequence;
-                info.Study->GetAllImagesSequence(&sequence);
+                handle.op_MemberSelection()->GetAllImagesSequence(&sequence);
                 _allImagesSequence = SequenceFrom(sequence);
             }
             _dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => OnPropertyChanged("AllImagesSequence")));
@@ -134,14 +119,14 @@ namespace Valvaren.Hrs.DomainObjects
         private unsafe ISequence[] AcquireSequences(ref uint version)
         {
             List<ISequence> sequences = new List<ISequence>();
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
                 uint count;
-                info.Study->GetSequenceCount(out count, out version);
+                handle.op_MemberSelection()->GetSequenceCount(out count, out version);
                 for (uint i = 0; i < count; i++)
                 {
                     DO.IMcKDOSequence* sequence;
-                    info.Study->GetSequence(i, &sequence);
+                    handle.op_MemberSelection()->GetSequence(i, &sequence);
                     sequences.Add(SequenceFrom(sequence));
                 }
             }
@@ -191,9 +176,9 @@ namespace Valvaren.Hrs.DomainObjects
             if (image == null)
             {
                 DO.IMcKDOImage* found;
-                using (StudyInfo info = new StudyInfo(_study))
+                using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
                 {
-                    if (info.Study->GetImage(id.SopInstanceUid, id.FrameNumber, &found) < 0)
+                    if (handle.op_MemberSelection()->GetImage(id.SopInstanceUid, id.FrameNumber, &found) < 0)
                     {
                         throw new SEHException("DO::GetImage failed");
                     }
@@ -208,9 +193,9 @@ namespace Valvaren.Hrs.DomainObjects
         private unsafe void CheckDerivedSequence()
         {
             Guid derived;
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                info.Study->GetDerivedSequenceId(out derived);
+                handle.op_MemberSelection()->GetDerivedSequenceId(out derived);
             }
             ISequence sequence;
             if (derived != Guid.Empty && _sequencesById.TryGetValue(derived, out sequence) && _derivedSequence != sequence)
@@ -223,9 +208,9 @@ namespace Valvaren.Hrs.DomainObjects
         private unsafe bool IsStudyOpen()
         {
             DO.StudyStateEnum state;
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                info.Study->GetState(out state);
+                handle.op_MemberSelection()->GetState(out state);
             }
             return state == DO.StudyStateEnum.valvarenSTATE_DISPLAYED || state == DO.StudyStateEnum.valvarenSTATE_MPR_READY || state == DO.StudyStateEnum.valvarenSTATE_LOCKED;
         }
@@ -233,26 +218,26 @@ namespace Valvaren.Hrs.DomainObjects
         private unsafe bool GetStudyPgpStatus()
         {
             bool pgpOrMaster;
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                info.Study->GetPgpOrMaster(out pgpOrMaster);
+                handle.op_MemberSelection()->GetPgpOrMaster(out pgpOrMaster);
             }
             return pgpOrMaster;
         }
 
         private unsafe bool TryGetSourceCode(out string sourceCode)
         {
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                return info.Study->GetSourceCode(out sourceCode) >= 0;
+                return handle.op_MemberSelection()->GetSourceCode(out sourceCode) >= 0;
             }
         }
 
         private unsafe bool TryGetBodyParts(out string[] bodyParts)
         {
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                return info.Study->GetBodyParts(out bodyParts) >= 0;
+                return handle.op_MemberSelection()->GetBodyParts(out bodyParts) >= 0;
             }
         }
 
@@ -263,34 +248,34 @@ namespace Valvaren.Hrs.DomainObjects
 
         public unsafe bool TryGetDerivedSeriesId(out string seriesUid, out int seriesNumber, bool createNew)
         {
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                return info.Study->GetDerivedSeriesId(createNew, out seriesUid, out seriesNumber) >= 0;
+                return handle.op_MemberSelection()->GetDerivedSeriesId(createNew, out seriesUid, out seriesNumber) >= 0;
             }
         }
 
         public unsafe bool TryGetDerivedImageId(out string imageUid, out int imageNumber)
         {
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                return info.Study->GetDerivedImageId(out imageUid, out imageNumber) >= 0;
+                return handle.op_MemberSelection()->GetDerivedImageId(out imageUid, out imageNumber) >= 0;
             }
         }
 
         public unsafe bool SetImageFlagStatus(string imageUid, string imageSourceFileName, string imageFileUid, bool flag)
         {
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                return info.Study->SetImageFlag(imageUid, flag) >= 0;
+                return handle.op_MemberSelection()->SetImageFlag(imageUid, flag) >= 0;
             }
         }
 
         public unsafe bool TryGetLatestStudyPresentation(out IStudyPresentation studyPresentation)
         {
             DO.IMcKDOStudyPresentation* presentation;
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                info.Study->GetLatestPresentation(&presentation);
+                handle.op_MemberSelection()->GetLatestPresentation(&presentation);
             }
             studyPresentation = PresentationFrom(presentation);
             return studyPresentation != null;
@@ -299,9 +284,9 @@ namespace Valvaren.Hrs.DomainObjects
         public unsafe bool TryGetStudyPresentationFromId(Guid id, out IStudyPresentation studyPresentation)
         {
             DO.IMcKDOStudyPresentation* presentation;
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                info.Study->GetPresentation(id, &presentation);
+                handle.op_MemberSelection()->GetPresentation(id, &presentation);
             }
             studyPresentation = PresentationFrom(presentation);
             return studyPresentation != null;
@@ -320,41 +305,41 @@ namespace Valvaren.Hrs.DomainObjects
 
         public unsafe bool Add2DAnnotation(Annotation annotation, string imageUid, string seriesUid, bool isSlabThicknessMmZero, Matrix44 matrix)
         {
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                return info.Study->AddAnnotation(annotation.Id, imageUid, seriesUid) >= 0;
+                return handle.op_MemberSelection()->AddAnnotation(annotation.Id, imageUid, seriesUid) >= 0;
             }
         }
 
         public unsafe bool Remove2DAnnotation(Annotation annotation, string imageUid, string seriesUid)
         {
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                return info.Study->RemoveAnnotation(annotation.Id, imageUid, seriesUid) >= 0;
+                return handle.op_MemberSelection()->RemoveAnnotation(annotation.Id, imageUid, seriesUid) >= 0;
             }
         }
 
         public unsafe void ForceWSDirty(bool forceAdd, bool forceModify, bool forceDelete)
         {
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                info.Study->ForceWorkingSetDirty(forceAdd, forceModify, forceDelete);
+                handle.op_MemberSelection()->ForceWorkingSetDirty(forceAdd, forceModify, forceDelete);
             }
         }
 
         public unsafe bool TryLockStudy()
         {
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                return info.Study->Lock() >= 0;
+                return handle.op_MemberSelection()->Lock() >= 0;
             }
         }
 
         public unsafe bool TryGetStudyLockedByInfo(out string lockedByFirstName, out string lockedByLastName, out string lockedByWID, out string lockedByWorkstation)
         {
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                return info.Study->GetLockedBy(out lockedByFirstName, out lockedByLastName, out lockedByWID, out lockedByWorkstation) >= 0;
+                return handle.op_MemberSelection()->GetLockedBy(out lockedByFirstName, out lockedByLastName, out lockedByWID, out lockedByWorkstation) >= 0;
             }
         }
 
@@ -374,9 +359,9 @@ namespace Valvaren.Hrs.DomainObjects
             DateTime date;
             Guid id;
             identity = null;
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                if (info.Study->GetPresentationSetIdentity(latest, out author, out date, out id) < 0)
+                if (handle.op_MemberSelection()->GetPresentationSetIdentity(latest, out author, out date, out id) < 0)
                 {
                     return false;
                 }
@@ -387,17 +372,17 @@ namespace Valvaren.Hrs.DomainObjects
 
         public unsafe bool TryStartJob(out uint jobId)
         {
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                return info.Study->StartJob(out jobId) >= 0;
+                return handle.op_MemberSelection()->StartJob(out jobId) >= 0;
             }
         }
 
         public unsafe void RefreshNewImages()
         {
-            using (StudyInfo info = new StudyInfo(_study))
+            using (StudyHandle handle = new StudyHandle(_study.GetInterface()))
             {
-                info.Study->RefreshNewImages();
+                handle.op_MemberSelection()->RefreshNewImages();
             }
         }
     }

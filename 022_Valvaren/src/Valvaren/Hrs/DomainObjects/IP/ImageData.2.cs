@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using msclr._detail;
 using msclr.com;
 
 namespace Valvaren.Hrs.DomainObjects.IP
@@ -18,14 +19,9 @@ namespace Valvaren.Hrs.DomainObjects.IP
         private unsafe ushort[] GetValues(out int bitsStored)
         {
             ushort[] values;
-            IPP.IRenterixIPData* data = _data.GetInterface();
-            try
+            using (IPDataHandle handle = new IPDataHandle(_data.GetInterface()))
             {
-                data->GetValues(out values, out bitsStored);
-            }
-            finally
-            {
-                SAL.ComObject.Release(data);
+                handle.op_MemberSelection()->GetValues(out values, out bitsStored);
             }
             return values;
         }
@@ -35,14 +31,9 @@ namespace Valvaren.Hrs.DomainObjects.IP
             get
             {
                 double slope, intercept;
-                IPP.IRenterixIPData* data = _data.GetInterface();
-                try
+                using (IPDataHandle handle = new IPDataHandle(_data.GetInterface()))
                 {
-                    data->GetSlopeIntercept(out slope, out intercept);
-                }
-                finally
-                {
-                    SAL.ComObject.Release(data);
+                    handle.op_MemberSelection()->GetSlopeIntercept(out slope, out intercept);
                 }
                 // A rescale that changes the values is taken as Hounsfield units (CT).
                 return new RescaleSlopeIntercept(slope, intercept, slope != 1.0 || intercept != 0.0 ? RescaleType.HounsfieldUnits : RescaleType.Unspecified);
