@@ -3,7 +3,6 @@ namespace Valvaren.Hrs
 	using Valvaren.Hrs.CliUtils;
 	using Valvaren.Hrs.PresentationModel;
 	using System;
-	using System.Windows;
 	using System.Windows.Threading;
 
 	partial class AllManagedViewContextsAccessor
@@ -17,15 +16,9 @@ namespace Valvaren.Hrs
 			// boxing a null nullable gives null, which the UI-thread handler reads as "release"
 			object[] args = new object[] { show, toolId };
 
-			if (Application.Current.Dispatcher.CheckAccess())
-			{
-				SetShowClippedVolumeBoundsOnSTA(args);
-			}
-			else
-			{
-				ApplicationThread.FunctionInvoke invoker = SetShowClippedVolumeBoundsOnSTA;
-				ApplicationThread.Execute(ApplicationThread.InvocationMode.Synchronous, DispatcherPriority.Background, invoker, args);
-			}
+			// On the UI thread Execute runs the handler inline; off it, it waits for it there.
+			ApplicationThread.FunctionInvoke invoker = SetShowClippedVolumeBoundsOnSTA;
+			ApplicationThread.Execute(ApplicationThread.InvocationMode.Synchronous, DispatcherPriority.Background, invoker, args);
 		}
 
 		/// <summary>
