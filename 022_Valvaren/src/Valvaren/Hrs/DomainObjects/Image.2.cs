@@ -178,7 +178,11 @@ namespace Valvaren.Hrs.DomainObjects
                 imageData = null;
                 return false;
             }
-            imageData = new ImageData(new IPDataComPtr((IPP.IRenterixIPData*)_image.GetInterface()));
+            using (ImageHandle handle = new ImageHandle(_image.GetInterface()))
+            {
+                // The image data's wrapper takes a reference of its own; this one is released here.
+                imageData = new ImageData(new IPDataComPtr((IPP.IRenterixIPData*)handle.op_MemberSelection()));
+            }
             return true;
         }
 
