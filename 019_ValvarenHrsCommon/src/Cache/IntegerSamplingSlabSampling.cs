@@ -23,14 +23,14 @@ namespace Valvaren.Hrs.Common.Cache
         }
 
         /// <summary>
-        /// Step is always one voxel. Thickness rounds to the nearest voxel count plus one: 2.4
-        /// voxels gives 3 slices, 2.6 gives 4. Below one voxel, a single slice.
+        /// Step is always one voxel. Thickness rounds to the nearest voxel count: 2.4 voxels
+        /// gives 2 slices, 2.6 gives 3. Below one voxel, a single slice.
         /// </summary>
         protected override SlabSampling DoComputation()
         {
             double slabThickness = _slabThicknessMM.Value < 0 ? 0 : _slabThicknessMM.Value;
             double slabThicknessInVoxels = slabThickness / _voxelDimensionsMM.Value;
-            return slabThicknessInVoxels < 1 ? new SlabSampling(1, 1.0f) : new SlabSampling((int)Math.Truncate(slabThicknessInVoxels + 0.5) + 1, 1.0f);
+            return slabThicknessInVoxels < 1 ? new SlabSampling(1, 1.0f) : new SlabSampling((int)Math.Truncate(slabThicknessInVoxels + 0.5), 1.0f);
         }
     }
 }
