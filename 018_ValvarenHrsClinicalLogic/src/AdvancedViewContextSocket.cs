@@ -106,7 +106,11 @@ namespace Valvaren.Hrs.ClinicalLogic
 
         public void PlugAsViewType(ViewType viewType, TViewContext viewContext)
         {
-            _viewType = viewType;
+            if (viewContext != null)
+            {
+                _viewType = viewType;
+            }
+
             PlugContext(viewContext);
         }
 
