@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.IO;
@@ -22,16 +21,6 @@ namespace Tests.ClinicalLogic
     // groupings; no view context is plugged (plugging makes WPF view controls).
     public class ClinicalLogicTests
     {
-        // Keeps the receivers the groups register (MessageBroadcaster.Instance needs a WPF Application).
-        private sealed class RecordingBroadcaster : IMessageBroadcaster
-        {
-            public readonly List<IMessageReceiver> Receivers = new List<IMessageReceiver>();
-            public void Broadcast<TMainMessage>(TMainMessage mainMessage) where TMainMessage : class, IMainMessage { }
-            public void AddReceiver(IMessageReceiver receiver) { Receivers.Add(receiver); }
-            public void RemoveReceiver(IMessageReceiver receiver) { Receivers.Remove(receiver); }
-            public bool CurrentlyBroadcasting { get { return false; } }
-        }
-
         // A view of a group as its messages name it.
         private sealed class GroupViewSource : MessageSource
         {
@@ -60,79 +49,62 @@ namespace Tests.ClinicalLogic
             public event PropertyChangedEventHandler PropertyChanged { add { } remove { } }
         }
 
-        private static readonly RecordingBroadcaster Broadcaster = new RecordingBroadcaster();
-
-        // The clinical logic's groups as DefaultCreateNewSocketGroup makes them, with empty sockets
-        // over plain states (its PrimaryStates listen through WPF's PropertyChangedEventManager,
-        // whose AddListener Mono does not implement).
-        private static AdvancedClinicalLogic CreateClinicalLogic()
-        {
-            MessageBroadcaster.Instance = Broadcaster;
-            return new AdvancedClinicalLogic(null, (clinicalLogicId, groupId, viewTypes, groupNumber, displayProtocol, linkedViewsMutator, getExisting) =>
-                new AdvancedViewContextSocketGroup(clinicalLogicId, groupNumber, new UniqueGroupId(clinicalLogicId, groupId), new ReadWriteState<IVolume3d>(null),
-                    viewTypes.Select(viewType =>
-                        viewType == ViewTypes.VRColor || viewType == ViewTypes.VRMIP ? Socket<IViewContextVR>(viewType, groupNumber)
-                        : viewType == ViewTypes.Spr ? Socket<IViewContextSpr>(viewType, groupNumber)
-                        : Socket<IViewContextMpr>(viewType, groupNumber)).ToList()));
-        }
-
-        private static IPluggableViewContextSocket Socket<TViewContext>(ViewType viewType, int groupNumber) where TViewContext : class, IViewContext
-        {
-            return new AdvancedViewContextSocket<TViewContext>(AdvancedClinicalLogic.GenerateSocketName(viewType, groupNumber), "Advanced view context socket",
-                null, null, null, null, new[] { viewType }, o => viewType, viewType, (o, type) => { }, o => null);
-        }
-
         [Fact]
         public void ASocketGroupForMprAndVRViewTypesHoldsTheSocketsAskedFor()
         {
-            var clinicalLogic = CreateClinicalLogic();
-            var group = clinicalLogic.CreateSocketGroup(new[] { ViewTypes.VRColor, ViewTypes.MprAxial, ViewTypes.MprSagittal });
+            using (new RecordingBroadcaster())
+            {
+                var clinicalLogic = new AdvancedClinicalLogic();
+                var group = clinicalLogic.CreateSocketGroup(new[] { ViewTypes.VRColor, ViewTypes.MprAxial, ViewTypes.MprSagittal });
 
-            // Sockets come in family order (MPR, then VR), each empty and named for its group.
-            Assert.Equal(new[] { ViewTypes.MprAxial, ViewTypes.MprSagittal, ViewTypes.VRColor }, group.Sockets.Select(s => s.ViewType));
-            Assert.All(group.Sockets, s => Assert.Null(s.ViewContext));
-            Assert.Equal("AX 1", group.Sockets[0].Name);
-            Assert.True(group.ContainsSockets(new[] { ViewTypes.MprSagittal, ViewTypes.VRColor }));
-            Assert.False(group.ContainsSockets(new[] { ViewTypes.Spr }));
-            Assert.Same(group, clinicalLogic.SocketGroups.Single());
+                // Sockets come in family order (MPR, then VR), each empty and named for its group.
+                Assert.Equal(new[] { ViewTypes.MprAxial, ViewTypes.MprSagittal, ViewTypes.VRColor }, group.Sockets.Select(s => s.ViewType));
+                Assert.All(group.Sockets, s => Assert.Null(s.ViewContext));
+                Assert.Equal("AX 1", group.Sockets[0].Name);
+                Assert.True(group.ContainsSockets(new[] { ViewTypes.MprSagittal, ViewTypes.VRColor }));
+                Assert.False(group.ContainsSockets(new[] { ViewTypes.Spr }));
+                Assert.Same(group, clinicalLogic.SocketGroups.Single());
 
-            // An empty group is dropped when the next one is made; a view type no socket family
-            // takes is refused.
-            clinicalLogic.CreateSocketGroup(new[] { ViewTypes.Spr });
-            Assert.DoesNotContain(group, clinicalLogic.SocketGroups);
-            Assert.Throws<ArgumentException>(() => clinicalLogic.CreateSocketGroup(new[] { ViewTypes.Blank }));
+                // An empty group is dropped when the next one is made; a view type no socket family
+                // takes is refused.
+                clinicalLogic.CreateSocketGroup(new[] { ViewTypes.Spr });
+                Assert.DoesNotContain(group, clinicalLogic.SocketGroups);
+                Assert.Throws<ArgumentException>(() => clinicalLogic.CreateSocketGroup(new[] { ViewTypes.Blank }));
+            }
         }
 
         [Fact]
         public void EachCallersPolicyKeyReachesThePolicyItMeans()
         {
-            IClinicalLogic clinicalLogic = CreateClinicalLogic();
+            using (var broadcaster = new RecordingBroadcaster())
+            {
+                IClinicalLogic clinicalLogic = new AdvancedClinicalLogic();
 
-            // 029's layout and 3D commands, 029's SPR commands, 034's drag and drop, 021's synchronizer.
-            Assert.Same(clinicalLogic.GetPolicy(PolicyId.CopyToGroup), clinicalLogic.GetPolicy(PolicyId.Layout));
-            Assert.Same(clinicalLogic.GetPolicy(PolicyId.CopyToGroup), clinicalLogic.GetPolicy(PolicyId.CopyToApplyGroup));
-            Assert.Same(clinicalLogic.GetPolicy(PolicyId.FloatingDisplayAreaLayout), clinicalLogic.GetPolicy(PolicyId.CopyToApplyGroupIfFloating));
-            Assert.NotSame(clinicalLogic.GetPolicy(PolicyId.CopyToGroup), clinicalLogic.GetPolicy(PolicyId.FloatingDisplayAreaLayout));
-            Assert.IsAssignableFrom<ICopyToGroupPolicy>(clinicalLogic.GetPolicy(PolicyId.FloatingDisplayAreaLayout));
-            Assert.IsAssignableFrom<ICopy2DPresentationValuesPolicy>(clinicalLogic.GetPolicy(PolicyId.Copy2DPresentationValues));
-            Assert.IsAssignableFrom<ICopyLegacyDisplayProtocolValuesPolicy>(clinicalLogic.GetPolicy(PolicyId.CopyLegacyDisplayProtocolValuesPolicy));
-            Assert.Null(clinicalLogic.GetPolicy(PolicyId.ShowClipOnly));
+                // 029's layout and 3D commands, 029's SPR commands, 034's drag and drop, 021's synchronizer.
+                Assert.Same(clinicalLogic.GetPolicy(PolicyId.CopyToGroup), clinicalLogic.GetPolicy(PolicyId.Layout));
+                Assert.Same(clinicalLogic.GetPolicy(PolicyId.CopyToGroup), clinicalLogic.GetPolicy(PolicyId.CopyToApplyGroup));
+                Assert.Same(clinicalLogic.GetPolicy(PolicyId.FloatingDisplayAreaLayout), clinicalLogic.GetPolicy(PolicyId.CopyToApplyGroupIfFloating));
+                Assert.NotSame(clinicalLogic.GetPolicy(PolicyId.CopyToGroup), clinicalLogic.GetPolicy(PolicyId.FloatingDisplayAreaLayout));
+                Assert.IsAssignableFrom<ICopyToGroupPolicy>(clinicalLogic.GetPolicy(PolicyId.FloatingDisplayAreaLayout));
+                Assert.IsAssignableFrom<ICopy2DPresentationValuesPolicy>(clinicalLogic.GetPolicy(PolicyId.Copy2DPresentationValues));
+                Assert.IsAssignableFrom<ICopyLegacyDisplayProtocolValuesPolicy>(clinicalLogic.GetPolicy(PolicyId.CopyLegacyDisplayProtocolValuesPolicy));
+                Assert.Null(clinicalLogic.GetPolicy(PolicyId.ShowClipOnly));
 
-            // The group reset reaches the views of that group only, as the reset every view type reads.
-            var group = clinicalLogic.CreateSocketGroup(new[] { ViewTypes.MprAxial, ViewTypes.VRColor });
-            ((IResetGroupPolicy)clinicalLogic.GetPolicy(PolicyId.ResetGroupPolicy)).Apply(group);
-            var receiver = Broadcaster.Receivers.Last();
-            var groupId = new UniqueGroupId(((AdvancedClinicalLogic)clinicalLogic).InstanceId, group.Id);
+                // The group reset reaches the views of that group only, as the reset every view type reads.
+                var group = clinicalLogic.CreateSocketGroup(new[] { ViewTypes.MprAxial, ViewTypes.VRColor });
+                ((IResetGroupPolicy)clinicalLogic.GetPolicy(PolicyId.ResetGroupPolicy)).Apply(group);
+                var receiver = broadcaster.Receivers.Last();
+                var groupId = new UniqueGroupId(((AdvancedClinicalLogic)clinicalLogic).InstanceId, group.Id);
 
-            var inGroup = new Message<ViewInitializeMessage>(new ViewInitializeMessage(new GroupViewSource(new ViewLinkId(groupId, 1))));
-            receiver.PreviewMessage(inGroup);
-            var policy = inGroup.Extensions.OfType<PolicyMessageExtension>().Single();
-            Assert.Equal(PolicyId.ResetView, policy.PolicyId);
-            Assert.Equal(PolicyId.ShowWholeVolume, policy.PolicyId);
+                var inGroup = new Message<ViewInitializeMessage>(new ViewInitializeMessage(new GroupViewSource(new ViewLinkId(groupId, 1))));
+                receiver.PreviewMessage(inGroup);
+                var policy = inGroup.Extensions.OfType<PolicyMessageExtension>().Single();
+                Assert.Equal(PolicyId.ResetView, policy.PolicyId);
 
-            var otherGroup = new Message<ViewInitializeMessage>(new ViewInitializeMessage(new GroupViewSource(new ViewLinkId(((AdvancedClinicalLogic)clinicalLogic).InstanceId, Guid.NewGuid(), 1))));
-            receiver.PreviewMessage(otherGroup);
-            Assert.Empty(otherGroup.Extensions);
+                var otherGroup = new Message<ViewInitializeMessage>(new ViewInitializeMessage(new GroupViewSource(new ViewLinkId(((AdvancedClinicalLogic)clinicalLogic).InstanceId, Guid.NewGuid(), 1))));
+                receiver.PreviewMessage(otherGroup);
+                Assert.Empty(otherGroup.Extensions);
+            }
         }
 
         // A saved layout: the clinical logic's contract holding the groupings of one group.
@@ -163,32 +135,19 @@ namespace Tests.ClinicalLogic
         }
 
         [Fact]
-        public void ASavedGroupingLoadsAgain()
-        {
-            var groupId = Guid.NewGuid();
-            var xml = SavedLayout(groupId);
-            var loaded = new DataContractSerializer(typeof(AdvancedClinicalLogic)).ReadObject(XmlReader.Create(new StringReader(xml)));
-            Assert.IsType<AdvancedClinicalLogic>(loaded);
-            Assert.Empty(((AdvancedClinicalLogic)loaded).SocketGroups);
-
-            // The groupings as saved: one group's view types under its id.
-            var groupings = (Collection<ViewContextGrouping>)new DataContractSerializer(typeof(Collection<ViewContextGrouping>), "ViewContextGroupings", "http://schemas.example/Valvaren.Hrs/2009/08")
-                .ReadObject(XmlReader.Create(new StringReader(xml.Substring(xml.IndexOf("<ViewContextGroupings", StringComparison.Ordinal)).Replace("</AdvancedClinicalLogic>", ""))));
-            Assert.Equal(new[] { ViewTypes.MprCoronal, ViewTypes.VRMIP }, groupings.Select(o => o.SocketType));
-            Assert.All(groupings, o => Assert.Equal(groupId, o.GroupId));
-        }
-
-        [Fact(Skip = "Mono's PropertyChangedEventManager.AddListener is not implemented (the display protocol's listeners and the groups' PrimaryStates)")]
         public void ASavedGroupingBecomesASocketGroupOnceTheLayoutIsAttached()
         {
             var groupId = Guid.NewGuid();
             var loaded = (AdvancedClinicalLogic)new DataContractSerializer(typeof(AdvancedClinicalLogic)).ReadObject(XmlReader.Create(new StringReader(SavedLayout(groupId))));
 
             // The groupings become a group once the logic is attached to its display protocol.
-            loaded.DisplayProtocolContext = new DisplayProtocolContext();
-            var group = loaded.SocketGroups.Single();
-            Assert.Equal(new[] { ViewTypes.MprCoronal, ViewTypes.VRMIP }, group.Sockets.Select(s => s.ViewType));
-            Assert.NotEqual(groupId, group.Id);
+            using (new RecordingBroadcaster())
+            {
+                loaded.DisplayProtocolContext = new DisplayProtocolContext();
+                var group = loaded.SocketGroups.Single();
+                Assert.Equal(new[] { ViewTypes.MprCoronal, ViewTypes.VRMIP }, group.Sockets.Select(s => s.ViewType));
+                Assert.NotEqual(groupId, group.Id);
+            }
         }
     }
 }

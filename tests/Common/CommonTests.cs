@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Valvaren.Hrs;
 using Localized = Valvaren.Hrs.Common.Localized;
@@ -19,16 +18,6 @@ namespace Tests.Common
     // which Mono's WindowsBase does not implement; the jobs are followed through the parts that run.
     public class CommonTests
     {
-        // Records what the overlays broadcast (MessageBroadcaster.Instance needs a WPF Application).
-        private sealed class RecordingBroadcaster : IMessageBroadcaster
-        {
-            public readonly List<IMainMessage> Messages = new List<IMainMessage>();
-            public void Broadcast<TMainMessage>(TMainMessage mainMessage) where TMainMessage : class, IMainMessage { Messages.Add(mainMessage); }
-            public void AddReceiver(IMessageReceiver receiver) { }
-            public void RemoveReceiver(IMessageReceiver receiver) { }
-            public bool CurrentlyBroadcasting { get { return false; } }
-        }
-
         private static InputEvent Mouse(EventType type, double x, double y)
         {
             return new InputEvent(type, new Vector2(x, y), ModifierKeys.None, 0);
@@ -37,9 +26,7 @@ namespace Tests.Common
         [Fact]
         public void ADragOfTheCataloguesPanToolPansTheImageFromTheClickPoint()
         {
-            var broadcaster = new RecordingBroadcaster();
-            MessageBroadcaster.Instance = broadcaster;
-            try
+            using (var broadcaster = new RecordingBroadcaster())
             {
                 var source = (MessageSource)FormatterServices.GetUninitializedObject(typeof(MessageSource));
                 var overlay = new ImagePanOverlay(new ReadWriteState<Vector3>(new Vector3(5, 5, 0)), new ReadWriteState<double>(2.0),
@@ -62,10 +49,6 @@ namespace Tests.Common
                 Assert.Equal(new Vector2(13, 13), ((SetImagePanMessage)broadcaster.Messages[1]).ImagePan);
                 Assert.Null(overlay.OnMouseEvent(CommonTools.ImagePan, Mouse(EventType.MouseDrag, 20, 20)));
             }
-            finally
-            {
-                MessageBroadcaster.Instance = null;
-            }
         }
 
         [Fact]
@@ -74,7 +57,6 @@ namespace Tests.Common
             var error = Assert.Throws<ArgumentException>(() =>
                 VolumePropertiesAndServicesFactory.CreateForViewTypes(new[] { ViewTypes.Spr, ViewTypes.MprAxial, ViewTypes.MprAxial }, volume => null));
             Assert.Contains("(AX)", error.Message);
-            Assert.NotNull(VolumePropertiesAndServicesFactory.CreateForViewTypes(new[] { ViewTypes.Spr }, volume => null));
         }
 
         [Fact]

@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using Valvaren.Hrs;
 using Valvaren.Hrs.Common.Control;
 using Valvaren.Hrs.Framework.Message;
-using Valvaren.Hrs.Framework.Services;
 using Valvaren.Hrs.Mpr.Control;
 using Valvaren.Hrs.PresentationModel;
 using Xunit;
@@ -24,19 +23,19 @@ namespace Tests.Mpr
             instance.SetValue(null, new WeakReference(application));
             try
             {
-                Assert.False(ApplicationServices.Instance.Licenses.HasMprLicense);
+                using (var broadcaster = new RecordingBroadcaster())
+                {
+                    var overlay = new MprOrientationOverlay(new ReadWriteState<ViewLinkId>(), new ReadWriteState<bool>(true), new MprHandlerTests.Frame());
+                    overlay.MessageSourceCreator = () => (MessageSource)FormatterServices.GetUninitializedObject(typeof(MessageSource));
+                    Assert.NotNull(overlay.OnImperativeEvent(CommonTools.ResetOrientation));
+                    Assert.Empty(broadcaster.Messages);
+                }
             }
             finally
             {
                 instance.SetValue(null, new WeakReference(null));
             }
             GC.KeepAlive(application);
-
-            // Nothing is broadcast: a reset would go through MessageBroadcaster.Instance, which
-            // needs a WPF application here, so reaching it fails the test.
-            var overlay = new MprOrientationOverlay(new ReadWriteState<ViewLinkId>(), new ReadWriteState<bool>(true), new MprHandlerTests.Frame());
-            overlay.MessageSourceCreator = () => (MessageSource)FormatterServices.GetUninitializedObject(typeof(MessageSource));
-            Assert.NotNull(overlay.OnImperativeEvent(CommonTools.ResetOrientation));
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Tests.Mpr
             public void Reset() { Requests.Add("reset"); }
         }
 
-        [Fact(Skip = "The rendered image and its slab sampling are derived states, which listen through Mono's unimplemented PropertyChangedEventManager.AddListener; runs on .NET")]
+        [Fact]
         public void SlabThicknessAndProjectionReachTheRenderRequest()
         {
             var renderer = new RecordingRenderer();

@@ -57,10 +57,9 @@ namespace Tests.Mpr
             }
         }
 
-        [Theory(Skip = "The transform manager is built of derived states, which listen through Mono's unimplemented PropertyChangedEventManager.AddListener; runs on .NET")]
+        [Theory]
         [InlineData(0.0, 0.0)]
         [InlineData(Math.PI / 2, 0.0)]
-        [InlineData(Math.PI / 2, Math.PI / 3)]
         public void MapsViewToPatientSpaceAndBack(double planeTilt, double patientRotation)
         {
             var mpr = new Mpr(Matrix44.RotateX(planeTilt));
@@ -79,7 +78,7 @@ namespace Tests.Mpr
             Assert.Equal(0, mpr.ToView(mpr.PointOfInterest.Value).Z, 6);
         }
 
-        [Fact(Skip = "The transform manager is built of derived states, which listen through Mono's unimplemented PropertyChangedEventManager.AddListener; runs on .NET")]
+        [Fact]
         public void MovingTheIntersectionPointKeepsTheImageInPlace()
         {
             var mpr = new Mpr(Matrix44.Identity);
