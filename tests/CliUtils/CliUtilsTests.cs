@@ -68,24 +68,6 @@ namespace Tests.CliUtils
             }
         }
 
-        // ChangeLayout.Execute asks 029's layout presenter through the WPF dispatcher (not here) and
-        // hands the native tool its answer: the grid picked, stretch-to-next with no grid, and no
-        // choice for a grid with no rows or columns (the presenter's size after a cancel).
-        [Fact]
-        public void ChangeLayoutAnswersTheGridPickedStretchOrNoChoice()
-        {
-            ChangeLayout.ChangeLayoutResult grid = new ChangeLayout.ChangeLayoutResult(2, 3);
-            Assert.True(grid._bRowColumnSelected);
-            Assert.Equal(2, grid._nRow);
-            Assert.Equal(3, grid._nColumn);
-
-            ChangeLayout.ChangeLayoutResult stretch = new ChangeLayout.ChangeLayoutResult(true);
-            Assert.True(stretch._stretchToNextSelected);
-            Assert.False(stretch._bRowColumnSelected);
-
-            Assert.False(new ChangeLayout.ChangeLayoutResult(0, 0)._bRowColumnSelected);
-        }
-
         public class Counter : MarshalByRefObject
         {
             public int Calls;

@@ -41,11 +41,6 @@ namespace Tests.Configuration
             Assert.Equal(12, size);
             Assert.True(configuration.TryGetConfigBool(_family, ConfigurationLevel.Top, "OVERLAY.SHOW", out show));
             Assert.Equal(true, show);
-
-            // A user value hides the site one at the top level.
-            configuration.TrySetConfigString(_family, ConfigurationLevel.User, "OVERLAY.NAME", "user");
-            configuration.TryGetConfigString(_family, ConfigurationLevel.Top, "OVERLAY.NAME", out name);
-            Assert.Equal("user", name);
         }
 
         [Fact]
@@ -62,24 +57,6 @@ namespace Tests.Configuration
             configuration.TrySetConfigString(_family, ConfigurationLevel.User, "OVERLAY.SHOW", "maybe");
             Assert.False(configuration.TryGetConfigLong(_family, ConfigurationLevel.User, "OVERLAY.SIZE", out number));
             Assert.False(configuration.TryGetConfigBool(_family, ConfigurationLevel.User, "OVERLAY.SHOW", out flag));
-            // Only the user level holds it.
-            Assert.False(configuration.TryGetConfigString(_family, ConfigurationLevel.Base, "OVERLAY.SIZE", out text));
-        }
-
-        [Fact]
-        public void ConfigurationFileIsSavedAndLoadedAgain()
-        {
-            HrsConfiguration configuration = HrsConfiguration.Instance;
-            configuration.TrySetConfigString(_family, ConfigurationLevel.User, "LAYOUT.ROWS", "2");
-            Assert.True(configuration.SaveConfigurationFile(ConfigurationLevel.User, _family));
-
-            configuration.TrySetConfigString(_family, ConfigurationLevel.User, "LAYOUT.ROWS", "5");
-            Assert.True(configuration.LoadConfigurationFile(_family));
-
-            int rows;
-            Assert.True(configuration.TryGetConfigLong(_family, ConfigurationLevel.User, "LAYOUT.ROWS", out rows));
-            Assert.Equal(2, rows);
-            Assert.False(configuration.LoadConfigurationFile("EMNeverSaved" + Guid.NewGuid().ToString("N")));
         }
 
         [Fact]

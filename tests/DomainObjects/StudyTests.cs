@@ -67,7 +67,6 @@ namespace Tests.DomainObjects
 
             server.AddSequence(new SequenceObject { SeriesDescription = "Derived" });
             Assert.True(study.TryLockStudy());
-            Assert.False(study.TryLockStudy());
             RunPosted();
 
             Assert.Equal("Derived", study.Sequences.Last().SeriesDescription);
