@@ -1,8 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Reflection;
 using System.Windows;
 using Valvaren.Hrs.UIIntegration;
 using Valvaren.Hrs.UILogic;
 using Xunit;
+using HostTool = Valvaren.Hrs.HrsDragDropHandler;
 
 namespace Tests.UILogic
 {
@@ -53,41 +56,34 @@ namespace Tests.UILogic
             public Guid Id { get { return Guid.Empty; } }
         }
 
-        private sealed class HostTool : IHrsDragDropHandler
-        {
-            public readonly System.Collections.Generic.Dictionary<IntPtr, IHrsDropTarget> Targets = new System.Collections.Generic.Dictionary<IntPtr, IHrsDropTarget>();
-            public void RegisterHrsDropTarget(IntPtr wndHandle, IHrsDropTarget dropTarget, bool bRegister)
-            {
-                if (bRegister) Targets[wndHandle] = dropTarget; else Targets.Remove(wndHandle);
-            }
-        }
-
         // A window registers as drop target (028) before or after the host's drag and drop tool
-        // (034) sets itself; either way the tool gets the window, and an unregistered one leaves it.
+        // (034) is made; either way the tool holds the window, and an unregistered one leaves it.
+        // The host makes the tool with its native tool, which only it has (null here: only the
+        // tool's lookups under a drag use it), so the tool's targets are read where it keeps them.
         [Fact]
-        public void Drop_targets_reach_the_host_tool_whenever_it_is_set()
+        public unsafe void Drop_targets_reach_the_host_tool_whenever_it_is_set()
         {
             var early = new DropTarget();
             var late = new DropTarget();
             var gone = new DropTarget();
-            var tool = new HostTool();
+            HrsDragDropHandler.Get().RegisterHrsDropTarget(new IntPtr(1), early, true);
+            HrsDragDropHandler.Get().RegisterHrsDropTarget(new IntPtr(3), gone, true);
+            HrsDragDropHandler.Get().RegisterHrsDropTarget(new IntPtr(3), gone, false);
+            var tool = new HostTool(null, 0);
             try
             {
-                HrsDragDropHandler.Get().RegisterHrsDropTarget(new IntPtr(1), early, true);
-                HrsDragDropHandler.Get().RegisterHrsDropTarget(new IntPtr(3), gone, true);
-                HrsDragDropHandler.Get().RegisterHrsDropTarget(new IntPtr(3), gone, false);
-                HrsDragDropHandler.Get().SetHrsDragDropHandler(tool);
                 HrsDragDropHandler.Get().RegisterHrsDropTarget(new IntPtr(2), late, true);
 
-                Assert.Same(early, tool.Targets[new IntPtr(1)]);
-                Assert.Same(late, tool.Targets[new IntPtr(2)]);
-                Assert.False(tool.Targets.ContainsKey(new IntPtr(3)));
+                var targets = (Dictionary<IntPtr, IHrsDropTarget>)typeof(HostTool).GetField("_dropTargets", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(tool);
+                Assert.Same(early, targets[new IntPtr(1)]);
+                Assert.Same(late, targets[new IntPtr(2)]);
+                Assert.False(targets.ContainsKey(new IntPtr(3)));
             }
             finally
             {
                 HrsDragDropHandler.Get().RegisterHrsDropTarget(new IntPtr(1), early, false);
                 HrsDragDropHandler.Get().RegisterHrsDropTarget(new IntPtr(2), late, false);
-                HrsDragDropHandler.Get().SetHrsDragDropHandler(null);
+                tool.Terminate();
             }
         }
     }

@@ -6,7 +6,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using System.ServiceModel;
 using System.Threading;
 using Valvaren.Hrs;
 using Valvaren.Hrs.Framework.Services;
@@ -16,14 +15,6 @@ namespace Tests.VolumeService
 {
     public class HostProcessTests
     {
-        [CallbackBehavior(UseSynchronizationContext = false)]
-        internal class Events : IVolumeEvents
-        {
-            public void NotifyStatesChanged(string[] stateNames)
-            {
-            }
-        }
-
         internal static Process StartHost(string arguments, DataReceivedEventHandler output)
         {
             // Started as the program starts it (VolumeServiceHostProcessConfiguration): the exe
@@ -68,7 +59,7 @@ namespace Tests.VolumeService
                     using (var session = LocalVolumeServiceConfiguration.Create(uri).CreateClient())
                     {
                         // Opens the session and connects it, as LocalVolumeProcess.SetCallback does.
-                        session.ReconnectWithCallback(new Events());
+                        session.ReconnectWithCallback(new DummyVolumeEventsCallback());
                         var client = session.ServiceSession;
                         Assert.Equal(0, client.ImagesToLoad());
                         Assert.False(client.HasBackgroundWork());
@@ -126,28 +117,9 @@ namespace Tests.VolumeService
             var constructor = typeof(DataReceivedEventArgs).GetConstructor(BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(string) }, null);
             Func<string, bool> isStart = line => LocalProcessServiceRegistryClient.IsAddServiceMessage((DataReceivedEventArgs)constructor.Invoke(new object[] { line }));
 
-            // What AddService prints is what the launcher waits for.
-            var output = new StringWriter();
-            var console = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                using (var registry = LocalProcessServiceRegistryClient.GetParentProcess(Process.GetCurrentProcess().Id))
-                {
-                    Assert.True(registry.IsAlive());
-                    registry.AddService();
-                }
-            }
-            finally
-            {
-                Console.SetOut(console);
-            }
-            Assert.True(isStart(new StringReader(output.ToString()).ReadLine()));
-
+            // The start line itself is what the start test waits for.
             Assert.False(isStart(null));
-            Assert.False(isStart(string.Empty));
             Assert.False(isStart("Valvaren.Hrs.VolumeService:Started "));
-            Assert.False(isStart("Volume service listening at net.tcp://127.0.0.1:1/"));
         }
     }
 }

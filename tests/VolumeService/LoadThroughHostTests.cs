@@ -64,7 +64,7 @@ namespace Tests.VolumeService
                                 var requested = string.Format(CultureInfo.InvariantCulture, "ImageProvider: loading volume {0} of study {1}", volume, studyId);
                                 using (var session = LocalVolumeServiceConfiguration.Create(uri).CreateClient())
                                 {
-                                    session.ReconnectWithCallback(new HostProcessTests.Events());
+                                    session.ReconnectWithCallback(new DummyVolumeEventsCallback());
                                     var client = session.ServiceSession;
                                     client.LoadImages(new VolumeInformation(volume, studyId, 1, new IntegerSize2(2, 2), 1, new Vector3(0, 0, 0), depth,
                                         Modalities.CT, new RescaleSlopeAndIntercept(1, -1024, RescaleType.HounsfieldUnits), AnatomicalRegion.All, false,

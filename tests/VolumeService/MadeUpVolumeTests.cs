@@ -16,39 +16,11 @@ namespace Tests.VolumeService
 {
     public class MadeUpVolumeTests
     {
-        // Grants every reservation (the resource manager's own rules are tested apart).
-        private class GrantingMemoryManager : IMemoryManager
-        {
-            private class Reservation : IMemoryReservation
-            {
-                public long KilobytesReserved { get; set; }
-
-                public void Dispose()
-                {
-                }
-            }
-
-            public bool CheckMemory()
-            {
-                return true;
-            }
-
-            public bool TryReserve(long kilobytesRequested, out IMemoryReservation reservation)
-            {
-                reservation = new Reservation { KilobytesReserved = kilobytesRequested };
-                return true;
-            }
-
-            public void Dispose()
-            {
-            }
-        }
-
         // The volume service with the program's renderers, given its images as its loader gives them.
         private class MadeUpVolumeService : VolumeServiceBase
         {
             public MadeUpVolumeService()
-                : base("made-up", new GrantingMemoryManager(), CreateMprRenderer(), CreateVRRenderer(), CreateVRRaycaster(),
+                : base("made-up", new MemoryManager(), CreateMprRenderer(), CreateVRRenderer(), CreateVRRaycaster(),
                     CreateIpVRRenderer(), CreateIPVRRaycaster(), new DisposableThreadPool(1))
             {
             }
