@@ -1,7 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
+using System.Xml.Linq;
 using log4net;
 using log4net.Appender;
 using log4net.Config;
@@ -16,80 +16,65 @@ namespace Tests.Framework
     {
         // Both files are read from the folder of Valvaren.Hrs.dll, where the build ships them.
         private static readonly string Folder = ToolHelpers.GetExecutingAssemblyPath(typeof(ApplicationServices).Assembly);
-        private static readonly string Settings = Path.Combine(Folder, "settings.xml");
 
-        /// <summary>
-        /// Runs body with settings.xml holding xml, then puts the shipped file back; the cached
-        /// configuration is dropped on the way in and on the way out.
-        /// </summary>
-        internal static void WithSettings(string xml, Action body)
+        /// <summary>Reads the early configuration in the domain it is made in.</summary>
+        public class ConfigurationReader : MarshalByRefObject
         {
-            var shipped = File.ReadAllText(Settings);
-            try
+            public int Count()
             {
-                File.WriteAllText(Settings, xml);
-                ForgetConfiguration();
-                body();
+                return ApplicationServices.Configuration.Count;
             }
-            finally
+
+            public string GetString(string name)
             {
-                File.WriteAllText(Settings, shipped);
-                ForgetConfiguration();
+                return ApplicationServices.Configuration.GetString(name, "default");
             }
         }
 
         [Fact]
         public void ConfigurationReadsSettingsXmlOrGivesTheDefaultsWithoutIt()
         {
-            WithSettings("<configuration><values><value name=\"image_provider_endpoint\" value=\"net.tcp://localhost:8123/ImageProvider\" /></values></configuration>", () =>
+            var shipped = XDocument.Load(Path.Combine(Folder, "settings.xml")).Descendants("value").ToList();
+            Assert.NotEmpty(shipped);
+            Assert.All(shipped, value => Assert.Equal((string)value.Attribute("value"), ApplicationServices.Configuration.GetString((string)value.Attribute("name"), "default")));
+            Assert.Equal("default", ApplicationServices.Configuration.GetString("logging_level", "default"));
+
+            using (var missing = new ProgramFolder(null))
             {
-                Assert.Equal("net.tcp://localhost:8123/ImageProvider", ApplicationServices.Configuration.GetString("image_provider_endpoint", "default"));
-                Assert.Equal("default", ApplicationServices.Configuration.GetString("logging_level", "default"));
+                var reader = missing.Create<ConfigurationReader>();
+                Assert.Equal(0, reader.Count());
+                Assert.Equal("default", reader.GetString("image_provider_endpoint"));
+            }
 
-                File.Delete(Settings);
-                ForgetConfiguration();
-                Assert.Equal(0, ApplicationServices.Configuration.Count);
-                Assert.Equal("default", ApplicationServices.Configuration.GetString("image_provider_endpoint", "default"));
-
-                File.WriteAllText(Settings, "<settings />");
-                ForgetConfiguration();
-                Assert.Throws<ConfigNodeException>(() => ApplicationServices.Configuration);
-            });
+            // The type's initializer reads the file first, so a malformed one leaves the type unusable.
+            using (var malformed = new ProgramFolder("<settings />"))
+            {
+                var reader = malformed.Create<ConfigurationReader>();
+                var error = Assert.Throws<TypeInitializationException>(() => reader.GetString("image_provider_endpoint"));
+                Assert.IsType<ConfigNodeException>(error.InnerException);
+            }
         }
 
         [Fact]
-        public void TheInitializerBuildsTheObjectsApplicationInitializationXmlDefines()
+        public void TheHostsStartBuildsTheShippedDefinitionsInTheirOrder()
         {
-            var definitions = Path.Combine(Folder, "ApplicationInitialization.xml");
-            var shipped = File.ReadAllText(definitions);
             var appender = new MemoryAppender();
             BasicConfigurator.Configure(appender);
             try
             {
-                File.WriteAllText(definitions,
-                    "<objects>" +
-                    "<object id=\"version\" type=\"System.Version\"><constructor-arg value=\"1.2.3\"/></object>" +
-                    "<object id=\"sizes\" type=\"System.Collections.Generic.List&lt;int&gt;\"/>" +
-                    "</objects>");
                 new Initializer(new string[0], new[] { "T(Valvaren.Hrs.Framework.Services.ApplicationServices, Valvaren.Hrs).ApplicationInitialize()" }).Initialize();
 
+                // The shipped definitions are built in their order: under Mono up to the first
+                // command handler, whose class command bindings need PresentationCore.
                 var messages = appender.GetEvents().Select(e => e.RenderedMessage).ToList();
-                Assert.Contains(messages, m => m.StartsWith("Initialized: ") && m.Contains("version") && m.Contains("sizes"));
+                Assert.Contains("Initializer: Error evaluating \"T(Valvaren.Hrs.Framework.Services.ApplicationServices, Valvaren.Hrs).ApplicationInitialize()\":", messages);
+                Assert.Contains(messages, m => m.Contains("'WindowLevel3DCommandsHandler'") && m.Contains("PresentationCore"));
+                Assert.DoesNotContain(messages, m => m.Contains("'applicationServices'"));
             }
             finally
             {
-                File.WriteAllText(definitions, shipped);
                 ((log4net.Repository.Hierarchy.Hierarchy)LogManager.GetRepository()).Root.RemoveAppender(appender);
             }
-        }
-
-        /// <summary>
-        /// Configuration is read once a process; the cached node is dropped so the next read sees
-        /// the file as it is now.
-        /// </summary>
-        private static void ForgetConfiguration()
-        {
-            typeof(ApplicationServices).GetField("_staticConfig", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         }
     }
 }

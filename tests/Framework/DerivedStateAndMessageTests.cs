@@ -45,23 +45,29 @@ namespace Tests.Framework
             SetField(broadcaster, "_receivers", Activator.CreateInstance(typeof(List<>).MakeGenericType(
                 typeof(MessageBroadcaster).GetField("_receivers", Flags).FieldType.GetGenericArguments())));
             MessageBroadcaster.Instance = broadcaster;
+            try
+            {
+                var clinicalLogic = Guid.NewGuid();
+                var accepting = new MessageReceiver(clinicalLogic);
+                var rejecting = new MessageReceiver(clinicalLogic);
+                var otherClinicalLogic = new MessageReceiver(Guid.NewGuid());
+                var received = new List<string>();
+                var yes = new ReadWriteState<bool>(true);
+                accepting.AddMessageHandler<TestMessage>(new IsTrueMessageFilter(yes), (TestMessage message) => received.Add("accepting"));
+                rejecting.AddMessageHandler<TestMessage>(new NotMessageFilter(new IsTrueMessageFilter(yes)), (TestMessage message) => received.Add("rejecting"));
+                otherClinicalLogic.AddMessageHandler<TestMessage>(new IsTrueMessageFilter(yes), (TestMessage message) => received.Add("other"));
 
-            var clinicalLogic = Guid.NewGuid();
-            var accepting = new MessageReceiver(clinicalLogic);
-            var rejecting = new MessageReceiver(clinicalLogic);
-            var otherClinicalLogic = new MessageReceiver(Guid.NewGuid());
-            var received = new List<string>();
-            var yes = new ReadWriteState<bool>(true);
-            accepting.AddMessageHandler<TestMessage>(new IsTrueMessageFilter(yes), (TestMessage message) => received.Add("accepting"));
-            rejecting.AddMessageHandler<TestMessage>(new NotMessageFilter(new IsTrueMessageFilter(yes)), (TestMessage message) => received.Add("rejecting"));
-            otherClinicalLogic.AddMessageHandler<TestMessage>(new IsTrueMessageFilter(yes), (TestMessage message) => received.Add("other"));
+                broadcaster.Broadcast(new TestMessage(new TestSource(clinicalLogic)));
+                Assert.Equal(new[] { "accepting" }, received);
 
-            broadcaster.Broadcast(new TestMessage(new TestSource(clinicalLogic)));
-            Assert.Equal(new[] { "accepting" }, received);
-
-            yes.Value = false;
-            broadcaster.Broadcast(new TestMessage(new TestSource(clinicalLogic)));
-            Assert.Equal(new[] { "accepting", "rejecting" }, received);
+                yes.Value = false;
+                broadcaster.Broadcast(new TestMessage(new TestSource(clinicalLogic)));
+                Assert.Equal(new[] { "accepting", "rejecting" }, received);
+            }
+            finally
+            {
+                MessageBroadcaster.Instance = null;
+            }
         }
 
         private const System.Reflection.BindingFlags Flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic;

@@ -15,13 +15,13 @@ namespace Tests.VolumeService
 {
     public class HostProcessTests
     {
-        internal static Process StartHost(string arguments, DataReceivedEventHandler output)
+        internal static Process StartHost(string folder, string arguments, DataReceivedEventHandler output)
         {
             // Started as the program starts it (VolumeServiceHostProcessConfiguration): the exe
             // itself with "<uri> <parent pid>", standard output redirected.
             var process = new Process
             {
-                StartInfo = new ProcessStartInfo(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Valvaren.Hrs.LocalVolumeService.exe"), arguments)
+                StartInfo = new ProcessStartInfo(Path.Combine(folder, "Valvaren.Hrs.LocalVolumeService.exe"), arguments)
                 {
                     UseShellExecute = false,
                     RedirectStandardOutput = true,
@@ -49,7 +49,7 @@ namespace Tests.VolumeService
 
             using (var parent = Process.Start(new ProcessStartInfo("sleep", "120") { UseShellExecute = false }))
             using (var started = new ManualResetEvent(false))
-            using (var host = StartHost(uri + " " + parent.Id,
+            using (var host = StartHost(AppDomain.CurrentDomain.BaseDirectory, uri + " " + parent.Id,
                 (sender, line) => { if (LocalProcessServiceRegistryClient.IsAddServiceMessage(line)) started.Set(); }))
             {
                 try
@@ -101,7 +101,7 @@ namespace Tests.VolumeService
                 endedPid = ended.Id;
             }
             bool announced = false;
-            using (var host = StartHost("net.tcp://127.0.0.1:1/Valvaren.Hrs.Framework.VolumeService/1 " + endedPid,
+            using (var host = StartHost(AppDomain.CurrentDomain.BaseDirectory, "net.tcp://127.0.0.1:1/Valvaren.Hrs.Framework.VolumeService/1 " + endedPid,
                 (sender, line) => { if (LocalProcessServiceRegistryClient.IsAddServiceMessage(line)) announced = true; }))
             {
                 Assert.True(host.WaitForExit(30000));
