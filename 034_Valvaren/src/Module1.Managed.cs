@@ -93,7 +93,7 @@ internal unsafe partial class Module1
         IViewContext viewContext = null;
         if (DisplayProtocolMapper.GetViewContextFromActiveStudy2(guid, out viewContext))
         {
-            return !(viewContext is ViewContextSequence);
+            return viewContext is ViewContextSequence;
         }
 
         return true;
