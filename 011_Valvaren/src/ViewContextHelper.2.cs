@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -81,44 +80,13 @@ internal partial class ViewContextHelper
     /// <summary>True when a socket group of the view's display protocol holds this view and another one.</summary>
     static bool IsInSocketGroup(IViewContext viewContext)
     {
-        return ContextsGroupedWith(viewContext).Any();
-    }
-
-    /// <summary>
-    /// The other view contexts of each socket group of the view's display protocol that holds the
-    /// view, group by group and socket by socket (a context in two such groups comes twice); none
-    /// when the view or its display protocol is not there. Read lazily, so Any() stops at the first.
-    /// </summary>
-    static IEnumerable<IViewContext> ContextsGroupedWith(IViewContext viewContext)
-    {
-        var clinicalApps = viewContext?.DisplayArea?.Stage?.DisplayProtocol?.ClinicalApplications;
-        if (clinicalApps == null)
+        var displayProtocol = viewContext?.DisplayArea?.Stage?.DisplayProtocol;
+        if (displayProtocol == null)
         {
-            yield break;
+            return false;
         }
-        foreach (var clinicalApp in clinicalApps)
-        {
-            foreach (var socketGroup in clinicalApp.SocketGroups)
-            {
-                var sockets = socketGroup.Sockets;
-                // Only groups that hold this view contribute. A view in several groups
-                // collects contexts from all of them.
-                if (!sockets.Any(socket => ViewContextSocketInspector.Create(socket).ContainsViewContext(viewContext)))
-                {
-                    continue;
-                }
-                foreach (var socket in sockets)
-                {
-                    foreach (var context in ViewContextSocketInspector.Create(socket).GetViewContexts())
-                    {
-                        // This view itself is left out.
-                        if (context != viewContext)
-                        {
-                            yield return context;
-                        }
-                    }
-                }
-            }
-        }
+        return displayProtocol.ClinicalApplications.SelectMany(clinicalApp => clinicalApp.SocketGroups).Any(socketGroup =>
+            socketGroup.Sockets.Any(socket => ViewContextSocketInspector.Create(socket).ContainsViewContext(viewContext))
+            && socketGroup.Sockets.SelectMany(socket => ViewContextSocketInspector.Create(socket).GetViewContexts()).Any(context => context != viewContext));
     }
 }

@@ -98,14 +98,45 @@ internal partial class ViewContextHelper
         if (viewContext != null && mprContext == null) return 0; //not a MPR view context
 
         //--------- Get all MPR view contexts of the synchronized display sets -----------//
-        foreach (var context in ContextsGroupedWith(viewContext))
+        var clinicalApps = (viewContext?.DisplayArea?.Stage?.DisplayProtocol != null)
+            ? viewContext.DisplayArea.Stage.DisplayProtocol.ClinicalApplications
+            : null;
+        if (clinicalApps != null)
         {
-            var contextId = context.Id;
-            // An id already present is not added again, so repeated calls do not duplicate
-            // entries.
-            if (!groupedViewContextGuids.Contains(contextId))
+            //-- iterate through the socket groups ----//
+            foreach (var clinicalApp in clinicalApps)
             {
-                groupedViewContextGuids.Add(contextId);
+                foreach (var socketGroup in clinicalApp.SocketGroups)
+                {
+                    var sockets = socketGroup.Sockets;
+
+                    //-------- check whether this view context is in the socket group or not ------//
+                    var containsContextInGroup = sockets.Any(
+                        socket => ViewContextSocketInspector.Create(socket).ContainsViewContext(viewContext));
+
+                    // Only groups that hold this view contribute. A view in several groups
+                    // collects ids from all of them.
+                    if (containsContextInGroup)
+                    {
+                        //iterate through the display set to collected the Guids
+                        foreach (var socket in sockets)
+                        {
+                            var socketInspector = ViewContextSocketInspector.Create(socket);
+                            var contexts = socketInspector.GetViewContexts();
+                            for (Int32 i = 0; i < contexts.Length; i++)
+                            {
+                                var context = contexts[i];
+                                var contextId = context.Id;
+                                // This view itself is left out, and an id already present is not
+                                // added again, so repeated calls do not duplicate entries.
+                                if (context != viewContext && !groupedViewContextGuids.Contains(contextId))
+                                {
+                                    groupedViewContextGuids.Add(contextId);
+                                }
+                            }
+                        }
+                    }
+                }
             }
         }
         return groupedViewContextGuids.Count;
