@@ -37,38 +37,15 @@ namespace Valvaren.Hrs.WpfViewControls
         public static ContextMenu GetContextMenu(IViewContextVR viewContext, IInputElement commandTarget)
         {
             var contextMenu = new ContextMenu();
-            CopyItems((MenuItem)new WindowLevel3DToolBar().GetMenu(), contextMenu.Items, commandTarget);
-            return contextMenu;
-        }
-
-        /// <summary>
-        /// Copies the menu items and separators of a GetMenu result into target, each copied item
-        /// sending its command to commandTarget; any other child is dropped. The items are copied
-        /// because the ones GetMenu returns already belong to another parent.
-        /// </summary>
-        internal static void CopyItems(MenuItem source, ItemCollection target, IInputElement commandTarget)
-        {
-            foreach (object mySubObj in source.Items)
+            foreach (var item in ((MenuItem)new WindowLevel3DToolBar().GetMenu()).Items.Cast<object>().ToList())
             {
-                MenuItem menuItem = mySubObj as MenuItem;
-                if (menuItem != null)
-                {
-                    // Construct commands in the proper command context
-                    MenuItem subItem = new MenuItem
-                    {
-                        Header = menuItem.Header,
-                        Command = menuItem.Command,
-                        CommandTarget = commandTarget,
-                        CommandParameter = menuItem.CommandParameter
-                    };
-                    target.Add(subItem);
-                }
-                else if (mySubObj is Separator)
-                {
-                    // Store a separator.
-                    target.Add(new Separator());
-                }
+                var menuItem = item as MenuItem;
+                contextMenu.Items.Add(menuItem == null
+                    ? (object)new Separator()
+                    : new MenuItem { Header = menuItem.Header, Command = menuItem.Command, CommandParameter = menuItem.CommandParameter, CommandTarget = commandTarget });
             }
+
+            return contextMenu;
         }
     }
 

@@ -470,7 +470,27 @@ namespace Valvaren.Hrs.WpfViewControls
                 if (item != null)
                 {
                     // Copy the 3D presets into the context menu.
-                    WindowLevel3DPresetsImplementation.CopyItems(item, _presetsMenuButton.ContextMenu.Items, this);
+                    foreach (object mySubObj in item.Items)
+                    {
+                        MenuItem menuItem = mySubObj as MenuItem;
+                        if (menuItem != null)
+                        {
+                            // Construct commands in the proper command context
+                            MenuItem subItem = new MenuItem
+                            {
+                                Header = menuItem.Header,
+                                Command = menuItem.Command,
+                                CommandTarget = this,
+                                CommandParameter = menuItem.CommandParameter
+                            };
+                            _presetsMenuButton.ContextMenu.Items.Add(subItem);
+                        }
+                        else if (mySubObj is Separator)
+                        {
+                            // Store a separator.
+                            _presetsMenuButton.ContextMenu.Items.Add(new Separator());
+                        }
+                    }
                 }
                 _presetsMenuButton.ContextMenu.IsOpen = true;
             };
