@@ -37,7 +37,7 @@ namespace Valvaren.Hrs.Common.Transform
         {
         }
 
-        internal PatientMMToMonitorPixels(
+        private PatientMMToMonitorPixels(
             IReadOnlyState<Zoom> zoom,
             IReadOnlyState<double> monitorPixelsPerMM,
             ScaleFactorFromImageMMToRelativeToViewZoomMode scaleFactorFromImageMMToRelativeToView,
@@ -94,25 +94,18 @@ namespace Valvaren.Hrs.Common.Transform
         {
             get
             {
-                return ScaleFactorFromImageMMToMode(_zoom.Value.Mode);
-            }
-        }
-
-        /// <summary>
-        /// Monitor pixels per image mm at zoom factor 1 in the given zoom mode.
-        /// </summary>
-        internal double ScaleFactorFromImageMMToMode(ZoomMode mode)
-        {
-            switch (mode)
-            {
-                case ZoomMode.RelativeToView:
-                    return _scaleFactorFromImageMMToRelativeToView.Value;
-                case ZoomMode.Absolute:
-                    return _scaleFactorFromImageMMToAbsolute.Value;
-                case ZoomMode.LifeSize:
-                    return _monitorPixelsPerMM.Value;
-                default:
-                    throw new System.InvalidOperationException("Unknown zoom mode");
+                var mode = _zoom.Value;
+                switch (mode.Mode)
+                {
+                    case ZoomMode.RelativeToView:
+                        return _scaleFactorFromImageMMToRelativeToView.Value;
+                    case ZoomMode.Absolute:
+                        return _scaleFactorFromImageMMToAbsolute.Value;
+                    case ZoomMode.LifeSize:
+                        return _monitorPixelsPerMM.Value;
+                    default:
+                        throw new System.InvalidOperationException("Unknown zoom mode");
+                }
             }
         }
     }

@@ -1,4 +1,5 @@
 using IntegerSize2 = Ok.Primitives.IntegerSize2;
+using System;
 using Valvaren.Hrs.Framework.Cache;
 using Valvaren.Hrs.Framework.Tools;
 
@@ -18,6 +19,8 @@ namespace Valvaren.Hrs.Common.Transform
         public const int VrDefaultImageErosion = 0;
 
         private readonly IReadOnlyState<double> _monitorPixelsPerMM;
+        private readonly IReadOnlyState<double> _relativeToViewScaleFactor;
+        private readonly IReadOnlyState<double> _absoluteScaleFactor;
 
         /// <param name="unscaledImageSizeInMM">The size of the unzoomed image.</param>
         /// <param name="erosionImageSizeInMM">The size that fits the view in the relative-to-view zoom mode.</param>
@@ -46,15 +49,12 @@ namespace Valvaren.Hrs.Common.Transform
             UnscaledImageSizeInMM = unscaledImageSizeInMM;
             ImageErosionInRelativeToViewZoomMode = imageErosionInRelativeToViewZoomMode;
             _monitorPixelsPerMM = monitorPixelsPerMM;
+            _relativeToViewScaleFactor = new ScaleFactorFromImageMMToRelativeToViewZoomMode(viewSize, erosionImageSizeInMM, imageErosionInRelativeToViewZoomMode);
+            _absoluteScaleFactor = new ScaleFactorFromImageMMToAbsoluteZoomMode(voxelDimensionMM);
 
-            // One pair of scale-factor caches, shared by PatientMMToMonitorPixels and the
-            // zoom-to-fit factor.
-            var relativeToViewScaleFactor = new ScaleFactorFromImageMMToRelativeToViewZoomMode(viewSize, erosionImageSizeInMM, imageErosionInRelativeToViewZoomMode);
-            var absoluteScaleFactor = new ScaleFactorFromImageMMToAbsoluteZoomMode(voxelDimensionMM);
-
-            PatientMMToMonitorPixels = new PatientMMToMonitorPixels(zoom, monitorPixelsPerMM, relativeToViewScaleFactor, absoluteScaleFactor);
+            PatientMMToMonitorPixels = new PatientMMToMonitorPixels(zoom, monitorPixelsPerMM, viewSize, erosionImageSizeInMM, voxelDimensionMM, imageErosionInRelativeToViewZoomMode);
             ZoomImageMMToViewMM = new ImageToViewScaleFactor(PatientMMToMonitorPixels, monitorPixelsPerMM);
-            ZoomToFitImageMMToViewMM = new ImageToViewScaleFactor(relativeToViewScaleFactor, monitorPixelsPerMM);
+            ZoomToFitImageMMToViewMM = new ImageToViewScaleFactor(_relativeToViewScaleFactor, monitorPixelsPerMM);
         }
 
         public IReadWriteState<Zoom> Zoom { get; private set; }
@@ -80,7 +80,7 @@ namespace Valvaren.Hrs.Common.Transform
         /// <summary>View mm per image mm that the given zoom gives in this view.</summary>
         public double GetImageMMToViewMMScaleFactor(Zoom zoom)
         {
-            return zoom.Factor * PatientMMToMonitorPixels.ScaleFactorFromImageMMToMode(zoom.Mode) / _monitorPixelsPerMM.Value;
+            return zoom.Factor * ScaleFactorFromImageMMToMode(zoom.Mode) / _monitorPixelsPerMM.Value;
         }
 
         /// <summary>The zoom, in the current zoom mode, that gives the view-mm-per-image-mm scale factor.</summary>
@@ -91,9 +91,24 @@ namespace Valvaren.Hrs.Common.Transform
 
         public Zoom GetZoomFromImageMMToViewMMScaleFactor(double imageMMToViewMM, ZoomMode mode)
         {
-            var scaleFactorFromImageMMToMode = PatientMMToMonitorPixels.ScaleFactorFromImageMMToMode(mode);
+            var scaleFactorFromImageMMToMode = ScaleFactorFromImageMMToMode(mode);
             var factor = scaleFactorFromImageMMToMode > 0 ? imageMMToViewMM * _monitorPixelsPerMM.Value / scaleFactorFromImageMMToMode : 0;
             return new Zoom(factor, mode);
+        }
+
+        private double ScaleFactorFromImageMMToMode(ZoomMode mode)
+        {
+            switch (mode)
+            {
+                case ZoomMode.RelativeToView:
+                    return _relativeToViewScaleFactor.Value;
+                case ZoomMode.Absolute:
+                    return _absoluteScaleFactor.Value;
+                case ZoomMode.LifeSize:
+                    return _monitorPixelsPerMM.Value;
+                default:
+                    throw new InvalidOperationException("Unknown zoom mode");
+            }
         }
     }
 }
