@@ -76,9 +76,6 @@ namespace Valvaren.Hrs.Common.Control.Helpers
             }
         }
 
-        /// <summary>
-        /// Cancel the transaction
-        /// </summary>
         public void CompleteTransaction()
         {
             // The working copy becomes the source annotation; an unchanged one leaves the source
@@ -96,6 +93,9 @@ namespace Valvaren.Hrs.Common.Control.Helpers
             }
         }
 
+        /// <summary>
+        /// Cancel the transaction
+        /// </summary>
         public void CancelTransaction()
         {
             if (_editingAnnotation)
