@@ -167,7 +167,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
             _volumeProperties = new DerivedVolumeProperties(validatedVolumeState);
             _volumeDataCookie = _volumeServiceState.VolumeDataCookie;
 
-            // The view counts as valid only when the display type resolves to the selected volume for
+            // The view counts as valid only when the display type resolves to an image display for
             // the supported MPR/VR modalities; any other display type makes ViewIsValid false.
             _viewIsValid = new ViewControlDisplay(sequence, _volume, validatedVolumeState,
                 ModalityValidator.SupportedMprVrModalities).Derived(displayType =>
@@ -999,7 +999,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
         }
 
         /// <summary>
-        /// Any ScaleEdge value not listed falls back to Bottom.
+        /// Any ScaleEdge value not listed falls back to BottomLeft.
         /// </summary>
         private static ViewEdge ConvertScaleEdgeToViewEdge(ScaleEdge scaleEdge)
         {

@@ -152,7 +152,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
             _volumeMayBeIncomplete = VolumeStateHelper.CreateVolumeMayBeIncompleteState(imagesToLoad, imagesLoaded, sequence);
 
             IReadOnlyState<ViewControlDisplayType> viewControlDisplayType = new ViewControlDisplay(sequence, _volume, validatedVolumeState, ModalityValidator.SupportedSprModalities);
-            // True only while the display type is the selected volume. It is one input to the validity state
+            // True only while the display type is DemoView. It is one input to the validity state
             // below.
             var viewControlDisplayTypeIsDemoMode = viewControlDisplayType.Derived(displayType => displayType == ViewControlDisplayType.SelectedVolume);
 
@@ -248,7 +248,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
                 new ZoomToFitBehaviour(CachedViewContext.EnableZoomToFitAnatomy, zoomToFitImage,
                     zoomToFitAnatomy.WithZoomMutator(new ZoomImageToViewInZoomModeMutator(_zoomMutator, ZoomMode.RelativeToView))));
 
-            // The view counts as valid only while both parts hold: the selected volume is displayed,
+            // The view counts as valid only while both parts hold: the display type is demo mode,
             // and zoom-to-fit is not waiting for image data.
             _viewIsValid = BooleanStateHelpers.And(viewControlDisplayTypeIsDemoMode, BooleanStateHelpers.Not(_zoomToFitAnatomyOnImageDataLoaded.WaitingForImageData));
 
