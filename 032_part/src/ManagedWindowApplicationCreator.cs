@@ -172,6 +172,12 @@ internal class ManagedWindowApplicationCreator
     private static void OnAppStartup(object sender, StartupEventArgs e)
     {
         Application.Current.DispatcherUnhandledException += OnDispatcherUnhandledException;
+        // The configured colour scheme's skin: null when the scheme is not configured or its skin can't be loaded.
+        ResourceDictionary hrsSkin = Valvaren.Hrs.Configuration.ApplicationSettings.Instance.HrsSkin;
+        if (hrsSkin != null)
+        {
+            Application.Current.Resources.MergedDictionaries.Add(hrsSkin);
+        }
     }
 
 
