@@ -8,6 +8,7 @@ namespace Valvaren.Hrs
         SuccessWithNoChange,
         Success,
         Aborted,
+        Invalid,
         Failed,
         /// <summary>An input is still being updated.</summary>
         Updating,
