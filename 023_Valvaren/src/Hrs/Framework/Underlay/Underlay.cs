@@ -47,6 +47,11 @@ namespace Valvaren.Hrs.Framework.Underlay
         /// </summary>
         protected override StatusCode DoUpdate(IAborter aborter, Resolution resolution, bool freshStart, bool inputsValid)
         {
+            if (inputsValid)
+            { 
+                return StatusCode.Success;
+            } 
+            
             // Having invalid inputs for an underlay is NOT a failure case. It is
             // something that the derived class allows for and handles in the DoRender()
             // routine.
