@@ -349,7 +349,7 @@ namespace Valvaren.Hrs
         /// <param name="input">The collection of objects to be converted.</param>
         /// <param name="converter">The converter that performs the actual conversion between object types.</param>
         /// <returns>The collection of converted objects.</returns>
-        public static ICollection<TOutput> ConvertAll<TInput, TOutput>(this IEnumerable<TInput> input, Converter<TInput, TOutput> converter)
+        public static ICollection<TOutput> ConvertAll<TInput, TOutput>(IEnumerable<TInput> input, Converter<TInput, TOutput> converter)
         {
             // The conversion runs eagerly: the converter is called once per item, in input order,
             // before this method returns.
