@@ -21,13 +21,6 @@ namespace Valvaren.Hrs
             new Dictionary<ReferenceWithCachedHashCode<TNotifier>, Dictionary<ReferenceWithCachedHashCode<EventHandler<TEventArgs>>, Stack<IWeakEventListener>>>();
 
         /// <summary>
-        /// The listeners subscribed directly (see <see cref="SubscribeDirectly"/>), each with what
-        /// unsubscribes it from the source given at removal.
-        /// </summary>
-        private readonly Dictionary<IWeakEventListener, Action<TNotifier>> _directUnsubscribes =
-            new Dictionary<IWeakEventListener, Action<TNotifier>>();
-
-        /// <summary>
         /// Holds the handler through ReferenceWithCachedHashCode so the listener keeps only that
         /// reference to the handler.
         /// </summary>
@@ -70,16 +63,6 @@ namespace Valvaren.Hrs
         /// </summary>
         protected abstract void ManagerAddListener(TNotifier source, IWeakEventListener listener);
 
-        /// <summary>
-        /// Subscribes the listener to the source's event without the manager, for a runtime whose
-        /// manager can't take it; returns what unsubscribes it again, or null (the default) when the
-        /// listener can't be subscribed so, and the manager's failure stands.
-        /// </summary>
-        protected virtual Action<TNotifier> SubscribeDirectly(TNotifier source, IWeakEventListener listener)
-        {
-            return null;
-        }
-
         public void AddListener(TNotifier source, EventHandler<TEventArgs> handler)
         {
             ReferenceWithCachedHashCode<TNotifier> source2 = new ReferenceWithCachedHashCode<TNotifier>(source);
@@ -96,20 +79,7 @@ namespace Valvaren.Hrs
             _listeners[source2][handler2].Push(wel);
             // Registered with the manager after it is recorded here, so RemoveListener can find
             // the same listener instance.
-            try
-            {
-                ManagerAddListener(source, wel);
-            }
-            catch (NotImplementedException)
-            {
-                // Mono's WindowsBase lacks parts of the weak event managers (WeakEventManager.GetCurrentManager,
-                // PropertyChangedEventManager.AddListener): where the subclass can, the listener is
-                // subscribed directly (held strongly) and gets the events the manager would pass it.
-                Action<TNotifier> unsubscribe = SubscribeDirectly(source, wel);
-                if (unsubscribe == null)
-                    throw;
-                _directUnsubscribes[wel] = unsubscribe;
-            }
+            ManagerAddListener(source, wel);
 
             // Keeps source and handler reachable until the wrappers and registration are complete.
             GC.KeepAlive(source);
@@ -133,16 +103,7 @@ namespace Valvaren.Hrs
             {
                 // The most recently added listener for this pair is removed first.
                 IWeakEventListener wel = _listeners[source2][handler2].Pop();
-                Action<TNotifier> unsubscribe;
-                if (_directUnsubscribes.TryGetValue(wel, out unsubscribe))
-                {
-                    _directUnsubscribes.Remove(wel);
-                    unsubscribe(source);
-                }
-                else
-                {
-                    ManagerRemoveListener(source, wel);
-                }
+                ManagerRemoveListener(source, wel);
 
                 // Empty entries are removed so that the dictionaries do not keep stale keys.
                 if (_listeners[source2][handler2].Count == 0) _listeners[source2].Remove(handler2);

@@ -9,19 +9,31 @@ namespace Valvaren.Hrs.Framework.Services
     /// </summary>
     public sealed class WeakTimerElapsedEventListeners : WeakEventListeners<Timer, TimerElapsedEventManager, ElapsedEventArgs>
     {
+        // Under Mono, whose WindowsBase lacks WeakEventManager.GetCurrentManager, a listener is
+        // subscribed directly (held strongly) with the handler kept here.
+        private readonly System.Collections.Generic.Dictionary<IWeakEventListener, ElapsedEventHandler> _monoHandlers =
+            new System.Collections.Generic.Dictionary<IWeakEventListener, ElapsedEventHandler>();
+
         protected override void ManagerAddListener(Timer source,IWeakEventListener listener)
         {
+            if (VolumeServiceHelpers.IsMono)
+            {
+                ElapsedEventHandler handler = (sender, e) => listener.ReceiveWeakEvent(typeof(TimerElapsedEventManager), sender, e);
+                _monoHandlers[listener] = handler;
+                source.Elapsed += handler;
+                return;
+            }
             TimerElapsedEventManager.AddListener(source, listener);
         }
         protected override void ManagerRemoveListener(Timer source,IWeakEventListener listener)
         {
+            if (VolumeServiceHelpers.IsMono)
+            {
+                source.Elapsed -= _monoHandlers[listener];
+                _monoHandlers.Remove(listener);
+                return;
+            }
             TimerElapsedEventManager.RemoveListener(source, listener);
-        }
-        protected override System.Action<Timer> SubscribeDirectly(Timer source, IWeakEventListener listener)
-        {
-            ElapsedEventHandler handler = (sender, e) => listener.ReceiveWeakEvent(typeof(TimerElapsedEventManager), sender, e);
-            source.Elapsed += handler;
-            return t => t.Elapsed -= handler;
         }
     }
 
