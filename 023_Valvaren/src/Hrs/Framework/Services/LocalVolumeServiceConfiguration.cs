@@ -10,8 +10,8 @@ namespace Valvaren.Hrs.Framework.Services
 {
     /// <summary>
     /// A volume service process's endpoint: its URI, the host that serves a
-    /// <see cref="LocalVolumeService"/> session there, and clients of it. The binding follows the
-    /// URI's scheme (net.pipe or net.tcp).
+    /// <see cref="LocalVolumeService"/> session there, and clients of it, over
+    /// <see cref="VolumeServiceHelpers.CreateBinding"/> (net.tcp only under Mono).
     /// </summary>
     public sealed class LocalVolumeServiceConfiguration : IVolumeServiceHostConfiguration
     {

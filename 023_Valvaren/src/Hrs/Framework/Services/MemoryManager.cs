@@ -201,23 +201,16 @@ namespace Valvaren.Hrs.Framework.Services
 
         private void CreateResourceManagerChannel()
         {
+            // Mono has no named-pipe transport to reach the resource manager's fixed net.pipe
+            // address: there the ResourceManager's own class answers in this process.
+            if (VolumeServiceHelpers.IsMono)
+            {
+                _resourceManager = new ResourceManager();
+                return;
+            }
             var endpointAddress = new EndpointAddress(ServiceUris.ResourceManagerUri);
             _resourceManagerFactory = new ChannelFactory<IResourceManager>(VolumeServiceHelpers.LocalBinding, endpointAddress);
-            try
-            {
-                _resourceManager = _resourceManagerFactory.CreateChannel();
-            }
-            catch (InvalidOperationException e)
-            {
-                // A runtime without the named-pipe transport (Mono: "Channel type
-                // IDuplexSessionChannel is not supported") can't reach the resource manager at its
-                // fixed net.pipe address, so the ResourceManager's own class answers in this
-                // process instead.
-                _Log.Warn("MemoryManager: No channel to the resource manager; using it in-process.", e);
-                _resourceManagerFactory.Abort();
-                _resourceManagerFactory = null;
-                _resourceManager = new ResourceManager();
-            }
+            _resourceManager = _resourceManagerFactory.CreateChannel();
         }
 
         private void CloseResourceManagerChannel()
@@ -225,8 +218,13 @@ namespace Valvaren.Hrs.Framework.Services
             // This runs before _disposed is set, so the first Dispose passes the check.
             ThrowIfDisposed();
 
-            // Only a channel is closed; the in-process ResourceManager has nothing to close.
-            if (_resourceManager is ICommunicationObject)
+            // Under Mono the in-process ResourceManager has no channel to close.
+            if (VolumeServiceHelpers.IsMono)
+            {
+                _resourceManager = null;
+                return;
+            }
+            if (_resourceManager != null)
             {
                 // The channel is closed before the factory that created it.
                 ChannelHelpers.CloseOrAbortOnException(_resourceManager);

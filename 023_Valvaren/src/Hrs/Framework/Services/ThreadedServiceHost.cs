@@ -95,8 +95,7 @@ namespace Valvaren.Hrs.Framework.Services {
 
 			try {
 				_host = new ServiceHost( _serviceType, new Uri[]{} );
-				// The binding follows the URI's scheme (net.pipe here on Windows; net.tcp where a platform
-				// has no named pipes).
+				// LocalBinding; under Mono, which has no named pipes, the binding for the URI's scheme.
 				_host.AddServiceEndpoint( _serviceContract, VolumeServiceHelpers.CreateBinding( _serviceUri ), _serviceUri );
 				_host.Open();
 

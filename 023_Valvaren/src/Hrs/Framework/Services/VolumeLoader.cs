@@ -401,25 +401,16 @@ namespace Valvaren.Hrs.Framework.Services
         {
             // This instance is the callback object, so images sent over the new channel arrive
             // through ImageLoaded.
-            // The endpoint is a setting, so its binding follows its scheme (net.pipe or net.tcp).
+            // Mono has no named pipes: there a net.pipe endpoint leaves the service without an image
+            // provider (a load fails through the loader's error path).
             var endpoint = ImageProviderEndpoint;
+            if (VolumeServiceHelpers.IsMono && endpoint.Uri.Scheme == Uri.UriSchemeNetPipe)
+                return;
             _imageProviderFactory =
                 new DuplexChannelFactory<IImageProvider>(this,
                 VolumeServiceHelpers.CreateBinding(endpoint.Uri), endpoint);
 
-            try
-            {
-                _imageProvider = _imageProviderFactory.CreateChannel();
-            }
-            catch (InvalidOperationException e)
-            {
-                // A runtime without the named-pipe transport (Mono) can't make a net.pipe channel:
-                // the service then runs without an image provider and a load fails through the
-                // loader's error path.
-                _Log.Warn("VolumeLoader: No channel to the image provider at " + endpoint.Uri, e);
-                _imageProviderFactory.Abort();
-                _imageProviderFactory = null;
-            }
+            _imageProvider = _imageProviderFactory.CreateChannel();
         }
 
         private void CloseImageProviderChannel()

@@ -11,8 +11,8 @@ namespace Valvaren.Hrs.Framework.Services {
 	/// </summary>
 	public static class VolumeServiceHelpers {
 		/// <summary>
-		///   True when running on Mono, whose WCF and platform services differ from .NET's (see
-		///   ResourceManager.GetAvailableMemory and VolumeServiceSessionProxy's operation timeout).
+		///   True when running on Mono, whose WCF, WindowsBase and platform services differ from
+		///   .NET's: the one test that every Mono-only fallback takes, so that none runs on Windows.
 		/// </summary>
 		internal static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 
@@ -46,11 +46,11 @@ namespace Valvaren.Hrs.Framework.Services {
 		}
 
 		/// <summary>
-		///   Binding for the URI's scheme: <see cref="LocalBinding"/> for net.pipe, an unsecured
-		///   net.tcp binding with the same limits for net.tcp.
+		///   Binding for the URI: <see cref="LocalBinding"/>; only under Mono, which has no named
+		///   pipes, an unsecured net.tcp binding with the same limits for a net.tcp URI.
 		/// </summary>
 		internal static System.ServiceModel.Channels.Binding CreateBinding(Uri uri) {
-			if (uri.Scheme == Uri.UriSchemeNetPipe)
+			if (!IsMono || uri.Scheme == Uri.UriSchemeNetPipe)
 				return LocalBinding;
 			if (uri.Scheme == Uri.UriSchemeNetTcp) {
 				var binding = new NetTcpBinding(SecurityMode.None);
