@@ -248,12 +248,9 @@ namespace Valvaren.Hrs.Framework.Services
 
             // Total physical memory is assumed here to be in bytes, converted to KiB after the
             // 0.95 factor.
-            // A platform without WPF (Mono) can't load IPlatformServices (its DisableScreensaver takes a
-            // WPF Window) nor call kernel32: there the runtime's own counter gives the figure.
-            ulong totalPhysicalMemory = VolumeServiceHelpers.IsMono
-                ? (ulong)_MonoTotalPhysicalMemory.Value.RawValue
-                : ApplicationServices.Instance.PlatformServices.TotalPhysicalMemory;
-            long physicalKilobytesAvailable = Convert.ToInt64(_PhysicalMemoryFactor * totalPhysicalMemory / 1024);
+            // Mono can't load IPlatformServices (its DisableScreensaver takes a WPF Window) nor call
+            // kernel32: there the runtime's own counter gives the figure.
+            long physicalKilobytesAvailable = Convert.ToInt64(_PhysicalMemoryFactor * (VolumeServiceHelpers.IsMono ? (ulong)_MonoTotalPhysicalMemory.Value.RawValue : ApplicationServices.Instance.PlatformServices.TotalPhysicalMemory) / 1024);
 
             // For newer services, WPF etc use actual mem usage, not tracked resource allocations
             long valvarenKilobytesAvailable = checked(physicalKilobytesAvailable - (kilobytesInUse / 1024));

@@ -14,11 +14,9 @@ namespace Valvaren.Hrs.Framework.Services
     internal class VolumeServiceSessionProxy : DecoratedVolumeServiceSessionProxy, IDisposable
     {
         /// <summary>
-        /// TimeSpan.MaxValue means client calls never time out on their own. Mono's net.tcp
-        /// channel puts the timeout in an int of milliseconds, so there it is the longest that holds.
+        /// TimeSpan.MaxValue means client calls never time out on their own.
         /// </summary>
-        private static readonly TimeSpan _OperationTimeout =
-            !VolumeServiceHelpers.IsMono ? TimeSpan.MaxValue : TimeSpan.FromMilliseconds(int.MaxValue);
+        private static readonly TimeSpan _OperationTimeout = TimeSpan.MaxValue;
         private readonly Binding _binding;
         private readonly ILog _log;
 
@@ -134,6 +132,10 @@ namespace Valvaren.Hrs.Framework.Services
             var newChannel = _channelFactory.CreateChannel();
             var channelInstance = (IClientChannel) newChannel;
             channelInstance.OperationTimeout = _OperationTimeout;
+            // Mono's net.tcp channel puts the timeout in an int of milliseconds: there the longest
+            // that holds.
+            if (VolumeServiceHelpers.IsMono)
+                channelInstance.OperationTimeout = TimeSpan.FromMilliseconds(int.MaxValue);
             try {
 
                 channelInstance.Open();
