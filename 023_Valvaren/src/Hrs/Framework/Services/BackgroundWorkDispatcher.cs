@@ -45,10 +45,16 @@ namespace Valvaren.Hrs.Framework.Services
 				Monitor.Pulse(this._dispatcherLock);
 			}
 
-			// Blocks for the life of the thread, processing queued work. A frame of its own is what
-			// Dispatcher.Run pushes on .NET; Mono's Run pushes one static frame, so a second
-			// dispatcher thread in the process would throw there.
-			Dispatcher.PushFrame(new DispatcherFrame());
+			// Mono's Dispatcher.Run pushes one static frame, so a second dispatcher thread in the
+			// process would throw there: the thread pushes a frame of its own, as .NET's Run does.
+			if (VolumeServiceHelpers.IsMono)
+			{
+				Dispatcher.PushFrame(new DispatcherFrame());
+				return;
+			}
+
+			// Blocks for the life of the thread, processing queued work.
+			Dispatcher.Run();
 		}
 
 		private static void UnhandledExceptionHandler(object sender, DispatcherUnhandledExceptionEventArgs e)
