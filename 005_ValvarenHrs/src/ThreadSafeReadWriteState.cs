@@ -83,7 +83,7 @@ namespace Valvaren.Hrs
                     {
                         // With no WPF Application, as in unit tests, the event is raised inline on
                         // the calling thread.
-                        var dispatcher = CurrentApplicationDispatcher();
+                        var dispatcher = Framework.Services.VolumeServiceHelpers.IsMono ? null : ApplicationDispatcher();
                         Action raiseEventAction = () => EventHelper.RaiseEvent(PropertyChanged, this, new PropertyChangedEventArgs("Value"));
                         // Off the UI thread the event is queued asynchronously. Handlers may then
                         // run after later writes and should read Value again rather than assume an
@@ -118,24 +118,8 @@ namespace Valvaren.Hrs
 
         #region Private members
 
-        /// <summary>
-        /// The WPF Application's dispatcher; null without an Application, as in the volume
-        /// process, or without PresentationFramework at all (Mono).
-        /// </summary>
-        private static Dispatcher CurrentApplicationDispatcher()
-        {
-            try
-            {
-                return ApplicationDispatcher();
-            }
-            catch (System.IO.FileNotFoundException)
-            {
-                return null;
-            }
-        }
-
-        // Kept apart so that a missing PresentationFramework fails when this is compiled, inside
-        // the caller's try.
+        // The WPF Application's dispatcher, read apart so that Mono, which has no
+        // PresentationFramework, never compiles the read.
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private static Dispatcher ApplicationDispatcher()
         {
