@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
@@ -19,10 +18,9 @@ namespace Valvaren.Hmi.Modules.PerfCollector
         public string RenterixPerfCollectorCreated = @"\RenterixPerfCollectorCreated";
         private const string RenterixPerfCollector = @"\RenterixPerfCollector";
         /// <summary>
-        /// The collector's address: the RenterixPerfCollectorUri application setting, else the
-        /// contracts' BaseUri. Read by Connect.
+        /// Under Mono, which has no named pipes, the collector's net.tcp address that Connect uses.
         /// </summary>
-        public string RenterixPerfCollectorUri = ConfigurationManager.AppSettings["RenterixPerfCollectorUri"] ?? NamespaceConstants.BaseUri;
+        public string RenterixPerfCollectorUri;
 
         /// <summary>
         /// Null until Connect succeeds and again after Disconnect. Every forwarding method returns
@@ -158,11 +156,16 @@ namespace Valvaren.Hmi.Modules.PerfCollector
                 }
 
                     
-                // The collector listens at the contracts' BaseUri unless the setting names another
-                // address; the binding follows the address's scheme (net.pipe or net.tcp).
+                NetNamedPipeBinding binding =
+                    new NetNamedPipeBinding(NetNamedPipeSecurityMode.None);
                 EndpointAddress endpointAddress =
-                    new EndpointAddress(RenterixPerfCollectorUri);
-                System.ServiceModel.Channels.Binding binding = PerfCollectorHelper.CreateBinding(endpointAddress.Uri);
+                    new EndpointAddress("net.pipe://localhost/RenterixPerfCollector");
+
+                if (Valvaren.Hrs.Framework.Services.VolumeServiceHelpers.IsMono)
+                {
+                    _channel = ChannelFactory<IPerfCollectorService>.CreateChannel(new NetTcpBinding(SecurityMode.None), new EndpointAddress(RenterixPerfCollectorUri));
+                    return true;
+                }
 
                 // Creating the proxy does not reach the pipe. A missing collector shows up on the
                 // first service call, which each wrapper catches and logs.

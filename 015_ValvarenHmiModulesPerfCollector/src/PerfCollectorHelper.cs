@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.ServiceModel;
-using System.ServiceModel.Channels;
 using Valvaren.Hmi.PerfCollectorServ.Contracts;
 using System.IO;
 using System.Linq.Expressions;
@@ -57,16 +55,6 @@ namespace Valvaren.Hmi.Modules.PerfCollector
 
             return wid;
         } 
-
-        /// <summary>
-        /// The binding for the collector's address, which the client and the collector must agree
-        /// on: net.pipe gets a named-pipe binding, any other scheme net.tcp (both without security).
-        /// </summary>
-        internal static Binding CreateBinding(Uri address)
-        {
-            return address.Scheme == Uri.UriSchemeNetPipe ?
-                (Binding)new NetNamedPipeBinding(NetNamedPipeSecurityMode.None) : new NetTcpBinding(SecurityMode.None);
-        }
 
         public static string PerfCollectorLogPath ()
         {

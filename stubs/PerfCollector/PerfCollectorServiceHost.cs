@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
 using System.Threading;
 using Valvaren.Hmi.Modules.PerfCollector;
 using Valvaren.Hmi.PerfCollectorServ.Contracts;
@@ -21,7 +22,9 @@ namespace Valvaren.Hmi.PerfCollectorServ
         public PerfCollectorServiceHost(string uri)
         {
             _host = new ServiceHost(this);
-            _host.AddServiceEndpoint(typeof(IPerfCollectorService), PerfCollectorHelper.CreateBinding(new Uri(uri)), uri);
+            Binding binding = new Uri(uri).Scheme == Uri.UriSchemeNetPipe
+                ? (Binding)new NetNamedPipeBinding(NetNamedPipeSecurityMode.None) : new NetTcpBinding(SecurityMode.None);
+            _host.AddServiceEndpoint(typeof(IPerfCollectorService), binding, uri);
             _host.Open();
             File.WriteAllText(PerfCollectorHelper.AppLogPath() + PerfCollector.Instance().RenterixPerfCollectorCreated, string.Empty);
         }
