@@ -18,9 +18,10 @@ namespace Valvaren.Hmi.Modules.PerfCollector
         public string RenterixPerfCollectorCreated = @"\RenterixPerfCollectorCreated";
         private const string RenterixPerfCollector = @"\RenterixPerfCollector";
         /// <summary>
-        /// Under Mono, which has no named pipes, the collector's net.tcp address that Connect uses.
+        /// Under Mono, which has no named pipes, the collector's net.tcp address that Connect uses:
+        /// the appSettings key RenterixPerfCollectorUri.
         /// </summary>
-        public string RenterixPerfCollectorUri;
+        public string RenterixPerfCollectorUri = System.Configuration.ConfigurationManager.AppSettings["RenterixPerfCollectorUri"];
 
         /// <summary>
         /// Null until Connect succeeds and again after Disconnect. Every forwarding method returns
