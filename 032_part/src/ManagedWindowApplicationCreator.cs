@@ -171,6 +171,7 @@ internal class ManagedWindowApplicationCreator
 
     private static void OnAppStartup(object sender, StartupEventArgs e)
     {
+        Valvaren.Hrs.UILogic.RootListener.GetRootListener();
         Application.Current.DispatcherUnhandledException += OnDispatcherUnhandledException;
     }
 
