@@ -8,8 +8,8 @@ namespace Tests.UILogic
 {
     public class UILogicTests
     {
-        // The presenters are WPF dialogs or read the WPF-backed settings, so here only the lookup
-        // in the shipped ViewPresenters.xml (beside the main library) runs.
+        // Most presenters are WPF dialogs or read the WPF-backed settings, so for them only the
+        // lookup in the shipped ViewPresenters.xml (beside the main library) runs.
         [Fact]
         public void UIFactory_finds_the_presenters_the_code_asks_for_in_the_shipped_ViewPresenters_xml()
         {
@@ -18,13 +18,12 @@ namespace Tests.UILogic
             Assert.True(UIFactory.Contains<IPresenterWarning>());
             Assert.True(UIFactory.Contains("IPresenterWarning"));
             Assert.True(UIFactory.Contains<IPresenterPreset3DConfirmation>());
+            // The context menu's presenter is built with its view (which needs WPF only to open).
+            Assert.IsType<Valvaren.Hrs.UILogic.Presenters.ContextMenu>(UIFactory.Get<IPresenterContextMenu>());
             // The layout window's advanced UI, asked for by the clinical application's id.
             Assert.True(UIFactory.Contains("MprCompare"));
 
-            // A presenter whose view the repository lacks is not declared: TryGet answers false and
-            // Get throws instead of building something else.
-            IPresenterContextMenu contextMenu;
-            Assert.False(UIFactory.TryGet(out contextMenu));
+            // An id that is not declared throws instead of building something else.
             Assert.ThrowsAny<Exception>(() => UIFactory.Get("NoSuchPresenter"));
         }
 
