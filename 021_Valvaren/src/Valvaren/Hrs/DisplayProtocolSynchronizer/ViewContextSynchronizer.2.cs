@@ -1,4 +1,5 @@
 using System;
+using System.Windows;
 using System.Windows.Threading;
 using HRS;
 using msclr._detail;
@@ -11,9 +12,10 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
     /// <summary>
     /// The rest of ViewContextSynchronizer: a view element mirrored into its display area's view
-    /// contexts (an MPR view for an element of kind ViewContextMpr), with the sequence it shows
-    /// (its "StudyId" and "SequenceId" values), its link status ("Linked"), its sequence identifier
-    /// add-on, and the linker ("Linker") told of MPR changes and of linking.
+    /// contexts (an MPR view for an element of kind ViewContextMpr), with its place in the area
+    /// ("Placement", "TabIndex"), the sequence it shows (its "StudyId" and "SequenceId" values), its
+    /// link status ("Linked"), its sequence identifier add-on, and the linker ("Linker") told of MPR
+    /// changes and of linking.
     /// </summary>
     internal sealed partial class ViewContextSynchronizer
     {
@@ -45,9 +47,14 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
             }
         }
 
-        /// <summary>The position of a view in its area is the host's layout; the managed view has none to take.</summary>
+        /// <summary>The view's place in its area, when the element has one: its "Placement" (fractions of the area) and "TabIndex".</summary>
         private void AddViewportPositionSynchronizer()
         {
+            Rect? placement = ElementValue<Rect?>(_unmanagedNode, "Placement");
+            if (placement != null)
+            {
+                _viewContext.PlacementDescription = new PlacementDescription(placement.Value, ElementValue<long>(_unmanagedNode, "TabIndex"));
+            }
         }
 
         /// <summary>The sequence identifier add-on of the view (an add-on of that kind), synchronized into the view's sequence description.</summary>
