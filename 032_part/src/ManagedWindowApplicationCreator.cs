@@ -171,6 +171,7 @@ internal class ManagedWindowApplicationCreator
 
     private static void OnAppStartup(object sender, StartupEventArgs e)
     {
+        Valvaren.Hrs.UILogic.RootListener.GetRootListener();
         Application.Current.DispatcherUnhandledException += OnDispatcherUnhandledException;
         // The configured colour scheme's skin: null when the scheme is not configured or its skin can't be loaded.
         ResourceDictionary hrsSkin = Valvaren.Hrs.Configuration.ApplicationSettings.Instance.HrsSkin;
