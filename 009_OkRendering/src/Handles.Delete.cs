@@ -18,7 +18,7 @@ namespace Ok.Rendering
     /// Explicitly free unmanaged members
     public unsafe void Delete()
     {
-      VxrHeap.Free(this.m_ptr00);
+      NativeMethods.VxrRenderSpec_Delete(this.m_ptr00);
       this.m_ptr00 = null;
     }
   }

@@ -28,40 +28,36 @@ namespace Ok.Rendering
     }
 
     /// <summary>
-    /// The spec's clip box, sculpt object and canvas, shared by every render and target lookup.
+    /// The spec's canvas, sculpt and threshold objects and clip box, shared by every render and
+    /// target lookup.
     /// </summary>
-    internal static unsafe void SetScene(VxrRenderSpec* spec, Matrix44 volumeToViewTransform, RasterImage renderCanvas, BitVolume sculptObject, Bounds3 clippedVolumeBounds)
+    internal static unsafe void SetScene(VxrRenderSpec* spec, Matrix44 volumeToViewTransform, RasterImage renderCanvas, BitVolume sculptObject, BitVolume thresholdSegmentedObject, Bounds3 clippedVolumeBounds)
     {
       SetVolumeToViewTransform(spec, ToVxrMatrix34(volumeToViewTransform));
       SetRenderCanvas(spec, renderCanvas);
       DetachZBuffer(spec);
-      spec->sculpt = sculptObject == null ? null : sculptObject.UnmanagedBlockedBitTree;
-      spec->clipped = clippedVolumeBounds != null;
+      VxrRenderSpec_set_sculpt_object(spec, UnmanagedBitTree(sculptObject));
+      VxrRenderSpec_set_threshold_segmented_object(spec, UnmanagedBitTree(thresholdSegmentedObject));
+      VxrRenderSpec_set_clipping_enabled(spec, clippedVolumeBounds != null);
       if (clippedVolumeBounds != null)
-      {
-        spec->clipLeft = clippedVolumeBounds.Left;
-        spec->clipRight = clippedVolumeBounds.Right;
-        spec->clipTop = clippedVolumeBounds.Top;
-        spec->clipBottom = clippedVolumeBounds.Bottom;
-        spec->clipFront = clippedVolumeBounds.Front;
-        spec->clipBack = clippedVolumeBounds.Back;
-      }
+        VxrRenderSpec_set_clip_bounds(spec, clippedVolumeBounds.Left, clippedVolumeBounds.Top, clippedVolumeBounds.Front, clippedVolumeBounds.Right, clippedVolumeBounds.Bottom, clippedVolumeBounds.Back);
+    }
+
+    internal static unsafe VxrBlockedBitTree* UnmanagedBitTree(BitVolume bitVolume)
+    {
+      return bitVolume == null ? null : bitVolume.UnmanagedBlockedBitTree;
     }
 
     /// <summary>
-    /// The table of the first visible curve (the renderer composites one object here).
+    /// Each segmented object at its index: its curve's table, its presence volume, and whether it
+    /// is visible and shaded, and its dimmer (a target lookup has neither: unshaded, undimmed).
     /// </summary>
-    internal static unsafe NativeColorOpacityTable* VisibleColorTable(IColorOpacityCurve[] colorOpacityCurves, bool[] objectVisibilities)
+    internal static unsafe void SetSegmentedObjects(VxrRenderSpec* spec, IColorOpacityCurve[] colorOpacityCurves, BitVolume[] presenceSegmentedObjects, bool[] objectVisibilities, bool[] isShadedValues, double[] dimmerValues)
     {
-      if (colorOpacityCurves == null)
-        return null;
+      VxrRenderSpec_set_object_count(spec, colorOpacityCurves.Length);
       for (int i = 0; i < colorOpacityCurves.Length; ++i)
-      {
-        ColorOpacityCurve curve = colorOpacityCurves[i] as ColorOpacityCurve;
-        if (curve != null && (objectVisibilities == null || i >= objectVisibilities.Length || objectVisibilities[i]))
-          return curve.UnmanagedColorOpacityTable;
-      }
-      return null;
+        VxrRenderSpec_set_object(spec, i, ((ColorOpacityCurve)colorOpacityCurves[i]).UnmanagedColorOpacityTable, UnmanagedBitTree(presenceSegmentedObjects[i]),
+          objectVisibilities[i], isShadedValues != null && isShadedValues[i], dimmerValues == null ? 1.0 : dimmerValues[i]);
     }
   }
 
@@ -81,12 +77,11 @@ namespace Ok.Rendering
       if (imageStack.NumberOfImages == 0)
         return StatusCode.NoOperation;
       VxrRenderSpec* spec = _renderSpec.Pointer();
-      Interop.SetScene(spec, volumeToViewTransform, renderCanvas, null, null);
-      spec->slabMode = (int)ToVxrSlabEnum(projectionMode);
-      spec->sliceCount = sliceCount;
-      spec->sliceSpacing = sliceSpacingVoxels;
-      spec->unusedValue = unusedValue;
-      spec->colorTable = null;
+      Interop.SetScene(spec, volumeToViewTransform, renderCanvas, null, null, null);
+      Interop.VxrRenderSpec_set_slab_mode(spec, ToVxrSlabEnum(projectionMode));
+      Interop.VxrRenderSpec_set_slice_count(spec, sliceCount);
+      Interop.VxrRenderSpec_set_slice_spacing(spec, sliceSpacingVoxels);
+      Interop.VxrRenderSpec_set_unused_value(spec, unusedValue);
       try
       {
         return Interop.ToStatusCode(NativeMethods.VxrImageStackSteppableRenderer_Render(_renderer.Pointer(), spec, imageStack.UnmanagedImageStack, Interop.UnmanagedAborter(aborter)), aborter);
@@ -119,15 +114,17 @@ namespace Ok.Rendering
       if (imageStack.NumberOfImages == 0)
         return StatusCode.NoOperation;
       VxrRenderSpec* spec = m_render_spec.Pointer();
-      Interop.SetScene(spec, volumeToViewTransform, renderCanvas, sculptObject, clippedVolumeBounds);
+      Interop.SetScene(spec, volumeToViewTransform, renderCanvas, sculptObject, thresholdSegmentedObject, clippedVolumeBounds);
       Interop.SetSuperSampling(spec, superSampling);
-      spec->colorTable = Interop.VisibleColorTable(colorOpacityCurves, objectVisibilities);
-      spec->background = (uint)backgroundColorR << 16 | (uint)backgroundColorG << 8 | backgroundColorB;
+      Interop.VxrRenderSpec_set_patient_to_volume_transform(spec, Interop.ToVxrMatrix34(patientToVolumeTransform));
+      Interop.SetSegmentedObjects(spec, colorOpacityCurves, presenceSegmentedObjects, objectVisibilities, isShadedValues, dimmerValues);
+      Interop.VxrRenderSpec_set_background_color(spec, backgroundColorR, backgroundColorG, backgroundColorB);
       VxrLight* light = m_light.Pointer();
       PrimitiveConversions.Vector3(&light->location, lightLocation);
       light->ambient = ambient;
       light->diffuse = diffuse;
       light->specular = specular;
+      Interop.VxrRenderSpec_set_light(spec, light);
       m_render_state = RenderState.e_rendering;
       try
       {
@@ -137,7 +134,9 @@ namespace Ok.Rendering
       {
         m_render_state = RenderState.e_setup;
         GC.KeepAlive(colorOpacityCurves);
+        GC.KeepAlive(presenceSegmentedObjects);
         GC.KeepAlive(sculptObject);
+        GC.KeepAlive(thresholdSegmentedObject);
         GC.KeepAlive(imageStack);
         GC.KeepAlive(renderCanvas);
         GC.KeepAlive(this);
@@ -164,10 +163,9 @@ namespace Ok.Rendering
       if (imageStack.NumberOfImages == 0)
         return StatusCode.NoOperation;
       VxrRenderSpec* spec = m_render_spec.Pointer();
-      Interop.SetScene(spec, volumeToViewTransform, renderCanvas, sculptObject, clippedVolumeBounds);
-      spec->ipMode = (int)PrimitiveConversions.ProjectionModeToVxrIPRenderMode(projectionMode);
-      spec->unusedValue = unusedValue;
-      spec->colorTable = null;
+      Interop.SetScene(spec, volumeToViewTransform, renderCanvas, sculptObject, thresholdSegmentedObject, clippedVolumeBounds);
+      Interop.VxrRenderSpec_set_ip_render_mode(spec, PrimitiveConversions.ProjectionModeToVxrIPRenderMode(projectionMode));
+      Interop.VxrRenderSpec_set_unused_value(spec, unusedValue);
       m_render_state = RenderState.e_rendering;
       try
       {
@@ -177,6 +175,7 @@ namespace Ok.Rendering
       {
         m_render_state = RenderState.e_setup;
         GC.KeepAlive(sculptObject);
+        GC.KeepAlive(thresholdSegmentedObject);
         GC.KeepAlive(imageStack);
         GC.KeepAlive(renderCanvas);
         GC.KeepAlive(this);
@@ -195,9 +194,9 @@ namespace Ok.Rendering
     private unsafe bool SetupTargetFinder(RasterImage renderCanvas, Matrix44 volumeToViewTransform, IColorOpacityCurve[] colorOpacityCurves, BitVolume[] presenceSegmentedObjects, BitVolume sculptObject, BitVolume thresholdSegmentedObject, bool[] objectVisibilities, Bounds3 clippedVolumeBounds)
     {
       VxrRenderSpec* spec = _raycasterSpec.Pointer();
-      Interop.SetScene(spec, volumeToViewTransform, renderCanvas, sculptObject, clippedVolumeBounds);
-      spec->colorTable = Interop.VisibleColorTable(colorOpacityCurves, objectVisibilities);
-      return spec->colorTable != null;
+      Interop.SetScene(spec, volumeToViewTransform, renderCanvas, sculptObject, thresholdSegmentedObject, clippedVolumeBounds);
+      Interop.SetSegmentedObjects(spec, colorOpacityCurves, presenceSegmentedObjects, objectVisibilities, null, null);
+      return true;
     }
   }
 
@@ -212,10 +211,9 @@ namespace Ok.Rendering
     private unsafe bool SetupTargetFinder(RasterImage renderCanvas, Matrix44 volumeToViewTransform, ProjectionMode projectionMode, BitVolume sculptObject, BitVolume thresholdSegmentedObject, Bounds3 clippedVolumeBounds, ushort unusedValue)
     {
       VxrRenderSpec* spec = _raycasterSpec.Pointer();
-      Interop.SetScene(spec, volumeToViewTransform, renderCanvas, sculptObject, clippedVolumeBounds);
-      spec->ipMode = (int)PrimitiveConversions.ProjectionModeToVxrIPRenderMode(projectionMode);
-      spec->unusedValue = unusedValue;
-      spec->colorTable = null;
+      Interop.SetScene(spec, volumeToViewTransform, renderCanvas, sculptObject, thresholdSegmentedObject, clippedVolumeBounds);
+      Interop.VxrRenderSpec_set_ip_render_mode(spec, PrimitiveConversions.ProjectionModeToVxrIPRenderMode(projectionMode));
+      Interop.VxrRenderSpec_set_unused_value(spec, unusedValue);
       return true;
     }
   }

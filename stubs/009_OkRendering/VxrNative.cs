@@ -101,10 +101,23 @@ public unsafe struct VxrRenderSpec
   internal int ipMode;
   internal ushort unusedValue;
   internal VxrBlockedBitTree* sculpt;
-  internal NativeColorOpacityTable* colorTable;
+  internal VxrBlockedBitTree* threshold;
+  internal int objectCount;
+  internal VxrSegmentedObject* objects;
   internal uint background;
+  internal VxrLight* light;
+  internal VxrMatrix34 patientToVolume;
   internal double clipLeft, clipTop, clipFront, clipRight, clipBottom, clipBack;
   internal bool clipped;
+}
+
+/// <summary>A segmented object of a VR render: its color/opacity table and the voxels it holds.</summary>
+public unsafe struct VxrSegmentedObject
+{
+  internal NativeColorOpacityTable* colorTable;
+  internal VxrBlockedBitTree* presence;
+  internal bool visible, shaded;
+  internal double dimmer;
 }
 
 public struct VxrImageStackSteppableRenderer

@@ -1,7 +1,11 @@
 // Stands in for the Vxr renderer's native render, target-finder and helper entry points (C++,
 // not rebuilt). A render fills the canvas by the simplest sampling of the image stack:
 // nearest-neighbour slab sampling for MPR, the maximum (minimum, mean) along the ray for IP,
-// a front-to-back composite through the color/opacity table for VR.
+// a front-to-back composite for VR, where each voxel takes the color/opacity table of the last
+// visible segmented object whose presence volume holds it, its opacity scaled by that object's
+// dimmer. Only voxels outside the sculpt object and inside the threshold object (when given)
+// take part. It leaves aside the light, each object's shading flag, the patient-to-volume
+// transform and the super-sampling level: colors are the tables' own, one ray a pixel.
 using System;
 using System.Runtime.InteropServices;
 using Ok.Primitives;
@@ -141,6 +145,14 @@ namespace Ok.Rendering
       stack->zCoords[index] = zCoord;
     }
 
+    internal static void VxrRenderSpec_Delete(VxrRenderSpec* spec)
+    {
+      if (spec == null)
+        return;
+      VxrHeap.Free(spec->objects);
+      VxrHeap.Free(spec);
+    }
+
     internal static void VxrImageStack_Delete(VxrImageStack* stack)
     {
       if (stack == null)
@@ -181,10 +193,14 @@ namespace Ok.Rendering
       return r;
     }
 
-    /// <summary>Nearest-neighbour sample of the stack at a volume point; false outside it.</summary>
-    private static bool Sample(VxrImageStack* stack, VxrRenderSpec* spec, double x, double y, double z, out ushort value)
+    /// <summary>
+    /// Nearest-neighbour sample of the stack at a volume point, and the segmented object that holds
+    /// it (null if none); false outside the stack.
+    /// </summary>
+    private static bool Sample(VxrImageStack* stack, VxrRenderSpec* spec, double x, double y, double z, out ushort value, out VxrSegmentedObject* segmentedObject)
     {
       value = 0;
+      segmentedObject = null;
       if (stack->count == 0)
         return false;
       int nearest = -1;
@@ -209,6 +225,11 @@ namespace Ok.Rendering
         return false;
       if (spec->sculpt != null && Module1.xm(spec->sculpt, xi, yi, nearest))
         return false;
+      if (spec->threshold != null && !Module1.xm(spec->threshold, xi, yi, nearest))
+        return false;
+      for (int i = spec->objectCount - 1; i >= 0 && segmentedObject == null; --i)
+        if (spec->objects[i].visible && spec->objects[i].presence != null && Module1.xm(spec->objects[i].presence, xi, yi, nearest))
+          segmentedObject = spec->objects + i;
       byte* p = Module1.zr(image, xi, yi);
       value = image->bytesPerPixel == 1 ? (ushort)(p[0] << 8) : (ushort)(p[0] | (p[1] << 8));
       if (stack->hasPadding && value == stack->paddingValue)
@@ -276,7 +297,7 @@ namespace Ok.Rendering
             double x, y, z;
             toVolume.Apply(u, v, w, out x, out y, out z);
             ushort value;
-            if (!Sample(stack, spec, x, y, z, out value))
+            if (!Sample(stack, spec, x, y, z, out value, out _))
               continue;
             sum += value;
             if (found == 0 || (spec->slabMode == (int)VxrSlabMode.VxrSlabModeEnum.Maximum && value > combined) || (spec->slabMode == (int)VxrSlabMode.VxrSlabModeEnum.Minimum && value < combined))
@@ -311,7 +332,7 @@ namespace Ok.Rendering
             double x, y, z;
             toVolume.Apply(u, v, w, out x, out y, out z);
             ushort value;
-            if (!Sample(stack, spec, x, y, z, out value))
+            if (!Sample(stack, spec, x, y, z, out value, out _))
               continue;
             sum += value;
             if (found == 0 || (spec->ipMode == (int)VxrRenderSpec.VxrIPRenderMode.e_vxr_ipm_mip && value > combined) || (spec->ipMode == (int)VxrRenderSpec.VxrIPRenderMode.e_vxr_ipm_minip && value < combined))
@@ -348,10 +369,11 @@ namespace Ok.Rendering
             double x, y, z;
             toVolume.Apply(u, v, w, out x, out y, out z);
             ushort value;
-            if (spec->colorTable == null || !Sample(stack, spec, x, y, z, out value))
+            VxrSegmentedObject* segmentedObject;
+            if (!Sample(stack, spec, x, y, z, out value, out segmentedObject) || segmentedObject == null)
               continue;
-            uint entry = TableEntry(spec->colorTable, value);
-            double alpha = (entry >> 24) / 255.0 * (1 - a);
+            uint entry = TableEntry(segmentedObject->colorTable, value);
+            double alpha = (entry >> 24) / 255.0 * segmentedObject->dimmer * (1 - a);
             r += alpha * (entry >> 16 & 0xFF);
             g += alpha * (entry >> 8 & 0xFF);
             b += alpha * (entry & 0xFF);
@@ -368,8 +390,8 @@ namespace Ok.Rendering
     }
 
     /// <summary>
-    /// Walks the ray through a canvas point: with a color table, the first sample whose opacity
-    /// reaches the threshold; without one (IP), the sample that is the maximum along the ray.
+    /// Walks the ray through a canvas point: with segmented objects (VR), the first sample whose
+    /// object's dimmed opacity reaches the threshold; without (IP), the maximum along the ray.
     /// </summary>
     internal static bool VxrImageStackTargetFinder_Find(VxrRenderSpec* spec, VxrImageStack* stack, double u, double v, float opacityThreshold, out double hitX, out double hitY, out double hitZ)
     {
@@ -385,11 +407,12 @@ namespace Ok.Rendering
         double x, y, z;
         toVolume.Apply(u, v, w, out x, out y, out z);
         ushort value;
-        if (!Sample(stack, spec, x, y, z, out value))
+        VxrSegmentedObject* segmentedObject;
+        if (!Sample(stack, spec, x, y, z, out value, out segmentedObject))
           continue;
-        if (spec->colorTable != null)
+        if (spec->objectCount > 0)
         {
-          if ((TableEntry(spec->colorTable, value) >> 24) / 255.0 >= opacityThreshold)
+          if (segmentedObject != null && (TableEntry(segmentedObject->colorTable, value) >> 24) / 255.0 * segmentedObject->dimmer >= opacityThreshold)
           {
             hitX = x; hitY = y; hitZ = z;
             return true;
@@ -417,6 +440,45 @@ namespace Ok.Rendering
     internal static unsafe void VxrRenderSpec_set_zbuffer_container(VxrRenderSpec* spec, void* container) { spec->zbufferContainer = container; }
     internal static unsafe void VxrRenderSpec_set_zbuffer_enabled(VxrRenderSpec* spec, bool enabled) { spec->zbufferEnabled = enabled; }
     internal static unsafe void VxrRenderSpec_set_super_sampling(VxrRenderSpec* spec, int superSampling) { spec->superSampling = superSampling; }
+    internal static unsafe void VxrRenderSpec_set_patient_to_volume_transform(VxrRenderSpec* spec, VxrMatrix34 transform) { spec->patientToVolume = transform; }
+    internal static unsafe void VxrRenderSpec_set_slab_mode(VxrRenderSpec* spec, VxrSlabMode.VxrSlabModeEnum mode) { spec->slabMode = (int)mode; }
+    internal static unsafe void VxrRenderSpec_set_slice_count(VxrRenderSpec* spec, int count) { spec->sliceCount = count; }
+    internal static unsafe void VxrRenderSpec_set_slice_spacing(VxrRenderSpec* spec, float spacing) { spec->sliceSpacing = spacing; }
+    internal static unsafe void VxrRenderSpec_set_ip_render_mode(VxrRenderSpec* spec, VxrRenderSpec.VxrIPRenderMode mode) { spec->ipMode = (int)mode; }
+    internal static unsafe void VxrRenderSpec_set_unused_value(VxrRenderSpec* spec, ushort value) { spec->unusedValue = value; }
+    internal static unsafe void VxrRenderSpec_set_sculpt_object(VxrRenderSpec* spec, VxrBlockedBitTree* sculpt) { spec->sculpt = sculpt; }
+    internal static unsafe void VxrRenderSpec_set_threshold_segmented_object(VxrRenderSpec* spec, VxrBlockedBitTree* threshold) { spec->threshold = threshold; }
+    internal static unsafe void VxrRenderSpec_set_clipping_enabled(VxrRenderSpec* spec, bool enabled) { spec->clipped = enabled; }
+    internal static unsafe void VxrRenderSpec_set_background_color(VxrRenderSpec* spec, byte red, byte green, byte blue) { spec->background = (uint)red << 16 | (uint)green << 8 | blue; }
+    internal static unsafe void VxrRenderSpec_set_light(VxrRenderSpec* spec, VxrLight* light) { spec->light = light; }
+
+    internal static unsafe void VxrRenderSpec_set_clip_bounds(VxrRenderSpec* spec, double left, double top, double front, double right, double bottom, double back)
+    {
+      spec->clipLeft = left;
+      spec->clipTop = top;
+      spec->clipFront = front;
+      spec->clipRight = right;
+      spec->clipBottom = bottom;
+      spec->clipBack = back;
+    }
+
+    /// <summary>Room for count segmented objects, none visible until set.</summary>
+    internal static unsafe void VxrRenderSpec_set_object_count(VxrRenderSpec* spec, int count)
+    {
+      VxrHeap.Free(spec->objects);
+      spec->objects = (VxrSegmentedObject*)VxrHeap.Bytes((long)count * sizeof(VxrSegmentedObject));
+      spec->objectCount = count;
+    }
+
+    internal static unsafe void VxrRenderSpec_set_object(VxrRenderSpec* spec, int index, NativeColorOpacityTable* colorTable, VxrBlockedBitTree* presence, bool visible, bool shaded, double dimmer)
+    {
+      VxrSegmentedObject* segmentedObject = spec->objects + index;
+      segmentedObject->colorTable = colorTable;
+      segmentedObject->presence = presence;
+      segmentedObject->visible = visible;
+      segmentedObject->shaded = shaded;
+      segmentedObject->dimmer = dimmer;
+    }
   }
 }
 
