@@ -1,6 +1,10 @@
 // Stands in for the native half of Ok.Analysis (the Vy analysis library, C++, and its Voxar
 // bridge): the structs the managed face holds, the VyLib entry points it calls, and the body and
-// bone segmentations, which here are a plain threshold of the input's Hounsfield values.
+// bone segmentations, which here are plain thresholds of the input's Hounsfield values (body from
+// -500 HU, bone from 200 HU within the body domain when one is given). They leave aside the
+// bounds' corner (the mask starts at the stack's first voxel), the anatomical region (one bone
+// threshold for all) and the thread count (they run on the caller's thread); the bone memory
+// prediction counts the stack's voxels and leaves aside the rescale values, region and thread count.
 using System;
 using System.Runtime.InteropServices;
 
@@ -245,12 +249,7 @@ public static unsafe class VyLib
     return true;
   }
 
-  /// <summary>
-  /// The mask of width x height x depth voxels whose value (raw * slope + intercept), sampled
-  /// from the nearest slice, lies in [minimum, maximum]; voxel z is the Z position in pixel units.
-  /// Returns null when the aborter aborts.
-  /// </summary>
-  public static VyMask* vyThresholdSegment(VyImageStack* stack, int width, int height, int depth, double rescaleSlope, double rescaleIntercept, double minimum, double maximum, VyAborter* aborter)
+  public static VyMask* vyMaskNew(int width, int height, int depth)
   {
     VyMask* mask = New<VyMask>();
     mask->width = width;
@@ -260,7 +259,23 @@ public static unsafe class VyLib
     mask->bits = (byte*)Marshal.AllocHGlobal(new IntPtr(Math.Max(1L, count)));
     for (long i = 0; i < count; ++i)
       mask->bits[i] = 0;
-    for (int z = 0; z < depth && stack->count > 0; ++z)
+    return mask;
+  }
+
+  private static bool IsSet(VyMask* mask, int x, int y, int z)
+  {
+    return x < mask->width && y < mask->height && z < mask->depth && mask->bits[((long)z * mask->height + y) * mask->width + x] != 0;
+  }
+
+  /// <summary>
+  /// The mask of size's voxels whose value (raw * slope + intercept), sampled from the nearest
+  /// slice, is at least minimum and, with a domain, lie in it; voxel z is the Z position in pixel
+  /// units. Returns null when the aborter aborts.
+  /// </summary>
+  private static VyMask* Threshold(VyImageStack* stack, VyDCoord* size, double rescaleSlope, double rescaleIntercept, double minimum, VyMask* domain, VyAborter* aborter)
+  {
+    VyMask* mask = vyMaskNew((int)size->x, (int)size->y, (int)size->z);
+    for (int z = 0; z < mask->depth && stack->count > 0; ++z)
     {
       if (aborter != null && aborter->aborted != 0)
       {
@@ -271,15 +286,38 @@ public static unsafe class VyLib
       for (int k = 1; k < stack->count; ++k)
         if (Math.Abs(stack->zPositions[k] - z) < Math.Abs(stack->zPositions[nearest] - z))
           nearest = k;
-      for (int y = 0; y < height; ++y)
-        for (int x = 0; x < width; ++x)
+      for (int y = 0; y < mask->height; ++y)
+        for (int x = 0; x < mask->width; ++x)
         {
           double hounsfield;
-          if (Sample(stack->images[nearest], x, y, rescaleSlope, rescaleIntercept, out hounsfield) && hounsfield >= minimum && hounsfield <= maximum)
-            mask->bits[((long)z * height + y) * width + x] = 1;
+          if (Sample(stack->images[nearest], x, y, rescaleSlope, rescaleIntercept, out hounsfield) && hounsfield >= minimum && (domain == null || IsSet(domain, x, y, z)))
+            mask->bits[((long)z * mask->height + y) * mask->width + x] = 1;
         }
     }
     return mask;
+  }
+
+  public static VyMask* vyBodySegment(VyImageStack* stack, VyDCoord* corner, VyDCoord* size, double rescaleSlope, double rescaleIntercept, int threadCount, VyAborter* aborter)
+  {
+    return Threshold(stack, size, rescaleSlope, rescaleIntercept, -500.0, null, aborter);
+  }
+
+  public static VyMask* vyBoneSegment(VyImageStack* stack, VyDCoord* corner, VyDCoord* size, double rescaleSlope, double rescaleIntercept, VyAnatRegion region, VyMask* bodyDomain, int threadCount, VyAborter* aborter)
+  {
+    return Threshold(stack, size, rescaleSlope, rescaleIntercept, 200.0, bodyDomain, aborter);
+  }
+
+  /// <summary>
+  /// Megabytes bone segmentation takes: the stack's voxels as 16-bit working values plus one bit a
+  /// voxel for each of the body and bone masks.
+  /// </summary>
+  public static long vyBoneSegmentPredictMemoryMB(VyImageStack* stack, double rescaleSlope, double rescaleIntercept, VyAnatRegion region, int threadCount)
+  {
+    long depth = (long)Math.Floor(stack->zPositions[stack->count - 1]) + 1;
+    long voxels = (long)stack->images[0]->width * stack->images[0]->height * depth;
+    long bytes = voxels * 2 + voxels / 4;
+    const long megabyte = 1024L * 1024L;
+    return (bytes + megabyte - 1) / megabyte;
   }
 
   public static void vyMaskDelete(VyMask* mask)

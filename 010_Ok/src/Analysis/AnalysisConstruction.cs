@@ -81,18 +81,19 @@ namespace Ok.Analysis.Segmentation
 {
     public sealed partial class BodySegmentation
     {
-        /// <summary>Lowest value, in Hounsfield units, counted as body (above air and lung).</summary>
-        private const double BodyMinimumHounsfield = -500.0;
-
         /// <summary>
-        /// Segments the body: the voxels of the render image stack's bounds whose value is at least
-        /// BodyMinimumHounsfield. before runs as segmentation starts, after once the mask is made.
+        /// Segments the body over the render image stack's bounds in the analysis library. before
+        /// runs as segmentation starts, after once the mask is made.
         /// </summary>
         /// <returns>A boxed <see cref="OutputDetails{BitVolume}"/>.</returns>
-        public static ValueType SegmentBody(ImageStack imageStack, Bounds3 renderImageStackBounds, double rescaleSlope, double rescaleIntercept, int threadCount, Aborter aborter, Action before, Action after)
+        public static unsafe ValueType SegmentBody(ImageStack imageStack, Bounds3 renderImageStackBounds, double rescaleSlope, double rescaleIntercept, int threadCount, Aborter aborter, Action before, Action after)
         {
+            if (imageStack == null) throw new ArgumentNullException("imageStack");
+            VyDCoord corner, size;
+            SegmentationHelpers.VyBounds(renderImageStackBounds, &corner, &size);
             before();
-            BitVolume body = SegmentationHelpers.Threshold(imageStack, renderImageStackBounds, rescaleSlope, rescaleIntercept, BodyMinimumHounsfield, double.MaxValue, aborter);
+            BitVolume body = SegmentationHelpers.ToBitVolume(VyLib.vyBodySegment(imageStack.UnmanagedImageStack, &corner, &size, rescaleSlope, rescaleIntercept,
+                threadCount, aborter == null ? null : aborter.UnmanagedAborter), imageStack);
             after();
             return new OutputDetails<BitVolume>(body, Algorithm.BodySegmentation);
         }
@@ -100,71 +101,96 @@ namespace Ok.Analysis.Segmentation
 
     public sealed partial class BoneSegmentation
     {
-        /// <summary>Lowest value, in Hounsfield units, counted as bone.</summary>
-        private const double BoneMinimumHounsfield = 200.0;
-
         /// <summary>
-        /// Memory, in megabytes, that bone segmentation of the stack takes: the stack's voxels as
-        /// 16-bit working values plus one bit a voxel for each of the body and bone masks.
+        /// Memory, in megabytes, that bone segmentation of the stack takes, as the analysis library
+        /// predicts it.
         /// </summary>
         public static unsafe long PredictMemoryUsageForDataSet(ImageStack imageStack, double rescaleSlope, double rescaleIntercept, AnatomicalRegion anatomicalRegion, int threadCount)
         {
             if (imageStack == null) throw new ArgumentNullException("imageStack");
-            Conversions.VyAnatRegionFromAnatomicalRegion(anatomicalRegion);
-            VyImageStack* stack = imageStack.UnmanagedImageStack;
-            long depth = (long)Math.Floor(stack->zPositions[stack->count - 1]) + 1;
-            long voxels = (long)stack->images[0]->width * stack->images[0]->height * depth;
-            long bytes = voxels * 2 + voxels / 4;
-            const long megabyte = 1024L * 1024L;
-            return (bytes + megabyte - 1) / megabyte;
+            long megabytes = VyLib.vyBoneSegmentPredictMemoryMB(imageStack.UnmanagedImageStack, rescaleSlope, rescaleIntercept,
+                Conversions.VyAnatRegionFromAnatomicalRegion(anatomicalRegion), threadCount);
+            GC.KeepAlive(imageStack);
+            return megabytes;
         }
 
         /// <summary>
-        /// Segments the bone: the voxels of the render image stack's bounds whose value is at least
-        /// BoneMinimumHounsfield (the same threshold in every anatomical region). before runs as
-        /// segmentation starts, after once the mask is made.
+        /// Segments the bone over the render image stack's bounds in the analysis library, within
+        /// the body domain when one is given. before runs as segmentation starts, after once the
+        /// mask is made.
         /// </summary>
         /// <returns>A boxed <see cref="OutputDetails{BitVolume}"/>.</returns>
-        public static ValueType SegmentBone(ImageStack imageStack, Bounds3 renderImageStackBounds, double rescaleSlope, double rescaleIntercept, AnatomicalRegion anatomicalRegion, BitVolume bodyDomain, int threadCount, Aborter aborter, Action before, Action after)
+        public static unsafe ValueType SegmentBone(ImageStack imageStack, Bounds3 renderImageStackBounds, double rescaleSlope, double rescaleIntercept, AnatomicalRegion anatomicalRegion, BitVolume bodyDomain, int threadCount, Aborter aborter, Action before, Action after)
         {
-            Conversions.VyAnatRegionFromAnatomicalRegion(anatomicalRegion);
-            before();
-            BitVolume bone = SegmentationHelpers.Threshold(imageStack, renderImageStackBounds, rescaleSlope, rescaleIntercept, BoneMinimumHounsfield, double.MaxValue, aborter);
-            after();
-            return new OutputDetails<BitVolume>(bone, Algorithm.BoneSegmentation);
+            if (imageStack == null) throw new ArgumentNullException("imageStack");
+            VyAnatRegion region = Conversions.VyAnatRegionFromAnatomicalRegion(anatomicalRegion);
+            VyDCoord corner, size;
+            SegmentationHelpers.VyBounds(renderImageStackBounds, &corner, &size);
+            VyMask* body = SegmentationHelpers.ToVyMask(bodyDomain);
+            try
+            {
+                before();
+                BitVolume bone = SegmentationHelpers.ToBitVolume(VyLib.vyBoneSegment(imageStack.UnmanagedImageStack, &corner, &size, rescaleSlope, rescaleIntercept,
+                    region, body, threadCount, aborter == null ? null : aborter.UnmanagedAborter), imageStack);
+                after();
+                return new OutputDetails<BitVolume>(bone, Algorithm.BoneSegmentation);
+            }
+            finally
+            {
+                VyLib.vyMaskDelete(body);
+            }
         }
     }
 
     internal static partial class SegmentationHelpers
     {
         /// <summary>
-        /// The mask (the bounds' size; without bounds, the stack's) of the voxels whose value lies
-        /// in [minimum, maximum], made by the analysis library and carried into a BitVolume.
+        /// The bounds as the analysis library takes them: the corner and the size.
         /// </summary>
-        internal static unsafe BitVolume Threshold(ImageStack imageStack, Bounds3 bounds, double rescaleSlope, double rescaleIntercept, double minimum, double maximum, Aborter aborter)
+        internal static unsafe void VyBounds(Bounds3 bounds, VyDCoord* corner, VyDCoord* size)
         {
-            if (imageStack == null) throw new ArgumentNullException("imageStack");
-            VyImageStack* stack = imageStack.UnmanagedImageStack;
-            int width = bounds != null ? (int)bounds.Dimensions.X : stack->images[0]->width;
-            int height = bounds != null ? (int)bounds.Dimensions.Y : stack->images[0]->height;
-            int depth = bounds != null ? (int)bounds.Dimensions.Z : (int)Math.Floor(stack->zPositions[stack->count - 1]) + 1;
-            VyMask* mask = VyLib.vyThresholdSegment(stack, width, height, depth, rescaleSlope, rescaleIntercept, minimum, maximum, aborter == null ? null : aborter.UnmanagedAborter);
+            Conversions.VyDCoordFromVector3(corner, new Vector3(bounds.Left, bounds.Top, bounds.Front));
+            Conversions.VyDCoordFromVector3(size, bounds.Dimensions);
+        }
+
+        /// <summary>
+        /// The analysis library's mask of the bit volume (null for none).
+        /// </summary>
+        internal static unsafe VyMask* ToVyMask(BitVolume bitVolume)
+        {
+            if (bitVolume == null)
+                return null;
+            VyMask* mask = VyLib.vyMaskNew(bitVolume.Width, bitVolume.Height, bitVolume.Depth);
+            for (int z = 0; z < bitVolume.Depth; ++z)
+                for (int y = 0; y < bitVolume.Height; ++y)
+                    for (int x = 0; x < bitVolume.Width; ++x)
+                        if (bitVolume.IsSet(x, y, z))
+                            mask->bits[((long)z * mask->height + y) * mask->width + x] = 1;
+            return mask;
+        }
+
+        /// <summary>
+        /// The mask made by the analysis library (null when it was aborted), carried into a
+        /// BitVolume and freed.
+        /// </summary>
+        internal static unsafe BitVolume ToBitVolume(VyMask* mask, ImageStack imageStack)
+        {
+            GC.KeepAlive(imageStack);
             if (mask == null)
                 throw new AnalysisException("The segmentation was aborted");
             try
             {
-                BitVolume result = new BitVolume(width, height, depth, false);
-                for (int z = 0; z < depth; ++z)
-                    for (int y = 0; y < height; ++y)
-                        for (int x = 0; x < width; ++x)
-                            if (mask->bits[((long)z * height + y) * width + x] != 0)
+                BitVolume result = new BitVolume(mask->width, mask->height, mask->depth, false);
+                for (int z = 0; z < mask->depth; ++z)
+                    for (int y = 0; y < mask->height; ++y)
+                        for (int x = 0; x < mask->width; ++x)
+                            if (mask->bits[((long)z * mask->height + y) * mask->width + x] != 0)
                                 result.Set(x, y, z);
                 return result;
             }
             finally
             {
                 VyLib.vyMaskDelete(mask);
-                GC.KeepAlive(imageStack);
             }
         }
     }
