@@ -43,7 +43,7 @@ public struct VyDCoord
 
 public struct VyDataContext
 {
-  public enum ModalityTag { ModalityUnknown = 0, ModalityCT = 1, ModalityMR = 2 }
+  public enum ModalityTag { ModalityCT = 1, ModalityMR = 2 }
 }
 
 public enum VyAnatRegion { RegionUnknown = 0, RegionThorax = 1, RegionAbdomen = 2, RegionThighs = 3, RegionHeadOrNeck = 4 }
