@@ -8,7 +8,8 @@ namespace Valvaren.Hrs.Framework.Services
     public partial class VolumeSegmentation
     {
         /// <summary>
-        /// Starts bone analysis unless it is running; it reads the body domain once that is known.
+        /// Starts bone analysis unless it is running; it reads the body domain once that is known: the
+        /// inverse of the NotBody domain the body analysis stores (the body, grown by its dilation).
         /// </summary>
         private void TryStartBoneAnalysis(VolumeAnalyzerInputs analyzerInputs)
         {
@@ -17,7 +18,7 @@ namespace Valvaren.Hrs.Framework.Services
                 _boneDomain = _volumeAnalyzer.CreateFindBoneDomainTask(analyzerInputs, () =>
                     {
                         BitVolume body;
-                        return _state.TryGetValue(Domain.NotBody, out body) ? body : null;
+                        return _state.TryGetValue(Domain.NotBody, out body) && body != null ? body.Invert() : null;
                     });
                 _boneDomainAnalyzerInputs = analyzerInputs;
                 _boneDomain.Start();
