@@ -1,7 +1,7 @@
 // Stands in for 020's native event sinks (CSalConfigurationEventsSink, CMonitorInfoEventsSink and
-// their handles), which the SAL configuration server and the SI display-area server call on a
-// change, and which pass the change on to HrsConfiguration. The sink keeps its target through a
-// GCHandle (gcroot) and the source it is advised to.
+// their handles), which the SAL configuration server calls on a change, and which pass the change
+// on to HrsConfiguration (the SI display-area server reports none). The sink keeps its target
+// through a GCHandle (gcroot) and the source it is advised to.
 using System;
 using System.Runtime.InteropServices;
 
@@ -33,16 +33,6 @@ namespace Valvaren.Hrs.Configuration
     {
         public IntPtr Target;
         public SI.IRenterixSIDisplayAreaInfoManager2* Source;
-
-        public static void OnUpdateMonitors(CMonitorInfoEventsSink* sink)
-        {
-            ((HrsConfiguration)GCHandle.FromIntPtr(sink->Target).Target).ProcessUpdateMonitorsEvent();
-        }
-
-        public static void OnUpdateOneMonitor(CMonitorInfoEventsSink* sink, Guid monitor)
-        {
-            ((HrsConfiguration)GCHandle.FromIntPtr(sink->Target).Target).ProcessUpdateOneMonitorEvent(monitor);
-        }
     }
 }
 

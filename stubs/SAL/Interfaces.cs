@@ -302,24 +302,16 @@ namespace SI
         }
     }
 
-    /// <summary>The display-area server's event source.</summary>
+    /// <summary>The display-area server's event source: it reports no change, so it keeps no sink.</summary>
     internal unsafe struct IRenterixSIDisplayAreaInfoManager2
     {
         public int Advise(void* sink)
         {
-            fixed (IRenterixSIDisplayAreaInfoManager2* self = &this)
-            {
-                SAL.ComObject.Server<DisplayAreaInfoServer>(self).Advise(sink);
-            }
             return SAL.ComObject.S_OK;
         }
 
         public int Unadvise(void* sink)
         {
-            fixed (IRenterixSIDisplayAreaInfoManager2* self = &this)
-            {
-                SAL.ComObject.Server<DisplayAreaInfoServer>(self).Unadvise(sink);
-            }
             return SAL.ComObject.S_OK;
         }
     }

@@ -9,16 +9,8 @@ namespace SAL
 {
     public enum StudyStateEnum
     {
-        Scheduled,
-        Live,
-        Performed,
-        Reviewed,
-        Overread,
-        Dictated,
-        Transcribed,
-        Reported,
-        Teaching,
-        Unknown
+        Live = 1,
+        Reported = 7
     }
 
     internal sealed class SalServer
@@ -128,19 +120,13 @@ namespace SI
     }
 
     /// <summary>
-    /// Stands in for the SI display-area information server (outside code): holds the monitors it
-    /// is told of and reports a change of all of them, or of one, to the advised sinks.
+    /// Stands in for the SI display-area information server (outside code): holds its monitors (none
+    /// is given to it here), so it has no change to report to the sinks advised to its event source.
     /// </summary>
     internal sealed class DisplayAreaInfoServer
     {
         private static readonly DisplayAreaInfoServer _current = new DisplayAreaInfoServer();
         private readonly List<MonitorDescription> _monitors = new List<MonitorDescription>();
-        private readonly SAL.SinkList _sinks = new SAL.SinkList();
-
-        public static DisplayAreaInfoServer Current
-        {
-            get { return _current; }
-        }
 
         public static unsafe int CreateInstance(IRenterixSIDisplayAreaInfoManager** manager)
         {
@@ -161,42 +147,6 @@ namespace SI
                     return _monitors.ToArray();
                 }
             }
-        }
-
-        public unsafe void SetMonitors(IEnumerable<MonitorDescription> monitors)
-        {
-            lock (_monitors)
-            {
-                _monitors.Clear();
-                _monitors.AddRange(monitors);
-            }
-            foreach (IntPtr sink in _sinks.ToArray())
-            {
-                Valvaren.Hrs.Configuration.CMonitorInfoEventsSink.OnUpdateMonitors((Valvaren.Hrs.Configuration.CMonitorInfoEventsSink*)sink.ToPointer());
-            }
-        }
-
-        public unsafe void UpdateMonitor(MonitorDescription monitor)
-        {
-            lock (_monitors)
-            {
-                _monitors.RemoveAll(m => m.Id == monitor.Id);
-                _monitors.Add(monitor);
-            }
-            foreach (IntPtr sink in _sinks.ToArray())
-            {
-                Valvaren.Hrs.Configuration.CMonitorInfoEventsSink.OnUpdateOneMonitor((Valvaren.Hrs.Configuration.CMonitorInfoEventsSink*)sink.ToPointer(), monitor.Id);
-            }
-        }
-
-        public unsafe void Advise(void* sink)
-        {
-            _sinks.Add(sink);
-        }
-
-        public unsafe void Unadvise(void* sink)
-        {
-            _sinks.Remove(sink);
         }
     }
 }
