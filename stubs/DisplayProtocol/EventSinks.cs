@@ -9,12 +9,12 @@ using Valvaren.Hrs.CliUtils;
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
     /// <summary>021's name for the sink header, as its listeners cast a sink to free it.</summary>
-    internal struct ElementSinkHeader { public SinkHeader Header; }
+    internal struct ElementSinkHeader { }
 
-    internal struct NativeElementEventSinkEx { public SinkHeader Header; }
-    internal struct NativeElementEventSink { public SinkHeader Header; }
-    internal struct CMcKDPRepositoryEventReceiver { public SinkHeader Header; }
-    internal struct CMcKDPLinkerExplicitEventReceiver { public SinkHeader Header; }
+    internal struct NativeElementEventSinkEx { }
+    internal struct NativeElementEventSink { }
+    internal struct CMcKDPRepositoryEventReceiver { }
+    internal struct CMcKDPLinkerExplicitEventReceiver { }
 
     /// <summary>021's native functions under their short names (kept apart from the other parts').</summary>
     internal static unsafe class Module1
@@ -33,8 +33,8 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
             System.Action<HRS.PresentationElement> removed = child => WithPointer(child, p => target.ChildRemoved(p));
             System.Action<HRS.PresentationElement, HRS.PresentationElement> replaced = (oldChild, newChild) =>
                 WithPointer(oldChild, o => WithPointer(newChild, n => target.ChildReplaced(o, n)));
-            System.Action<Guid, HRS.PresentationElement> bound = (role, addon) => WithAddonInfo(role, addon, info => target.AddonBound(info));
-            System.Action<Guid, HRS.PresentationElement> unbound = (role, addon) => WithAddonInfo(role, addon, info => target.AddonUnbound(info));
+            System.Action<Guid, HRS.PresentationElement> bound = (role, addon) => WithAddonInfo(addon, info => target.AddonBound(info));
+            System.Action<Guid, HRS.PresentationElement> unbound = (role, addon) => WithAddonInfo(addon, info => target.AddonUnbound(info));
             element.ChildAdded += added;
             element.ChildRemoved += removed;
             element.ChildReplaced += replaced;
@@ -67,12 +67,11 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
             }
         }
 
-        private static void WithAddonInfo(Guid role, HRS.PresentationElement addon, AddonCall call)
+        private static void WithAddonInfo(HRS.PresentationElement addon, AddonCall call)
         {
             WithPointer(addon, pointer =>
             {
                 HRS.IRenterixPEAddonEventInfo info;
-                info.Role = role;
                 info.Addon = pointer;
                 call(&info);
             });
@@ -127,17 +126,17 @@ namespace Valvaren.Hrs.CliUtils
     internal struct NativeRepositoryListener { public SinkHeader Header; }
     internal struct NativeLinkerListener { public SinkHeader Header; }
     internal struct NativeElementListener { public SinkHeader Header; }
-    internal struct PresentationElementSink { public SinkHeader Header; }
+    internal struct PresentationElementSink { }
     internal struct PresentationElementSinkBase { public SinkHeader Header; }
-    internal struct PresentationEventSink { public SinkHeader Header; }
+    internal struct PresentationEventSink { }
     internal struct PresentationEventSinkBase { public SinkHeader Header; }
-    internal struct NativeEventHandler { public SinkHeader Header; }
+    internal struct NativeEventHandler { }
     internal struct NativeEventSink { public SinkHeader Header; }
-    internal struct EventHandlerPointer { public SinkHeader Header; }
+    internal struct EventHandlerPointer { }
     internal struct EventSinkPointer { public SinkHeader Header; }
-    internal struct CSelectionEventReceiver { public SinkHeader Header; }
+    internal struct CSelectionEventReceiver { }
     internal struct SelectionEventSink { public SinkHeader Header; }
-    internal struct CSequenceIdentifierEventReceiver { public SinkHeader Header; }
+    internal struct CSequenceIdentifierEventReceiver { }
     internal struct SequenceIdentifierEventSink { public SinkHeader Header; }
 
     /// <summary>021's native sink functions as its listeners call them.</summary>
