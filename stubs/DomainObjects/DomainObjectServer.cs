@@ -73,7 +73,7 @@ namespace DO
             SequenceObject derived = study.DerivedSequence;
             if (derived == null || newSeries)
             {
-                derived = new SequenceObject { SeriesUid = seriesUid, SeriesDescription = seriesDescription, SeriesNumber = seriesNumber, Modality = image.Modality };
+                derived = new SequenceObject { SeriesDescription = seriesDescription, SeriesNumber = seriesNumber, Modality = image.Modality };
                 study.DerivedSequence = derived;
                 study.AddSequence(derived);
             }
@@ -140,7 +140,6 @@ namespace DO
         public bool CanLock;
         public bool IsPgpOrMaster;
         public string[] LockedBy;
-        public bool WorkingSetDirty;
         public uint SequencesVersion = 1;
         public SequenceObject AllImagesSequence;
         public SequenceObject DerivedSequence;
@@ -176,7 +175,6 @@ namespace DO
     {
         public Guid Id = Guid.NewGuid();
         public StudyObject Study;
-        public string SeriesUid;
         public string SeriesDescription;
         public long? SeriesNumber;
         public string Modality;
@@ -246,6 +244,5 @@ namespace DO
         public Guid Id = Guid.NewGuid();
         public string Author;
         public DateTime Date;
-        public byte[] State;
     }
 }

@@ -9,15 +9,15 @@ using Valvaren.Hrs.CliUtils;
 namespace Valvaren.Hrs.DomainObjects
 {
     /// <summary>022's name for the sink header, as its listeners cast a sink to free it.</summary>
-    internal struct DOEventsSinkHeader { public SinkHeader Header; }
+    internal struct DOEventsSinkHeader { }
 
-    internal struct CDOPatientEventsSink { public SinkHeader Header; }
-    internal struct CDOStudyEventsSink { public SinkHeader Header; }
+    internal struct CDOPatientEventsSink { }
+    internal struct CDOStudyEventsSink { }
     internal struct CDOSequenceEventsSink { public SinkHeader Header; }
     internal struct CDOImageEventsSink { public SinkHeader Header; }
-    internal struct CDOImageEventsSink2 { public SinkHeader Header; }
-    internal struct CDOImageEventsSink3 { public SinkHeader Header; }
-    internal struct CDOFrameOfReferenceEventsSink { public SinkHeader Header; }
+    internal struct CDOImageEventsSink2 { }
+    internal struct CDOImageEventsSink3 { }
+    internal struct CDOFrameOfReferenceEventsSink { }
 }
 
 namespace Valvaren.Hrs.DomainObjects

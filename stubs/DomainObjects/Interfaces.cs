@@ -157,9 +157,9 @@ namespace DO
             return Result(Object.Annotations2D.Remove(annotation + "|" + imageUid + "|" + seriesUid));
         }
 
+        /// <summary>Nothing here reads the working set's state, so forcing it changes nothing.</summary>
         public int ForceWorkingSetDirty(bool forceAdd, bool forceModify, bool forceDelete)
         {
-            Object.WorkingSetDirty = forceAdd || forceModify || forceDelete;
             return 0;
         }
 
@@ -200,7 +200,6 @@ namespace DO
 
     public unsafe struct IMcKDOStudyInfo
     {
-        private StudyObject Object { get { fixed (IMcKDOStudyInfo* self = &this) { return SAL.ComObject.Server<StudyObject>(self); } } }
     }
 
     public unsafe struct IMcKDOSequence
@@ -376,7 +375,6 @@ namespace DO
 
     public unsafe struct IMcKDOStudyPresentation
     {
-        private StudyPresentationObject Object { get { fixed (IMcKDOStudyPresentation* self = &this) { return SAL.ComObject.Server<StudyPresentationObject>(self); } } }
     }
 }
 
@@ -438,14 +436,12 @@ public struct IUnknown
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 32)]
 public struct _SRenterixPBNotification
 {
-    public long Id;
 }
 
 /// <summary>One study event: its id in the first 8 bytes (40 bytes each).</summary>
 [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Size = 40)]
 public struct _SMcKDOStudyEventInfo
 {
-    public long Id;
 }
 
 /// <summary>One sequence event: its id, then the image it names (index into the sequence).</summary>
@@ -514,15 +510,13 @@ namespace IPP
 /// <summary>Stands in for the AG attribute value types (the DICOM attribute server's type library).</summary>
 public enum tagERenterixAGAttributeType
 {
-    RenterixAGAttributeType_Unknown,
-    RenterixAGAttributeType_Byte,
+    RenterixAGAttributeType_Byte = 1,
     RenterixAGAttributeType_Word,
     RenterixAGAttributeType_UnsignedShort,
     RenterixAGAttributeType_Int,
     RenterixAGAttributeType_UnsignedInt,
     RenterixAGAttributeType_Float,
     RenterixAGAttributeType_Double,
-    RenterixAGAttributeType_String,
 }
 
 /// <summary>Stands in for the IPP image orientation: the row then the column direction cosines.</summary>
