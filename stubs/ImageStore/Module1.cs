@@ -31,15 +31,13 @@ namespace Valvaren.Hrs.Services.ImageProvider
     /// <summary>The image server's attribute value types (RenterixAG type library).</summary>
     internal enum tagERenterixAGAttributeType
     {
-        kRenterixAG_AttributeType_Unknown = 0,
         kRenterixAG_AttributeType_UInt8 = 1,
         kRenterixAG_AttributeType_UInt16 = 2,
         kRenterixAG_AttributeType_Int16 = 3,
         kRenterixAG_AttributeType_Int32 = 4,
         kRenterixAG_AttributeType_UInt32 = 5,
         kRenterixAG_AttributeType_Single = 6,
-        kRenterixAG_AttributeType_Double = 7,
-        kRenterixAG_AttributeType_String = 8
+        kRenterixAG_AttributeType_Double = 7
     }
 
     /// <summary>A sink advised to one image: passes the image's status changes to its managed Image.</summary>
