@@ -36,11 +36,6 @@ namespace msclr
             return SystemMarshal.GetIUnknownForObject(o);
         }
 
-        public static object GetObjectForIUnknown(IntPtr unknown)
-        {
-            return SystemMarshal.GetObjectForIUnknown(unknown);
-        }
-
         public static int AddRef(IntPtr unknown)
         {
             return SystemMarshal.AddRef(unknown);
@@ -69,11 +64,6 @@ namespace msclr
         public static void FreeBSTR(IntPtr p)
         {
             SystemMarshal.FreeBSTR(p);
-        }
-
-        public static string PtrToStringBSTR(IntPtr p)
-        {
-            return SystemMarshal.PtrToStringBSTR(p);
         }
     }
 }
