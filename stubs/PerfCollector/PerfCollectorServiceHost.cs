@@ -32,8 +32,6 @@ namespace Valvaren.Hmi.PerfCollectorServ
             get { lock (_received) return new List<KeyValuePair<string, PCGenericTranData>>(_received); }
         }
 
-        public string TraceLevel { get; private set; }
-
         public void Terminate()
         {
             // Closed after the reply has gone, as the process would end.
@@ -57,9 +55,9 @@ namespace Valvaren.Hmi.PerfCollectorServ
             Record("TransactionEnd", tranData);
         }
 
+        /// <summary>The stand-in writes no trace, so the level changes nothing.</summary>
         public void SetTraceLevel(string level)
         {
-            TraceLevel = level;
         }
 
         public void Dispose()
