@@ -1,9 +1,10 @@
 // Stands in for RenterixDicom.dll, the native DICOM toolkit behind 026's DicomCreator (outside code;
 // no DICOM package is served here), in place of its interop declarations (026's RenterixDicom.cs,
-// listed in excluded.txt): the same entry points, enums and records, done in managed code. A data
-// set is kept as its elements by tag; import reads a DICOM stream (Part 10 meta header, explicit
-// or implicit VR little endian), export writes explicit VR little endian. JPEG-lossless compression
-// is a plain stand-in: the pixels stay uncompressed and the transfer syntax stays as it is.
+// listed in excluded.txt): the entry points, enum values and records 026 uses, done in managed
+// code. A data set is kept as its elements by tag; import reads a DICOM stream (Part 10 meta
+// header, explicit or implicit VR little endian), export writes explicit VR little endian.
+// JPEG-lossless compression is a plain stand-in: the pixels stay uncompressed and the transfer
+// syntax stays as it is.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -283,22 +284,10 @@ namespace Valvaren.Hrs.Services.SaveDerivedSeries.Dicom {
             string vr = ((diobj_vr_rep_t)representation).ToString().Substring("diobj_VR_".Length);
             switch (vr) {
                 case "UL":
-                case "SL":
                     return Set(ref dcm_object, tag, vr, BitConverter.GetBytes(num));
-                case "US":
-                case "SS":
-                    return Set(ref dcm_object, tag, vr, BitConverter.GetBytes((short)num));
-                case "IS":
-                    return SetString(ref dcm_object, tag, vr, Number(num));
                 default:
                     return ERR;
             }
-        }
-
-        public static int diobj_add_element_other(uint tag, byte[] data, uint length, diobj_vr_rep_t representation, ref IntPtr dcm_object) {
-            byte[] value = new byte[length];
-            Buffer.BlockCopy(data, 0, value, 0, (int)length);
-            return Set(ref dcm_object, tag, representation.ToString().Substring("diobj_VR_".Length), value);
         }
 
         public static int diobj_get_element_by_buffer(uint tag, ref IntPtr dcm_object, int buffer_size, byte[] buffer, bool mandatory) {
@@ -465,102 +454,24 @@ namespace Valvaren.Hrs.Services.SaveDerivedSeries.Dicom {
         }
 
         public enum diobj_vr_rep_t : int {
-            diobj_VR_AE,
-            diobj_VR_AS,
-            diobj_VR_AT,
-            diobj_VR_CS,
-            diobj_VR_DA,
-            diobj_VR_DD,
-            diobj_VR_DS,
-            diobj_VR_FD,
-            diobj_VR_FL,
-            diobj_VR_IS,
-            diobj_VR_LO,
-            diobj_VR_LT,
-            diobj_VR_UT,
-            diobj_VR_OT,
-            diobj_VR_SH,
-            diobj_VR_SL,
-            diobj_VR_SQ,
-            diobj_VR_SS,
-            diobj_VR_ST,
-            diobj_VR_TM,
-            diobj_VR_UI,
-            diobj_VR_UL,
-            diobj_VR_US,
-            diobj_VR_UNKNOWN,
-            diobj_VR_RET,
-            diobj_VR_CTX,
-            diobj_VR_PN,
-            diobj_VR_OB,
-            diobj_VR_OW,
-            diobj_VR_OF,
-            diobj_VR_DT,
-            diobj_VR_DLM,
-        }
-
-        public enum J_DCT_METHOD : int {
-            JDCT_ISLOW,
-            JDCT_IFAST,
-            JDCT_FLOAT,
+            diobj_VR_CS = 3,
+            diobj_VR_DS = 6,
+            diobj_VR_LO = 10,
+            diobj_VR_UL = 21,
         }
 
         public struct dif_cmp_compression_rec_t {
             public diimg_compression_e compression;
-            int quality;
-            int smooth_val;
-            [MarshalAs(UnmanagedType.I1)]
-            bool parmOptimize;
-            J_DCT_METHOD DCTMethod;
-            uint maxMemory;
-            int ptTransform;
-            int numSelValue;
-            [MarshalAs(UnmanagedType.ByValArray, SizeConst = 7)]
-            int[] psvSet;
-            IntPtr wavelet_params;
-            IntPtr j2k_params;
         }
 
         public enum diimg_compression_e : int {
-            diimg_NONE,
-            diimg_JPEGBASELINEPROCESS1,
-            diimg_JPEGEXTENDEDPROC2AND4,
-            diimg_JPEGEXTENDEDPROC3AND5,
-            diimg_JPEGSPECTRALPROC6AND8,
-            diimg_JPEGSPECTRALPROC7AND9,
-            diimg_JPEGFULLPROGRESSPROC10AND12,
-            diimg_JPEGFULLPROGRESSPROC11AND13,
-            diimg_JPEGLOSSLESSPROC14,
-            diimg_JPEGLOSSLESSPROC15,
-            diimg_JPEGEXTENDEDPROC16AND18,
-            diimg_JPEGEXTENDEDPROC17AND19,
-            diimg_JPEGSPECTRALPROC20AND22,
-            diimg_JPEGSPECTRALPROC21AND23,
-            diimg_JPEGFULLPROGRESSPROC24AND26,
-            diimg_JPEGFULLPROGRESSPROC25AND27,
-            diimg_JPEGLOSSLESSPROC28,
-            diimg_JPEGLOSSLESSPROC29,
-            diimg_JPEGLOSSLESSPROCFIRSTORDERREDICT,
-            diimg_RLE,
-            diimg_PEGASUSWAVELETPRIVATE,
-            diimg_J2KLOSSLESS,
-            diimg_J2KLOSSY,
+            diimg_JPEGLOSSLESSPROC14 = 8,
         }
 
         public enum diimg_photointerp_e : int {
             diimg_MONOCHROME1,
             diimg_MONOCHROME2,
-            diimg_PALETTECOLOR,
-            diimg_RGB,
-            diimg_HSV,
-            diimg_ARGB,
-            diimg_CMYK,
-            diimg_YBR_FULL,
-            diimg_YBR_FULL_422,
-            diimg_YBR_PARTIAL_422,
-            diimg_YBR_ICT,
-            diimg_YBR_RCT,
-            diimg_NOT_IMPLEMENTED,
+            diimg_RGB = 3,
         }
 
         public enum diimg_pixelrep_e : int {
