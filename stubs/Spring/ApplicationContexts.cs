@@ -10,10 +10,6 @@ namespace Spring.Context
 {
     public interface IApplicationContext
     {
-        object GetObject(string name);
-        bool ContainsObject(string name);
-        Type GetType(string name);
-        string[] GetObjectDefinitionNames();
         IDictionary<string, object> GetObjectsOfType(Type type);
     }
 }

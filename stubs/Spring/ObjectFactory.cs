@@ -10,19 +10,11 @@ using Spring.Util;
 
 namespace Spring.Objects.Factory.Support
 {
-    /// <summary>A reference to another object by name (&lt;ref object=".."/&gt; or ref="..").</summary>
+    /// <summary>A reference to another object by name (ref="..").</summary>
     public class RuntimeObjectReference
     {
         public RuntimeObjectReference(string objectName) { ObjectName = objectName; }
         public string ObjectName { get; private set; }
-    }
-
-    /// <summary>A constructor argument: its value and, if given, its index or parameter name.</summary>
-    public class ConstructorArgument
-    {
-        public int Index = -1;
-        public string Name;
-        public object Value;
     }
 
     /// <summary>One &lt;object&gt; element as read.</summary>
@@ -32,7 +24,7 @@ namespace Spring.Objects.Factory.Support
         public string FactoryMethod;
         public bool IsSingleton = true;
         public bool IsLazyInit;
-        public readonly List<ConstructorArgument> ConstructorArguments = new List<ConstructorArgument>();
+        public readonly List<object> ConstructorArguments = new List<object>();
         public readonly List<KeyValuePair<string, object>> Properties = new List<KeyValuePair<string, object>>();
     }
 
@@ -140,13 +132,13 @@ namespace Spring.Objects.Factory.Support
         private object Create(ObjectDefinition definition)
         {
             Type type = TypeResolutionUtils.ResolveType(definition.TypeName);
-            var args = definition.ConstructorArguments.Select(a => Resolve(a.Value)).ToArray();
+            var args = definition.ConstructorArguments.Select(Resolve).ToArray();
             object instance;
             if (definition.FactoryMethod != null)
             {
                 var methods = type.GetMethods(BindingFlags.Public | BindingFlags.Static).Where(m => m.Name == definition.FactoryMethod);
-                var method = (MethodInfo)SelectMethod(methods.Cast<MethodBase>(), definition.ConstructorArguments, args);
-                instance = method.Invoke(null, Arrange(method, definition.ConstructorArguments, args));
+                var method = (MethodInfo)SelectMethod(methods.Cast<MethodBase>(), args);
+                instance = method.Invoke(null, ConvertArguments(method, args));
             }
             else if (args.Length == 0 && type.IsValueType)
             {
@@ -154,8 +146,8 @@ namespace Spring.Objects.Factory.Support
             }
             else
             {
-                var constructor = (ConstructorInfo)SelectMethod(type.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), definition.ConstructorArguments, args);
-                instance = constructor.Invoke(Arrange(constructor, definition.ConstructorArguments, args));
+                var constructor = (ConstructorInfo)SelectMethod(type.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance), args);
+                instance = constructor.Invoke(ConvertArguments(constructor, args));
             }
             foreach (var property in definition.Properties)
             {
@@ -195,40 +187,21 @@ namespace Spring.Objects.Factory.Support
             return value;
         }
 
-        /// <summary>Picks the member whose parameters take the arguments (by index, name or order).</summary>
-        private static MethodBase SelectMethod(IEnumerable<MethodBase> candidates, List<ConstructorArgument> specs, object[] args)
+        /// <summary>Picks the member whose parameters take the arguments in their order.</summary>
+        private static MethodBase SelectMethod(IEnumerable<MethodBase> candidates, object[] args)
         {
             foreach (var candidate in candidates)
             {
                 var parameters = candidate.GetParameters();
                 if (parameters.Length != args.Length) continue;
-                object[] arranged = Arrange(candidate, specs, args, false);
-                if (arranged != null) return candidate;
+                if (parameters.Select((p, i) => TypeResolutionUtils.CanConvert(args[i], p.ParameterType)).All(ok => ok)) return candidate;
             }
             throw new MissingMethodException("No constructor or factory method takes the " + args.Length + " configured argument(s)");
         }
 
-        private static object[] Arrange(MethodBase method, List<ConstructorArgument> specs, object[] args)
+        private static object[] ConvertArguments(MethodBase method, object[] args)
         {
-            return Arrange(method, specs, args, true);
-        }
-
-        private static object[] Arrange(MethodBase method, List<ConstructorArgument> specs, object[] args, bool convert)
-        {
-            var parameters = method.GetParameters();
-            var result = new object[parameters.Length];
-            var used = new bool[parameters.Length];
-            for (int i = 0; i < specs.Count; i++)
-            {
-                int position = specs[i].Index >= 0 ? specs[i].Index
-                    : specs[i].Name != null ? Array.FindIndex(parameters, p => p.Name == specs[i].Name)
-                    : Array.FindIndex(used, u => !u);
-                if (position < 0 || position >= parameters.Length || used[position]) return null;
-                if (!TypeResolutionUtils.CanConvert(args[i], parameters[position].ParameterType)) return null;
-                used[position] = true;
-                result[position] = convert ? TypeResolutionUtils.ConvertValue(args[i], parameters[position].ParameterType) : args[i];
-            }
-            return result;
+            return method.GetParameters().Select((p, i) => TypeResolutionUtils.ConvertValue(args[i], p.ParameterType)).ToArray();
         }
     }
 }

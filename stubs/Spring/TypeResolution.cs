@@ -1,6 +1,6 @@
 // Stand-in for Spring.NET (Spring.Core.dll): type-name resolution and value conversion as its
 // object definitions and T(...) expressions use them ("Full.Type, Assembly", "Full.Type",
-// aliases such as "string", generic names "List<string>").
+// the aliases "string" and "int", generic names "List<string>").
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,9 +16,7 @@ namespace Spring.Util
     {
         private static readonly Dictionary<string, Type> Aliases = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase)
         {
-            { "string", typeof(string) }, { "int", typeof(int) }, { "long", typeof(long) },
-            { "bool", typeof(bool) }, { "double", typeof(double) }, { "float", typeof(float) },
-            { "object", typeof(object) }, { "Type", typeof(Type) }, { "DateTime", typeof(DateTime) },
+            { "string", typeof(string) }, { "int", typeof(int) },
         };
 
         /// <summary>

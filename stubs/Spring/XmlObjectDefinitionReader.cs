@@ -1,7 +1,7 @@
 // Stand-in for Spring.NET (Spring.Core.dll): the reader of object-definition XML files
 // (<objects><object id=".." type=".." singleton=".." lazy-init=".." factory-method="..">
-//  <constructor-arg index/name value/ref/>, <property name value/ref/>, nested <value>, <ref>,
-//  <list>, <object>, <null/></object></objects>).
+//  <constructor-arg value/ref/>, <property name value/ref/>, nested <value>, <list>,
+//  <object></object></objects>).
 using System;
 using System.Collections;
 using System.IO;
@@ -13,19 +13,17 @@ namespace Spring.Objects.Factory.Xml
     public class XmlObjectDefinitionReader
     {
         private readonly DefaultListableObjectFactory _factory;
-        private int _anonymous;
 
         public XmlObjectDefinitionReader(DefaultListableObjectFactory factory)
         {
             _factory = factory;
         }
 
-        /// <summary>Reads a file path, or a "file://" location, and registers its definitions.</summary>
+        /// <summary>Reads a file and registers its definitions.</summary>
         public void LoadObjectDefinitions(string location)
         {
-            string path = location.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? location.Substring(7) : location;
             var document = new XmlDocument();
-            using (var stream = File.OpenRead(path))
+            using (var stream = File.OpenRead(location))
             {
                 document.Load(stream);
             }
@@ -33,12 +31,7 @@ namespace Spring.Objects.Factory.Xml
             {
                 var element = node as XmlElement;
                 if (element == null || element.LocalName != "object") continue;
-                string name = Attribute(element, "id") ?? Attribute(element, "name");
-                if (name == null)
-                {
-                    name = Attribute(element, "type") + "#" + _anonymous++;
-                }
-                _factory.RegisterObjectDefinition(name, ParseObject(element));
+                _factory.RegisterObjectDefinition(Attribute(element, "id"), ParseObject(element));
             }
         }
 
@@ -59,13 +52,7 @@ namespace Spring.Objects.Factory.Xml
                 if (child == null) continue;
                 if (child.LocalName == "constructor-arg")
                 {
-                    string index = Attribute(child, "index");
-                    definition.ConstructorArguments.Add(new ConstructorArgument
-                    {
-                        Index = index == null ? -1 : int.Parse(index),
-                        Name = Attribute(child, "name"),
-                        Value = ParseValueHolder(child),
-                    });
+                    definition.ConstructorArguments.Add(ParseValueHolder(child));
                 }
                 else if (child.LocalName == "property")
                 {
@@ -96,10 +83,6 @@ namespace Spring.Objects.Factory.Xml
             {
                 case "value":
                     return element.InnerText;
-                case "null":
-                    return null;
-                case "ref":
-                    return new RuntimeObjectReference(Attribute(element, "object") ?? Attribute(element, "local"));
                 case "object":
                     return ParseObject(element);
                 case "list":
