@@ -16,14 +16,11 @@ namespace d
         }
     }
 
-    /// <summary>Raised when handling a module load failure fails again; both failures are kept.</summary>
+    /// <summary>Raised when handling a module load failure fails again; the first failure is kept (nothing reads the second).</summary>
     internal class ModuleLoadExceptionHandlerException : ModuleLoadException
     {
         public ModuleLoadExceptionHandlerException(string message, Exception innerException, Exception nestedException) : base(message, innerException)
         {
-            NestedException = nestedException;
         }
-
-        public Exception NestedException { get; }
     }
 }

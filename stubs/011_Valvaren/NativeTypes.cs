@@ -648,11 +648,6 @@ internal unsafe struct anw
 internal unsafe struct anx
 {
 }
-[StructLayout(LayoutKind.Sequential, Size = 1)]
-[NativeCppClass]
-internal unsafe struct p0
-{
-}
 internal enum tab_EValvaRenTabFromManagedPanelItem
 {
     FOCUS_NEXT_ITEM,

@@ -190,10 +190,6 @@ namespace Configuration.IOManagement
 
         [SuppressUnmanagedCodeSecurity]
         [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-        internal static extern unsafe void sfh(std.qc* p0, int p1, int p2, sbyte* p3);
-
-        [SuppressUnmanagedCodeSecurity]
-        [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
         internal static extern unsafe void sfh(std.qc* p0, void* p1, void* p2, void* p3);
 
         [SuppressUnmanagedCodeSecurity]

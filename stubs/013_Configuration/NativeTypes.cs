@@ -1517,9 +1517,7 @@ namespace std
     {
         internal enum _Initfl
         {
-            _Newfl,
-            _Openfl,
-            _Closefl,
+            _Openfl = 1,
         }
     }
     [StructLayout(LayoutKind.Sequential, Size = 1)]
