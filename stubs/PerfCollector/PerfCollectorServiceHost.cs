@@ -35,8 +35,6 @@ namespace Valvaren.Hmi.PerfCollectorServ
             get { lock (_received) return new List<KeyValuePair<string, PCGenericTranData>>(_received); }
         }
 
-        public string TraceLevel { get; private set; }
-
         public void Terminate()
         {
             // Closed after the reply has gone, as the process would end.
@@ -60,9 +58,9 @@ namespace Valvaren.Hmi.PerfCollectorServ
             Record("TransactionEnd", tranData);
         }
 
+        /// <summary>The stand-in writes no trace, so the level changes nothing.</summary>
         public void SetTraceLevel(string level)
         {
-            TraceLevel = level;
         }
 
         public void Dispose()
