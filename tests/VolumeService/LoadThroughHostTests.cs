@@ -101,10 +101,11 @@ namespace Tests.VolumeService
                                 Assert.Equal(Depth, client.ImagesToLoad());
 
                                 // Mono closes a duplex channel only at its close timeout (a minute): the
-                                // session here and the host's image provider channel close side by side.
+                                // session here and the host's image provider channel close side by side,
+                                // so the host may still need up to that minute once the session is closed.
                                 parent.Kill();
                             }
-                            Assert.True(host.WaitForExit(30000), "the host did not end with its parent");
+                            Assert.True(host.WaitForExit(90000), "the host did not end with its parent");
                             Assert.Equal(0, host.ExitCode);
                         }
                         finally
