@@ -7,7 +7,8 @@ namespace Tests
     /// The build output copied into a folder of the test's own, with the settings.xml given in
     /// place of the shipped one (none when null): the program reads settings.xml beside
     /// Valvaren.Hrs.dll, the volume service host beside itself. Test code runs on those files in an
-    /// application domain based on the folder.
+    /// application domain based on the folder. The domain is not unloaded: after Mono unloads a
+    /// domain that served WCF, the next listener in the test process may crash the runtime.
     /// </summary>
     internal sealed class ProgramFolder : IDisposable
     {
@@ -48,10 +49,6 @@ namespace Tests
 
         public void Dispose()
         {
-            if (_domain != null)
-            {
-                AppDomain.Unload(_domain);
-            }
             Directory.Delete(Folder, true);
         }
     }
