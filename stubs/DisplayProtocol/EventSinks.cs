@@ -25,7 +25,10 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
             NativeSinks.DeleteSink((SinkHeader*)sink);
         }
 
-        /// <summary>Advises an element's sink: its child and add-on events go to the target.</summary>
+        /// <summary>
+        /// Advises an element's sink: its child and add-on events go to the target, a child's
+        /// activation and the element's move to a target that takes them.
+        /// </summary>
         internal static void AdviseElement(SinkHeader* sink, IPresentationElementEvents target, msclr.com.SequenceViewport source)
         {
             HRS.PresentationElement element = NativeSinks.ServerOf<HRS.PresentationElement>(source.GetInterface());
@@ -35,11 +38,15 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
                 WithPointer(oldChild, o => WithPointer(newChild, n => target.ChildReplaced(o, n)));
             System.Action<Guid, HRS.PresentationElement> bound = (role, addon) => WithAddonInfo(addon, info => target.AddonBound(info));
             System.Action<Guid, HRS.PresentationElement> unbound = (role, addon) => WithAddonInfo(addon, info => target.AddonUnbound(info));
+            System.Action<Guid, bool> activated = (id, active) => (target as IChildActivationEvents)?.ChildActivated(id, active);
+            System.Action<int> moved = index => (target as IElementMoveEvents)?.Moved(index);
             element.ChildAdded += added;
             element.ChildRemoved += removed;
             element.ChildReplaced += replaced;
             element.AddonBound += bound;
             element.AddonUnbound += unbound;
+            element.ChildActivated += activated;
+            element.Moved += moved;
             NativeSinks.Advise(sink, target, () =>
             {
                 element.ChildAdded -= added;
@@ -47,6 +54,8 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
                 element.ChildReplaced -= replaced;
                 element.AddonBound -= bound;
                 element.AddonUnbound -= unbound;
+                element.ChildActivated -= activated;
+                element.Moved -= moved;
             });
             target.Advised();
         }

@@ -1,9 +1,10 @@
 // Stands in for the host's presentation-element COM objects (HRS), the display-protocol linker
 // (LINK), the sequence identifier (SE), the selection control (DPControl) and their types (outside
-// code): a tree of elements that holds the children it is given and tells a removed one to the
-// native sinks, a linker and a selection control that take what is sent to them (nothing here reads
-// it), and the events the native sinks are advised to. A pointer to one of the interfaces leads to
-// the managed object behind it (see SAL.ComObject).
+// code): a tree of elements that holds the children it is given and tells a removed one, a child
+// turned active or inactive and a moved child to the native sinks, a linker and a selection
+// control that take what is sent to them (nothing here reads it), and the events the native sinks
+// are advised to. A pointer to one of the interfaces leads to the managed object behind it (see
+// SAL.ComObject).
 using System;
 using System.Collections.Generic;
 
@@ -25,6 +26,8 @@ namespace HRS
         public event Action<PresentationElement, PresentationElement> ChildReplaced;
         public event Action<Guid, PresentationElement> AddonBound;
         public event Action<Guid, PresentationElement> AddonUnbound;
+        public event Action<Guid, bool> ChildActivated;
+        public event Action<int> Moved;
 
         public PresentationElement(string kind)
         {
@@ -35,6 +38,23 @@ namespace HRS
         {
             lock (this) { Children.Remove(child); }
             ChildRemoved?.Invoke(child);
+        }
+
+        public void ActivateChild(Guid id, bool active)
+        {
+            ChildActivated?.Invoke(id, active);
+        }
+
+        /// <summary>Moves the child to a position (the end when past it); the child tells its new position.</summary>
+        public void MoveChild(PresentationElement child, int position)
+        {
+            lock (this)
+            {
+                Children.Remove(child);
+                position = Math.Min(Math.Max(0, position), Children.Count);
+                Children.Insert(position, child);
+            }
+            child.Moved?.Invoke(position);
         }
     }
 
@@ -85,6 +105,27 @@ namespace HRS
                 return SAL.ComObject.E_FAIL;
             }
             element.RemoveChild(child);
+            return 0;
+        }
+
+        /// <summary>Turns the child of the id active or inactive (its event).</summary>
+        public int ActivateChild(Guid id, bool active)
+        {
+            Object.ActivateChild(id, active);
+            return 0;
+        }
+
+        /// <summary>Moves the child of the id to a position (with its event); fails when there is none.</summary>
+        public int MoveChild(Guid id, int position)
+        {
+            PresentationElement element = Object;
+            PresentationElement child;
+            lock (element) { child = element.Children.Find(c => c.Id == id); }
+            if (child == null)
+            {
+                return SAL.ComObject.E_FAIL;
+            }
+            element.MoveChild(child, position);
             return 0;
         }
 

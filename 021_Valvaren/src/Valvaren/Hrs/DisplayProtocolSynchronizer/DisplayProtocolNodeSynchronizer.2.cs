@@ -18,7 +18,7 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
     /// scroll requests into the display protocol, and the display protocol's linked scroll,
     /// cross-reference planes and linked views sent to the linker (its "Linker" value).
     /// </summary>
-    internal sealed partial class DisplayProtocolNodeSynchronizer
+    internal sealed partial class DisplayProtocolNodeSynchronizer : IChildActivationEvents
     {
         internal unsafe DisplayProtocolNodeSynchronizer(SequenceViewport node, StudyContext studyContext) : base(node)
         {
@@ -75,6 +75,13 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
         {
             var node = (SequenceViewport)args[0];
             TryAddChildSynchronizer(node, () => new StageSynchronizer(node, _displayProtocol));
+        }
+
+        /// <summary>A stage element turned active or inactive: the display protocol's active stage follows (on the application thread).</summary>
+        void IChildActivationEvents.ChildActivated(Guid id, bool active)
+        {
+            ApplicationThread.Execute(_InvocationMode, DispatcherPriority.Normal,
+                new ApplicationThread.FunctionInvoke(SetActiveStage), new object[] { active, id });
         }
 
         protected override unsafe void ChildAdded(IRenterixPEPresentationElement* element)

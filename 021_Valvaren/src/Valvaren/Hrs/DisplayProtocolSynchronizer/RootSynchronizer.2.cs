@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Threading;
 using Valvaren.Hrs.CliUtils;
 using Valvaren.Hrs.PresentationModel;
@@ -5,7 +6,7 @@ using Valvaren.Hrs.PresentationModel;
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
     /// <summary>The rest of RootSynchronizer: it mirrors the host's root element into 005's Root.</summary>
-    internal sealed partial class RootSynchronizer
+    internal sealed partial class RootSynchronizer : IChildActivationEvents
     {
         internal RootSynchronizer() : base(Module1.GetPresentationRoot())
         {
@@ -20,6 +21,13 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
         {
             var node = (msclr.com.SequenceViewport)args[0];
             TryAddChildSynchronizer(node, () => new StudyContextSynchronizer(node, _root));
+        }
+
+        /// <summary>A study context element turned active or inactive: the root's active study context follows (on the application thread).</summary>
+        void IChildActivationEvents.ChildActivated(Guid id, bool active)
+        {
+            ApplicationThread.Execute(_InvocationMode, DispatcherPriority.Normal,
+                new ApplicationThread.FunctionInvoke(SetActiveStudyContext), new object[] { active, id });
         }
     }
 }

@@ -7,7 +7,7 @@ using PMRoot = Valvaren.Hrs.PresentationModel;
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
     /// <summary>The rest of StageSynchronizer: a stage element mirrored into its display protocol's stages.</summary>
-    internal sealed partial class StageSynchronizer
+    internal sealed partial class StageSynchronizer : IElementMoveEvents
     {
         internal StageSynchronizer(msclr.com.SequenceViewport node, PMRoot.DisplayProtocol displayProtocol) : base(node)
         {
@@ -47,6 +47,13 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
         protected override unsafe void ChildRemoved(IRenterixPEPresentationElement* element)
         {
             RemoveChildSynchronizerWithCollect(element);
+        }
+
+        /// <summary>The stage element moved among its display protocol's stages: the managed stage moves too (on the application thread).</summary>
+        void IElementMoveEvents.Moved(int index)
+        {
+            ApplicationThread.Execute(_InvocationMode, DispatcherPriority.Normal,
+                new ApplicationThread.FunctionInvoke(SetStagePosition), new object[] { index });
         }
     }
 }

@@ -1,0 +1,16 @@
+using System;
+
+namespace Valvaren.Hrs.DisplayProtocolSynchronizer
+{
+    /// <summary>An element sink's added event: a child of the element turned active or inactive.</summary>
+    internal interface IChildActivationEvents
+    {
+        void ChildActivated(Guid id, bool active);
+    }
+
+    /// <summary>An element sink's added event: the element moved to a position among its parent's children.</summary>
+    internal interface IElementMoveEvents
+    {
+        void Moved(int index);
+    }
+}
