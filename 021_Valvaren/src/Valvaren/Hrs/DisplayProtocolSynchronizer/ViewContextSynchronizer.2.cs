@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows;
 using System.Windows.Threading;
 using HRS;
@@ -12,7 +13,8 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
     /// <summary>
     /// The rest of ViewContextSynchronizer: a view element mirrored into its display area's view
-    /// contexts (an MPR view for an element of kind ViewContextMpr), with its place in the area
+    /// contexts (an MPR view for an element of kind ViewContextMpr, plugged by its "ViewType" into
+    /// the MprCompare group), with its place in the area
     /// ("Placement", "TabIndex"), the sequence it shows (its "StudyId" and "SequenceId" values), its
     /// link status ("Linked"), its sequence identifier add-on, and the linker ("Linker") told of MPR
     /// changes and of linking.
@@ -27,6 +29,11 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
             MtaThread.Execute(false, Initialize, null);
         }
 
+        /// <summary>
+        /// An element of kind ViewContextMpr: an MPR view, plugged into the socket of its "ViewType"
+        /// in the MprCompare group of the active study context's display protocol, at once when there
+        /// is one, else when the active study context or its display protocol changes.
+        /// </summary>
         private bool CreateMprViewport(Guid id)
         {
             if (ElementKind() != "ViewContextMpr")
@@ -34,6 +41,24 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
                 return false;
             }
             _viewContext = new ViewContextMpr(null, id);
+            _viewType = ElementValue<ViewType>(_unmanagedNode, "ViewType");
+            Root root = Root.GetRoot();
+            StudyContext studyContext = root.ActiveStudyContext;
+            if (studyContext != null && studyContext.DisplayProtocol != null)
+            {
+                InitMpr(studyContext.DisplayProtocol);
+            }
+            else
+            {
+                _studyContextChangedEventHandler = new PropertyChangedEventHandler(ActiveStudyContextChanged);
+                root.PropertyChanged += _studyContextChangedEventHandler;
+                if (studyContext != null)
+                {
+                    _activeStudyContext = studyContext;
+                    _displayProtocolChangedEventHandler = new PropertyChangedEventHandler(DisplayProtocolChanged);
+                    studyContext.PropertyChanged += _displayProtocolChangedEventHandler;
+                }
+            }
             return true;
         }
 
