@@ -180,6 +180,10 @@ namespace DO
         public string Modality;
         public string BodyPart;
         public int Status;
+        public string MgProjectionLabel;
+        public string MgRelativeLateralityLabel;
+        public Valvaren.Hrs.DomainObjects.Laterality MgLaterality;
+        public bool IsDbt;
         public readonly List<ImageObject> Images = new List<ImageObject>();
 
         /// <summary>Adds images and tells the sinks: one "images added" entry naming the first new index.</summary>
@@ -217,6 +221,13 @@ namespace DO
         public double[] RowOrientation = { 1.0, 0.0, 0.0 };
         public double[] ColumnOrientation = { 0.0, 1.0, 0.0 };
         public string PhotometricInterpretation = "MONOCHROME2";
+        public double? EchoTime;
+        public double? RepTime;
+        public double? TubeVoltage;
+        public double? TubeCurrent;
+        public DateTime? ImageDateTime;
+        public string PatientPosition;
+        public Valvaren.Hrs.DomainObjects.Dicom.CompressionInfo? Compression;
         public double[] Windows = new double[0];
         public double[] Levels = new double[0];
         public string[] WindowExplanations = new string[0];

@@ -218,6 +218,16 @@ namespace DO
             return 0;
         }
 
+        public int GetMammography(out string projectionLabel, out string relativeLateralityLabel, out Valvaren.Hrs.DomainObjects.Laterality laterality, out bool isDbt)
+        {
+            SequenceObject sequence = Object;
+            projectionLabel = sequence.MgProjectionLabel;
+            relativeLateralityLabel = sequence.MgRelativeLateralityLabel;
+            laterality = sequence.MgLaterality;
+            isDbt = sequence.IsDbt;
+            return 0;
+        }
+
         public int GetImageCount(out uint count)
         {
             SequenceObject sequence = Object;
@@ -265,6 +275,19 @@ namespace DO
             modality = Object.Modality;
             imageNumber = Object.ImageNumber;
             photometricInterpretation = Object.PhotometricInterpretation;
+            return 0;
+        }
+
+        public int GetAcquisition(out double? echoTime, out double? repTime, out double? tubeVoltage, out double? tubeCurrent, out DateTime? imageDateTime, out string patientPosition, out Valvaren.Hrs.DomainObjects.Dicom.CompressionInfo? compression)
+        {
+            ImageObject image = Object;
+            echoTime = image.EchoTime;
+            repTime = image.RepTime;
+            tubeVoltage = image.TubeVoltage;
+            tubeCurrent = image.TubeCurrent;
+            imageDateTime = image.ImageDateTime;
+            patientPosition = image.PatientPosition;
+            compression = image.Compression;
             return 0;
         }
 

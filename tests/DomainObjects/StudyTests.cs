@@ -42,6 +42,19 @@ namespace Tests.DomainObjects
         }
 
         [Fact]
+        public void AMammographySequenceGivesTheServersLabelsAndLaterality()
+        {
+            StudyObject server = MadeUpStudy(7105);
+            server.Sequences.Add(new SequenceObject { Study = server, Modality = "MG", MgProjectionLabel = "CC", MgRelativeLateralityLabel = "R", MgLaterality = Laterality.Right, IsDbt = true });
+
+            ISequence mammography = Study.FromId(7105).Sequences.Last();
+
+            Assert.Equal("R CC", mammography.MgRelativeLateralityLabel + " " + mammography.MgProjectionLabel);
+            Assert.Equal(Laterality.Right, mammography.MgLaterality);
+            Assert.True(mammography.IsDbt);
+        }
+
+        [Fact]
         public void FromIdOfAnUnknownOrNonPositiveIdIsOutOfRange()
         {
             var unknown = Assert.Throws<ArgumentOutOfRangeException>(() => Study.FromId(7199));

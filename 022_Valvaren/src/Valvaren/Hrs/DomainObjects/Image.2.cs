@@ -48,6 +48,7 @@ namespace Valvaren.Hrs.DomainObjects
                 handle.op_MemberSelection()->GetInformation(out _modality, out _imageNumber, out photometricInterpretation);
                 _photometricInterpretation = photometricInterpretation == "MONOCHROME1" ? PhotometricInterpretation.Monochrome1
                     : photometricInterpretation == "RGB" ? PhotometricInterpretation.Rgb : PhotometricInterpretation.Monochrome2;
+                handle.op_MemberSelection()->GetAcquisition(out _echoTime, out _repTime, out _tubeVoltage, out _tubeCurrent, out _imageDateTime, out _patientPosition, out _compression);
                 DO.IMcKDOFrameOfReference* frameOfReference;
                 if (handle.op_MemberSelection()->GetFrameOfReference(&frameOfReference) >= 0)
                 {

@@ -39,6 +39,7 @@ namespace Valvaren.Hrs.DomainObjects
             string bodyPart;
             sequence.op_MemberSelection()->GetInformation(out _seriesDescription, out _seriesNumber, out bodyPart, out status);
             _status = (SequenceStatus)status;
+            sequence.op_MemberSelection()->GetMammography(out _mgProjectionLabel, out _mgRelativeLateralityLabel, out _mgLaterality, out _isDbt);
             List<IImage> images = new List<IImage>();
             foreach (KeyValuePair<uint, IImage> image in ReadImages(0))
             {
