@@ -49,7 +49,8 @@ namespace Tests.DomainObjects
 
             ISequence mammography = Study.FromId(7105).Sequences.Last();
 
-            Assert.Equal("R CC", mammography.MgRelativeLateralityLabel + " " + mammography.MgProjectionLabel);
+            Assert.Equal("CC", mammography.MgProjectionLabel);
+            Assert.Equal("R", mammography.MgRelativeLateralityLabel);
             Assert.Equal(Laterality.Right, mammography.MgLaterality);
             Assert.True(mammography.IsDbt);
         }
