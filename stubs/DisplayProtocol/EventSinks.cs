@@ -27,7 +27,7 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 
         /// <summary>
         /// Advises an element's sink: its child and add-on events go to the target, a child's
-        /// activation and the element's move to a target that takes them.
+        /// activation, the element's move and its showing on a monitor to a target that takes them.
         /// </summary>
         internal static void AdviseElement(SinkHeader* sink, IPresentationElementEvents target, msclr.com.SequenceViewport source)
         {
@@ -40,6 +40,7 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
             System.Action<Guid, HRS.PresentationElement> unbound = (role, addon) => WithAddonInfo(addon, info => target.AddonUnbound(info));
             System.Action<Guid, bool> activated = (id, active) => (target as IChildActivationEvents)?.ChildActivated(id, active);
             System.Action<int> moved = index => (target as IElementMoveEvents)?.Moved(index);
+            System.Action<bool, Guid> visibility = (visible, monitor) => (target as IElementVisibilityEvents)?.VisibilityChanged(visible, monitor);
             element.ChildAdded += added;
             element.ChildRemoved += removed;
             element.ChildReplaced += replaced;
@@ -47,6 +48,7 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
             element.AddonUnbound += unbound;
             element.ChildActivated += activated;
             element.Moved += moved;
+            element.VisibilityChanged += visibility;
             NativeSinks.Advise(sink, target, () =>
             {
                 element.ChildAdded -= added;
@@ -56,6 +58,7 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
                 element.AddonUnbound -= unbound;
                 element.ChildActivated -= activated;
                 element.Moved -= moved;
+                element.VisibilityChanged -= visibility;
             });
             target.Advised();
         }

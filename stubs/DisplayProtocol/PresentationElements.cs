@@ -1,10 +1,10 @@
 // Stands in for the host's presentation-element COM objects (HRS), the display-protocol linker
 // (LINK), the sequence identifier (SE), the selection control (DPControl) and their types (outside
 // code): a tree of elements that holds the children it is given and tells a removed one, a child
-// turned active or inactive and a moved child to the native sinks, a linker and a selection
-// control that take what is sent to them (nothing here reads it), and the events the native sinks
-// are advised to. A pointer to one of the interfaces leads to the managed object behind it (see
-// SAL.ComObject).
+// turned active or inactive, a moved child and an element shown or hidden on a monitor to the
+// native sinks, a linker and a selection control that take what is sent to them (nothing here
+// reads it), and the events the native sinks are advised to. A pointer to one of the interfaces
+// leads to the managed object behind it (see SAL.ComObject).
 using System;
 using System.Collections.Generic;
 
@@ -28,6 +28,7 @@ namespace HRS
         public event Action<Guid, PresentationElement> AddonUnbound;
         public event Action<Guid, bool> ChildActivated;
         public event Action<int> Moved;
+        public event Action<bool, Guid> VisibilityChanged;
 
         public PresentationElement(string kind)
         {
@@ -43,6 +44,11 @@ namespace HRS
         public void ActivateChild(Guid id, bool active)
         {
             ChildActivated?.Invoke(id, active);
+        }
+
+        public void SetVisibility(bool visible, Guid monitor)
+        {
+            VisibilityChanged?.Invoke(visible, monitor);
         }
 
         /// <summary>Moves the child to a position (the end when past it); the child tells its new position.</summary>
@@ -126,6 +132,13 @@ namespace HRS
                 return SAL.ComObject.E_FAIL;
             }
             element.MoveChild(child, position);
+            return 0;
+        }
+
+        /// <summary>Shows or hides the element on a monitor (its event).</summary>
+        public int SetVisibility(bool visible, Guid monitor)
+        {
+            Object.SetVisibility(visible, monitor);
             return 0;
         }
 

@@ -11,7 +11,7 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
     /// value names) mirrored into its stage's display areas, and view contexts the managed side
     /// adds made as elements of the area.
     /// </summary>
-    internal sealed partial class DisplayAreaSynchronizer
+    internal sealed partial class DisplayAreaSynchronizer : IElementVisibilityEvents
     {
         internal DisplayAreaSynchronizer(msclr.com.SequenceViewport node, Stage stage) : base(node)
         {
@@ -29,6 +29,13 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 
         /// <summary>Written beside ViewContextSynchronizer, which comes with it.</summary>
         partial void CreateViewContextSynchronizer(msclr.com.SequenceViewport node);
+
+        /// <summary>The area element was shown or hidden on a monitor: the area's monitor information follows (on the application thread).</summary>
+        void IElementVisibilityEvents.VisibilityChanged(bool visible, Guid monitor)
+        {
+            ApplicationThread.Execute(_InvocationMode, DispatcherPriority.Normal,
+                new ApplicationThread.FunctionInvoke(UpdateMonitorInfo), new object[] { visible, monitor });
+        }
 
         protected override unsafe void ChildAdded(HRS.IRenterixPEPresentationElement* element)
         {

@@ -13,4 +13,10 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
     {
         void Moved(int index);
     }
+
+    /// <summary>An element sink's added event: the element (a display area) was shown or hidden on a monitor.</summary>
+    internal interface IElementVisibilityEvents
+    {
+        void VisibilityChanged(bool visible, Guid monitor);
+    }
 }
