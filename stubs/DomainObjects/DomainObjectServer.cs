@@ -246,8 +246,7 @@ namespace DO
     public sealed class FrameOfReferenceObject : DomainObject
     {
         public string Uid;
-        public FrameOfReferenceObject RegisteredTo;
-        public double[] Registration;
+        public readonly List<KeyValuePair<FrameOfReferenceObject, double[]>> Registrations = new List<KeyValuePair<FrameOfReferenceObject, double[]>>();
     }
 
     public sealed class StudyPresentationObject : DomainObject

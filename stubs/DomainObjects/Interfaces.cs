@@ -371,13 +371,22 @@ namespace DO
 
         public int GetUid(out string uid) { uid = Object.Uid; return 0; }
 
-        /// <summary>Registers this frame to another with the transform into it and tells both frames' sinks.</summary>
+        /// <summary>
+        /// Adds a registration of this frame to another with the transform into it (a null frame
+        /// drops all of this frame's registrations) and tells both frames' sinks.
+        /// </summary>
         public int Register(IMcKDOFrameOfReference* other, double[] transformToOther)
         {
             FrameOfReferenceObject self = Object;
             FrameOfReferenceObject target = other == null ? null : other->Object;
-            self.RegisteredTo = target;
-            self.Registration = target == null ? null : transformToOther;
+            if (target == null)
+            {
+                self.Registrations.Clear();
+            }
+            else
+            {
+                self.Registrations.Add(new KeyValuePair<FrameOfReferenceObject, double[]>(target, transformToOther));
+            }
             self.Raise(32, 1L);
             if (target != null)
             {
@@ -386,13 +395,14 @@ namespace DO
             return 0;
         }
 
-        /// <summary>The frame this one is registered to and the transform into it; fails when not registered.</summary>
-        public int GetRegistration(IMcKDOFrameOfReference** other, out double[] transformToOther)
+        /// <summary>This frame's index-th registration (in the order made): the frame and the transform into it; fails past the last.</summary>
+        public int GetRegistration(int index, IMcKDOFrameOfReference** other, out double[] transformToOther)
         {
             FrameOfReferenceObject self = Object;
-            transformToOther = self.Registration;
-            *other = self.RegisteredTo == null ? null : SAL.ComObject.Pointer<IMcKDOFrameOfReference>(self.RegisteredTo);
-            return self.RegisteredTo == null ? SAL.ComObject.E_FAIL : 0;
+            bool found = index < self.Registrations.Count;
+            transformToOther = found ? self.Registrations[index].Value : null;
+            *other = found ? SAL.ComObject.Pointer<IMcKDOFrameOfReference>(self.Registrations[index].Key) : null;
+            return found ? 0 : SAL.ComObject.E_FAIL;
         }
     }
 

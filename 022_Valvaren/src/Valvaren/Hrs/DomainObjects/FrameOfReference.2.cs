@@ -75,52 +75,44 @@ namespace Valvaren.Hrs.DomainObjects
 		}
 
 		/// <summary>
-		/// Reads the chain of registrations from this frame on the server and gives every frame of
-		/// it one context: each frame's transform into the last frame of the chain.
+		/// Reads this frame's registrations from the server and joins this frame, with the frames of
+		/// its context, to the context of each frame it is registered to that it does not share yet:
+		/// every frame then maps into that frame's base. Nothing changes for a frame that has no
+		/// registration of its own (e.g. a frame another one was registered to).
 		/// </summary>
 		private unsafe void UpdateRegistration()
 		{
-			Dictionary<IFrameOfReference, Matrix44> transforms = new Dictionary<IFrameOfReference, Matrix44>();
-			List<FrameOfReference> frames = new List<FrameOfReference>();
-			FrameOfReference current = this;
-			Matrix44 toCurrent = Matrix44.Identity;
-			List<Matrix44> chain = new List<Matrix44>();
-			while (current != null && !frames.Contains(current))
+			DO.IMcKDOFrameOfReference* next;
+			double[] elements;
+			using (FrameOfReferenceHandle handle = new FrameOfReferenceHandle(_frameOfReference.GetInterface()))
 			{
-				frames.Add(current);
-				chain.Add(toCurrent);
-				DO.IMcKDOFrameOfReference* next;
-				double[] elements;
-				using (FrameOfReferenceHandle handle = new FrameOfReferenceHandle(current._frameOfReference.GetInterface()))
+				for (int i = 0; handle.op_MemberSelection()->GetRegistration(i, &next, out elements) >= 0; i++)
 				{
-					if (handle.op_MemberSelection()->GetRegistration(&next, out elements) < 0)
+					FrameOfReference target = FromComPtr(next);
+					if (_registrationContext.FramesOfReference.Contains(target))
 					{
-						break;
+						continue;
 					}
+					List<FrameOfReference> frames = new List<FrameOfReference>();
+					Dictionary<IFrameOfReference, Matrix44> transforms = new Dictionary<IFrameOfReference, Matrix44>();
+					CopyAllCorrelatedExceptThis(frames, transforms);
+					// This frame maps into the target, then into the target's base; the frames of its
+					// context reach that base through this frame.
+					Matrix44 toBase = target._registrationContext.GetTransformFor(target).Multiply(new Matrix44(elements));
+					Matrix44 ownBaseToBase = toBase.Multiply(_registrationContext.GetTransformFor(this).Invert());
+					foreach (FrameOfReference frame in frames)
+					{
+						transforms[frame] = ownBaseToBase.Multiply(transforms[frame]);
+					}
+					AddTargetFORsList(target, frames, transforms);
+					frames.Add(this);
+					transforms.Add(this, toBase);
+					SetNewRC(frames, transforms);
 				}
-				toCurrent = new Matrix44(elements).Multiply(toCurrent);
-				current = FromComPtr(next);
 			}
-			if (frames.Count < 2)
-			{
-				return;
-			}
-			// The last frame reached is the base: each frame maps into it by the product of the
-			// transforms along the chain from that frame.
-			Matrix44 toBase = toCurrent;
-			for (int i = 0; i < frames.Count; i++)
-			{
-				transforms[frames[i]] = toBase.Multiply(chain[i].Invert());
-			}
-			if (current != null && !transforms.ContainsKey(current))
-			{
-				frames.Add(current);
-				transforms[current] = Matrix44.Identity;
-			}
-			SetNewRC(frames, transforms);
 		}
 
-		/// <summary>Drops this frame's registration on the server.</summary>
+		/// <summary>Drops this frame's registrations on the server.</summary>
 		private static unsafe void RemoveRegistrationInformation(FrameOfReference frameOfReference)
 		{
 			using (FrameOfReferenceHandle handle = new FrameOfReferenceHandle(frameOfReference._frameOfReference.GetInterface()))
