@@ -56,28 +56,23 @@ namespace BitmapEffects
         #region Implement Clone*Core
 
         /// <summary>
-        /// After the base copy, Shadow and Highlight are set back to the theme defaults, so the
-        /// clone does not keep the source's colours.
+        /// The base copy carries Shadow and Highlight over, so the clone keeps the source's
+        /// colours.
         /// </summary>
         protected override void CloneCore(System.Windows.Freezable sourceFreezable)
         {
             base.CloneCore(sourceFreezable);
-            Shadow = (Color)DefaultShadow();
-            Highlight = (Color)DefaultHighlight();
         }
 
         protected override void GetCurrentValueAsFrozenCore(System.Windows.Freezable sourceFreezable)
         {
             base.GetCurrentValueAsFrozenCore(sourceFreezable);
-            // As in CloneCore, the frozen copy gets the theme defaults rather than the source's
-            // colours.
-            Shadow = (Color)DefaultShadow();
-            Highlight = (Color)DefaultHighlight();
+            // As in CloneCore, the frozen copy keeps the source's colours.
         }
 
         protected override void CloneCurrentValueCore(System.Windows.Freezable sourceAnimatble)
         {
-            base.CloneCurrentValueCore(this);
+            base.CloneCurrentValueCore(sourceAnimatble);
         }
 
         #endregion
