@@ -28,6 +28,7 @@ namespace Valvaren.Hrs
         private readonly Queue<Task> _tasks;
         private readonly BackgroundWorker _backgroundWorker;
         private int _count;
+        private int _started;
 
         public BackgroundWorkerQueue(ExecutionMode executionMode)
         {
@@ -82,6 +83,7 @@ namespace Valvaren.Hrs
                             // queued, only index 4 runs and indexes 0 to 3 are dropped later by
                             // Completed.
                             item = _tasks.ElementAt(_count - 1);
+                            _started = _count;
                         }
 
                         if (item != null)
@@ -98,6 +100,7 @@ namespace Valvaren.Hrs
                             lock (_tasks)
                             {
                                 item = _tasks.ElementAt(i);
+                                _started = i + 1;
                             }
 
                             if (item != null)
@@ -130,6 +133,7 @@ namespace Valvaren.Hrs
                                 if (!found)
                                 {
                                     item = _tasks.ElementAt(i);
+                                    _started = i + 1;
                                 }
                             }
 
@@ -156,12 +160,15 @@ namespace Valvaren.Hrs
             lock (_tasks)
             {
                 // Removes exactly the items counted as handled. Items added after the last count
-                // stay queued and restart the worker below.
-                for (int i = 0; i < _count; i++)
+                // stay queued and restart the worker below. After a handler error, only items up to
+                // the failing one are removed.
+                int handled = e.Error != null ? _started : _count;
+                for (int i = 0; i < handled; i++)
                 {
                     _tasks.Dequeue();
                 }
                 _count = 0;
+                _started = 0;
                 if (_tasks.Count > 0)
                 {
                     _backgroundWorker.RunWorkerAsync();
