@@ -402,17 +402,11 @@ namespace Valvaren.Hrs
         /// <returns>true if this Bounds2 and otherBounds2 overlap</returns>
         public bool IsOverlapping(Bounds2 otherBounds2)
         {
-            // If either x edge of the other bounds lies within this one's x range, the result is
-            // whether the y ranges meet. Otherwise, either y edge of the other must lie within
-            // this one's y range and the x ranges must meet. All comparisons are inclusive, so
-            // bounds that share only an edge or a corner count as overlapping.
+            // The bounds overlap when both the x ranges and the y ranges meet. All comparisons
+            // are inclusive, so bounds that share only an edge or a corner count as overlapping.
             return
-                ((otherBounds2._left >= _left && otherBounds2._left <= _right) ||
-                (otherBounds2._right >= _left && otherBounds2._right <= _right)) ?
-                (otherBounds2._top <= _bottom && otherBounds2._bottom >= _top) :
-                ((otherBounds2._top >= _top && otherBounds2._top <= _bottom) ||
-                    (otherBounds2._bottom >= _top && otherBounds2._bottom <= _bottom)) &&
-                    (otherBounds2._left <= _right && otherBounds2._right >= _left);
+                (otherBounds2._left <= _right && otherBounds2._right >= _left) &&
+                (otherBounds2._top <= _bottom && otherBounds2._bottom >= _top);
         }
 
         /// <summary>
