@@ -82,7 +82,7 @@ namespace Valvaren.Hrs.Configuration
             get { return _commandAlternativeBehaviorSize; }
         }
 
-        private static string _commandAlternativeBehavior = "COMMAND_{0:d}.H.ALTERNATE_BEHAVIOR_{0:d}";
+        private static string _commandAlternativeBehavior = "COMMAND_{0:d}.H.ALTERNATE_BEHAVIOR_{1:d}";
         public static string CommandAlternativeBehavior
         {
             get { return _commandAlternativeBehavior; }
