@@ -220,8 +220,10 @@ namespace Valvaren.Hrs.Configuration
                                                          ConfigurationLevel.User,
                                                          configVariable,
                                                          out tempAngle);
-            // Converts degrees to radians. Whatever the configuration call stores in tempAngle is
-            // converted, whether or not the read succeeded.
+            if (!success)
+                tempAngle = defaultValue;
+            // Converts degrees to radians. If the read failed, the default value is converted
+            // instead.
             angle = tempAngle * Math.PI / 180.0;
             return success;
         }
