@@ -101,10 +101,10 @@ namespace Valvaren.Hrs.Configuration
                 if (string.Compare(setting.Name, "SprAutomaticallyCreateDerivedImages", StringComparison.OrdinalIgnoreCase) == 0)
                 {
                     bool autoCreateDerivedImages = true;
-                    // A failed lookup is only logged. The value that the helper assigned is still
-                    // returned.
+                    // A failed lookup is logged and the default value true is returned.
                     if (!TryGetAutomaticallyCreateDerivedImagesConfiguration(out autoCreateDerivedImages))
                     {
+                        autoCreateDerivedImages = true;
                         _log.Warn(string.Format(CultureInfo.InvariantCulture, "Failed to retrieve Property {0} setting default value \"true\" SPRSettingsConfigurationSettingsProvider.", setting.Name));
                     }
                     AddValue(values, setting, autoCreateDerivedImages);
@@ -132,7 +132,10 @@ namespace Valvaren.Hrs.Configuration
                 else if (string.Compare(setting.Name, "MaxTomoSlabThickness", StringComparison.OrdinalIgnoreCase) == 0)
                 {
                     int maxTomoSlabThickness = 121;
-                    TryGetLong(SPRSettingsConfigurationGroup.MaxTomoSlabThickness, out maxTomoSlabThickness);
+                    if (!TryGetLong(SPRSettingsConfigurationGroup.MaxTomoSlabThickness, out maxTomoSlabThickness))
+                    {
+                        maxTomoSlabThickness = 121;
+                    }
                     AddValue(values, setting, maxTomoSlabThickness);
                 }
                 else if (string.Compare(setting.Name, "RefreshZTFAVolumeComplete", StringComparison.OrdinalIgnoreCase) == 0)
