@@ -226,11 +226,12 @@ namespace Valvaren.Hrs.Configuration
                 {
                     // Have to use '+ 1' here as indices are 1-based for menu entries
                     ViewMenuItem menuItem = null;
-                    // The result is not checked. An entry whose view or tool GUID is missing adds
-                    // null to MenuItems, and that null still counts toward the success check
-                    // below.
-                    TryGetMenuItemHelper(level, i + 1, out menuItem);
-                    menuItems.MenuItems.Add(menuItem);
+                    // An entry whose view or tool GUID is missing is skipped and does not count
+                    // toward the success check below.
+                    if (TryGetMenuItemHelper(level, i + 1, out menuItem))
+                    {
+                        menuItems.MenuItems.Add(menuItem);
+                    }
                 }
             }
 
