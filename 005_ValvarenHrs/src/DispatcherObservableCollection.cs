@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.Runtime.Serialization;
 using System.Windows;
 using System.Windows.Threading;
 
@@ -9,7 +10,7 @@ namespace Valvaren.Hrs
 {
 	/// <summary>
 	/// The collection serializes, but the dispatcher does not, so after deserialization _dispatcher
-	/// is null.
+	/// is bound again to the application's dispatcher, or to the current thread's if there is none.
 	/// </summary>
 	[Serializable()]
     public class DispatcherObservableCollection<T> : ObservableCollection<T>
@@ -43,6 +44,12 @@ namespace Valvaren.Hrs
         public DispatcherObservableCollection(List<T> list) : base(list)
         {
             _dispatcher = Application.Current.Dispatcher;
+        }
+
+        [OnDeserialized]
+        private void OnDeserialized(StreamingContext context)
+        {
+            _dispatcher = Application.Current != null ? Application.Current.Dispatcher : Dispatcher.CurrentDispatcher;
         }
 
         /// <summary>
