@@ -32,7 +32,7 @@ namespace Valvaren.Hrs.DomainObjects.Annotations
                              MeasurementStyle measurementStyle)
             : base(foregroundColor, fontSize, thickness, temporary)
         {
-            if (this.MeasurementPosition == MeasurementPosition.Middle)
+            if (measurementPosition == MeasurementPosition.Middle)
             {
                 throw new ArgumentException("DistanceStyle cannot have a MeasurementPosition value of 'middle'", "measurementPosition");
             }
