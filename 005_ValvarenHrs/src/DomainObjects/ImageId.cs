@@ -93,7 +93,7 @@ namespace Valvaren.Hrs.DomainObjects
             }
 
             // string.Equals here is ordinal and case-sensitive.
-            return FrameNumber.Equals(id.FrameNumber) && SopInstanceUid.Equals(id.SopInstanceUid);
+            return FrameNumber.Equals(id.FrameNumber) && string.Equals(SopInstanceUid, id.SopInstanceUid);
         }
 
         /// <summary>
