@@ -133,7 +133,10 @@ namespace Valvaren.Hrs.DomainObjects
             // A new array is allocated on every call, so each caller gets its own 64 KB table, and
             // the provider fills it in place.
             var brightnessTable = new byte[LUT_SIZE];
-            BrightnessTableProvider.TryGetBrightnessTable(this, volume, brightnessTable);
+            if (!BrightnessTableProvider.TryGetBrightnessTable(this, volume, brightnessTable))
+            {
+                throw new InvalidOperationException("The brightness table could not be computed for this lookup table and volume.");
+            }
             // Array.AsReadOnly wraps the array without copying it. The array is reachable only
             // through the wrapper, so no caller can write to it.
             return Array.AsReadOnly(brightnessTable);
@@ -441,11 +444,12 @@ namespace Valvaren.Hrs.DomainObjects
         /// <returns>True, if the two obj  ects are considered equal. Otherwise false.</returns>
         public bool Equals(FunctionInfo other)
         {
-            // Except is a set difference that uses FunctionParameter equality. The result is true
-            // when every parameter here also appears in other. Order and duplicates are ignored,
-            // and parameters found only in other are not checked. For this = {p} and other = {p,
-            // q} the result is true, while other.Equals(this) is false.
-            return other != null && Id == other.Id && Name == other.Name && Expression == other.Expression && AutoScale == other.AutoScale && Parameters.Except(other.Parameters).Count() == 0;
+            // Parameters are compared as multisets using FunctionParameter equality: both lists
+            // hold the same number of parameters and each parameter occurs equally often in both.
+            // Order is ignored, and the comparison is symmetric.
+            return other != null && Id == other.Id && Name == other.Name && Expression == other.Expression && AutoScale == other.AutoScale &&
+                   Parameters.Count == other.Parameters.Count &&
+                   Parameters.All(p => Parameters.Count(q => q.Equals(p)) == other.Parameters.Count(q => q.Equals(p)));
         }
 
         public ExtensionDataObject ExtensionData
