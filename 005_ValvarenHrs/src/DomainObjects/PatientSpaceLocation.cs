@@ -42,7 +42,7 @@ namespace Valvaren.Hrs.DomainObjects
             }
             // Points match only within one frame: equal coordinates under different frame IDs are
             // different locations.
-            if (FrameOfReference.ID.Equals(other.FrameOfReference.ID))
+            if (object.Equals(FrameId(this), FrameId(other)))
             {
                 return Location.Equals(other.Location);
             }
@@ -52,7 +52,13 @@ namespace Valvaren.Hrs.DomainObjects
         public override int GetHashCode()
         {
             // Hashes the same two values Equals compares, so equal locations hash alike.
-            return 13 + 17 * FrameOfReference.ID.GetHashCode() + 19 * Location.GetHashCode();
+            object frameId = FrameId(this);
+            return 13 + 17 * (frameId == null ? 0 : frameId.GetHashCode()) + 19 * Location.GetHashCode();
+        }
+
+        private static object FrameId(PatientSpaceLocation location)
+        {
+            return location.FrameOfReference == null ? null : (object)location.FrameOfReference.ID;
         }
 
         public static bool operator ==(PatientSpaceLocation first, PatientSpaceLocation second)
