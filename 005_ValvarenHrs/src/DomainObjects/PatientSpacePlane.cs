@@ -7,7 +7,7 @@ namespace Valvaren.Hrs.DomainObjects
 {
 	/// <summary>
 	/// Only ViewPlane and Identifier are data members. FrameOfReference is not serialized, so a
-	/// deserialized instance has it null, and Equals and GetHashCode dereference it.
+	/// deserialized instance has it null, and Equals and GetHashCode then treat its ID as null.
 	/// </summary>
 	[DataContract(Name = "PatientSpacePlane", Namespace = Constants.Namespace)]
 	public class PatientSpacePlane : IExtensibleDataObject, IEquatable<PatientSpacePlane>
@@ -78,7 +78,12 @@ namespace Valvaren.Hrs.DomainObjects
 			// Identity is the frame of reference's ID plus the plane. Identifier is ignored, so
 			// planes that differ only in Identifier are equal. The frame-of-reference objects
 			// themselves are not compared, only their IDs.
-			return FrameOfReference.ID.Equals(other.FrameOfReference.ID) && ViewPlane.Equals(other.ViewPlane);
+			return object.Equals(GetFrameId(FrameOfReference), GetFrameId(other.FrameOfReference)) && ViewPlane.Equals(other.ViewPlane);
+		}
+
+		private static object GetFrameId(IFrameOfReference frame)
+		{
+			return frame == null ? null : (object)frame.ID;
 		}
 
 		/// <summary>
@@ -90,7 +95,7 @@ namespace Valvaren.Hrs.DomainObjects
 		public override int GetHashCode()
 		{
 			// Built from the same two values Equals compares, so equal planes hash alike.
-			return 13 + 17 * FrameOfReference.ID.GetHashCode() + 19 * ViewPlane.GetHashCode();
+			return 13 + 17 * (GetFrameId(FrameOfReference) ?? 0).GetHashCode() + 19 * ViewPlane.GetHashCode();
 		}
 
 		/// <summary>
