@@ -88,10 +88,8 @@ namespace Valvaren.Hrs.DomainObjects
                 // recomputed on every call.
                 if (_hashCode == 0)
                 {
-                    int i = 0;
                     _hashCode = _imageSet
-                        .GroupBy(v => v)
-                        .Aggregate(0, (rhash, value) => rhash + value.GetHashCode() * ++i);
+                        .Aggregate(0, (rhash, value) => unchecked(rhash + value.GetHashCode()));
                 }
 
                 return _hashCode;
