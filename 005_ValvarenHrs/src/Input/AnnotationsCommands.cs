@@ -542,8 +542,8 @@ namespace Valvaren.Hrs.Input
         private static RoutedHrsCommand _show_HideLabelDisc = new RoutedHrsCommand(
             new Guid("47924b50-8fa8-4ee6-bd46-354c3e459f7c"),
             CommandCategories.Annotations, HrsCommandClassTypes.KeyDownClass | HrsCommandClassTypes.MouseButtonUpClass, HrsCommandViewType.None,
-            Localized._labelVertebraeText,
-			Localized._labelVertebraeName);
+            Localized._labelDiskText,
+			Localized._labelDiskName);
 
         private static RoutedHrsCommand _activateLabelDisc = new RoutedHrsCommand(
             new Guid("2fc0e4f7-4c5b-4ce0-87bc-3a20a27fea81"), CommandCategories.Annotations, HrsCommandClassTypes.ExplicitClass, HrsCommandViewType.None,
