@@ -124,6 +124,10 @@ namespace Valvaren.Hrs.Input
         {
             lock (_lock)
             {
+                if (_runtimeCommands.Count == 0)
+                {
+                    RetrieveRuntimeCommands();
+                }
                 _runtimeCommands.Add(cmd);
             }
 
