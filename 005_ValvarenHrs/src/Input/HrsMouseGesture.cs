@@ -42,6 +42,7 @@ namespace Valvaren.Hrs.Input
         {
             Button = button;
             Modifiers = modifiers;
+            MouseButtonState = state;
             // ClickCount must equal the event's count exactly. A gesture with 1 does not match the
             // second press of a double-click, which reports 2.
             ClickCount = clickCount;
@@ -65,7 +66,7 @@ namespace Valvaren.Hrs.Input
         /// <value>The state of the mouse button.</value>
         public MouseButtonState MouseButtonState
         {
-            get { return MouseButtonState.Pressed;}
+            get; private set;
         }
 
         /// <summary>
