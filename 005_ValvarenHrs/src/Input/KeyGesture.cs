@@ -60,7 +60,7 @@ namespace Valvaren.Hrs.Input
 
             // Modifiers are read from the event's keyboard device and must match exactly, so
             // Ctrl+S does not match a gesture for S alone.
-            if (e != null && e.Key == _key && e.KeyboardDevice.Modifiers == _modifiers)
+            if (e != null && (e.Key == Key.System ? e.SystemKey : e.Key) == _key && e.KeyboardDevice.Modifiers == _modifiers)
             {
                 // Each match is logged with the event's original source. The invariant culture
                 // keeps the log text independent of the UI culture.
