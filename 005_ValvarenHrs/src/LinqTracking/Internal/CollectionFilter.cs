@@ -116,7 +116,7 @@ namespace Valvaren.Hrs.LinqTracking.Internal
                 OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, newItems, cacheIndex));
         }
 
-        List<T> RemoveItems(IList items, int cacheIndex)
+        List<T> RemoveItems(IList items, int index, int cacheIndex)
         {
             var removedItems = new List<T>();
             int i = 0;
@@ -124,12 +124,12 @@ namespace Valvaren.Hrs.LinqTracking.Internal
             int j = cacheIndex;
             int m = _filterCache.Count;
             // Walks the removed items and the cache side by side. A removed item counts only when
-            // it equals the next cached value, so the removed block stays contiguous from
-            // cacheIndex.
+            // the next cached entry holds its source index, so the removed block stays contiguous
+            // from cacheIndex.
             while (i < n && j < m)
             {
                 var pair = (KeyValuePair<T, bool>)items[i];
-                if (object.Equals(_filterCache[j].Value, pair.Key))
+                if (_filterCache[j].Key == index + i)
                 {
                     removedItems.Add(pair.Key);
                     j++;
@@ -144,7 +144,7 @@ namespace Valvaren.Hrs.LinqTracking.Internal
         void Remove(NotifyCollectionChangedEventArgs args)
         {
             int cacheIndex = FindCachedIndex(args.OldStartingIndex);
-            var removedItems = RemoveItems(args.OldItems, cacheIndex);
+            var removedItems = RemoveItems(args.OldItems, args.OldStartingIndex, cacheIndex);
             int shift = args.OldItems.Count;
             if (shift > 0)
             {
@@ -163,7 +163,7 @@ namespace Valvaren.Hrs.LinqTracking.Internal
         void Replace(NotifyCollectionChangedEventArgs args)
         {
             int cacheIndex = FindCachedIndex(args.OldStartingIndex);
-            var removedItems = RemoveItems(args.OldItems, cacheIndex);
+            var removedItems = RemoveItems(args.OldItems, args.OldStartingIndex, cacheIndex);
             var newItems = AddNewItems(args.NewItems, args.NewStartingIndex, cacheIndex);
             // Net change in source length, applied to the entries after the new block.
             int shift = args.NewItems.Count - args.OldItems.Count;
