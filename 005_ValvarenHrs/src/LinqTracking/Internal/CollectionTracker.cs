@@ -37,7 +37,7 @@ namespace Valvaren.Hrs.LinqTracking.Internal
          : this(sourceContainer.Value, itemConverter)
       {
          _sourceContainer = sourceContainer;
-         _sourceContainer.PropertyChanged += Source_PropertyChanged;
+         PropertyChangedEventManager.AddListener(_sourceContainer, this, string.Empty);
       }
 
       private void UpdateCollection(IEnumerable<T> source)
@@ -94,6 +94,11 @@ namespace Valvaren.Hrs.LinqTracking.Internal
       [SuppressMessage("Microsoft.Usage", "CA2213:DisposableFieldsShouldBeDisposed", Justification = "_source is only referenced due to weak event pattern implementation")]
       public bool ReceiveWeakEvent(Type managerType, object sender, EventArgs e)
       {
+         if (managerType == typeof(PropertyChangedEventManager))
+         {
+            Source_PropertyChanged(sender, e as PropertyChangedEventArgs);
+            return true;
+         }
          // With no handlers attached, the items are not converted at all.
          if (CollectionChanged != null)
          {
