@@ -71,8 +71,8 @@ namespace Valvaren.Hrs.LinqTracking.Internal
             {
                 if (b.NodeType == ExpressionType.Coalesce && b.Conversion != null)
                 {
-                    //A coalesce with a conversion lambda is rebuilt directly rather than tracked.
-                    return Expression.Coalesce(left, right, conversion as LambdaExpression);
+                    //A coalesce with a conversion lambda is returned unchanged rather than tracked.
+                    return b;
                 }
 
                 Type newExpressionType = typeof(BinaryExpressionTracker<,,>).MakeGenericType(b.Left.Type, b.Right.Type, b.Type);
