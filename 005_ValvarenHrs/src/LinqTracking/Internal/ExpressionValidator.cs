@@ -44,7 +44,7 @@ namespace Valvaren.Hrs.LinqTracking.Internal
                 this.Trackable = true;
             }
 
-            return m;
+            return base.VisitMemberAccess(m);
         }
     }
 }
