@@ -225,8 +225,14 @@ namespace Valvaren.Hrs.Logging
 												"Error opening {0}, disabling event logging",
 												_baseLogName + _LogFileExtension));
 
-						// Only IOException turns logging off. Other exceptions propagate.
+						// IOException turns logging off quietly. Other exceptions also turn it off, then propagate.
 						_enabled = false;
+					}
+					catch (Exception)
+					{
+						_enabled = false;
+						CleanUp();
+						throw;
 					}
 				}
 
