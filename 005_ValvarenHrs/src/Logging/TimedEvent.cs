@@ -27,11 +27,12 @@ namespace Valvaren.Hrs.Logging
         }
 
         /// <summary>
-        /// Parameterless constructor for XML deserialization. It leaves the event list null, unlike
+        /// Parameterless constructor for XML deserialization. It creates an empty event list, like
         /// the named constructor.
         /// </summary>
         public TimedEvent()
         {
+            _events = new List<PerformanceEvent>();
         }
 
         [XmlAttribute]
