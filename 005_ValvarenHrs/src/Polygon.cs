@@ -717,14 +717,20 @@ namespace Valvaren.Hrs
             // Determine initial edge.
             var current = edges.First();
             // Only turns between consecutive edges in list order are checked; the turn from the
-            // last edge back to the first is not. Every turn must share the sign of the first, a
-            // zero turn included, and the total must stay within 2π. For a square the three
+            // last edge back to the first is not. Zero turns are skipped; every other turn must
+            // share the sign of the first, and the total must stay within 2π. For a square the three
             // checked turns are π/2 each, summing to 3π/2.
             foreach (var edge in edges.Skip(1))
             {
                 int edgeSign;
                 double edgeAngle;
                 GetSignAndAngle(current, edge, out edgeSign, out edgeAngle);
+
+                if (edgeSign == 0)
+                {
+                    current = edge;
+                    continue;
+                }
 
                 if (sum != null)
                 {
