@@ -628,14 +628,13 @@ namespace Valvaren.Hrs.PresentationModel
 				{
 					// Nullable enum arithmetic steps to the neighbouring numeric value, so the
 					// walk depends on the declaration order of VertebraLabel. If the current label
-					// is null, the sum stays null, Enum.IsDefined rejects it, and the result falls
-					// back to C1.
+					// is null, the sum stays null and the result falls back to C1.
 					vertebraLabel = vertebraLabel + 1;
 					result = vertebraLabel;
 					// Any step that leaves the defined range lands on C1 whatever withCycling
 					// says. Only the explicit S1 and L6 checks above honour withCycling and return
 					// null when it is false.
-					if (!Enum.IsDefined(typeof(VertebraLabel), vertebraLabel))
+					if (!vertebraLabel.HasValue || !Enum.IsDefined(typeof(VertebraLabel), vertebraLabel))
 					{
 						result = Valvaren.Hrs.DomainObjects.Annotations.VertebraLabel.C1;
 					}
@@ -656,7 +655,7 @@ namespace Valvaren.Hrs.PresentationModel
 					// below the first defined member, or a null label, falls back to S1.
 					vertebraLabel = vertebraLabel - 1;
 					result = vertebraLabel;
-					if (!Enum.IsDefined(typeof(VertebraLabel), vertebraLabel))
+					if (!vertebraLabel.HasValue || !Enum.IsDefined(typeof(VertebraLabel), vertebraLabel))
 					{
 						result = Valvaren.Hrs.DomainObjects.Annotations.VertebraLabel.S1;
 					}
@@ -695,7 +694,7 @@ namespace Valvaren.Hrs.PresentationModel
 					// back to C1C2.
 					discLabel = discLabel + 1;
 					result = discLabel;
-					if (!Enum.IsDefined(typeof(DiscLabel), discLabel))
+					if (!discLabel.HasValue || !Enum.IsDefined(typeof(DiscLabel), discLabel))
 					{
 						result = Valvaren.Hrs.DomainObjects.Annotations.DiscLabel.C1C2;
 					}
@@ -718,7 +717,7 @@ namespace Valvaren.Hrs.PresentationModel
 					result = discLabel;
 					// Below the first defined disc, or from a null label, the result falls back to
 					// L5S1.
-					if (!Enum.IsDefined(typeof(DiscLabel), discLabel))
+					if (!discLabel.HasValue || !Enum.IsDefined(typeof(DiscLabel), discLabel))
 					{
 						result = Valvaren.Hrs.DomainObjects.Annotations.DiscLabel.L5S1;
 					}
@@ -1127,6 +1126,17 @@ namespace Valvaren.Hrs.PresentationModel
 		private static void SetDiscLabelForNoReset(DiscLabel label)
 		{
 			Application.Current.Properties["ANNOTATION.SPINE.DISK.NEXTLABEL_FOR_NO_RESET"] = label;
+		}
+
+		/// <summary>
+		/// Sets up the fields that are not serialized before the data-contract serializer fills the rest.
+		/// </summary>
+		/// <param name="context">streaming context</param>
+		[OnDeserializing]
+		private void OnDeserializing(StreamingContext context)
+		{
+			_contextSpineLabelDefaults = new ContextSpineLabelDefaultValues();
+			_logger = LogManager.GetLogger(typeof(ContextSpineLabel));
 		}
 
 		/// <summary>
