@@ -51,6 +51,8 @@ namespace Valvaren.Hrs.PresentationModel
          _id = Guid.NewGuid();
          _children = new ChildrenCollection<IViewContext, DisplayArea>( this );
          _monitorInfo = new PrimaryState<MonitorInformation>( monitorInfo );
+         _handler = new EventHandler<PropertyChangedEventArgs>( ApplicationSettings_PropertyChanged );
+         _listeners.AddListener( ApplicationSettings.Instance, _handler );
       }
 
       /// <summary>
