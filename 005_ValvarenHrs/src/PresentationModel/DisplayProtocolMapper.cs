@@ -74,7 +74,7 @@ namespace Valvaren.Hrs.PresentationModel
                 // skipped.
                 var query =
                     from stage in root.ActiveStudyContext.DisplayProtocol.Stages
-                    from displayArea in stage.DisplayAreas
+                    from displayArea in stage.DisplayAreas.Union(Enumerable.Repeat(stage.Desktop, 1))
                     select new { stage, displayArea }
                     into a
                     where a.displayArea.MonitorInformation.Value != null &&
