@@ -396,7 +396,10 @@ namespace Valvaren.Hrs.PresentationModel
             _maxGantryTiltAngle = new PrimaryState<double>(settings.VTripMaxGantryTiltAngle);
             _maxGantryTiltSpreadAngle = new PrimaryState<double>(settings.VTripMaxGantryTiltSpreadAngle);
             _contextAnnotationStyle = new ContextAnnotationStyle();
-            _contextSpineLabel = new ContextSpineLabel();
+            if (_contextSpineLabel == null)
+            {
+                _contextSpineLabel = new ContextSpineLabel();
+            }
             // Id is already restored here, so the spine label gets the persisted id.
             _contextSpineLabel.ViewContextId = Id;
 
@@ -698,9 +701,9 @@ namespace Valvaren.Hrs.PresentationModel
                 _textOverlaysMode.Value = ApplicationSettings.Instance.TextOverlaysModeSettings.GetTextModePerModality(modality);
                 IDictionary<TextOverlaysPosition, TextOverlaysFontSizeMinMax> fontSizePerPosition = ApplicationSettings.Instance.TextOverlaysModeSettings.GetTextFontSizePerModality(modality);
                 ICollection<KeyValuePair<TextOverlaysPosition, TextOverlaysFontSizeMinMax>> fontSizePerPositionToCollection = fontSizePerPosition;
-                // Replaces the state object instead of setting its Value, so listeners attached to
-                // the previous TextOverlaysFontSizeInfo are not notified.
-                _textOverlaysFontSizeInfo = new PrimaryState<ImmutableCollection<KeyValuePair<TextOverlaysPosition, TextOverlaysFontSizeMinMax>>>(new ImmutableCollection<KeyValuePair<TextOverlaysPosition, TextOverlaysFontSizeMinMax>>(fontSizePerPositionToCollection));
+                // Sets the Value of the existing state object, so listeners attached to
+                // TextOverlaysFontSizeInfo are notified.
+                _textOverlaysFontSizeInfo.Value = new ImmutableCollection<KeyValuePair<TextOverlaysPosition, TextOverlaysFontSizeMinMax>>(fontSizePerPositionToCollection);
             }
         }
 
