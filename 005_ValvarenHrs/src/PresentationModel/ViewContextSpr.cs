@@ -114,7 +114,7 @@ namespace Valvaren.Hrs.PresentationModel
             // The sequence state is created by the field initialiser, so the subscription has to
             // be made here rather than in InitializeSpr.
             _sequence.PropertyChanged += SequencePropertyChanged;
-            _lut = new PrimaryState<Lut>();
+            if (_lut == null) _lut = new PrimaryState<Lut>();
         }
 
         ViewLinkId _viewLinkId = new ViewLinkId();
@@ -131,7 +131,7 @@ namespace Valvaren.Hrs.PresentationModel
             InitializeSpr(volume3d);
 
             _sequence.PropertyChanged += SequencePropertyChanged;
-            _lut = new PrimaryState<Lut>();
+            if (_lut == null) _lut = new PrimaryState<Lut>();
         }
 
         /// <summary>
