@@ -335,7 +335,7 @@ namespace Valvaren.Hrs.PresentationModel
             // COMMON CONTEXT 101404 - End
 
             _contextAnnotationStyle = new ContextAnnotationStyle();
-            _contextSpineLabel = new ContextSpineLabel();
+            _contextSpineLabel = _contextSpineLabel ?? new ContextSpineLabel();
             AutosaveAnnotationForAlreadyReportedStudiesOnCloseStudy = new ReadWriteState<bool>();
             MeasurementUnits = new ReadWriteState<AnnotationMeasurementUnits>();
             MeasurementPrecision = new ReadWriteState<int>();
