@@ -317,9 +317,15 @@ namespace Valvaren.Hrs
         {
             double amount = Helpers.Clamp(position, 0, 1);
             // This is the 4D dot product, the cosine of the angle between the inputs; they are
-            // expected to be unit length, because a value outside [-1, 1] makes Acos return NaN.
+            // expected to be unit length, and the value is clamped to [-1, 1] before Acos.
             double product = quaternion0._w * quaternion1._w + quaternion0._v.DotProduct(quaternion1._v);
-            double sinProduct = Math.Acos(product);
+            if (product < 0)
+            {
+                quaternion1 = Quaternion.FromRawValues(-quaternion1._w, -quaternion1._v);
+                product = -product;
+            }
+
+            double sinProduct = Math.Acos(Helpers.Clamp(product, -1, 1));
             double factor = Math.Sin(sinProduct);
 
             double x;
