@@ -90,11 +90,16 @@ namespace Valvaren.Hrs
 
                 if (oldSelection != null)
                 {
-                    // The old items are reset after the new one is marked, so an item that was
-                    // already selected ends up unselected and detached from this selection. Select
-                    // on one of several selected items therefore ends with nothing selected.
+                    // The old items are reset after the new one is marked. An item that is
+                    // selected again is skipped, so it keeps its state and stays attached to this
+                    // selection.
                     foreach (Selectable deselectItem in oldSelection)
                     {
+                        if (_selectItems.Contains(deselectItem))
+                        {
+                            continue;
+                        }
+
                         deselectItem.SelectionState = SelectionState.None;
                         deselectItem.Selection = null;
                     }
