@@ -78,11 +78,11 @@ namespace Valvaren.Hrs
 
         public override void Plug(IViewContext viewContext)
         {
-            // An occupied socket is emptied before plugging; the new context, cast to T, is passed
-            // to Unplug rather than the plugged one.
+            // An occupied socket is emptied before plugging; the currently plugged context is
+            // passed to Unplug.
             if (_viewContextSocket.ViewContext != null)
             {
-                _viewContextSocket.Unplug((T)viewContext);
+                _viewContextSocket.Unplug((T)(object)_viewContextSocket.ViewContext);
             }
             _viewContextSocket.Plug((T)viewContext);
         }
