@@ -12,6 +12,9 @@ namespace Ok.Rendering
 
     private void CleanUp()
     {
+      // Level 0 is the caller's stack; only the levels made here are disposed.
+      for (int level = 1; level < m_downsized_stacks.Count; ++level)
+        m_downsized_stacks[level].Dispose();
     }
 
     /// <summary>
@@ -34,8 +37,8 @@ namespace Ok.Rendering
     #region IDisposable Members
 
     /// <summary>
-    /// The downsized stacks in the list are not disposed here; only the valve and the native
-    /// downsizer are released.
+    /// The downsized stacks in the list (level 1 up) are disposed here, and the valve and the
+    /// native downsizer are released; level 0, the given stack, stays with its owner.
     /// </summary>
     protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
