@@ -69,6 +69,11 @@ namespace Ok.Rendering
       GC.SuppressFinalize(this);
     }
 
+    ~LightHandle()
+    {
+      Dispose(false);
+    }
+
     #endregion
   }
 }
