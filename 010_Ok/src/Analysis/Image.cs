@@ -31,6 +31,7 @@ namespace Ok.Analysis
         /// Disposed together with the native image in Dispose(true).
         /// </summary>
         private readonly PinnedBuffer m_pinned_managed_buffer;
+        private bool m_disposed;
 
         /// <summary>
         /// Size of the image in pixels.
@@ -114,8 +115,9 @@ namespace Ok.Analysis
         {
             // No finalizer is declared, so only an explicit Dispose frees anything. Dispose(false)
             // does nothing.
-            if (doDispose)
+            if (doDispose && !m_disposed)
             {
+                m_disposed = true;
                 // The try/finally still disposes the pinned buffer when releasing the native image
                 // throws.
                 try
