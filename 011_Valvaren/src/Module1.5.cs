@@ -516,19 +516,15 @@ internal partial class Module1
     }
 
     /// <summary>
-    /// The switch is skipped when no panel is current (-1). Unless bIgnore is set, it is also
-    /// skipped when the same index is requested or when CanSwitchToPanel refuses.
+    /// When no panel is current (-1) the requested panel is opened directly. Otherwise, unless
+    /// bIgnore is set, the switch is skipped when the same index is requested or when
+    /// CanSwitchToPanel refuses.
     /// </summary>
     internal static unsafe void ActivatePanel(CValvaRenUserPreferencesDialogController* controller, int index,
         [MarshalAs(UnmanagedType.U1)] bool bIgnore)
     {
         int currentIndex = *(int*)((nint)controller + 156);
-        if (currentIndex == -1)
-        {
-            return;
-        }
-
-        if (!bIgnore && (index == currentIndex || !CanSwitchToPanel(controller, index)))
+        if (currentIndex != -1 && !bIgnore && (index == currentIndex || !CanSwitchToPanel(controller, index)))
         {
             return;
         }
