@@ -391,6 +391,7 @@ internal partial class PropertyPagePresenterHelper
                 {
                     tab_EValvaRenTabFromManagedPanelItem tabFromManagedPanelItem = FocusNavigationDirection.Next == focusNavigationDirection ? tab_EValvaRenTabFromManagedPanelItem.FOCUS_NEXT_ITEM : tab_EValvaRenTabFromManagedPanelItem.FOCUS_PREVIOUS_ITEM;
                     PostMessageToPanelContainer(USER_PREFS_DIALOG_TAB_FROM_MANAGED_PANEL, new IntPtr((int)tabFromManagedPanelItem), new IntPtr(0));
+                    break;
                 }
 
                 UIElement elementAfterMoveFocus = (UIElement)Keyboard.FocusedElement;
