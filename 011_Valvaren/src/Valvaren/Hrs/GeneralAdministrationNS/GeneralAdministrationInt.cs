@@ -182,14 +182,18 @@ namespace Valvaren.Hrs.GeneralAdministrationNS
 
                                             if (ssg != null)
                                             {
-                                                // Only the first socket of this view type in the new
-                                                // group receives the context. If the group has no
+                                                // Only the first empty socket of this view type in the new
+                                                // group receives the context. If the group has no free
                                                 // socket of that type, the context stays unplugged.
                                                 using (var socket = ssg.GetSockets(viewType).GetEnumerator())
                                                 {
-                                                    if (socket.MoveNext())
+                                                    while (socket.MoveNext())
                                                     {
-                                                        ViewContextSocketInspector.Create(socket.Current).Plug(vc);
+                                                        if (socket.Current.ViewContext == null)
+                                                        {
+                                                            ViewContextSocketInspector.Create(socket.Current).Plug(vc);
+                                                            break;
+                                                        }
                                                     }
                                                 }
                                             }
