@@ -242,13 +242,13 @@ internal partial class ViewContextHelper
     Lut GetLutOnUIThread()
     {
         var viewContextMPR = _viewContextMpr;
-        if (viewContextMPR != null)
+        if (viewContextMPR != null && viewContextMPR.Lut != null)
         {
             return viewContextMPR.Lut.Value;
         }
 
         var viewContextSPR = _viewContextSpr;
-        if (viewContextSPR != null)
+        if (viewContextSPR != null && viewContextSPR.Lut != null)
         {
             return viewContextSPR.Lut.Value;
         }
