@@ -21,6 +21,7 @@ namespace msclr
                 if (_ip != System.IntPtr.Zero)
                 {
                     System.Runtime.InteropServices.Marshal.FreeBSTR(_ip);
+                    _ip = System.IntPtr.Zero;
                 }
             }
 
