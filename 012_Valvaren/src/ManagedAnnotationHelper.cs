@@ -945,7 +945,7 @@ internal partial class ManagedAnnotationHelper
     }
 
     /// <summary>
-    /// Replace reattaches handlers to the old items, not the new ones. Move and Reset change
+    /// Replace detaches handlers from the old items and attaches them to the new ones. Move and Reset change
     /// nothing.
     /// </summary>
     void OnViewCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
@@ -973,10 +973,14 @@ internal partial class ManagedAnnotationHelper
             case (NotifyCollectionChangedAction.Replace):
                 if (e.OldItems != null)
                 {
+                    SpineLabelHandlerForViewCtx(e.OldItems, false);
+                }
+                if (e.NewItems != null)
+                {
                     defCrosshairLength = CrosshairLength.Mpr;
                     AllManagedViewContextsAccessor.SetModeRequestedCrosshairLength(defCrosshairLength);
                     AllManagedViewContextsAccessor.SetShowClippedVolumeBounds(false, ANNOTATION_TOOL_GUID);
-                    SpineLabelHandlerForViewCtx(e.OldItems, true);
+                    SpineLabelHandlerForViewCtx(e.NewItems, true);
                 }
                 break;
             case (NotifyCollectionChangedAction.Reset):
