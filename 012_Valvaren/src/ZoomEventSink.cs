@@ -80,7 +80,10 @@ unsafe internal partial class ZoomEventSink
     {
         if (_source != null)
         {
-            _source.Zoom.PropertyChanged -= ZoomChanged;
+            if (_source.Zoom != null)
+            {
+                _source.Zoom.PropertyChanged -= ZoomChanged;
+            }
 
             IContextCommon ctxCommon = _source as IContextCommon;
             if (ctxCommon != null)
