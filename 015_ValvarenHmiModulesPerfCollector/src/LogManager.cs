@@ -100,12 +100,18 @@ namespace Valvaren.Hmi.Modules.PerfCollector
                 using (Mutex mutex = new Mutex(false, "PerfCollector"))
                 {
                     mutex.WaitOne();
-                    using (StreamWriter sw = new StreamWriter(PerfCollectorHelper.PerfCollectorLogPath(), true))
+                    try
                     {
-                        sw.AutoFlush = true;
-                        sw.WriteLine(message);
+                        using (StreamWriter sw = new StreamWriter(PerfCollectorHelper.PerfCollectorLogPath(), true))
+                        {
+                            sw.AutoFlush = true;
+                            sw.WriteLine(message);
+                        }
                     }
-                    mutex.ReleaseMutex();
+                    finally
+                    {
+                        mutex.ReleaseMutex();
+                    }
                 }
             }
             catch (System.Exception)
