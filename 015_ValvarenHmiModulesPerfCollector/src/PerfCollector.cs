@@ -231,7 +231,14 @@ namespace Valvaren.Hmi.Modules.PerfCollector
                 Process[] processesByName = Process.GetProcessesByName("RenterixPerfCollector");
                 if (processesByName.Length > 0)
                 {
-                    processesByName[0].Kill();
+                    try
+                    {
+                        processesByName[0].Kill();
+                    }
+                    catch (System.Exception ex)
+                    {
+                        LogManager.Instance.Log(Level.Error, "In Terminate: " + ex.Message);
+                    }
                 }
             }
         }
