@@ -43,6 +43,7 @@ namespace Valvaren.Hmi.Modules.PerfCollector
 
                 PCGenericTranData gTransaction = new PCGenericTranData();
                 gTransaction.TranType = (PCTranType)tranType;
+                gTransaction.TranData = tranData;
                 _channel.TransactionEnd(gTransaction);
             }
             catch (System.Exception ex)
