@@ -986,7 +986,7 @@ namespace Valvaren.Hrs.ClinicalLogic {
         {
             var displayProtocolContext = DisplayProtocolContext;
 
-            if (displayProtocolContext == null)
+            if (displayProtocolContext == null || displayProtocolContext.LinkedViews == null)
             {
                 _historicalLinkedViews = ImmutableCollection<Guid>.Empty;
                 return;
