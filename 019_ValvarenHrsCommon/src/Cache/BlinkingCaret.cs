@@ -15,7 +15,7 @@ namespace Valvaren.Hrs.Common.Cache
 		private readonly IReadWriteState<bool> _timerTicked;
 		private object _timerCookie;
 		private bool _lastValue;
-		private bool _editableTextChanged;
+		private bool _editableTextChanged = true;
 		private readonly EventHandler<PropertyChangedEventArgs> _editableTextChangedHandler;
 		private readonly WeakPropertyChangedEventListeners _propertyChangedListeners;
 
