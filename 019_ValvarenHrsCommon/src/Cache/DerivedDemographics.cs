@@ -113,12 +113,14 @@ namespace Valvaren.Hrs.Common.Cache
                 return String.Empty;
             }
 
-            // This assumes newline characters are two chars (Environment.NewLine)
+            // This uses the length of the platform newline (Environment.NewLine)
             string newline = Environment.NewLine;
             // Removes at most one trailing newline, and only when the text really ends with
-            // Environment.NewLine; with shorter text the start index is negative and Replace
-            // throws.
-            text.Replace(newline, null, text.Length - newline.Length, 2);
+            // Environment.NewLine; text shorter than the newline is left as it is.
+            if (text.Length >= newline.Length)
+            {
+                text.Replace(newline, null, text.Length - newline.Length, newline.Length);
+            }
 
             return text.ToString();
         }
