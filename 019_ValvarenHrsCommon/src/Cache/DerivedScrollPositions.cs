@@ -69,6 +69,8 @@ namespace Valvaren.Hrs.Common.Cache
 			if ( !recalculationRequired )
 				return this._lastValue;
 
+			this._lastValue = ImmutableCollection<Vector3>.Empty;
+
 			Matrix44 volumeToPatientMatrix = this._volumeToPatient.Value;
 			Vector3 intersectionPoint = this._intersectionPoint.Value;
 			double scrollStepSize = this._scrollStepSize.Value;
