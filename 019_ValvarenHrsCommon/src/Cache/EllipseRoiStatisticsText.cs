@@ -36,11 +36,12 @@ namespace Valvaren.Hrs.Common.Cache
             _slabSampling = slabSampling;
             _stringBuilder = new StringBuilder();
 
-            // Measurement units is read during the computation but never registered as an input,
-            // so changing units alone does not recompute this text.
+            // Measurement units is read during the computation and registered as an input,
+            // so changing units alone recomputes this text.
             AcceptInput("EllipseRoi", _ellipseRoi);
             AcceptInput("Statistics", _statistics);
             AcceptInput("SlabSampling", _slabSampling);
+            AcceptInput("MeasurementUnits", _measurementUnits);
         }
 
         protected override string DoComputation()
