@@ -142,8 +142,9 @@ namespace Valvaren.Hrs.Common.Control
 
 
                 AcceptInput(nameof(Annotation), _annotation);
-                // Units are not registered as an input, so a change of units alone may not refresh
+                // Units are registered as an input, so a change of units alone refreshes
                 // the cached text.
+                AcceptInput("MeasurementUnits", _measurementUnits);
                 AcceptInput("MeasurementPrecision", measurementPrecision);
             }
 
