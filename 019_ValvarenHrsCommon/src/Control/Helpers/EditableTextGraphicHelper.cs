@@ -227,7 +227,9 @@ namespace Valvaren.Hrs.Common.Control.Helpers
                 case CalloutAttachmentLocation.MiddleRight:
                     defaultAttachment = new Vector2(boundsInView.Right, boundsInView.Top + (boundsInView.Height / 2));
                     break;
-                // Center is accepted by GetCalloutTextLocation but rejected here.
+                case CalloutAttachmentLocation.Center:
+                    defaultAttachment = new Vector2(boundsInView.Left + (boundsInView.Width / 2), boundsInView.Top + (boundsInView.Height / 2));
+                    break;
                 default:
                     throw new NotSupportedException("The specified callout attachment location is not supported.");
             }
