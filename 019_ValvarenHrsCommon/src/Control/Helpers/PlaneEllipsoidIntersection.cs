@@ -49,7 +49,7 @@ namespace Valvaren.Hrs.Common.Control.Helpers
             // In unit-sphere space the two plane directions are normalized before being scaled to
             // the circle radius below.
             planeUpInEllipsoidSpace = planeUpInEllipsoidSpace.Normalize();
-            planeAcrossInEllipsoidSpace = planeAcrossInEllipsoidSpace.Normalize();
+            planeAcrossInEllipsoidSpace = planeAcrossInEllipsoidSpace.Subtract(planeUpInEllipsoidSpace.ScalarMultiply(planeUpInEllipsoidSpace.DotProduct(planeAcrossInEllipsoidSpace))).Normalize();
 
             Vector3 pointOnPlaneClosestToOrigin = PointOnPlaneClosestToOrigin(ellipsoidCenterInEllipsoidSpace, planeAcrossInEllipsoidSpace.CrossProduct(planeUpInEllipsoidSpace).Normalize());
             double unitDistanceFromOrigin = pointOnPlaneClosestToOrigin.Magnitude();
@@ -67,7 +67,7 @@ namespace Valvaren.Hrs.Common.Control.Helpers
             planeAcrossInEllipsoidSpace = planeAcrossInEllipsoidSpace.ScalarMultiply(planeZInSphere);
 
             //Translate plane back to the original space, without ellipsoid transform
-            return new Ellipse3(inverse.Transform34(ellipsoidCenterInEllipsoidSpace), inverse.Transform33(planeAcrossInEllipsoidSpace), inverse.Transform33(planeUpInEllipsoidSpace));
+            return new Ellipse3(inverse.Transform34(pointOnPlaneClosestToOrigin), inverse.Transform33(planeAcrossInEllipsoidSpace), inverse.Transform33(planeUpInEllipsoidSpace));
         }
 
         private static Vector3 PointOnPlaneClosestToOrigin(Vector3 pointOnPlane, Vector3 normalizedPlaneNormal)
