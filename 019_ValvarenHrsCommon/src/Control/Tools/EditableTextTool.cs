@@ -314,7 +314,7 @@ namespace Valvaren.Hrs.Common.Control.Tools
                     // The clipboard can be held by another process and throw COMException, so
                     // access is retried for up to 50 ms. If it still fails, the copy is silently
                     // skipped.
-                    RetryUntilSuccessfulOrTimeout(50, () =>
+                    var copied = RetryUntilSuccessfulOrTimeout(50, () =>
                     {
                         try
                         {
@@ -326,9 +326,9 @@ namespace Valvaren.Hrs.Common.Control.Tools
                             return false;
                         }
                     });
-                    // Cut copies first and then broadcasts a cut; removing the text is left to
-                    // whoever handles the message. A copy without a selection returns false.
-                    if (tool.Id == ToolIds.Cut)
+                    // Cut copies first and broadcasts a cut only if the copy succeeded; removing the
+                    // text is left to whoever handles the message. A copy without a selection returns false.
+                    if (copied && tool.Id == ToolIds.Cut)
                     {
                         CutSelectedText();
                         return true;
