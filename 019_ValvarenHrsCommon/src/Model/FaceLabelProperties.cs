@@ -51,14 +51,15 @@ namespace Valvaren.Hrs.Common.Model
         public bool Equals(FaceLabelProperties other)
         {
             // check the corners
-            if (other.CornerCoordinates.Count != CornerCoordinates.Count)
+            if ((other.CornerCoordinates == null) != (CornerCoordinates == null)
+                || (CornerCoordinates != null && other.CornerCoordinates.Count != CornerCoordinates.Count))
             {
                 return false;
             }
             // Corners are compared position by position, so the same points listed in another
             // order make the values unequal. The dot product is then compared exactly, with no
             // tolerance, and the labels by ordinal, case-sensitive string comparison.
-            for (int i = 0; i < other.CornerCoordinates.Count; i++)
+            for (int i = 0; CornerCoordinates != null && i < other.CornerCoordinates.Count; i++)
             {
                 if (!other.CornerCoordinates[i].Equals(CornerCoordinates[i]))
                 {
@@ -68,8 +69,8 @@ namespace Valvaren.Hrs.Common.Model
 
             // corners are the same - now check the DotProduct and Labels
             return other.DotProduct.Equals(DotProduct)
-                   && other.ThisFaceLabel.Equals(ThisFaceLabel)
-                   && other.ThatFaceLabel.Equals(ThatFaceLabel);
+                   && string.Equals(other.ThisFaceLabel, ThisFaceLabel)
+                   && string.Equals(other.ThatFaceLabel, ThatFaceLabel);
         }
         /// <summary>
         /// == operator.  Test equality, and...
@@ -112,8 +113,8 @@ namespace Valvaren.Hrs.Common.Model
             // hash) ^ (29 * that-label hash). The different weights mean swapping the two labels
             // usually changes the result.
             return hash + 19*DotProduct.GetHashCode()
-                   ^ 23*ThisFaceLabel.GetHashCode()
-                   ^ 29*ThatFaceLabel.GetHashCode();
+                   ^ 23*(ThisFaceLabel == null ? 0 : ThisFaceLabel.GetHashCode())
+                   ^ 29*(ThatFaceLabel == null ? 0 : ThatFaceLabel.GetHashCode());
         }
         #endregion
 
