@@ -279,6 +279,7 @@ namespace Valvaren.Hrs.Configuration
                 !TryGetConfigLong("EMViewer", ConfigurationLevel.Base, String.Format(CultureInfo.InvariantCulture, "ANNOTATION.MEASURE_PRECISION"), out number))
             {
                 _log.Warn(String.Format(CultureInfo.InvariantCulture, "Failed to get configuration variable {0}", "ANNOTATION.MEASURE_PRECISION"));
+                number = 1;
             }
             newAnnotationSettigs.MeasurementPrecision = number;
 
@@ -287,6 +288,7 @@ namespace Valvaren.Hrs.Configuration
                 !TryGetConfigLong("EMViewer", ConfigurationLevel.Base, String.Format(CultureInfo.InvariantCulture, "ANNOTATION.TEXT_LABEL_DISTANCE"), out number))
             {
                 _log.Warn(String.Format(CultureInfo.InvariantCulture, "Failed to get configuration variable {0}", "ANNOTATION.TEXT_LABEL_DISTANCE"));
+                number = 5;
             }
             newAnnotationSettigs.TextLabelDistance = number;
 
@@ -295,6 +297,7 @@ namespace Valvaren.Hrs.Configuration
                !TryGetConfigLong("EMViewer", ConfigurationLevel.Base, String.Format(CultureInfo.InvariantCulture, "ANNOTATION.DETECTION"), out number))
             {
                 _log.Warn(String.Format(CultureInfo.InvariantCulture, "Failed to get configuration variable {0}", "ANNOTATION.DETECTION"));
+                number = 2;
             }
             newAnnotationSettigs.HandleRadius = number;
 
