@@ -412,7 +412,10 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
                 _dpRepositorySink.StopListening();
                 _dpRepository.Release();
                 _dpRepository.Attach(null);
-                this._displayProtocol.StudyContext.Studies.Clear();
+                if (this._displayProtocol.StudyContext != null)
+                {
+                    this._displayProtocol.StudyContext.Studies.Clear();
+                }
             }
         }
 
