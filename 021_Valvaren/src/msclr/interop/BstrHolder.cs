@@ -22,6 +22,7 @@ namespace msclr.interop
             if (_ip != IntPtr.Zero)
             {
                 Marshal.FreeBSTR(_ip);
+                _ip = IntPtr.Zero;
             }
         }
 
