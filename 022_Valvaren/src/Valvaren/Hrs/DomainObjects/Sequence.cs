@@ -259,12 +259,15 @@ namespace Valvaren.Hrs.DomainObjects
 
             var newImages = new List<IImage>();
 
-            // Every supplied image is appended to _images, even when clear is false. Only ids that
-            // were absent before this call reach newImages, and only those feed volume generation
-            // and frame registration.
+            // After a clear every supplied image is appended to _images; otherwise only images whose
+            // ids were absent are appended. Only ids that were absent before this call reach
+            // newImages, and only those feed volume generation and frame registration.
             foreach (Image image in images)
             {
-                _images.Add(image);
+                if (clear || !oldImages.ContainsKey(image.Id))
+                {
+                    _images.Add(image);
+                }
 
                 if (!oldImages.ContainsKey(image.Id))
                 {
