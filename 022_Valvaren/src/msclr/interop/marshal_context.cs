@@ -81,6 +81,7 @@ namespace msclr.interop
         protected virtual unsafe void Dispose(bool disposing)
         {
             Module1.FreeTaskMem((void*)_ptr);
+            _ptr = null;
         }
 
         public void Dispose()
@@ -116,6 +117,7 @@ namespace msclr.interop
             if (_ip != IntPtr.Zero)
             {
                 Marshal.FreeHGlobal(_ip);
+                _ip = IntPtr.Zero;
             }
         }
 
