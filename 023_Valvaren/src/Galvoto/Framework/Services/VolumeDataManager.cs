@@ -101,7 +101,7 @@ namespace Valvaren.Hrs.Framework.Services
                     // we use an 'or' to 'remember' if data was ever signed or unsigned. The assumption is that it will always
                     // be signed or always unsigned. Right or wrong the only alternative is not showing the data at all.
                     _state.DataRange.Value = _state.DataRange.Value.Or(new IntegerRange((int)normalizer.MinimumValue, (int)normalizer.MaximumValue));
-                    _state.OriginalPixelDataIsSigned.Value = normalizer.OriginalPixelDataIsSigned;
+                    _state.OriginalPixelDataIsSigned.Value = _state.OriginalPixelDataIsSigned.Value || normalizer.OriginalPixelDataIsSigned;
 
                     // SortedList.Add throws on a duplicate key, so the earlier image at this
                     // location is dropped and the new one replaces it.
@@ -318,6 +318,7 @@ namespace Valvaren.Hrs.Framework.Services
                     // rasters survive.
                     _imageStack.Dispose();
                     _imageStack = new ImageStack();
+                    _imageStack.PaddingValue = ushort.MaxValue;
 
                     if (_downsizedImageStack.Value != null)
                     {
@@ -413,6 +414,7 @@ namespace Valvaren.Hrs.Framework.Services
         public void SetDimmingInterval(Range dimmingInterval)
         {
             _volumeDimmingInterval = dimmingInterval;
+            _rawDimmingInterval = null;
         }
 
         /// <summary>
@@ -542,6 +544,7 @@ namespace Valvaren.Hrs.Framework.Services
 
                     // The cached downsizer is keyed by the cookie, so any add or clear since it
                     // was built forces a rebuild.
+                    lock (_downsizerLock)
                     if (!_downsizedImageStack.Key.Equals(_state.VolumeDataCookie.Value))
                     {
                         if (_downsizedImageStack.Value != null)
@@ -685,6 +688,7 @@ namespace Valvaren.Hrs.Framework.Services
 
         private KeyValuePair<int, ImageStackDownsizer> _downsizedImageStack;
         private readonly KeyValuePair<int, ImageStackDownsizer> _emptyDownsizeStack = new KeyValuePair<int, ImageStackDownsizer>(-1, null);
+        private readonly object _downsizerLock = new object();
 
         private static long _GatedEventsIntervalInMilliseconds = 500; // milliseconds
         private Vector3? _firstImagePatientPosition;
