@@ -29,8 +29,8 @@ namespace Valvaren.Hrs.Framework.Cache
 		private readonly object _cacheLockObject = new object();
 
 		/// <summary>
-		/// Value types are kept in a strong field; reference types are held only through a weak
-		/// reference.
+		/// Values of both value and reference types are kept in a strong field; reference types
+		/// are also recorded through a weak reference.
 		/// </summary>
 		private static readonly bool _IsValueType;
 
@@ -159,16 +159,26 @@ namespace Valvaren.Hrs.Framework.Cache
 					// Wait until a value becomes available to access the cache
 					if (!_initialized)
 					{
+						// On the dispatcher thread the queued initial SetValue cannot run while
+						// this waits, so the value is read here directly instead.
+						if (System.Windows.Application.Current.Dispatcher.CheckAccess())
+						{
+							TSource source = (TSource)_notifyingObject.RefersTo;
+							if (source != null)
+							{
+								SetValue(_getProperty(source));
+							}
+						}
 						// Blocks until SetValue has run for the first time. A single Wait with no
-						// loop is enough because _initialized never goes back to false. If this
-						// runs on the dispatcher thread before the queued initial SetValue has
-						// executed, it can block.
-						Monitor.Wait(_cacheLockObject);
+						// loop is enough because _initialized never goes back to false.
+						if (!_initialized)
+						{
+							Monitor.Wait(_cacheLockObject);
+						}
 					}
 
-					// For reference types the weak target can already have been collected, and
-					// then this returns null rather than recomputing the value.
-					return _IsValueType ? _actualValue : (TValue)_value.Target;
+					// The cached value is held strongly, so it stays available for reference types.
+					return _actualValue;
 				}
 			}
 		}
@@ -245,8 +255,8 @@ namespace Valvaren.Hrs.Framework.Cache
 				}
 				else
 				{
-					// Only a weak reference is stored, so a reference-type value can be collected
-					// while the adapter still holds it in the cache.
+					// The value is held strongly in the cache, with a weak reference kept as well.
+					_actualValue = newValue;
 					_value = new WeakReference(newValue);
 				}
 				// Every cached update gets a new serial number, the first one included.
