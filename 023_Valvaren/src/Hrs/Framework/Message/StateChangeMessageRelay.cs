@@ -137,8 +137,8 @@ namespace Valvaren.Hrs.Framework.Message
         }
 
         /// <summary>
-        /// Unlike the untyped overload, this path calls the listener synchronously and does not
-        /// check CurrentlyBroadcasting.
+        /// Unlike the untyped overload, this path calls the listener synchronously; it is likewise
+        /// skipped while a broadcast is in progress.
         /// </summary>
         private void RelayInputNotified<TInput>(IInvalidatingReadOnlyState<TInput> input, Action listener)
         {
@@ -146,7 +146,8 @@ namespace Valvaren.Hrs.Framework.Message
             // is suppressed; the value itself is discarded.
             TInput value; input.TryGetValue(out value);
 
-            if (RelayNotifications)
+            if (RelayNotifications
+                && !MessageBroadcaster.Instance.CurrentlyBroadcasting)
             {
                 listener();
             }
