@@ -194,6 +194,7 @@ namespace Valvaren.Hrs.Framework.Presentation
 				try
 				{
 					FillBitmap(_underlayBitmap, Colors.Black);
+					_underlayBitmap.AddDirtyRect(new Int32Rect(0, 0, _underlayBitmap.PixelWidth, _underlayBitmap.PixelHeight));
 				}
 				finally
 				{
