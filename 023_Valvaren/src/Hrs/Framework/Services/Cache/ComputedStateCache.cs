@@ -37,7 +37,7 @@ namespace Valvaren.Hrs.Framework.Services.Cache
         // static instance reference
         public static ComputedStateCache Instance
         {
-            get { return _Instance ?? (_Instance = new ComputedStateCache()); }
+            get { return _Instance ?? System.Threading.Interlocked.CompareExchange(ref _Instance, new ComputedStateCache(), null) ?? _Instance; }
         }
 
         /// <summary>
