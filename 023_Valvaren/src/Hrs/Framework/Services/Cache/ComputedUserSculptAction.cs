@@ -128,6 +128,7 @@ namespace Valvaren.Hrs.Framework.Services.Cache
             // The mask must be copied out before UnlockBits, because Scan0 is invalid afterwards.
             var memoryRasterImage = Translate32BitBitmapToUnsignedByteRasterImageMask(data);
             bitmap.UnlockBits(data);
+            bitmap.Dispose();
             return memoryRasterImage;
         }
 
