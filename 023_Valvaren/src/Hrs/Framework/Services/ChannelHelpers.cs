@@ -12,13 +12,14 @@ namespace Valvaren.Hrs.Framework.Services {
         }
 
         /// <summary>
-        /// Closed, closing and faulted objects are left untouched, because Close cannot succeed on
-        /// them.
+        /// Closed and closing objects are left untouched and faulted objects are aborted, because
+        /// Close cannot succeed on them.
         /// </summary>
         public static void CloseOrAbortOnException(this ICommunicationObject commsObject) {
             if (commsObject.State == CommunicationState.Closed
                     || commsObject.State == CommunicationState.Closing
                     || commsObject.State == CommunicationState.Faulted) {
+                if (commsObject.State == CommunicationState.Faulted) commsObject.Abort();
                 return;
             }
 
