@@ -196,9 +196,18 @@ namespace Valvaren.Hrs.Framework.Services
                         {
                             try
                             {
-                                // An exception from the callback reaches the outer catch, where it
-                                // is logged and rethrown, and this worker thread ends.
+                                // An exception from the callback is logged here and this worker
+                                // carries on with the next item.
                                 ExecutionContext.Run(wqi.Value.Context, wqi.Value.Callback.Invoke, wqi.Value.stateToPassToCallback);
+                            }
+                            catch (ThreadAbortException)
+                            {
+                                throw;
+                            }
+                            catch (Exception callbackException)
+                            {
+                                _Log.Error("DisposableThreadPool " + _poolId + ": An exception occurred in a queued work item");
+                                _Log.Error(callbackException);
                             }
                             finally
                             {
