@@ -83,7 +83,8 @@ namespace Valvaren.Hrs.Framework.Services
 
         /// <summary>
         /// After Dispose, new events are dropped without any error. Each event schedules its own
-        /// ProcessEvents on the thread pool, and EndInvoke rethrows any exception that call raised.
+        /// ProcessEvents on the thread pool; an exception that call raised is logged there and
+        /// dropped in the callback, so it does not end the process.
         /// </summary>
         protected void QueueEvent(TEventData eventData)
         {
@@ -95,7 +96,17 @@ namespace Valvaren.Hrs.Framework.Services
                 _queuedEvents.Add(eventData);
             }
             var callback = (Action)ProcessEvents;
-            callback.BeginInvoke(callback.EndInvoke, null);
+            callback.BeginInvoke(ar =>
+            {
+                try
+                {
+                    callback.EndInvoke(ar);
+                }
+                catch (Exception)
+                {
+                    // ProcessEvents has already logged the exception.
+                }
+            }, null);
         }
 
         /// <summary>
