@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using System.ServiceModel;
 
 namespace Valvaren.Hrs.Framework.Services
 {
@@ -51,13 +52,21 @@ namespace Valvaren.Hrs.Framework.Services
       {
         try
         {
-          // One disposed callback is skipped so the remaining callbacks still receive the
-          // notification; other exceptions end the loop.
+          // One disposed, faulted or timed out callback is skipped so the remaining callbacks
+          // still receive the notification; other exceptions end the loop.
           callback.NotifyStatesChanged(stateNames);
         }
         catch (ObjectDisposedException)
         {
           // Disposed callbacks are skipped.
+        }
+        catch (CommunicationException)
+        {
+          // Faulted callback channels are skipped.
+        }
+        catch (TimeoutException)
+        {
+          // Timed out callbacks are skipped.
         }
       }
     }
