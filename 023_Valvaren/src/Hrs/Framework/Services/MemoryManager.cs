@@ -83,22 +83,22 @@ namespace Valvaren.Hrs.Framework.Services
         {
             // Determine how much total memory this process would have reserved if this reservation succeeds.
             long memoryRequestKilobytes;
-            try
-            {
-                // The resource manager is given the process total, not the increment. For example,
-                // 500000 KB already reserved plus 200000 KB requested sends 700000 KB.
-                memoryRequestKilobytes = checked(CurrentlyReservedKilobytes + kilobytesRequested);
-            }
-            catch (OverflowException e)
-            {
-                _Log.Error("MemoryManager: Overflow calculating requested memory.");
-                _Log.Error(e);
-                reservation = null;
-                return false;
-            }
-
             lock (_memoryReservationLock)
             {
+                try
+                {
+                    // The resource manager is given the process total, not the increment. For example,
+                    // 500000 KB already reserved plus 200000 KB requested sends 700000 KB.
+                    memoryRequestKilobytes = checked(CurrentlyReservedKilobytes + kilobytesRequested);
+                }
+                catch (OverflowException e)
+                {
+                    _Log.Error("MemoryManager: Overflow calculating requested memory.");
+                    _Log.Error(e);
+                    reservation = null;
+                    return false;
+                }
+
                 if (!_resourceManager.CanAllocate(memoryRequestKilobytes, _processId))
                 {
                     _Log.ErrorFormat("MemoryManager: Cannot reserve additional memory. Requested: {0}KB", kilobytesRequested);
