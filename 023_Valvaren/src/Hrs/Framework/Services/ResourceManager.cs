@@ -168,9 +168,9 @@ namespace Valvaren.Hrs.Framework.Services
             // Check memory to see if it's possible we're going to revoke
             Action act = new Action(this.CleanUp);
             // Cleanup runs asynchronously, so this answer reflects state before it finishes. A
-            // revocation it makes shows up on a later call. EndInvoke as the callback lets the
-            // delegate complete, but the exception CleanUp rethrows is only surfaced there.
-            act.BeginInvoke(new AsyncCallback(act.EndInvoke), null);
+            // revocation it makes shows up on a later call. EndInvoke in the callback lets the
+            // delegate complete; the exception CleanUp rethrows surfaces there and, already logged, is discarded.
+            act.BeginInvoke(new AsyncCallback(ar => { try { act.EndInvoke(ar); } catch (Exception) { } }), null);
 
             bool result;
             long kilobytesReserved;
