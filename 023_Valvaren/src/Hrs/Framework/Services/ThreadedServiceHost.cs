@@ -106,8 +106,12 @@ namespace Valvaren.Hrs.Framework.Services {
 				WaitHandle[] handles = { _disposeEvent };
 				// Blocks until Dispose sets _disposeEvent. The host is then closed on this thread.
 				WaitHandle.WaitAny( handles );
+			} catch( Exception ) {
+				// The host could not be created or opened; the thread ends without stopping the process.
 			} finally {
-				_host.CloseOrAbortOnException();
+				if( _host != null ) {
+					_host.CloseOrAbortOnException();
+				}
 				_host = null;
 			}
 		}
