@@ -388,6 +388,7 @@ namespace Valvaren.Hrs.Framework.Services
 
             RecreateImageProviderChannel();
             _volumeLoading.ClearImages();
+            _imagesRequestedByClient.Clear();
             _resourcesStatusManager.StopPeriodicMemoryCheck();
         }
 
