@@ -78,7 +78,8 @@ namespace Valvaren.Hrs.Framework.Services
 
         public override int GetHashCode()
         {
-            return 13 + 17 * _volumeInformation.GetHashCode()
+            VolumeInformation volumeInformation = VolumeInformation;
+            return 13 + 17 * (volumeInformation != null ? volumeInformation.GetHashCode() : 0)
                    + 19 * VolumeId.GetHashCode()
                    + 23 * _segmentationThreadCount.GetHashCode()
                    + 29 * _segmentationAnatomicalRegion.GetHashCode()
