@@ -31,11 +31,11 @@ namespace Valvaren.Hrs.Framework.Services
         {
           // The check above happens outside the lock, so two threads can each create an instance
           // here; the lock does not prevent that.
-          _instance.Target = new VolumeProcessPoolController();
+          instance = new VolumeProcessPoolController();
+          _instance.Target = instance;
         }
-        // Read back through the weak reference, so the result comes from Target rather than from
-        // the newly built object.
-        instance = _instance.Target as VolumeProcessPoolController;
+        // The result is the newly built object held in a local, which keeps it alive while it is
+        // returned.
       }
 
       return instance;
