@@ -32,8 +32,8 @@ namespace Valvaren.Hrs.Mpr.Control
             // i.e. if the b2b condition is met the image will be in the middle of the XY pan 
             var mutatedPan = _panConstraint.ConstrainedPan((Vector2)pan);
 
-            // Only X and Y are constrained; the cast back to 3D supplies the depth component.
-            _imagePanMutator.SetImagePan((Vector3)mutatedPan);
+            // Only X and Y are constrained; the depth component of the requested pan is kept.
+            _imagePanMutator.SetImagePan(new Vector3(mutatedPan.X, mutatedPan.Y, pan.Z));
         }
 
         // override the centre view - do not change the depth 
@@ -44,10 +44,11 @@ namespace Valvaren.Hrs.Mpr.Control
             _imagePanMutator.CentreView();
 
             //get the pan location from the x,y location of the depth
-            var pan = (Vector2)_imagePanInMM.Value;
+            var currentPan = _imagePanInMM.Value;
+            var pan = (Vector2)currentPan;
             var constrainedPan = _panConstraint.ConstrainedPan(pan);
 
-            _imagePanMutator.SetImagePan((Vector3)constrainedPan);
+            _imagePanMutator.SetImagePan(new Vector3(constrainedPan.X, constrainedPan.Y, currentPan.Z));
         }
     }
 }
