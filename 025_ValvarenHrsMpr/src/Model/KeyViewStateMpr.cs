@@ -129,7 +129,7 @@ namespace Valvaren.Hrs.Mpr.Model
             Matrix44 previousView = Matrix44.ConnectSpaces(
                     previousOriginal.RotationElements(),
                     PlaneOrientation.GetPlaneOrientation(previous.MprOrientation),
-                    Matrix44.RotateZ(previous.ImageRotation[MprOrientation])).Invert();
+                    Matrix44.RotateZ(previous.ImageRotation[previous.MprOrientation])).Invert();
 
             Vector3 previousViewLook = previousView.GetViewLook();
 
