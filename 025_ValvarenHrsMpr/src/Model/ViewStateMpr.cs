@@ -172,12 +172,12 @@ namespace Valvaren.Hrs.Mpr.Model
             int hash = 13;
             hash += 17 * MprOrientation.GetHashCode();
             hash += 19 * SlabThicknessMm.GetHashCode();
-            hash += 23 * ImagePan.GetHashCode();
-            hash += 29 * ImageRotation.GetHashCode();
-            hash += 31 * Zoom.GetHashCode();
+            hash += 23 * ImagePan.Count;
+            hash += 29 * ImageRotation.Count;
+            hash += 31 * Zoom.Count;
             hash += 37 * PatientOrientation.GetHashCode();
             hash += 41 + PointOfInterest.GetHashCode();
-            hash += 43 + Viewpoint.GetHashCode();
+            hash += 43 + Viewpoint.Count;
             hash += 47 + ProjectionMode.GetHashCode();
             hash += 53 + Lut.GetHashCode();
             return hash;
