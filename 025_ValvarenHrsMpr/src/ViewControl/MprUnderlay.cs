@@ -73,7 +73,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
             _dispatcher = dispatcher;
             // The same flag instance is handed to the rendered image below, so writes made here
             // are seen there.
-            _firstTime = new ReadWriteState<bool>(false);
+            _firstTime = new ReadWriteState<bool>(true);
             _sixteenBitMprRenderedImage = new SixteenBitMprRenderedImage(
                 volumeServices,
                 _dimensionsInPixels,
