@@ -73,8 +73,12 @@ namespace Valvaren.Hrs.Mpr.ViewControl
          // this call and the deferred broadcast.
          bool viewWasShownOnViewSizeChange = IsShownState.Value;
 
-         // Assigned without disposing the previous receiver, so an earlier previewer may still be
-         // active when sizes change in quick succession.
+         // Any earlier receiver is disposed first, so only one previewer is active when sizes
+         // change in quick succession.
+         if( _viewShownChangeExtensionAppender != null )
+         {
+            _viewShownChangeExtensionAppender.Dispose();
+         }
          _viewShownChangeExtensionAppender = new MessageReceiver( _clinicalLogicId );
          _viewShownChangeExtensionAppender.AddMessagePreviewer<SetViewSizeMessage>( null,
             m =>
