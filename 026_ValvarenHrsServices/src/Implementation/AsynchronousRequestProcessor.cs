@@ -215,7 +215,7 @@ namespace Valvaren.Hrs.Services.Implementation {
         bool lockTaken = false;
         try {
           // A separate small lock keeps the UI thread out of _lock. _lock can be held for a whole
-          // load, or while InitializeLoaderTask waits on Dispatcher.Invoke, which would deadlock.
+          // load, which would block the UI thread.
           Monitor.Enter(_priorityStatusLock, ref lockTaken);
           this._locationAlongNormal = locationAlongNormal;
         } finally {
@@ -251,12 +251,14 @@ namespace Valvaren.Hrs.Services.Implementation {
     /// FIRST PHASE of image loading
     /// </summary>
     private void InitializeLoaderTask(object parameter) {
+      bool operational;
       lock (this._lock) {
-        if (Operational) {
-          // Runs synchronously on the UI thread while _lock is held. Because the loading queue is
-          // serial, this completes before any LoadImagesTask starts.
-          Application.Current.Dispatcher.Invoke(DispatcherPriority.Send, new Action(this.InitializeMembersThatHaveThreadAffinity));
-        }
+        operational = Operational;
+      }
+      if (operational) {
+        // Runs synchronously on the UI thread without holding _lock. Because the loading queue is
+        // serial, this completes before any LoadImagesTask starts.
+        Application.Current.Dispatcher.Invoke(DispatcherPriority.Send, new Action(this.InitializeMembersThatHaveThreadAffinity));
       }
     }
 
