@@ -120,10 +120,11 @@ namespace Tests.Services
                 collection.AddImage(study.GetImage(id));
             }
 
-            // Locations 5, 2.5, 0: the first index whose location is not above the one asked for.
+            // Locations 5, 2.5, 0: the index of the nearest location.
             Assert.Equal(ids[2], collection.GetAtIndex(0).Id);
             Assert.Equal(0, collection.GetIndexClosestTo(6));
-            Assert.Equal(1, collection.GetIndexClosestTo(4));
+            Assert.Equal(0, collection.GetIndexClosestTo(4));
+            Assert.Equal(1, collection.GetIndexClosestTo(3));
             Assert.Equal(2, collection.GetIndexClosestTo(-1));
 
             Assert.False(collection.IsImageLoaded(ids[1]));

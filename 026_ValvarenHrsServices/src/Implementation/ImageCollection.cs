@@ -114,7 +114,7 @@ namespace Valvaren.Hrs.Services.Implementation
                         // answer lies to the right. When only two candidates remain, jump to right
                         // so the loop ends; otherwise mid would repeat forever. Example: keys 10,
                         // 5, 0 and location 4 give mid 1, key 5 > 4, left = 1; then left 1, right
-                        // 2, so left = 2 and the result is 2.
+                        // 2, so left = 2 and right ends at 2.
                         left = right > left + 1 ? mid : right;
                     }
                     else
@@ -122,8 +122,12 @@ namespace Valvaren.Hrs.Services.Implementation
                         right = mid;
                     }
                 }
-                // Returns the first index whose key is not above the location, not the nearer
-                // neighbour. An empty collection returns -1.
+                // right is the first index whose key is not above the location; the neighbour
+                // before it is taken when nearer. An empty collection returns -1.
+                if (right > 0 && _images.Keys[right - 1] - location < location - _images.Keys[right])
+                {
+                    return right - 1;
+                }
                 return right;
             }
         }
