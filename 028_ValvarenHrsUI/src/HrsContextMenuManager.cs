@@ -71,11 +71,13 @@ namespace Valvaren.Hrs.UI
                     // Runs on LostMouseCapture rather than Closed so the viewport reactivates with
                     // the button state that ended the capture.
                     Valvaren.Hrs.UIIntegration.UIHelpers.RegisterWindowAsModal(_popupHandle, false);
-                    // Queued on the thread pool, so viewport activation runs after this handler
-                    // returns and off the UI thread.
-                    ThreadPool.QueueUserWorkItem(state => Valvaren.Hrs.UIIntegration.UIHelpers.Activate2DSequenceViewport(
-                        e.LeftButton == MouseButtonState.Pressed,
-                        e.RightButton == MouseButtonState.Pressed));
+                    // Queued on the dispatcher, so viewport activation runs after this handler
+                    // returns, on the UI thread.
+                    bool leftPressed = e.LeftButton == MouseButtonState.Pressed;
+                    bool rightPressed = e.RightButton == MouseButtonState.Pressed;
+                    contextMenu.Dispatcher.BeginInvoke(new Action(() => Valvaren.Hrs.UIIntegration.UIHelpers.Activate2DSequenceViewport(
+                        leftPressed,
+                        rightPressed)));
                     Application.Current.Properties["SuspendActivateApp"] = false;
                 };
         }
