@@ -17,6 +17,7 @@ namespace Valvaren.Hrs.UI
     {
         private HrsWindowModeInterop _hrsWindowModeInterop;
         private IPresenterPreset3DShowAll _presenter;
+        private bool _okClicked;
 
         public Preset3DShowAllDlg()
         {
@@ -46,6 +47,10 @@ namespace Valvaren.Hrs.UI
             };
             Closing += delegate
             {
+                if (!_okClicked)
+                {
+                    _presenter.Preset3DShowData.SelectedPreset = "";
+                }
                 NativeMethods.SetActiveWindow(new WindowInteropHelper(this).Owner);
             };
             _presenter = presenter;
@@ -77,7 +82,9 @@ namespace Valvaren.Hrs.UI
 
         private void Button_OK_Click(System.Object sender, RoutedEventArgs e)
         {
-            // The selection was already stored by SelectionChanged, so OK only closes.
+            // The selection was already stored by SelectionChanged, so OK only marks it
+            // confirmed and closes.
+            _okClicked = true;
             Close();
         }
 
