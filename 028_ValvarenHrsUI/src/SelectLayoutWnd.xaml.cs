@@ -357,7 +357,7 @@ namespace Valvaren.Hrs.UI
                             // The font shrinks by one point until the name fits inside the
                             // viewport's padded width and its height. fontSize is shared and never
                             // grows back, so later labels start at the smallest size reached so
-                            // far. The loop has no lower bound.
+                            // far. The size never drops below one point.
                             while (adjust)
                             {
                                 text.FontSize = fontSize;
@@ -365,7 +365,7 @@ namespace Valvaren.Hrs.UI
                                 text.Measure(new Size(1000, 1000));
                                 var w = text.DesiredSize.Width;
                                 var h = text.DesiredSize.Height;
-                                if (w  > view.Width - view.Padding.Left - view.Padding.Right || h > view.Height)
+                                if ((w  > view.Width - view.Padding.Left - view.Padding.Right || h > view.Height) && fontSize > 1)
                                 {
                                     fontSize--;
                                 }
