@@ -57,14 +57,18 @@ namespace Valvaren.Hrs.UI
 
 			if (presenter.AutoCloseTime > 0)
 			{
-				// AutoReset stays true, so the timer keeps firing and closing again; it is never
-				// stopped or kept in a field.
+				// The timer fires once and is stopped and disposed when the dialog closes.
 				var autoClosingTimer = new System.Timers.Timer();
 				autoClosingTimer.Elapsed += autoCloseTimer_Elapsed;
 				// AutoCloseTime is used as a timer interval, so it is taken as milliseconds.
 				autoClosingTimer.Interval = presenter.AutoCloseTime;
-				autoClosingTimer.AutoReset = true;
+				autoClosingTimer.AutoReset = false;
 				autoClosingTimer.Enabled = true;
+				Closed += delegate
+				          	{
+				          		autoClosingTimer.Stop();
+				          		autoClosingTimer.Dispose();
+				          	};
 			}
 
 			SourceInitialized += (s, e) =>
