@@ -169,6 +169,16 @@ namespace Valvaren.Hrs.UILogic.KeyViewController
 
         private void StudiesCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                // A reset carries no old items, so listeners for studies no longer present go here.
+                foreach (var staleListener in _studyListeners
+                    .Where(sl => !StudyContext.Studies.Any(s => s == sl.Study)).ToList())
+                {
+                    _studyListeners.Remove(staleListener);
+                    staleListener.Dispose();
+                }
+            }
             // NewItems or OldItems is null for some actions, such as Reset or a pure remove, so
             // the shared empty list stands in.
             foreach (IStudy study in e.NewItems ?? _EmptyList)
