@@ -28,7 +28,7 @@ namespace Valvaren.Hrs.UILogic.MenuProviders
             var item = new MenuItem
             {
                 Header = Localized._quadrantZoomMenuName,
-                IsEnabled = false
+                IsEnabled = true
             };
 
             // Show Next Quadrant.
