@@ -173,7 +173,7 @@ namespace Valvaren.Hrs.UILogic.Presenters
                     {
                         foreach (Study study in Root.GetRoot().ActiveStudyContext.Studies)
                         {
-                            if (Modalities.CTMRStudyModalities.Any(m => study.Modality.Equals(m)))
+                            if (study.Modality != null && Modalities.CTMRStudyModalities.Any(m => study.Modality.Equals(m)))
                             {
                                 return true;
                             }
@@ -320,9 +320,9 @@ namespace Valvaren.Hrs.UILogic.Presenters
         /// <summary>
         /// Rebuilds the display area to match the chosen clinical layout. It reuses the socket
         /// group holding the active view where possible and creates the rest, then carries the
-        /// active sequence and LUT over and re-places every view. It returns early, without
-        /// clearing the "ChangingLayout" flag, if there is no display protocol or no display area;
-        /// the flag is set just before the display area lookup.
+        /// active sequence and LUT over and re-places every view. It returns early if there is no
+        /// display protocol or no display area; the "ChangingLayout" flag is set just before the
+        /// display area lookup and cleared on every exit after that.
         /// </summary>
         private void ChangeLayout(KeyValuePair<ClinicalLayout, string> clinicalLayoutWithId)
         {
@@ -334,9 +334,10 @@ namespace Valvaren.Hrs.UILogic.Presenters
             var dp = Root.GetRoot().ActiveStudyContext.DisplayProtocol;
 
             // Stays true for the whole rebuild so other code can tell a layout change is in
-            // progress. It is reset to false near the end, but only on the normal path; an early
-            // return or exception leaves it true.
+            // progress. It is reset to false near the end, also after an early return or exception.
             Application.Current.Properties["ChangingLayout"] = true;
+            try
+            {
             IClinicalLogic clinicalApp;
             // The return value is ignored, so clinicalApp may be null here. The later calls on
             // clinicalApp assume a clinical app was found for the layout id.
@@ -625,8 +626,11 @@ namespace Valvaren.Hrs.UILogic.Presenters
             {
                 selectableToRemove.Selection.Select(selectableToRemove);
             }
-
-            Application.Current.Properties["ChangingLayout"] = false;
+            }
+            finally
+            {
+                Application.Current.Properties["ChangingLayout"] = false;
+            }
             HrsCommandManager.SendCommandToHrs(Valvaren.Hrs.Input.ManagedWindowLevelCommands.RefreshTheUI, null);
         }
         
