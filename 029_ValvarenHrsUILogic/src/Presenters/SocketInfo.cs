@@ -18,6 +18,8 @@ namespace Valvaren.Hrs.UILogic.Presenters
         private string _sequenceDescription;
         private bool _onDisplayArea;
         private string _name;
+        private object _subscribedContext;
+        private System.Action _unsubscribeContext;
 
 	    #endregion
 
@@ -130,6 +132,16 @@ namespace Valvaren.Hrs.UILogic.Presenters
             var context = Socket.ViewContext;
             ViewContextPluggedIn = context != null;
 
+            if (!ReferenceEquals(context, _subscribedContext))
+            {
+                if (_unsubscribeContext != null)
+                {
+                    _unsubscribeContext();
+                }
+                _unsubscribeContext = null;
+                _subscribedContext = null;
+            }
+
             if (context != null)
             {
                 OnDisplayArea = context.DisplayArea != null;
@@ -142,7 +154,7 @@ namespace Valvaren.Hrs.UILogic.Presenters
                     SequenceIsNull = cs.Sequence.Value == null;
                 }
 
-                context.PropertyChanged += (s, e) =>
+                PropertyChangedEventHandler handler = (s, e) =>
                 {
                     // Each event carries one property name, so handling stops after the
                     // display-area case.
@@ -167,6 +179,13 @@ namespace Valvaren.Hrs.UILogic.Presenters
                         }
                     }
                 };
+
+                if (_subscribedContext == null)
+                {
+                    context.PropertyChanged += handler;
+                    _unsubscribeContext = () => context.PropertyChanged -= handler;
+                    _subscribedContext = context;
+                }
             }
             else
             {
