@@ -218,7 +218,7 @@ namespace Valvaren.Hrs.UILogic
                     double panX = (double)values[i + 2];
                     double panY = (double)values[i + 3];
                     Vector2 zoomCenter = new Vector2(panX, panY);
-                    var viewHost = AllViewHosts.ViewHosts.First(viewHost1 => viewHost1.ViewContext.Id == viewContextId);
+                    var viewHost = AllViewHosts.ViewHosts.FirstOrDefault(viewHost1 => viewHost1.ViewContext.Id == viewContextId);
                     if (viewHost != null)
                     {
                         IMatchROI mrSprViewHost = viewHost.Visual as IMatchROI;
@@ -361,7 +361,7 @@ namespace Valvaren.Hrs.UILogic
                 return;
             }
             var id = viewContext.Id;
-            var viewHost = AllViewHosts.ViewHosts.First(viewHost1 => viewHost1.ViewContext.Id == id);
+            var viewHost = AllViewHosts.ViewHosts.FirstOrDefault(viewHost1 => viewHost1.ViewContext.Id == id);
             if (viewHost == null)
             {
                 return;
