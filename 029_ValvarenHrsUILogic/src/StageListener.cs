@@ -56,12 +56,17 @@ namespace Valvaren.Hrs.UILogic
 
         private void Update(object sender, NotifyCollectionChangedEventArgs e)
         {
-            // After a Reset every listener is dropped, including the desktop one, and only
-            // NewItems are re-added. That leaves the desktop unlistened.
+            // After a Reset every display area listener is dropped, except the desktop one, and only
+            // NewItems are re-added.
             if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset)
             {
                 _displayAreaListeners.RemoveAll(daListener =>
                 {
+                    if (daListener.DisplayArea == _stage.Desktop)
+                    {
+                        return false;
+                    }
+
                     daListener.Terminate();
                     return true;
                 });
