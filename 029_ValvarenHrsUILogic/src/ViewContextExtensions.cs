@@ -108,11 +108,13 @@ namespace Valvaren.Hrs.UILogic
             // skipping null entries. If start exceeds end nothing is selected.
             var imagesInGroup = sequence.Images.Where((img, idx) => img != null && startMprRange <= idx && idx <= endMprRange);
 
-            // Existing volumes are passed in so the creator can reuse them; every returned volume
-            // is still appended, so reused ones would be added again.
+            // Existing volumes are passed in so the creator can reuse them; only returned volumes
+            // not already in the sequence are appended.
             var createdVolumes = volumeCreator.GetOrCreateVolumes(imagesInGroup, sequence, sequence.Volumes);
             foreach (var createdVolume in createdVolumes)
             {
+                if (sequence.Volumes.Any(v => ReferenceEquals(v, createdVolume)))
+                    continue;
                 sequence.Volumes.Add(createdVolume);
                 log.Info(string.Format(CultureInfo.InvariantCulture, "User defined volume {0} was created.", createdVolume.Id));
             }
