@@ -392,8 +392,11 @@ namespace Valvaren.Hrs.UILogic
                 }
                 // The handler is removed before it is added, so subscribing the same volume twice
                 // never leaves two handlers attached.
-                contextVR.Volume3d.PropertyChanged -= _volumeChangedHandler;
-                contextVR.Volume3d.PropertyChanged += _volumeChangedHandler;
+                if (contextVR.Volume3d != null)
+                {
+                    contextVR.Volume3d.PropertyChanged -= _volumeChangedHandler;
+                    contextVR.Volume3d.PropertyChanged += _volumeChangedHandler;
+                }
                 CheckVolume(contextVR);
             }
         }
