@@ -164,7 +164,7 @@ namespace Valvaren.Hrs.UILogic
             // modality and view type, differs from the view's current values and is a user preset,
             // and the view has no matching user preset that could be deleted.
             var lastValidUsed = (KeyValuePair<string, PresetAltKey>?)FindLastValidUsed3DPresetKey();
-            if (lastValidUsed.HasValue && IsSamePresetGroup(contextVR, lastValidUsed.Value))
+            if (contextVR != null && lastValidUsed.HasValue && IsSamePresetGroup(contextVR, lastValidUsed.Value))
             {
                 // The view still shows the preset's values unchanged, so there is nothing to
                 // update.
