@@ -250,8 +250,9 @@ namespace Valvaren.Hrs.UILogic
         {
             IContextViewport viewport = (e.Parameter != null ? e.Parameter : FocusViewProvider.FocusViewContext) as IContextViewport;
             IViewContext viewContext = viewport as IViewContext;
-            // DisplayArea is read here without a null check, unlike in the floating checks.
+            // DisplayArea is checked for null here, as in the floating checks.
             if (viewport == null || !HasValidImages(viewport) || viewContext == null ||
+                viewContext.DisplayArea == null ||
                 viewContext.DisplayArea.MonitorInformation.Value == null ||
                 !viewContext.DisplayArea.MonitorInformation.Value.Calibrated)
             {
