@@ -220,10 +220,10 @@ namespace Valvaren.Hrs.VR.Cache
       _sculptDomain = sculptDomain;
 
       // Only states registered through AcceptInput trigger invalidation when they change. The
-      // patient-to-volume transform is stored and passed to the renderer but is not registered
-      // here, so a change to it alone does not mark this image as outdated.
+      // patient-to-volume transform is passed to the renderer and is registered here as well.
       AcceptInput("DimensionsInPixels", _dimensionsInPixels);
       AcceptInput("VolumeToViewTransform", _volumeToViewTransform);
+      AcceptInput("PatientToVolumeTransform", _patientToVolumeTransform);
       AcceptInput("VolumeDataCookie", _volumeDataCookie);
       AcceptInput("BoneDomainAvailableAndRequiredByPreset", _boneDomainAvailableAndRequiredByPreset);
       AcceptInput("InvertedBodyDomainAvailableAndRequired", _invertedBodyDomainAvailableAndRequired);
