@@ -54,9 +54,11 @@ namespace Valvaren.Hrs.VR.ViewControl
                     // render overlays to bitmap
                     foreach (var overlay in Overlays)
                     {
-                        // The return value is ignored, so an overlay that has no value contributes
-                        // whatever draw lists the out parameter holds.
-                        overlay.TryGetValue(out drawLists);
+                        // An overlay that has no value contributes no draw lists and is skipped.
+                        if (!overlay.TryGetValue(out drawLists))
+                        {
+                            continue;
+                        }
                         foreach (var drawList in drawLists)
                         {
                             DrawListProcessor.Draw(drawList, drawContext);
