@@ -29,6 +29,10 @@ namespace Valvaren.Hrs.WpfViewControls.PresetEditor
             updateTimer.Interval = 50;
 
             updateTimer.Enabled = true;
+
+            // The timer runs only while the bar is in the visual tree.
+            Loaded += (s, e) => updateTimer.Enabled = true;
+            Unloaded += (s, e) => updateTimer.Enabled = false;
         }
 
         public void SetColorOpacityPoints(TransferFunction transferFunction)
