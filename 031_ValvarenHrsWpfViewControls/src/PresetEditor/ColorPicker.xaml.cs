@@ -227,6 +227,7 @@ namespace Valvaren.Hrs.WpfViewControls.PresetEditor
                 };
 
             var rgbColor = (Color)converter.ConvertBack(hsbArray, null, null, null);
+            rgbColor.A = colorPicker.PickerColor.A;
 
             // The guard keeps an unchanged colour from re-entering OnColorChanged.
             if (colorPicker.PickerColor != rgbColor)
