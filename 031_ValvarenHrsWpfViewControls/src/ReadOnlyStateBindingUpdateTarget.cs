@@ -22,7 +22,13 @@ namespace Valvaren.Hrs.WpfViewControls
         {
             // Items are held through Reference, so an updater that is no longer referred to is
             // skipped rather than run.
-            foreach (Reference<IUpdateNotification> updater in _updateQueue)
+            Reference<IUpdateNotification>[] pending = _updateQueue.ToArray();
+
+            // Clearing before the loop makes each queued notification fire at most once per Queue
+            // call; items queued during the loop wait for the next step.
+            _updateQueue.Clear();
+
+            foreach (Reference<IUpdateNotification> updater in pending)
             {
                 IUpdateNotification actualUpdater = updater.RefersTo;
 
@@ -31,10 +37,6 @@ namespace Valvaren.Hrs.WpfViewControls
                     actualUpdater.PerformUpdate();
                 }
             }
-
-            // Clearing after the loop makes each queued notification fire at most once per Queue
-            // call.
-            _updateQueue.Clear();
         }
 
         /// <summary>
