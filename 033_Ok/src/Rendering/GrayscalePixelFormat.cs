@@ -4,6 +4,7 @@ namespace Ok.Rendering {
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Globalization;
+    using System.Runtime.Serialization;
 
     #endregion
 
@@ -51,6 +52,13 @@ namespace Ok.Rendering {
         /// </param>
         public GrayscalePixelFormat(int bytesPerPixel, bool isSigned) :
             base(bytesPerPixel, isSigned) { /* empty */
+        }
+
+        /// <summary>
+        /// Serialization constructor; the base reads the stored values back.
+        /// </summary>
+        protected GrayscalePixelFormat(SerializationInfo info, StreamingContext context) :
+            base(info) { /* empty */
         }
 
         #endregion

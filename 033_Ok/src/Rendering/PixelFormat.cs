@@ -6,7 +6,8 @@ namespace Ok.Rendering
     /// <summary>
     ///     Defines how a pixel looks.
     /// </summary>
-    public abstract class PixelFormat : IComparable<PixelFormat>, IEquatable<PixelFormat>
+    [Serializable]
+    public abstract class PixelFormat : IComparable<PixelFormat>, IEquatable<PixelFormat>, ISerializable
     {
         /// <summary>
         /// A format's identity is its concrete runtime type together with these two values.

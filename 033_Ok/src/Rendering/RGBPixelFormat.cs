@@ -250,6 +250,13 @@ namespace Ok.Rendering {
             m_packing_format = (RGBPackingFormat)info.GetInt32("PackingFormat");
         }
 
+        /// <summary>
+        /// Serialization constructor used by the runtime serializer.
+        /// </summary>
+        protected RGBPixelFormat(SerializationInfo info, StreamingContext context) :
+            this(info) { /* empty */
+        }
+
         #endregion
 
         #region packing and unpacking methods
