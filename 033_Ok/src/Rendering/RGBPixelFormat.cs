@@ -69,8 +69,8 @@ namespace Ok.Rendering {
         #region instance private data members
 
         /// <summary>
-        /// Shifts and masks are set only by the packing constructor; the serialization constructor
-        /// leaves them at zero.
+        /// Shifts and masks are set by the packing constructor; the serialization constructor
+        /// copies them from a layout built for the stored packing format.
         /// </summary>
         private readonly RGBPackingFormat m_packing_format;
 
@@ -245,9 +245,17 @@ namespace Ok.Rendering {
         /// <param name="info">Properties to serialize for this object.</param>
         public RGBPixelFormat(SerializationInfo info) :
             base(info) {
-            // Only the packing format is read back, so masks and shifts remain zero after this
-            // constructor and packing returns 0.
+            // Only the packing format is read back; masks and shifts are rebuilt from it.
             m_packing_format = (RGBPackingFormat)info.GetInt32("PackingFormat");
+            RGBPixelFormat layout = new RGBPixelFormat(m_packing_format);
+            m_red_mask = layout.m_red_mask;
+            m_red_shift = layout.m_red_shift;
+            m_green_mask = layout.m_green_mask;
+            m_green_shift = layout.m_green_shift;
+            m_blue_mask = layout.m_blue_mask;
+            m_blue_shift = layout.m_blue_shift;
+            m_alpha_mask = layout.m_alpha_mask;
+            m_alpha_shift = layout.m_alpha_shift;
         }
 
         /// <summary>
