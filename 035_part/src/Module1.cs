@@ -59,10 +59,10 @@ internal partial class Module1
                 {
                     // Otherwise the window grew or shrank at one or both ends, and each edge is
                     // handled on its own. A first index moving down hides the rows it left, up to
-                    // and including the new first row.
+                    // but not including the new first row.
                     if (nFirstVisible > nPrevFirstVisible)
                     {
-                        uint num4 = nFirstVisible + 1u;
+                        uint num4 = nFirstVisible;
                         uint k = nPrevFirstVisible;
                         if (nPrevFirstVisible < num4)
                         {
@@ -95,12 +95,12 @@ internal partial class Module1
                             }
                         }
                     }
-                    // A last index moving up hides rows from the new last to the old last, both
-                    // included.
+                    // A last index moving up hides rows after the new last up to the old last,
+                    // the old last included.
                     if (nLastVisible < nPrevLastVisible)
                     {
                         uint num6 = nPrevLastVisible + 1u;
-                        for (uint l = nLastVisible; l < num6; l += 1u)
+                        for (uint l = nLastVisible + 1u; l < num6; l += 1u)
                         {
                             if (l >= num)
                                 break;
