@@ -600,7 +600,7 @@ partial class Module1
     {
       _invalid_parameter_noinfo();
     }
-    return (*((int*)_Left + 1) == *((int*)_Right + 1));
+    return ((byte)((*((int*)_Left + 1) == *((int*)_Right + 1)) ? 1 : 0) == 0);
   }
 
   /// <summary>
