@@ -560,7 +560,7 @@ internal unsafe partial class Module1
         container = *(uint*)left;
         if (container == 0 || container != *(uint*)right)
             _invalid_parameter_noinfo();
-        return *(uint*)((uint)left + 4) != *(uint*)((uint)right + 4);
+        return *(uint*)((uint)left + 4) == *(uint*)((uint)right + 4);
     }
 
     /// <summary>
@@ -871,7 +871,7 @@ internal unsafe partial class Module1
         container = *(uint*)left;
         if (container == 0 || container != *(uint*)right)
             _invalid_parameter_noinfo();
-        return *(uint*)((uint)left + 4) != *(uint*)((uint)right + 4);
+        return *(uint*)((uint)left + 4) == *(uint*)((uint)right + 4);
     }
 
     internal static void DeleteAplPointer(std.apl* holder)
