@@ -89,6 +89,7 @@ namespace msclr.interop
 				if (ptr != null)
 				{
 					Module1.OperatorDelete((void*)ptr);
+					_ptr = null;
 				}
 			}
 			else
@@ -128,7 +129,7 @@ namespace msclr.interop
 		}
 
 		/// <summary>
-		/// _ip is not reset after freeing, so a second Dispose frees the same block again.
+		/// _ip is reset after freeing, so a second Dispose does not free the same block again.
 		/// </summary>
 		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 		{
@@ -137,6 +138,7 @@ namespace msclr.interop
 				if (_ip != IntPtr.Zero)
 				{
 					Marshal.FreeHGlobal(_ip);
+					_ip = IntPtr.Zero;
 				}
 			}
 			else
