@@ -23,7 +23,7 @@ internal unsafe partial class Module1
         int result = 0;
         // Checks before adding, so the sum can never wrap. Only overflow past int.MaxValue is
         // caught; a negative tLeft large enough to go below int.MinValue is not checked.
-        if (int.MaxValue - tLeft >= tRight)
+        if (tLeft <= 0 || int.MaxValue - tLeft >= tRight)
         {
             result = tLeft + tRight;
         }
