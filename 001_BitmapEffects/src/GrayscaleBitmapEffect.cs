@@ -49,7 +49,7 @@ namespace BitmapEffects
 
         protected override void CloneCurrentValueCore(System.Windows.Freezable sourceAnimatble)
         {
-            base.CloneCurrentValueCore(this);
+            base.CloneCurrentValueCore(sourceAnimatble);
         }
 
         #endregion
