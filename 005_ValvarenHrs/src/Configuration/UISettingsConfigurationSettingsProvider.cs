@@ -177,6 +177,7 @@ namespace Valvaren.Hrs.Configuration
                     if (!this.TryGetAutomaticallyCreateDerivedImagesConfiguration(out automaticallyCreateDerivedImages))
                     {
                         // Failed to retrieve config bool setting from registry.  Use default value "true".
+                        automaticallyCreateDerivedImages = true;
                         _log.Warn(String.Format(CultureInfo.InvariantCulture, "Failed to retrieve Property {0} setting default value \"true\" UISettingsConfigurationSettingsProvider.", setting.Name));
                     }
 
