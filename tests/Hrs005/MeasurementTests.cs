@@ -54,5 +54,16 @@ namespace Tests.Hrs005
             Assert.Equal(4, cut.Count);
             Assert.All(cut, corner => Assert.Equal(1, corner.Z, 9));
         }
+
+        [Fact]
+        public void ABoundsInsideAnotherIntersectsToItself()
+        {
+            var inner = new Bounds2(2, 4, 2, 4);
+            var outer = new Bounds2(0, 10, 0, 10);
+
+            Assert.True(inner.IsOverlapping(outer));
+            Assert.Equal(inner, inner.Intersected(outer));
+            Assert.False(inner.IsOverlapping(new Bounds2(5, 10, 0, 10)));
+        }
     }
 }
