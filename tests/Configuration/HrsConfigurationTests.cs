@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using Valvaren.Hrs.Configuration;
 using Xunit;
@@ -57,6 +58,30 @@ namespace Tests.Configuration
             configuration.TrySetConfigString(_family, ConfigurationLevel.User, "OVERLAY.SHOW", "maybe");
             Assert.False(configuration.TryGetConfigLong(_family, ConfigurationLevel.User, "OVERLAY.SIZE", out number));
             Assert.False(configuration.TryGetConfigBool(_family, ConfigurationLevel.User, "OVERLAY.SHOW", out flag));
+        }
+
+        [Fact]
+        public void MissingLinkingAndSprEntriesGiveTheirDefaults()
+        {
+            SettingsPropertyValueCollection linking = new LinkingConfigurationSettingsProvider().GetPropertyValues(null,
+                Properties("CrossReferenceThresholdAngle", "LinkedScrollThresholdAngle"));
+            SettingsPropertyValueCollection spr = new SPRSettingsConfigurationSettingsProvider().GetPropertyValues(null,
+                Properties("MaxTomoSlabThickness", "SprAutomaticallyCreateDerivedImages"));
+
+            Assert.Equal(40 * Math.PI / 180, (double)linking["CrossReferenceThresholdAngle"].SerializedValue, 9);
+            Assert.Equal(25 * Math.PI / 180, (double)linking["LinkedScrollThresholdAngle"].SerializedValue, 9);
+            Assert.Equal(121, spr["MaxTomoSlabThickness"].SerializedValue);
+            Assert.Equal(true, spr["SprAutomaticallyCreateDerivedImages"].SerializedValue);
+        }
+
+        private static SettingsPropertyCollection Properties(params string[] names)
+        {
+            SettingsPropertyCollection properties = new SettingsPropertyCollection();
+            foreach (string name in names)
+            {
+                properties.Add(new SettingsProperty(name));
+            }
+            return properties;
         }
 
         [Fact]
