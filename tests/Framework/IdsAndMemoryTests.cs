@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization;
 using Ok.Primitives;
@@ -30,6 +31,16 @@ namespace Tests.Framework
                 Assert.Equal(id.GetHashCode(), read.GetHashCode());
                 Assert.False(read == new ToolId("Tool.Sculpt.OutsideShape"));
             }
+        }
+
+        [Fact]
+        public void VolumeIdentityStatesOfTheSameImagesFindEachOtherAsKeys()
+        {
+            ImageId a = new ImageId(0, "1.2.3.1"), b = new ImageId(0, "1.2.3.2"), c = new ImageId(1, "1.2.3.2");
+            var loaded = new Dictionary<VolumeIdentity.State, string> { { new VolumeIdentity.State(new[] { a, b, c }), "loaded" } };
+
+            Assert.True(loaded.ContainsKey(new VolumeIdentity.State(new[] { c, a, b })));
+            Assert.False(loaded.ContainsKey(new VolumeIdentity.State(new[] { a, b })));
         }
 
         [Fact]
