@@ -988,7 +988,7 @@ namespace Valvaren.Hrs.PresentationModel
 
             _contextAnnotationStyle = new ContextAnnotationStyle();
 
-            _contextSpineLabel = new ContextSpineLabel();
+            _contextSpineLabel = _contextSpineLabel ?? new ContextSpineLabel();
             _contextSpineLabel.ViewContextId = Id;
 
             AutosaveAnnotationForAlreadyReportedStudiesOnCloseStudy = new ReadWriteState<bool>();
