@@ -1253,9 +1253,9 @@ namespace Valvaren.Hrs.PresentationModel
                 IDictionary<TextOverlaysPosition, TextOverlaysFontSizeMinMax> textOverlaysFontSize;
                 textOverlaysFontSize = ApplicationSettings.Instance.TextOverlaysModeSettings.GetTextFontSizePerModality(_sequence.Value.Images[0].ImageModality);
                 ICollection<KeyValuePair<TextOverlaysPosition, TextOverlaysFontSizeMinMax>> keyvalueredictionary = textOverlaysFontSize;
-                // This creates a new state object instead of setting Value, so anyone holding the
-                // previous TextOverlaysFontSizeInfo state is not notified and keeps the old sizes.
-                _textOverlaysFontSizeInfo = new PrimaryState<ImmutableCollection<KeyValuePair<TextOverlaysPosition, TextOverlaysFontSizeMinMax>>>(new ImmutableCollection<KeyValuePair<TextOverlaysPosition, TextOverlaysFontSizeMinMax>>(keyvalueredictionary));
+                // Sets the Value of the existing state object, so listeners attached to
+                // TextOverlaysFontSizeInfo are notified.
+                _textOverlaysFontSizeInfo.Value = new ImmutableCollection<KeyValuePair<TextOverlaysPosition, TextOverlaysFontSizeMinMax>>(keyvalueredictionary);
             }
         }
 
