@@ -307,9 +307,9 @@ namespace Valvaren.Hrs.PresentationModel
                 _textOverlaysMode.Value = ApplicationSettings.Instance.TextOverlaysModeSettings.GetTextModePerModality(_sequence.Value.Images[0].ImageModality);
                 var pairs = ApplicationSettings.Instance.TextOverlaysModeSettings.GetTextFontSizePerModality(_sequence.Value.Images[0].ImageModality);
                 ICollection<KeyValuePair<TextOverlaysPosition, TextOverlaysFontSizeMinMax>> res = pairs;
-                // A new state object replaces the old one instead of having its Value set, so
-                // anyone holding the previous TextOverlaysFontSizeInfo object keeps the old sizes.
-                _textOverlaysFontSizeInfo= new PrimaryState<ImmutableCollection<KeyValuePair<TextOverlaysPosition, TextOverlaysFontSizeMinMax>>>(new ImmutableCollection<KeyValuePair<TextOverlaysPosition, TextOverlaysFontSizeMinMax>>(res));
+                // Sets the Value of the existing state object, so anyone holding
+                // TextOverlaysFontSizeInfo gets the new sizes.
+                _textOverlaysFontSizeInfo.Value = new ImmutableCollection<KeyValuePair<TextOverlaysPosition, TextOverlaysFontSizeMinMax>>(res);
             }
         }
     }
