@@ -45,6 +45,16 @@ namespace Tests.Hrs005
         }
 
         [Fact]
+        public void AnOutlineWithAPointOnOneSideIsStillConvex()
+        {
+            var square = new Polygon(new[] { new Vector2(0, 0), new Vector2(2, 0), new Vector2(4, 0), new Vector2(4, 4), new Vector2(0, 4) });
+            Assert.True(square.IsConvex);
+            Line2? inside = square.Intersection(new Line2(new Vector2(-2, 2), new Vector2(6, 2)));
+            Assert.True(inside.HasValue);
+            Assert.Equal(4, inside.Value.Length, 9);
+        }
+
+        [Fact]
         public void AVolumesBoundsCutByAPlaneGiveTheCutsCorners()
         {
             var volume = new Bounds3(0, 0, 0, 4, 4, 4);
