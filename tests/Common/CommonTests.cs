@@ -1,6 +1,9 @@
 using System;
+using System.Reflection;
 using System.Runtime.Serialization;
+using System.Text;
 using Valvaren.Hrs;
+using Valvaren.Hrs.Common.Cache;
 using Localized = Valvaren.Hrs.Common.Localized;
 using Valvaren.Hrs.Common.Control;
 using Valvaren.Hrs.Common.Message;
@@ -57,6 +60,17 @@ namespace Tests.Common
             var error = Assert.Throws<ArgumentException>(() =>
                 VolumePropertiesAndServicesFactory.CreateForViewTypes(new[] { ViewTypes.Spr, ViewTypes.MprAxial, ViewTypes.MprAxial }, volume => null));
             Assert.Contains("(AX)", error.Message);
+        }
+
+        [Fact]
+        public void ADemographicsTextLosesOnlyItsTrailingNewline()
+        {
+            var remove = typeof(DerivedDemographics).GetMethod("RemoveTrailingNewLineCharacters", BindingFlags.Static | BindingFlags.NonPublic);
+            Func<string, string> strip = text => (string)remove.Invoke(null, new object[] { new StringBuilder(text) });
+
+            Assert.Equal("W: 400 L: 40", strip("W: 400 L: 40" + Environment.NewLine));
+            Assert.Equal("CT" + Environment.NewLine + "A", strip("CT" + Environment.NewLine + "A"));
+            Assert.Equal("A", strip("A"));
         }
 
         [Fact]
