@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
 using System.Text;
@@ -71,6 +72,25 @@ namespace Tests.Common
             Assert.Equal("W: 400 L: 40", strip("W: 400 L: 40" + Environment.NewLine));
             Assert.Equal("CT" + Environment.NewLine + "A", strip("CT" + Environment.NewLine + "A"));
             Assert.Equal("A", strip("A"));
+        }
+
+        [Fact]
+        public void ScrollPositionsFollowTheVolumeAfterTheIntersectionLeftIt()
+        {
+            // A volume 10 mm deep along z, scrolled in 2 mm steps through z = 5.
+            var intersection = new ReadWriteState<Vector3>(new Vector3(5, 5, 5));
+            var bounds = new ReadWriteState<Bounds3>(new Bounds3(0, 0, 0, 10, 10, 10));
+            var positions = new DerivedScrollPositions(intersection, new ReadWriteState<double>(2.0), bounds,
+                new ReadWriteState<Vector3>(new Vector3(0, 0, 1)), new ReadWriteState<Matrix44>(Matrix44.Identity));
+            Assert.Equal(new double[] { 0, 1, 3, 5, 7, 9, 10 }, positions.Value.Select(p => p.Z));
+
+            // The volume shrinks to 4 mm, which leaves the intersection outside it: no positions.
+            bounds.Value = new Bounds3(0, 0, 0, 10, 10, 4);
+            Assert.Empty(positions.Value);
+
+            // Back inside on z = 3, a position of the first list: the positions are those of the 4 mm volume.
+            intersection.Value = new Vector3(5, 5, 3);
+            Assert.Equal(new double[] { 0, 1, 3, 4 }, positions.Value.Select(p => p.Z));
         }
 
         [Fact]
