@@ -104,11 +104,11 @@ namespace Valvaren.Hrs.Common.Model
             var hashCode = 13;
             // The hash adds the corner hashes, so it does not depend on their order although
             // Equals does; equal labels still get equal hashes.
-            foreach (var corner in CornerCoordinates)
+            foreach (var corner in CornerCoordinates ?? ImmutableCollection<Vector3>.Empty)
             {
                 hashCode += 17 * corner.GetHashCode();
             }
-            return hashCode + 19 * Label.GetHashCode();
+            return hashCode + 19 * (Label == null ? 0 : Label.GetHashCode());
         }
         #endregion
 
