@@ -199,9 +199,10 @@ namespace Valvaren.Hrs.Framework.Cache
 					// Wait until a value becomes available to access the cache
 					if (!_initialized)
 					{
-						// Waits for the first value on the same rule as Value, so a caller never
-						// sees the serial number from before initialization.
-						Monitor.Wait(_cacheLockObject);
+						// Waits for the first value through Value, which on the dispatcher thread
+						// reads it directly, so a caller never sees the serial number from before
+						// initialization.
+						TValue value = Value;
 					}
 
 					return _serialNumber;
