@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.ServiceModel;
+using System.Threading;
 using Valvaren.Hrs;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.Framework.Primitives;
@@ -30,9 +32,21 @@ namespace Tests.VolumeService
                 get { return null; }
             }
 
+            public readonly List<IVolumeEvents> Clients = new List<IVolumeEvents>();
+
+            protected override ICollection<IVolumeEvents> GetCallbacks()
+            {
+                return Clients.ToArray();
+            }
+
             public IVolumeAnalysisResults Domains
             {
                 get { return ((VolumeDataManager)VolumeLoading).Segmentation.Domains; }
+            }
+
+            public Range DimmingInterval
+            {
+                get { return ((VolumeDataManager)VolumeLoading).DimmingInterval; }
             }
 
             public void Load(VolumeInformation information, Image[] images)
@@ -93,6 +107,46 @@ namespace Tests.VolumeService
             var pixels = new ushort[raw.Length / 2];
             Buffer.BlockCopy(raw, 0, pixels, 0, raw.Length);
             return pixels;
+        }
+
+        // A client's callback channel: it records that it was told of a change, or, faulted, throws
+        // as a faulted channel does.
+        private class Client : IVolumeEvents
+        {
+            public readonly ManualResetEvent Told = new ManualResetEvent(false);
+            public bool Faulted;
+
+            public void NotifyStatesChanged(string[] stateNames)
+            {
+                if (Faulted)
+                    throw new CommunicationObjectFaultedException();
+                Told.Set();
+            }
+        }
+
+        [Fact]
+        public void AStateChangeReachesAClientAfterOneWhoseChannelHasFaulted()
+        {
+            var healthy = new Client();
+            using (var service = LoadedService())
+            {
+                service.Clients.Add(new Client { Faulted = true });
+                service.Clients.Add(healthy);
+                service.InitializeVolumeAnalysis(new[] { Domain.NotBody });
+                Assert.True(healthy.Told.WaitOne(TimeSpan.FromSeconds(10)));
+            }
+        }
+
+        [Fact]
+        public void ADimmingIntervalSetAfterOneWasUsedReplacesIt()
+        {
+            using (var service = LoadedService())
+            {
+                service.SetDimmingInterval(new Range(0, 100));
+                var first = service.DimmingInterval;
+                service.SetDimmingInterval(new Range(200, 300));
+                Assert.Equal(new Range(first.Minimum + 200, first.Maximum + 200), service.DimmingInterval);
+            }
         }
 
         [Fact]
