@@ -148,7 +148,7 @@ namespace Valvaren.Hrs.UILogic
             e.Handled = true;
             if (viewContext != null)
             {
-                var viewHost = AllViewHosts.ViewHosts.First(viewHost1 => viewHost1.ViewContext.Id == viewContext.Id);
+                var viewHost = AllViewHosts.ViewHosts.FirstOrDefault(viewHost1 => viewHost1.ViewContext.Id == viewContext.Id);
                 if (viewHost != null)
                 {
                     SprCommands.ApplyZoomToFitAnatomySpr.Execute(viewContext, viewHost.Visual);
