@@ -93,6 +93,21 @@ namespace Tests.Mpr
             Assert.Equal(before.Y, after.Y, 6);
         }
 
+        // A pan constraint acts across the view only: the depth of the pan is kept, both when a
+        // pan is set and when the view is centred.
+        [Fact]
+        public void AConstrainedPanKeepsItsDepth()
+        {
+            var mpr = new Mpr(Matrix44.Identity);
+            var constrained = new ConstrainingPanMutator(mpr.Pan, mpr.Manager, new CombinedPanConstraint());
+
+            constrained.SetImagePan(new Vector3(1, 2, 5));
+            Assert.Equal(new Vector3(1, 2, 5), mpr.Pan.Value);
+
+            constrained.CentreView();
+            Assert.Equal(5, mpr.Pan.Value.Z);
+        }
+
         [Fact]
         public void AViewRotationTurnsThePatientAboutTheLineOfSight()
         {
