@@ -77,6 +77,7 @@ namespace msclr.interop
             if (disposing)
             {
                 Module1.nrv((void*)_ptr);
+                _ptr = null;
             }
             else
             {
@@ -107,14 +108,15 @@ namespace msclr.interop
         }
 
         /// <summary>
-        /// The zero check means a zero pointer is never passed to FreeHGlobal. _ip is not cleared,
-        /// so a second Dispose frees it twice.
+        /// The zero check means a zero pointer is never passed to FreeHGlobal. _ip is cleared, so
+        /// a second Dispose does not free it twice.
         /// </summary>
         private void FreeString()
         {
             if (_ip != IntPtr.Zero)
             {
                 Marshal.FreeHGlobal(_ip);
+                _ip = IntPtr.Zero;
             }
         }
 
