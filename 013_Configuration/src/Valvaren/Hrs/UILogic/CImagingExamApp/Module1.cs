@@ -829,7 +829,7 @@ namespace Valvaren.Hrs.UILogic.CImagingExamApp
     internal static int CheckedAdd(int tLeft, int tRight)
     {
         int sum = default;
-        if (int.MaxValue - tLeft >= tRight)
+        if (tLeft <= 0 || int.MaxValue - tLeft >= tRight)
         {
             sum = tLeft + tRight;
         }
