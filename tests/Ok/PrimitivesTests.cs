@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using Ok.Primitives;
 using Ok.Rendering;
 using Xunit;
@@ -43,6 +45,26 @@ namespace Tests.Ok
             byte r, g, b;
             rgb16.UnpackColor(rgb16.PackColor((byte)0xFF, (byte)0xFF, (byte)0), out r, out g, out b);
             Assert.Equal(new byte[] { 0xFF, 0xFF, 0 }, new[] { r, g, b });
+        }
+
+        private static object RoundTrip(object value)
+        {
+            var formatter = new BinaryFormatter();
+            var stream = new MemoryStream();
+            formatter.Serialize(stream, value);
+            stream.Position = 0;
+            return formatter.Deserialize(stream);
+        }
+
+        [Fact]
+        public void PixelFormatsComeBackFromTheRuntimeSerializerAndStillPack()
+        {
+            var gray = (GrayscalePixelFormat)RoundTrip(new GrayscalePixelFormat(2, true));
+            Assert.Equal(new GrayscalePixelFormat(2, true), gray);
+
+            var rgb16 = (RGBPixelFormat)RoundTrip(new RGBPixelFormat(RGBPackingFormat.RGB16));
+            Assert.Equal(new RGBPixelFormat(RGBPackingFormat.RGB16), rgb16);
+            Assert.Equal(0xF800, rgb16.PackColor((byte)0xFF, (byte)0, (byte)0));
         }
     }
 }
