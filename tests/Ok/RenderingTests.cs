@@ -47,5 +47,24 @@ namespace Tests.Ok
                 Assert.Throws<ArgumentException>(() => new MprRenderer(InterpolationMode.BiLinear));
             }
         }
+
+        [Fact]
+        public void DisposingADownsizerFreesItsLevelsAndLeavesTheGivenStack()
+        {
+            Initializer.Initialize();
+            using (var stack = MakeStack())
+            using (var canvas = Canvas(new GrayscalePixelFormat(2, false)))
+            using (var ip = new IpVrRenderer())
+            using (var aborter = new Aborter())
+            {
+                var downsizer = new ImageStackDownsizer(stack, 2);
+                ImageStack level1 = downsizer.GetImageStack(1);
+                downsizer.Dispose();
+
+                Assert.Equal(IntPtr.Zero, (IntPtr)level1.UnmanagedVxrImageStackPointer);
+                Assert.NotEqual(IntPtr.Zero, (IntPtr)stack.UnmanagedVxrImageStackPointer);
+                Assert.Equal(StatusCode.Success, ip.Render(new Matrix44(), ProjectionMode.Maximum, null, null, null, 0, stack, canvas, aborter));
+            }
+        }
     }
 }
