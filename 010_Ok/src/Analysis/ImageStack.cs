@@ -74,8 +74,13 @@ namespace Ok.Analysis
 
         private unsafe void FinalizeUnmanagedResources()
         {
-            // Drops this wrapper's link on the native stack.
-            VyLib.VyLinkCountRelease((VyLinkCount*)m_image_stack);
+            // Drops this wrapper's link on the native stack, once: the cleared field makes a
+            // second Dispose release nothing.
+            if (m_image_stack != null)
+            {
+                VyLib.VyLinkCountRelease((VyLinkCount*)m_image_stack);
+                m_image_stack = null;
+            }
         }
 
         /// <summary>
