@@ -73,6 +73,11 @@ namespace Ok.Rendering
       GC.SuppressFinalize(this);
     }
 
+    ~ImageStackHandle()
+    {
+      Dispose(false);
+    }
+
     #endregion
   }
 }
