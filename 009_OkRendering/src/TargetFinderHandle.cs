@@ -47,6 +47,11 @@ namespace Ok.Rendering
       GC.SuppressFinalize(this);
     }
 
+    ~TargetFinderHandle()
+    {
+      Dispose(false);
+    }
+
     #endregion
 
     #region Pinvoke Operators
