@@ -87,6 +87,7 @@ namespace msclr.interop
 		private unsafe void FreePointer()
 		{
 			Module1.afv((void*)_ptr);
+			_ptr = null;
 		}
 
 		protected virtual void Dispose(bool disposing)
