@@ -68,6 +68,23 @@ namespace Tests.PerfCollector
         }
 
         [Fact]
+        public void GenericTransactionBegunAndEndedCarriesItsDataToTheCollector()
+        {
+            var collector = Valvaren.Hmi.Modules.PerfCollector.PerfCollector.Instance();
+            collector.Start();
+            collector.RenterixPerfCollectorUri = "net.tcp://127.0.0.1:" + HostProcessTests.FreePort() + "/RenterixPerfCollector";
+            using (var service = new PerfCollectorServiceHost(collector.RenterixPerfCollectorUri))
+            {
+                Assert.True(collector.Connect());
+                collector.TransactionBegin((int)PCTranType.Login, "user");
+                collector.TransactionEnd((int)PCTranType.Login, "logged in");
+                collector.Disconnect();
+
+                Assert.Equal(new[] { "user", "logged in" }, service.Received.Select(r => r.Value.TranData));
+            }
+        }
+
+        [Fact]
         public void LogManagerWritesAtAndAboveItsLevelOnly()
         {
             LogManager.Instance.Log(Level.Error, "error line");
