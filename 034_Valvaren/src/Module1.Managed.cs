@@ -385,8 +385,10 @@ internal unsafe partial class Module1
                                 var targetsocket in targetsocketgroup.GetSockets(viewType)
                             )
                             {
-                                // The context goes into the first socket of the new group with the
-                                // same view type; if there is none it stays unplugged.
+                                // The context goes into the first empty socket of the new group
+                                // with the same view type; if there is none it stays unplugged.
+                                if (targetsocket.ViewContext != null)
+                                    continue;
                                 var targetinspector = Valvaren.Hrs.ViewContextSocketInspector.Create(
                                     targetsocket
                                 );
