@@ -47,5 +47,5 @@ def write(path, strings_found, bytes_keys):
         out.write('</root>\n')
 
 write('src/Hrs/Framework/Localized.resx', strings('src/Hrs/Framework/Localized.Designer.cs'), [])
-write('src/Galvoto/Framework/Resources.resx', {}, [k for _, k in BYTES.findall(open('src/Galvoto/Framework/Resources.Designer.cs', encoding='utf-8-sig').read())])
-subprocess.check_call(['resgen', 'src/Galvoto/Framework/Resources.resx', 'src/Galvoto/Framework/Resources.resources'])
+write('src/Hrs/Framework/Resources.resx', {}, [k for _, k in BYTES.findall(open('src/Hrs/Framework/Resources.Designer.cs', encoding='utf-8-sig').read())])
+subprocess.check_call(['resgen', 'src/Hrs/Framework/Resources.resx', 'src/Hrs/Framework/Resources.resources'])
