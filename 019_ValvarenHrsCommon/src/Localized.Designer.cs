@@ -1,6 +1,6 @@
 //------------------------------------------------------------------------------
-// Strongly typed resource class of 019 (the generated Localized class was not recovered); its
-// texts are in Localized.resx beside it, embedded as Valvaren.Hrs.Common.Localized.resources.
+// Strongly typed resource class of 019; its texts are in Localized.resx beside it, embedded as
+// Valvaren.Hrs.Common.Localized.resources.
 //------------------------------------------------------------------------------
 
 namespace Valvaren.Hrs.Common {

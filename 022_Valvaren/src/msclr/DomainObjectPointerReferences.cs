@@ -1,6 +1,6 @@
-// The rest of 022's com::ptr holders and their member-selection handles (the halves the
-// recovered files lack): a handle holds one reference of the interface and gives it back on
-// Dispose; a holder hands out its interface with a reference of its own.
+// Copies and releases of 022's com::ptr holders and their member-selection handles: a handle
+// holds one reference of the interface and gives it back on Dispose; a holder hands out its
+// interface with a reference of its own.
 using System;
 
 namespace msclr._detail

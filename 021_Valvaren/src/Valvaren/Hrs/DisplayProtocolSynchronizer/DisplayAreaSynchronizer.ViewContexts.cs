@@ -7,7 +7,7 @@ using Valvaren.Hrs.PresentationModel;
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
     /// <summary>
-    /// The rest of DisplayAreaSynchronizer: a display area element (on the monitor its "Monitor"
+    /// DisplayAreaSynchronizer: a display area element (on the monitor its "Monitor"
     /// value names) mirrored into its stage's display areas, and view contexts the managed side
     /// adds made as elements of the area.
     /// </summary>

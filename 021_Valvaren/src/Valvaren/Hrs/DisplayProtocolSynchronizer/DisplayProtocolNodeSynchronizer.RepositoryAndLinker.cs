@@ -13,7 +13,7 @@ using msclr.com;
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
     /// <summary>
-    /// The rest of DisplayProtocolNodeSynchronizer: a display protocol element mirrored into its
+    /// DisplayProtocolNodeSynchronizer: a display protocol element mirrored into its
     /// study context, its repository add-on's studies into the context's studies, the linker's
     /// scroll requests into the display protocol, and the display protocol's linked scroll,
     /// cross-reference planes and linked views sent to the linker (its "Linker" value).

@@ -5,7 +5,7 @@ using Valvaren.Hrs.PresentationModel;
 
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
-    /// <summary>The rest of RootSynchronizer: it mirrors the host's root element into 005's Root.</summary>
+    /// <summary>RootSynchronizer: it mirrors the host's root element into 005's Root.</summary>
     internal sealed partial class RootSynchronizer : IChildActivationEvents
     {
         internal RootSynchronizer() : base(Module1.GetPresentationRoot())

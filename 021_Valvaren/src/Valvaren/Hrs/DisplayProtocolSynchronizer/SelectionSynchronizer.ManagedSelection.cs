@@ -10,7 +10,7 @@ using Valvaren.Hrs.PresentationModel;
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
     /// <summary>
-    /// The rest of SelectionSynchronizer: a stage's selection control add-on, whose selection
+    /// SelectionSynchronizer: a stage's selection control add-on, whose selection
     /// events select the matching view contexts in the stage's selection, and to which the managed
     /// selection's changes are sent back.
     /// </summary>

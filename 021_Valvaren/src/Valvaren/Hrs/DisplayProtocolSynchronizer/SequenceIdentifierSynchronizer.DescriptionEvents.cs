@@ -7,7 +7,7 @@ using Valvaren.Hrs.PresentationModel;
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
     /// <summary>
-    /// The rest of SequenceIdentifierSynchronizer: a view's sequence identifier add-on, whose
+    /// SequenceIdentifierSynchronizer: a view's sequence identifier add-on, whose
     /// description changes become the view's sequence description.
     /// </summary>
     internal sealed partial class SequenceIdentifierSynchronizer

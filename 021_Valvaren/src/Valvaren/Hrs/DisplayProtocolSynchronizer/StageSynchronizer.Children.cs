@@ -6,7 +6,7 @@ using PMRoot = Valvaren.Hrs.PresentationModel;
 
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
-    /// <summary>The rest of StageSynchronizer: a stage element mirrored into its display protocol's stages.</summary>
+    /// <summary>StageSynchronizer: a stage element mirrored into its display protocol's stages.</summary>
     internal sealed partial class StageSynchronizer : IElementMoveEvents
     {
         internal StageSynchronizer(msclr.com.SequenceViewport node, PMRoot.DisplayProtocol displayProtocol) : base(node)

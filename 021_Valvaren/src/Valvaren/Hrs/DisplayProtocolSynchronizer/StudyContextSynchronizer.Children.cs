@@ -5,7 +5,7 @@ using Valvaren.Hrs.PresentationModel;
 
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
-    /// <summary>The rest of StudyContextSynchronizer: a study context element mirrored into the root's study contexts.</summary>
+    /// <summary>StudyContextSynchronizer: a study context element mirrored into the root's study contexts.</summary>
     internal sealed partial class StudyContextSynchronizer
     {
         internal StudyContextSynchronizer(msclr.com.SequenceViewport node, Root root) : base(node)

@@ -6,7 +6,7 @@ using Valvaren.Hrs.CliUtils;
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
     /// <summary>
-    /// The rest of SynchronizerBase: the element a synchronizer mirrors, its id and values, and
+    /// SynchronizerBase: the element a synchronizer mirrors, its id and values, and
     /// the child synchronizers made for its children (on the application thread).
     /// </summary>
     internal abstract partial class SynchronizerBase

@@ -12,7 +12,7 @@ using Valvaren.Hrs.PresentationModel;
 namespace Valvaren.Hrs.DisplayProtocolSynchronizer
 {
     /// <summary>
-    /// The rest of ViewContextSynchronizer: a view element mirrored into its display area's view
+    /// ViewContextSynchronizer: a view element mirrored into its display area's view
     /// contexts (an MPR view for an element of kind ViewContextMpr, plugged by its "ViewType" into
     /// the MprCompare group), with its place in the area
     /// ("Placement", "TabIndex"), the sequence it shows (its "StudyId" and "SequenceId" values), its

@@ -4,7 +4,7 @@ using Valvaren.Hrs.DomainObjects.Dicom;
 namespace Valvaren.Hrs.DomainObjects
 {
     /// <summary>
-    /// The rest of DerivedImageHelper: the save itself, on the MTA thread, of a derived image (or
+    /// DerivedImageHelper: the save itself, on the MTA thread, of a derived image (or
     /// a secondary capture) into its study on the DO server, and the refresh of the study after.
     /// </summary>
     public partial class DerivedImageHelper

@@ -8,7 +8,7 @@ namespace Valvaren.Hrs.DomainObjects
 	using global::msclr.com;
 
 	/// <summary>
-	/// The rest of FrameOfReference: its construction over the frame of the DO server (one per
+	/// FrameOfReference: its construction over the frame of the DO server (one per
 	/// UID, from the cache), its registration to another frame on the server, and the registration
 	/// context read back when the server reports a change.
 	/// </summary>

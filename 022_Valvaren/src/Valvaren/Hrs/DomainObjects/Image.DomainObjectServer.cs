@@ -11,7 +11,7 @@ namespace Valvaren.Hrs.DomainObjects
     using IntegerSize2 = global::Ok.Primitives.IntegerSize2;
 
     /// <summary>
-    /// The rest of Image: its construction from the image of the DO server (geometry, acquisition
+    /// Image: its construction from the image of the DO server (geometry, acquisition
     /// and display values), its DICOM LUTs, and the IImage members that go to the server.
     /// </summary>
     public sealed partial class Image

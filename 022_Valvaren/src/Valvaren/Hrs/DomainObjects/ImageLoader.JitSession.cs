@@ -5,7 +5,7 @@ using msclr.com;
 namespace Valvaren.Hrs.DomainObjects
 {
     /// <summary>
-    /// The rest of ImageLoader: it listens to the load events of its image and loads it through a
+    /// ImageLoader: it listens to the load events of its image and loads it through a
     /// just-in-time session of the SAL on an MTA thread.
     /// </summary>
     public sealed partial class ImageLoader

@@ -6,7 +6,7 @@ using Valvaren.Hrs.CliUtils;
 
 namespace Valvaren.Hrs.DomainObjects {
 	/// <summary>
-	/// The rest of ImageThumbnailProvider: one per image (from the cache), it listens to the
+	/// ImageThumbnailProvider: one per image (from the cache), it listens to the
 	/// image's load events and makes the thumbnail from the loaded pixels under the default LUT.
 	/// </summary>
 	partial class ImageThumbnailProvider {

@@ -9,7 +9,7 @@ using Valvaren.Hrs.CliUtils;
 namespace Valvaren.Hrs.DomainObjects
 {
     /// <summary>
-    /// The rest of Patient: its construction over the patient of the DO server and the reads its
+    /// Patient: its construction over the patient of the DO server and the reads its
     /// information event makes.
     /// </summary>
     public sealed partial class Patient

@@ -9,7 +9,7 @@ using Valvaren.Hrs.Configuration;
 namespace Valvaren.Hrs.DomainObjects
 {
     /// <summary>
-    /// The rest of Sequence: its construction over the sequence of the DO server, the events of
+    /// Sequence: its construction over the sequence of the DO server, the events of
     /// its sink (images added, status changed), and what it reads for segmentation.
     /// </summary>
     public sealed partial class Sequence

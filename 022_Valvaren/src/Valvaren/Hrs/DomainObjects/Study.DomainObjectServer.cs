@@ -11,7 +11,7 @@ using Valvaren.Hrs.DomainObjects.Annotations;
 namespace Valvaren.Hrs.DomainObjects
 {
     /// <summary>
-    /// The rest of Study: its construction over the study of the DO server, the reads the
+    /// Study: its construction over the study of the DO server, the reads the
     /// properties make, the events of its sink and the IStudy members that go to the server.
     /// </summary>
     public sealed partial class Study

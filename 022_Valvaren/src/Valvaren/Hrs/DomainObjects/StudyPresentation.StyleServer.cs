@@ -3,7 +3,7 @@ using msclr.com;
 
 namespace Valvaren.Hrs.DomainObjects
 {
-    /// <summary>The rest of StudyPresentation: its construction and its style server.</summary>
+    /// <summary>StudyPresentation: its construction and its style server.</summary>
     public sealed partial class StudyPresentation
     {
         internal StudyPresentation(StudyPresentationComPtr studyPresentation)

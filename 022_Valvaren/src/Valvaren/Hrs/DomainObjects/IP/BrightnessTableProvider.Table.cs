@@ -2,7 +2,7 @@ using System;
 
 namespace Valvaren.Hrs.DomainObjects.IP {
 	/// <summary>
-	/// The rest of BrightnessTableProvider: the brightness of every stored value of a volume under
+	/// BrightnessTableProvider: the brightness of every stored value of a volume under
 	/// a LUT, linear over the LUT's window around its level (rescaled values), inverted for an
 	/// inverted shape.
 	/// </summary>

@@ -6,7 +6,7 @@ using msclr.com;
 namespace Valvaren.Hrs.DomainObjects.IP
 {
     /// <summary>
-    /// The rest of ImageData: the rescale and the value ranges of an image's pixel data, read from
+    /// ImageData: the rescale and the value ranges of an image's pixel data, read from
     /// the IPP data it holds, and the distribution of its values.
     /// </summary>
     public sealed partial class ImageData

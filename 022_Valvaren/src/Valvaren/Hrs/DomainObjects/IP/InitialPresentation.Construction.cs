@@ -1,6 +1,6 @@
 namespace Valvaren.Hrs.DomainObjects.IP {
 	/// <summary>
-	/// The rest of InitialPresentation: built for an image, it takes the image's first DICOM LUT
+	/// InitialPresentation: built for an image, it takes the image's first DICOM LUT
 	/// as the one to show first when the image has one.
 	/// </summary>
 	public sealed partial class InitialPresentation {

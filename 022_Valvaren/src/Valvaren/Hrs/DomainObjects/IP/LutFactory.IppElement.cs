@@ -1,5 +1,5 @@
 namespace Valvaren.Hrs.DomainObjects.IP {
-  /// <summary>The rest of LutFactory: the window, level and shape of a presentation element.</summary>
+  /// <summary>LutFactory: the window, level and shape of a presentation element.</summary>
   public sealed partial class LutFactory {
     private static unsafe void GetDataFromIppElement(IPP.IRenterixIPPElement* ippElement, out double win, out double lev, out ILutShape shape) {
       win = ippElement->Window;

@@ -3,7 +3,7 @@ using Valvaren.Hrs.DomainObjects.Annotations;
 
 namespace Valvaren.Hrs.DomainObjects.IP {
 	/// <summary>
-	/// The rest of PatientOrientationLabelsProvider: the labels of a plane's four edges, read
+	/// PatientOrientationLabelsProvider: the labels of a plane's four edges, read
 	/// from the IPP mapper (all directions an edge points to, or only the strongest).
 	/// </summary>
 	public sealed partial class PatientOrientationLabelsProvider {

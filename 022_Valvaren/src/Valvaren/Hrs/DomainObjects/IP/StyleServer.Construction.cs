@@ -1,5 +1,5 @@
 namespace Valvaren.Hrs.DomainObjects.IP {
-  /// <summary>The rest of StyleServer: its construction over the style server it holds.</summary>
+  /// <summary>StyleServer: its construction over the style server it holds.</summary>
   public sealed partial class StyleServer {
     internal StyleServer(msclr.com.StyleServerComPtr styleServer) {
       _styleServer = styleServer;

@@ -4,8 +4,8 @@ using Valvaren.Hrs.DomainObjects;
 namespace Valvaren.Hrs.Services.ImageProvider
 {
     /// <summary>
-    /// The halves of Image and ImageLoader that were native code: reading the image's attributes,
-    /// following its pixel-data events, and driving the batch loading session.
+    /// Image and ImageLoader: reading the image's attributes, following its pixel-data events, and
+    /// driving the batch loading session.
     /// </summary>
     public sealed partial class Image
     {

@@ -2,7 +2,7 @@ using msclr.com;
 
 namespace Valvaren.Hrs.Services.ImageProvider
 {
-    /// <summary>The halves of PixelBuffer that were native code: the buffer over the image's pixel data.</summary>
+    /// <summary>PixelBuffer: the buffer over the image's pixel data.</summary>
     public sealed partial class PixelBuffer
     {
         internal PixelBuffer(Image image, ImagePointer native)

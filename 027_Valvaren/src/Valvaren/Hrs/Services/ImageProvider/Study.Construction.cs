@@ -3,7 +3,7 @@ using Valvaren.Hrs.DomainObjects;
 
 namespace Valvaren.Hrs.Services.ImageProvider
 {
-    /// <summary>The half of Study that was native code: opening the study and creating its images.</summary>
+    /// <summary>Study: opening the study and creating its images.</summary>
     public sealed partial class Study
     {
         internal Study(long id)
