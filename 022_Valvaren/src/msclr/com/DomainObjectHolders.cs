@@ -1,4 +1,4 @@
-// 022's com::ptr holders that the recovered files name but do not hold: the sequence of the DO
+// 022's com::ptr holders of the sequence of the DO
 // server and the IPP collection, mapper, DICOM attribute collection and style server. Each holds
 // one interface (its own wrapper) until released.
 using System;
