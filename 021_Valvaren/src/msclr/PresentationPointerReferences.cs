@@ -16,7 +16,7 @@ namespace msclr._detail
             }
         }
 
-        private void bli()
+        private void ReleasePointer()
         {
             if (ptr != null)
             {
@@ -58,7 +58,7 @@ namespace msclr._detail
             }
         }
 
-        private void blk()
+        private void ReleasePointer()
         {
             if (ptr != null)
             {

@@ -105,7 +105,7 @@ namespace msclr._detail
             }
         }
 
-        private void bfq()
+        private void ReleasePointer()
         {
             if (ptr != null)
             {

@@ -30,7 +30,7 @@ namespace msclr._detail
         {
             if (disposing)
             {
-                bli();
+                ReleasePointer();
             }
         }
 

@@ -29,7 +29,7 @@ namespace msclr._detail
         {
             if (disposing)
             {
-                blk();
+                ReleasePointer();
             }
         }
 

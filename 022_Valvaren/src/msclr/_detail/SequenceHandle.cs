@@ -30,7 +30,7 @@ namespace msclr._detail
 			// released.
 			if (disposing)
 			{
-				bfq();
+				ReleasePointer();
 			}
 		}
 
