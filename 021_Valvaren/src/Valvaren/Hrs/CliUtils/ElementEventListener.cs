@@ -23,7 +23,7 @@ namespace Valvaren.Hrs.CliUtils
         [HandleProcessCorruptedStateExceptions]
         protected virtual void Dispose(bool disposing)
         {
-            blm();
+            ReleaseEventHandler();
         }
 
         public void Dispose()

@@ -78,7 +78,7 @@ namespace Valvaren.Hrs.CliUtils
 
     internal partial class UnmanagedEventListener
     {
-        private unsafe void blp()
+        private unsafe void ReleaseEventHandler()
         {
             lock (_lock)
             {
@@ -90,7 +90,7 @@ namespace Valvaren.Hrs.CliUtils
 
     internal partial class ElementEventListener
     {
-        private unsafe void blm()
+        private unsafe void ReleaseEventHandler()
         {
             lock (_lock)
             {

@@ -40,10 +40,10 @@ namespace Valvaren.Hrs.CliUtils
         {
             if (disposing)
             {
-                this.blp();
+                this.ReleaseEventHandler();
                 return;
             }
-            this.blp();
+            this.ReleaseEventHandler();
         }
 
         public void Dispose()

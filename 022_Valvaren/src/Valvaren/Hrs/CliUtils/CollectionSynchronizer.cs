@@ -72,7 +72,7 @@ namespace Valvaren.Hrs.CliUtils
 
         protected virtual void Dispose(bool disposing)
         {
-            bcm();
+            ReleaseEventHandler();
         }
 
         public void Dispose()

@@ -6,7 +6,7 @@ namespace Valvaren.Hrs.CliUtils
 {
     internal partial class StudyEventListener
     {
-        private unsafe void bdz()
+        private unsafe void ReleaseEventHandler()
         {
             lock (_lock)
             {
@@ -42,7 +42,7 @@ namespace Valvaren.Hrs.CliUtils
 
     internal partial class FrameOfReferenceEventsListener
     {
-        private unsafe void bcm()
+        private unsafe void ReleaseEventHandler()
         {
             lock (_lock)
             {

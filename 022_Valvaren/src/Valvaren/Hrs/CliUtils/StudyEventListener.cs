@@ -15,13 +15,13 @@ internal partial class StudyEventListener : IDisposable
 
   private void Release()
   {
-    bdz();
+    ReleaseEventHandler();
   }
 
   [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions]
   protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
   {
-    bdz();
+    ReleaseEventHandler();
   }
 
   public void Dispose()
