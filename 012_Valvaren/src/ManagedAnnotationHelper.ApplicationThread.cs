@@ -18,7 +18,7 @@ internal partial class ManagedAnnotationHelper
     /// The tool is left: the focus event is no longer followed, the crosshair length the tool asked for is taken back
     /// while it is still the tool's own, and the tool's hold on the clipped-volume bounds is released.
     /// </summary>
-    void DeactivateManagedAnnotationOnSTA(object[] A_0)
+    void DeactivateManagedAnnotationOnSTA(object[] args)
     {
         FocusViewProvider.RaiseFocusEvent -= new EventHandler<CustomEventArgs>(OnHandleFocusEvent);
 
@@ -79,11 +79,11 @@ internal partial class ManagedAnnotationHelper
     /// other value discs), which the next label placed in an MPR view takes. The native tool gives it as shown, discs
     /// with a dash (L4-L5).
     /// </summary>
-    unsafe void SetOverrideMprSpineLabelWith2DOverrideOnSTA(object[] A_0)
+    unsafe void SetOverrideMprSpineLabelWith2DOverrideOnSTA(object[] args)
     {
-        if (_parent != null && A_0 != null)
+        if (_parent != null && args != null)
         {
-            int nSpineLabelType = (int)A_0[0];
+            int nSpineLabelType = (int)args[0];
             Root root = Root.GetRoot();
             if (root != null && root.ActiveStudyContext != null)
             {
@@ -137,7 +137,7 @@ internal partial class ManagedAnnotationHelper
     /// Another mode changed a crosshair length in the group the tool asked a length of: the request is that mode's now,
     /// so the tool stops following the group and does not take the request back when it is left.
     /// </summary>
-    void OnModeRequestedCrosshairLengthOnSTA(object[] A_0)
+    void OnModeRequestedCrosshairLengthOnSTA(object[] args)
     {
         IViewContext viewContext = null;
         if (_crtTool4CrosshairLength != Guid.Empty && TryGetPreviousViewContext(_crtTool4CrosshairLength, out viewContext))
@@ -165,15 +165,15 @@ internal partial class ManagedAnnotationHelper
     }
 
     /// <summary>
-    /// A_0[0] is the id of the active view: the "delete all annotations in volume" command is run against it, as the
+    /// viewIdArgs[0] is the id of the active view: the "delete all annotations in volume" command is run against it, as the
     /// view's own tool runs it.
     /// </summary>
-    void DeleteAllAnnotationsInVolumOnSTA(object[] A_0)
+    void DeleteAllAnnotationsInVolumOnSTA(object[] viewIdArgs)
     {
         IViewContext viewContext = null;
-        if (A_0 != null && A_0[0] != null)
+        if (viewIdArgs != null && viewIdArgs[0] != null)
         {
-            Guid guid = (Guid)A_0[0];
+            Guid guid = (Guid)viewIdArgs[0];
             if (ActiveViewContextHelpers.TryGetViewContextFromActiveStudy(ref guid, out viewContext) && viewContext is IContextAnnotation)
             {
                 object[] args = { AnnotationsCommands.DeleteAllAnnotationsInVolume, viewContext };

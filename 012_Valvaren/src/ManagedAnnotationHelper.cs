@@ -312,20 +312,20 @@ internal partial class ManagedAnnotationHelper
         return false;
     }
 
-    unsafe void SubscribeToMprSelectionOnSTA(object[] A_0)
+    unsafe void SubscribeToMprSelectionOnSTA(object[] args)
     {
-        if (A_0 != null)
+        if (args != null)
         {
             Guid oldSourceGuid = Guid.Empty;
-            if (A_0[0] != null)
+            if (args[0] != null)
             {
-                oldSourceGuid = ((IViewContext)A_0[0]).Id;
+                oldSourceGuid = ((IViewContext)args[0]).Id;
             }
             // Reselecting the same view only detaches its handlers. Switching to another view, or
             // passing a null source, also clears the focused annotation of the previously tracked
             // view first. That step must run before Unadvise, because Unadvise empties _sourceGuid
             // and the previous view could then no longer be found.
-            if (A_0[0] != null && _sourceGuid == oldSourceGuid)
+            if (args[0] != null && _sourceGuid == oldSourceGuid)
             {
                 Unadvise();
             }
@@ -337,25 +337,25 @@ internal partial class ManagedAnnotationHelper
 
             // After Unadvise has cleared the old subscriptions, the new view becomes the tracked
             // source and its state events are attached.
-            if (A_0[0] != null)
+            if (args[0] != null)
             {
-                Guid newSourceGuid = ((IViewContext)A_0[0]).Id;
+                Guid newSourceGuid = ((IViewContext)args[0]).Id;
                 _sourceGuid = newSourceGuid;
 
-                IContextCommon contextCommon = A_0[0] as IContextCommon;
+                IContextCommon contextCommon = args[0] as IContextCommon;
                 if (contextCommon != null)
                 {
                     contextCommon.FocusedAnnotationId.PropertyChanged += OnFocusedAnnotationId;
                 }
 
-                IViewContextMpr viewContextMpr = A_0[0] as IViewContextMpr;
+                IViewContextMpr viewContextMpr = args[0] as IViewContextMpr;
                 if (viewContextMpr != null)
                 {
-                    (A_0[0] as IViewContextMpr).SlabThicknessMm.PropertyChanged += OnSlabThicknessMm;
+                    (args[0] as IViewContextMpr).SlabThicknessMm.PropertyChanged += OnSlabThicknessMm;
                     // projMpr is 1 only when the MPR slab thickness is exactly zero. The SPR
                     // branch below uses a different rule (at most 1.0 mm), so an SPR view with a
                     // 0.5 mm slab also sets the flag.
-                    _parent->projMpr = ((IViewContextMpr)A_0[0] as IViewContextMpr).SlabThicknessMm.Value == 0f ? (byte)1 : (byte)0;
+                    _parent->projMpr = ((IViewContextMpr)args[0] as IViewContextMpr).SlabThicknessMm.Value == 0f ? (byte)1 : (byte)0;
                     (viewContextMpr as IContextAnnotation).ContextSpineLabel.VertebraLabel.PropertyChanged -= OnAddVertebraLabel;
                     (viewContextMpr as IContextAnnotation).ContextSpineLabel.VertebraLabel.PropertyChanged += OnAddVertebraLabel;
 
@@ -363,15 +363,15 @@ internal partial class ManagedAnnotationHelper
                     SetModeRequestedCrosshairLength(defCrosshairLength);
                 }
 
-                if (A_0[0] is IViewContextSpr)
+                if (args[0] is IViewContextSpr)
                 {
-                    (A_0[0] as IViewContextSpr).SlabThicknessMm.PropertyChanged += OnSlabThicknessMm;
+                    (args[0] as IViewContextSpr).SlabThicknessMm.PropertyChanged += OnSlabThicknessMm;
                     // SPR views count as projection-free up to 1.0 mm slab thickness, unlike the
                     // exact-zero test for MPR.
-                    _parent->projMpr = (A_0[0] as IViewContextSpr).SlabThicknessMm.Value <= 1.0 ? (byte)1 : (byte)0;
+                    _parent->projMpr = (args[0] as IViewContextSpr).SlabThicknessMm.Value <= 1.0 ? (byte)1 : (byte)0;
                 }
 
-                IContextAnnotation annVC = A_0[0] as IContextAnnotation;
+                IContextAnnotation annVC = args[0] as IContextAnnotation;
                 if (annVC != null)
                 {
                     annVC.AnnotationPermissions.PropertyChanged += OnAnnotationPermissions;
@@ -391,7 +391,7 @@ internal partial class ManagedAnnotationHelper
             // The second argument is non-null only when resetFocus was true, because the public
             // wrapper boxes only a true value. When set, keyboard focus and mouse capture are
             // dropped.
-            if (A_0[1] != null)
+            if (args[1] != null)
             {
                 Keyboard.Focus(null);
                 Mouse.Capture(null);
@@ -399,17 +399,17 @@ internal partial class ManagedAnnotationHelper
         }
     }
 
-    void SubscribeToFocusEventOnSTA(object[] A_0)
+    void SubscribeToFocusEventOnSTA(object[] args)
     {
         FocusViewProvider.RaiseFocusEvent += new EventHandler<CustomEventArgs>(OnHandleFocusEvent);
     }
 
-    void SubscribeToEventsFromContextSpineLabelsOnSTA(object[] A_0)
+    void SubscribeToEventsFromContextSpineLabelsOnSTA(object[] args)
     {
         HandleContextSpineLabelPropertyChangedOnSTA(true);
     }
 
-    void UnsubscribeToEventsFromContextSpineLabelsOnSTA(object[] A_0)
+    void UnsubscribeToEventsFromContextSpineLabelsOnSTA(object[] args)
     {
         HandleContextSpineLabelPropertyChangedOnSTA(false);
     }
@@ -464,7 +464,7 @@ internal partial class ManagedAnnotationHelper
     /// Clearing FocusedAnnotationId raises its change event, which drives OnFocusedAnnotationId
     /// while the handler is still attached.
     /// </summary>
-    void UnselectLastFocusedOnSTA(object[] A_0)
+    void UnselectLastFocusedOnSTA(object[] args)
     {
         IViewContext prevViewContext = null;
         if (!TryGetLastSelectedView(out prevViewContext)) return;
@@ -479,16 +479,16 @@ internal partial class ManagedAnnotationHelper
     /// Only exact Arrow and Ellipse types are handled; subclasses are skipped because the check
     /// uses GetType equality.
     /// </summary>
-    void ChangePropertyForFocusedAnnotationOnSTA(object[] A_0)
+    void ChangePropertyForFocusedAnnotationOnSTA(object[] args)
     {
         Annotation annotation = null;
         IContextCommon value;
         IViewContext viewContext = null;
         Guid tmp;
 
-        if (A_0 != null && A_0[0] != null)
+        if (args != null && args[0] != null)
         {
-            tmp = (Guid)A_0[0];
+            tmp = (Guid)args[0];
             if (tmp != Guid.Empty)
             {
                 ActiveViewContextHelpers.TryGetViewContextFromActiveStudy(ref tmp, out viewContext);
@@ -518,11 +518,11 @@ internal partial class ManagedAnnotationHelper
     /// <summary>
     /// Type 0 is vertebra; any other value is treated as disc.
     /// </summary>
-    void ResetMprOverrideSpineLabelFlagOnSTA(object[] A_0)
+    void ResetMprOverrideSpineLabelFlagOnSTA(object[] args)
     {
-        if (A_0 != null)
+        if (args != null)
         {
-            int nSpineLabelType = (int)A_0[0];
+            int nSpineLabelType = (int)args[0];
             Root root = Root.GetRoot();
             if (root != null && root.ActiveStudyContext != null)
             {
@@ -541,12 +541,12 @@ internal partial class ManagedAnnotationHelper
     /// <summary>
     /// Unlike the reset methods, only types 0 and 1 are handled here; other values change nothing.
     /// </summary>
-    void SetOverrideMprDirectionOnSTA(object[] A_0)
+    void SetOverrideMprDirectionOnSTA(object[] args)
     {
-        if (A_0 != null)
+        if (args != null)
         {
-            int nSpineLabelType = (int)A_0[0];
-            int nDirection = (int)A_0[1];
+            int nSpineLabelType = (int)args[0];
+            int nDirection = (int)args[1];
             Root root = Root.GetRoot();
             if (root != null && root.ActiveStudyContext != null)
             {
@@ -593,11 +593,11 @@ internal partial class ManagedAnnotationHelper
         }
     }
 
-    void SetMprContextHasLabelsOnSTA(object[] A_0)
+    void SetMprContextHasLabelsOnSTA(object[] args)
     {
-        if (A_0 != null)
+        if (args != null)
         {
-            int nSpineLabelType = (int)A_0[0];
+            int nSpineLabelType = (int)args[0];
             Root root = Root.GetRoot();
             if (root != null && root.ActiveStudyContext != null)
             {
@@ -617,12 +617,12 @@ internal partial class ManagedAnnotationHelper
     /// Both per-type flags are reset first. The active display flag is reset only when the display
     /// flag is still 0 and the study context already holds a label of this type.
     /// </summary>
-    unsafe void Reset2DStudyContextWithRootStudyContextOnSTA(object[] A_0)
+    unsafe void Reset2DStudyContextWithRootStudyContextOnSTA(object[] args)
     {
         if (_parent != null)
         {
-            // A_0 is not null-checked; every caller passes a one-element array.
-            int nSpineLabelType = (int)A_0[0];
+            // args is not null-checked; every caller passes a one-element array.
+            int nSpineLabelType = (int)args[0];
             ManagedDisplayFlagResetForSLAndAllOverrides(_parent, nSpineLabelType);
             ManagedDisplayFlagResetForSLAndDirection(_parent, nSpineLabelType);
             if (ManagedDisplayFlag(_parent, nSpineLabelType) == 0)
@@ -688,7 +688,7 @@ internal partial class ManagedAnnotationHelper
     /// are shown. When the focus id is non-empty but the annotation is missing from the volume, the
     /// tool instead falls back to a mode update using the current permissions.
     /// </summary>
-    unsafe void OnFocusedAnnotationIdOnSTA(object[] A_0)
+    unsafe void OnFocusedAnnotationIdOnSTA(object[] args)
     {
         Annotation annotation = null;
         IContextCommon prevMPRViewContext;
@@ -840,7 +840,7 @@ internal partial class ManagedAnnotationHelper
     /// annotation is an EllipseROI. In that case the properties are shown instead and no mode
     /// command is sent.
     /// </summary>
-    unsafe void OnSlabThicknessMmOnSTA(object[] A_0)
+    unsafe void OnSlabThicknessMmOnSTA(object[] args)
     {
         Annotation annotation = null;
         IViewContext prevViewContext = null;
@@ -902,7 +902,7 @@ internal partial class ManagedAnnotationHelper
     /// <summary>
     /// A permission change recomputes the temporary-result flag, then queues a mode update.
     /// </summary>
-    unsafe void OnAnnotationPermissionsOnSTA(object[] A_0)
+    unsafe void OnAnnotationPermissionsOnSTA(object[] args)
     {
         IViewContext viewContext;
         AnnotationMode annMode;
