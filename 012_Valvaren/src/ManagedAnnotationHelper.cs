@@ -227,12 +227,12 @@ internal partial class ManagedAnnotationHelper
     }
 
     /// <summary>
-    /// Asynchronous: the study is marked not dirty only after this call returns. A_0 is compared
+    /// Asynchronous: the study is marked not dirty only after this call returns. studyId is compared
     /// against study.Id.
     /// </summary>
-    public void ResetAnnotationsAreHistorical(int A_0)
+    public void ResetAnnotationsAreHistorical(int studyId)
     {
-        object[] args = { A_0 };
+        object[] args = { studyId };
         ApplicationThread.FunctionInvoke mthd = new ApplicationThread.FunctionInvoke(ResetAnnotationsAreHistoricalOnSTA);
         ApplicationThread.Execute(ApplicationThread.InvocationMode.Asynchronous, DispatcherPriority.Normal, mthd, args);
     }
@@ -671,13 +671,13 @@ internal partial class ManagedAnnotationHelper
         }
     }
 
-    void OnModeRequestedCrosshairLength(object A_0, PropertyChangedEventArgs A_1)
+    void OnModeRequestedCrosshairLength(object sender, PropertyChangedEventArgs e)
     {
         ApplicationThread.FunctionInvoke mthd = new ApplicationThread.FunctionInvoke(OnModeRequestedCrosshairLengthOnSTA);
         ApplicationThread.Execute(ApplicationThread.InvocationMode.Asynchronous, DispatcherPriority.Normal, mthd, null);
     }
 
-    void OnFocusedAnnotationId(object A_0, PropertyChangedEventArgs A_1)
+    void OnFocusedAnnotationId(object sender, PropertyChangedEventArgs e)
     {
         ApplicationThread.FunctionInvoke mthd = new ApplicationThread.FunctionInvoke(OnFocusedAnnotationIdOnSTA);
         ApplicationThread.Execute(ApplicationThread.InvocationMode.Synchronous, DispatcherPriority.Normal, mthd, null);
@@ -737,16 +737,16 @@ internal partial class ManagedAnnotationHelper
         }
     }
 
-    void OnAddVertebraLabel(object A_0, PropertyChangedEventArgs A_1)
+    void OnAddVertebraLabel(object sender, PropertyChangedEventArgs e)
     {
-        object[] args = { A_0 };
+        object[] args = { sender };
         ApplicationThread.FunctionInvoke mthd = new ApplicationThread.FunctionInvoke(OnAddVertebraLabelOnSTA);
         ApplicationThread.Execute(ApplicationThread.InvocationMode.Synchronous, DispatcherPriority.Normal, mthd, args);
     }
 
-    void OnAddDiscLabel(object A_0, PropertyChangedEventArgs A_1)
+    void OnAddDiscLabel(object sender, PropertyChangedEventArgs e)
     {
-        object[] args = { A_0 };
+        object[] args = { sender };
         ApplicationThread.FunctionInvoke mthd = new ApplicationThread.FunctionInvoke(OnAddDiscLabelOnSTA);
         ApplicationThread.Execute(ApplicationThread.InvocationMode.Synchronous, DispatcherPriority.Normal, mthd, args);
     }
@@ -829,7 +829,7 @@ internal partial class ManagedAnnotationHelper
         }
     }
 
-    void OnSlabThicknessMm(object A_0, PropertyChangedEventArgs A_1)
+    void OnSlabThicknessMm(object sender, PropertyChangedEventArgs e)
     {
         ApplicationThread.FunctionInvoke mthd = new ApplicationThread.FunctionInvoke(OnSlabThicknessMmOnSTA);
         ApplicationThread.Execute(ApplicationThread.InvocationMode.Synchronous, DispatcherPriority.Normal, mthd, null);
@@ -893,7 +893,7 @@ internal partial class ManagedAnnotationHelper
         }
     }
 
-    void OnAnnotationPermissions(object A_0, PropertyChangedEventArgs A_1)
+    void OnAnnotationPermissions(object sender, PropertyChangedEventArgs e)
     {
         ApplicationThread.FunctionInvoke mthd = new ApplicationThread.FunctionInvoke(OnAnnotationPermissionsOnSTA);
         ApplicationThread.Execute(ApplicationThread.InvocationMode.Synchronous, DispatcherPriority.Normal, mthd, null);
