@@ -12,7 +12,7 @@ internal class FocusViewportSelector
     /// Selects the focused view only when it holds a 3D volume and is Selectable; otherwise nothing
     /// changes.
     /// </summary>
-    private static void SelectFocusViewport(object[] A_0)
+    private static void SelectFocusViewport(object[] args)
     {
         IContextCommon ctxCommon = FocusViewProvider.FocusViewContext as IContextCommon;
         if ((ctxCommon != null) && (ctxCommon.Volume3d.Value != null))

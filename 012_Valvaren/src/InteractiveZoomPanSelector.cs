@@ -17,7 +17,7 @@ unsafe internal class InteractiveZoomPanSelector
         ApplicationThread.Execute(ApplicationThread.InvocationMode.Synchronous, DispatcherPriority.Normal, InternalSelect, null);
     }
 
-    private unsafe void InternalSelect(object[] A_0)
+    private unsafe void InternalSelect(object[] args)
     {
         // A zero IsExitedCommand clears the left-drag command only when it is zoom or pan, leaving
         // any other tool's command as it is.

@@ -27,7 +27,7 @@ class ManagedActiveViewportFinder
         return (vp != null);
     }
 
-    private object ReadActiveViewContext(object[] A_0)
+    private object ReadActiveViewContext(object[] args)
     {
         IViewContext context = ActiveViewProvider.ActiveViewContext;
         IContextCommon ctxCommon = context as IContextCommon;

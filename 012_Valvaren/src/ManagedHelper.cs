@@ -46,22 +46,22 @@ internal class ManagedHelper
         ApplicationThread.Execute(ApplicationThread.InvocationMode.Synchronous, DispatcherPriority.Normal, CloseSavingImagesDlgOnSTA, null);
     }
 
-    private void Update3DAnnotationOnSTA(object[] A_0)
+    private void Update3DAnnotationOnSTA(object[] args)
     {
         // Ensure this is run on the STA thread
         Application.Current.Dispatcher.VerifyAccess();
 
-        // Expects A_0 as [studyId int, modality string, isDelete bool]; any null entry makes the
+        // Expects args as [studyId int, modality string, isDelete bool]; any null entry makes the
         // call do nothing.
-        if (A_0 != null)
+        if (args != null)
         {
-            object objectIndex = A_0[0];
+            object objectIndex = args[0];
             if (objectIndex != null)
             {
-                object objectModality = A_0[1];
+                object objectModality = args[1];
                 if (objectModality != null)
                 {
-                    object objectisDelete = A_0[2];
+                    object objectisDelete = args[2];
                     if (objectisDelete != null)
                     {
                         int studyId = (int)objectIndex;
@@ -92,18 +92,18 @@ internal class ManagedHelper
         }
     }
 
-    private void UpdateAll3DAnnotationsOnSTA(object[] A_0)
+    private void UpdateAll3DAnnotationsOnSTA(object[] args)
     {
         // Ensure this is run on the STA thread
         Application.Current.Dispatcher.VerifyAccess();
 
-        // Expects A_0 as [studyId int, isDelete bool]; a null array or entry skips the update.
-        if (A_0 != null)
+        // Expects args as [studyId int, isDelete bool]; a null array or entry skips the update.
+        if (args != null)
         {
-            object objectIndex = A_0[0];
+            object objectIndex = args[0];
             if (objectIndex != null)
             {
-                object objectisDelete = A_0[1];
+                object objectisDelete = args[1];
                 if (objectisDelete != null)
                 {
                     int studyId = (int)objectIndex;
@@ -123,19 +123,19 @@ internal class ManagedHelper
         }
     }
 
-    private unsafe void ShowSavingImagesDlgOnSTA(object[] A_0)
+    private unsafe void ShowSavingImagesDlgOnSTA(object[] args)
     {
         // Ensure this is run on the STA thread
         Application.Current.Dispatcher.VerifyAccess();
 
         // Get data
-        string modality = A_0[0] as string;
+        string modality = args[0] as string;
         // Arguments are [modality, progress, patientId, patientName, seriesDescription]; the
         // dialog call takes patientId before progress.
-        string progress = A_0[1] as string;
-        string patientId = A_0[2] as string;
-        string patientName = A_0[3] as string;
-        string seriesDescription = A_0[4] as string;
+        string progress = args[1] as string;
+        string patientId = args[2] as string;
+        string patientName = args[3] as string;
+        string seriesDescription = args[4] as string;
 
         if (!_bIsOnPendingDerivedImagesDlg)
         {
@@ -159,17 +159,17 @@ internal class ManagedHelper
         }
     }
 
-    private void SetProgressOnSTA(object[] A_0)
+    private void SetProgressOnSTA(object[] args)
     {
         // Ensure this is run on the STA thread
         Application.Current.Dispatcher.VerifyAccess();
 
-        string progress = A_0[0] as string;
+        string progress = args[0] as string;
 
         SavingImages.SetProgress(progress);
     }
 
-    private void CloseSavingImagesDlgOnSTA(object[] A_0)
+    private void CloseSavingImagesDlgOnSTA(object[] args)
     {
         // Closes only when the dialog is open; the flag is cleared either way so the next show
         // opens a fresh dialog.

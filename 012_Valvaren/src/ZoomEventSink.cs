@@ -60,7 +60,7 @@ unsafe internal partial class ZoomEventSink
 
     // STA Methods
 
-    private void AdviseOnSTA(object[] A_0)
+    private void AdviseOnSTA(object[] args)
     {
         // Subscribes only when the source has a Zoom object; the volume handler is added only for
         // IContextCommon sources.
@@ -76,7 +76,7 @@ unsafe internal partial class ZoomEventSink
         }
     }
 
-    private void UnadviseOnSTA(object[] A_0)
+    private void UnadviseOnSTA(object[] args)
     {
         if (_source != null)
         {
@@ -96,7 +96,7 @@ unsafe internal partial class ZoomEventSink
         }
     }
     
-    private unsafe void DeactivateZoomPanOnSTA(object[] A_0)
+    private unsafe void DeactivateZoomPanOnSTA(object[] args)
     {
         NativeMethods.ClearZoomPanState(_parent);
         ApplicationThread.Execute(ApplicationThread.InvocationMode.Synchronous, DispatcherPriority.Normal, UnadviseOnSTA, null);

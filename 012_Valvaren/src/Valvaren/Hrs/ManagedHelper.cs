@@ -110,7 +110,7 @@ namespace Valvaren.Hrs
         /// Reports whether any view context in the active stage is an IViewContextSpr; false when
         /// there is no display protocol or stage.
         /// </summary>
-        private static object HasVisibleSprView(object[] A_0)
+        private static object HasVisibleSprView(object[] args)
         {
             bool returnValue = false;
             Stage activeStage = null;
@@ -183,7 +183,7 @@ namespace Valvaren.Hrs
             return returnArray;
         }
 
-        private static object GetWCZFAFromVisibleSprViews(object[] A_0)
+        private static object GetWCZFAFromVisibleSprViews(object[] args)
         {
             double[] returnArray = new double[1];
 

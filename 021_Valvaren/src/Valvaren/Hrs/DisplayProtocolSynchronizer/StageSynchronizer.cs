@@ -68,7 +68,7 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
         /// <summary>
         /// Removes the PM relationship between this stage and it's DP.
         /// </summary>
-        protected override sealed void UnhookNodeFromManagedTreeHandler(object[] A_0)
+        protected override sealed void UnhookNodeFromManagedTreeHandler(object[] args)
         {
             PMRoot.DisplayProtocol displayProtocol;
             // Copied to a local so the null check and the removal work on one reference.
