@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Threading;
 using System.Windows.Threading;
 using HRS;
@@ -61,11 +60,11 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
             _displayProtocol = studyContext.DisplayProtocol != null && studyContext.DisplayProtocol.Id == id ? studyContext.DisplayProtocol : new DisplayProtocol(id);
             studyContext.DisplayProtocol = _displayProtocol;
             _scrollPropertyChangedEventHandler = ScrollPropertyEventHandler;
-            ((INotifyPropertyChanged)_displayProtocol.LinkedScrollLocation).PropertyChanged += _scrollPropertyChangedEventHandler;
+            _displayProtocol.LinkedScrollLocation.PropertyChanged += _scrollPropertyChangedEventHandler;
             _xrefPropertyChangedEventHandler = XRefPropertyEventHandler;
-            ((INotifyPropertyChanged)_displayProtocol.CrossReferencePlanes).PropertyChanged += _xrefPropertyChangedEventHandler;
+            _displayProtocol.CrossReferencePlanes.PropertyChanged += _xrefPropertyChangedEventHandler;
             _linkPropertyChangedEventHandler = LinkPropertyEventHandler;
-            ((INotifyPropertyChanged)_displayProtocol.LinkedViews).PropertyChanged += _linkPropertyChangedEventHandler;
+            _displayProtocol.LinkedViews.PropertyChanged += _linkPropertyChangedEventHandler;
             CreateChildrenSynchronizers();
             CreateDefaultAddonSynchronizers();
         }

@@ -214,22 +214,22 @@ namespace Valvaren.Hrs.DisplayProtocolSynchronizer
                 // repeated pass cannot detach it twice.
                 if (_scrollToPointSink != null)
                 {
-                    ((INotifyPropertyChanged)this._displayProtocol.ScrollToPointLocation).PropertyChanged -= _scrollToPointSink;
+                    this._displayProtocol.ScrollToPointLocation.PropertyChanged -= _scrollToPointSink;
                     _scrollToPointSink = null;
                 }
                 if (_scrollPropertyChangedEventHandler != null)
                 {
-                    ((INotifyPropertyChanged)this._displayProtocol.LinkedScrollLocation).PropertyChanged -= _scrollPropertyChangedEventHandler;
+                    this._displayProtocol.LinkedScrollLocation.PropertyChanged -= _scrollPropertyChangedEventHandler;
                     _scrollPropertyChangedEventHandler = null;
                 }
                 if (_xrefPropertyChangedEventHandler != null)
                 {
-                    ((INotifyPropertyChanged)this._displayProtocol.CrossReferencePlanes).PropertyChanged -= _xrefPropertyChangedEventHandler;
+                    this._displayProtocol.CrossReferencePlanes.PropertyChanged -= _xrefPropertyChangedEventHandler;
                     _xrefPropertyChangedEventHandler = null;
                 }
                 if (_linkPropertyChangedEventHandler != null)
                 {
-                    ((INotifyPropertyChanged)this._displayProtocol.LinkedViews).PropertyChanged -= _linkPropertyChangedEventHandler;
+                    this._displayProtocol.LinkedViews.PropertyChanged -= _linkPropertyChangedEventHandler;
                     _linkPropertyChangedEventHandler = null;
                 }
 
