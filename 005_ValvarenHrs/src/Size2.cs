@@ -159,8 +159,7 @@ namespace Valvaren.Hrs
 		public override int GetHashCode()
 		{
 			// Different multipliers make (1,2) and (2,1) hash differently.
-			int temp = 13 + (17 * _height.GetHashCode()) + (19 * _width.GetHashCode());
-			return temp;
+			return 13 + (17 * _height.GetHashCode()) + (19 * _width.GetHashCode());
 		}
 
 		public ExtensionDataObject ExtensionData

@@ -270,8 +270,7 @@ namespace Ok.Rendering
           l_value = 1;
         else
           l_value = 0;
-        bool __ret0 = (l_value != 0);
-        return __ret0;
+        return l_value != 0;
       }
     }
 

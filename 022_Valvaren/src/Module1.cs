@@ -86,8 +86,7 @@ internal static partial class Module1
         // the image size. For example, with a relative offset of (10,20,0), a unit X axis along x,
         // a unit Y axis along y and a size of 200x100, the result is (0.05,0.2). A zero width or
         // height gives an infinite or NaN component in double division.
-        var newvector2 = new Vector2((rel3D.DotProduct(vectXAxis)) / imageWidth, (rel3D.DotProduct(vectYAxis)) / imageHeight);
-        return newvector2;
+        return new Vector2((rel3D.DotProduct(vectXAxis)) / imageWidth, (rel3D.DotProduct(vectYAxis)) / imageHeight);
     }
 
     /// <summary>3D-Vect To 2D NormVect for planeview.</summary>
@@ -98,8 +97,7 @@ internal static partial class Module1
     {
         var mappedInPlanespaceVect = mat.Transform(vect3D);
         // Both components are divided by a fixed 512, whatever the size of the plane.
-        var normedVect = new Vector2(mappedInPlanespaceVect.X / 512, mappedInPlanespaceVect.Y / 512);
-        return normedVect;
+        return new Vector2(mappedInPlanespaceVect.X / 512, mappedInPlanespaceVect.Y / 512);
     }
 
     /// <summary>Maps3D-Point to ImagePlaneSpace.</summary>

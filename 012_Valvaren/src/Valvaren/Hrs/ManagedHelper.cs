@@ -138,8 +138,7 @@ namespace Valvaren.Hrs
         [return: MarshalAs(UnmanagedType.U1)]
         public static bool HasVisibleSprView()
         {
-            bool ret = (bool)ApplicationThread.Execute(DispatcherPriority.Normal, HasVisibleSprView, null);
-            return ret;
+            return (bool)ApplicationThread.Execute(DispatcherPriority.Normal, HasVisibleSprView, null);
         }
 
         private static object GetZoomFromViewContext(object[] arrParams)

@@ -231,13 +231,11 @@ namespace Valvaren.Hrs.GeneralAdministrationNS
                     Stage current = numerator.Current;
                     if (current.Id == stageId)
                     {
-                        Stage stage = current;
-                        return stage;
+                        return current;
                     }
                 }
             }
-            Stage stage1 = null;
-            return stage1;
+            return null;
         }
 
         /// <summary>
