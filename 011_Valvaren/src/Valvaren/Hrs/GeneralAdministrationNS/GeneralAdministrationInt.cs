@@ -224,11 +224,11 @@ namespace Valvaren.Hrs.GeneralAdministrationNS
         /// </summary>
         internal static Stage GetStage(DisplayProtocol dp, Guid stageId)
         {
-            using (IEnumerator<Stage> numerator = dp.Stages.GetEnumerator())
+            using (IEnumerator<Stage> enumerator = dp.Stages.GetEnumerator())
             {
-                while (numerator.MoveNext())
+                while (enumerator.MoveNext())
                 {
-                    Stage current = numerator.Current;
+                    Stage current = enumerator.Current;
                     if (current.Id == stageId)
                     {
                         return current;
@@ -260,28 +260,28 @@ namespace Valvaren.Hrs.GeneralAdministrationNS
         {
             var originalDP = (DisplayProtocol)args[0];
             var viewContextIds = (Collection<Guid>)args[1];
-            using (IEnumerator<Guid> numerator = viewContextIds.GetEnumerator())
+            using (IEnumerator<Guid> enumerator = viewContextIds.GetEnumerator())
             {
-                while (numerator.MoveNext())
+                while (enumerator.MoveNext())
                 {
-                    var current = numerator.Current;
+                    var current = enumerator.Current;
                     var found = false;
-                    using (var numerator2 = originalDP.Stages.GetEnumerator())
+                    using (var enumerator2 = originalDP.Stages.GetEnumerator())
                     {
                         // The found flag stops the search through stages and areas once the Id is
                         // removed. This also prevents a second removal of a duplicate.
-                        while (!found && numerator2.MoveNext())
+                        while (!found && enumerator2.MoveNext())
                         {
-                            using (var numerator3 = numerator2.Current.DisplayAreas.GetEnumerator())
+                            using (var enumerator3 = enumerator2.Current.DisplayAreas.GetEnumerator())
                             {
-                                while (!found && numerator3.MoveNext())
+                                while (!found && enumerator3.MoveNext())
                                 {
-                                    var displayAreaCollections = numerator3.Current;
-                                    using (var numerator4 = displayAreaCollections.ViewContexts.GetEnumerator())
+                                    var displayAreaCollections = enumerator3.Current;
+                                    using (var enumerator4 = displayAreaCollections.ViewContexts.GetEnumerator())
                                     {
-                                        while (numerator4.MoveNext())
+                                        while (enumerator4.MoveNext())
                                         {
-                                            var context = numerator4.Current;
+                                            var context = enumerator4.Current;
                                             if (context.Id == current)
                                             {
                                                 // The break right after Remove is needed. Moving the
