@@ -3,7 +3,7 @@ using System.Threading;
 using Valvaren.Hrs;
 using Xunit;
 
-namespace Tests.Hrs005
+namespace Tests.Hrs
 {
     public class BackgroundWorkerQueueTests
     {

@@ -4,7 +4,7 @@ using System.Linq;
 using Valvaren.Hrs;
 using Xunit;
 
-namespace Tests.Hrs005
+namespace Tests.Hrs
 {
     // The measurements the distance, angle and ellipse ROI annotations show, on made-up points
     // (the annotation classes themselves carry WPF colours, which don't load under Mono).

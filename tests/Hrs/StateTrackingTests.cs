@@ -1,7 +1,7 @@
 using Valvaren.Hrs.LinqTracking;
 using Xunit;
 
-namespace Tests.Hrs005
+namespace Tests.Hrs
 {
     // Tracked expressions over plain objects (the collection trackers need WPF's weak event
     // managers, which Mono's WindowsBase does not implement).
