@@ -152,9 +152,9 @@ namespace Valvaren.Hrs.Mpr.ViewControl
             _volumeMayBeIncomplete = VolumeStateHelper.CreateVolumeMayBeIncompleteState(imagesToLoad, imagesLoaded, sequence);
 
             IReadOnlyState<ViewControlDisplayType> viewControlDisplayType = new ViewControlDisplay(sequence, _volume, validatedVolumeState, ModalityValidator.SupportedSprModalities);
-            // True only while the display type is DemoView. It is one input to the validity state
+            // True only while the display type is SelectedVolume. It is one input to the validity state
             // below.
-            var viewControlDisplayTypeIsDemoMode = viewControlDisplayType.Derived(displayType => displayType == ViewControlDisplayType.SelectedVolume);
+            var viewControlDisplayTypeIsSelectedVolume = viewControlDisplayType.Derived(displayType => displayType == ViewControlDisplayType.SelectedVolume);
 
             // Linked state is taken from the cached context id and the display protocol's linked
             // views list.
@@ -250,7 +250,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
 
             // The view counts as valid only while both parts hold: the display type is demo mode,
             // and zoom-to-fit is not waiting for image data.
-            _viewIsValid = BooleanStateHelpers.And(viewControlDisplayTypeIsDemoMode, BooleanStateHelpers.Not(_zoomToFitAnatomyOnImageDataLoaded.WaitingForImageData));
+            _viewIsValid = BooleanStateHelpers.And(viewControlDisplayTypeIsSelectedVolume, BooleanStateHelpers.Not(_zoomToFitAnatomyOnImageDataLoaded.WaitingForImageData));
 
             // MatchROI works on life-size zoom, so zoom factors exchanged with other views are in
             // life-size terms.
