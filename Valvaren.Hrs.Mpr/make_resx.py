@@ -1,7 +1,7 @@
 #!/usr/bin/env python3
 """Builds src/Localized.resx from the generated resource class src/Localized.Designer.cs: each
 string's text is the one its property's comment gives ("Looks up a localized string similar to X").
-Run from 025_ValvarenHrsMpr/: python3 make_resx.py"""
+Run from Valvaren.Hrs.Mpr/: python3 make_resx.py"""
 import html, re
 from xml.sax.saxutils import escape
 
