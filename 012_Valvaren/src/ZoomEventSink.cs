@@ -38,14 +38,14 @@ unsafe internal partial class ZoomEventSink
 
     // Private Functions
 
-    private void ZoomChanged(object A_0, PropertyChangedEventArgs A_1)
+    private void ZoomChanged(object sender, PropertyChangedEventArgs e)
     {
         // Notifications go back to native code on the MTA thread so the UI thread is not blocked
         // by it.
         MtaThread.Execute(false, FireZoomNotify, true);
     }
 
-    private void VolumeChanged(object sender, System.ComponentModel.PropertyChangedEventArgs __unnamed001)
+    private void VolumeChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
     {
         bool isViewContextSpr = false;
         IPrimaryState<IVolume3d> ctxState = sender as IPrimaryState<IVolume3d>;
