@@ -33,7 +33,7 @@ namespace Valvaren.Hrs.DomainObjects {
 			_image.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Background, _OnImageLoaded, this);
 		}
 
-		static ImageThumbnailProvider CreateThumbnail(ImageId __unnamed000, params object[] @params) {
+		static ImageThumbnailProvider CreateThumbnail(ImageId imageId, params object[] @params) {
 			return new ImageThumbnailProvider((Image)@params[0]);
 		}
 
