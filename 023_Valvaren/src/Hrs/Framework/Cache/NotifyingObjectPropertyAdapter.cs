@@ -28,12 +28,6 @@ namespace Valvaren.Hrs.Framework.Cache
 		/// </summary>
 		private readonly object _cacheLockObject = new object();
 
-		/// <summary>
-		/// Values of both value and reference types are kept in a strong field; reference types
-		/// are also recorded through a weak reference.
-		/// </summary>
-		private static readonly bool _IsValueType;
-
 		private readonly IEqualityComparer<TValue> _equalityComparer;
 
 		private readonly WeakPropertyChangedEventListeners _eventListeners;
@@ -49,22 +43,6 @@ namespace Valvaren.Hrs.Framework.Cache
 		private Reference<INotifyPropertyChanged> _notifyingObject;
 
 		private long _serialNumber;
-
-		private WeakReference _value;
-
-		#endregion
-
-		#region Class Constructors
-
-		/// <summary>
-		/// Initializes the <see cref="NotifyingObjectPropertyAdapter{TSource,TValue}"/> class.
-		/// </summary>
-		static NotifyingObjectPropertyAdapter()
-		{
-			// Computed once per closed generic type, so the getters and SetValue can branch
-			// without a per-call type check.
-			_IsValueType = typeof(TValue).IsValueType;
-		}
 
 		#endregion
 
@@ -250,16 +228,8 @@ namespace Valvaren.Hrs.Framework.Cache
 		{
 			lock (_cacheLockObject)
 			{
-				if (_IsValueType)
-				{
-					_actualValue = newValue;
-				}
-				else
-				{
-					// The value is held strongly in the cache, with a weak reference kept as well.
-					_actualValue = newValue;
-					_value = new WeakReference(newValue);
-				}
+				// Values of both value and reference types are held strongly in the cache.
+				_actualValue = newValue;
 				// Every cached update gets a new serial number, the first one included.
 				_serialNumber = InstanceHelper.IncrementSerialNumber(_serialNumber);
 
