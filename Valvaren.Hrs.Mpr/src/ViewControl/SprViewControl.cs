@@ -248,7 +248,7 @@ namespace Valvaren.Hrs.Mpr.ViewControl
                 new ZoomToFitBehaviour(CachedViewContext.EnableZoomToFitAnatomy, zoomToFitImage,
                     zoomToFitAnatomy.WithZoomMutator(new ZoomImageToViewInZoomModeMutator(_zoomMutator, ZoomMode.RelativeToView))));
 
-            // The view counts as valid only while both parts hold: the display type is demo mode,
+            // The view counts as valid only while both parts hold: the display type is SelectedVolume,
             // and zoom-to-fit is not waiting for image data.
             _viewIsValid = BooleanStateHelpers.And(viewControlDisplayTypeIsSelectedVolume, BooleanStateHelpers.Not(_zoomToFitAnatomyOnImageDataLoaded.WaitingForImageData));
 
