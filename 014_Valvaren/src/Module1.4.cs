@@ -888,9 +888,9 @@ internal partial class Module1
             double heightSquared = fhw(height, 2);
             double cor1Squared = fhw(cor1Dist, 2);
             if (Math.Sqrt(cor1Squared - heightSquared) >= closestEdge)
-                *distance = cor1Dist;
+                *distance = Math.Min(cor1Dist, cor2Dist);
             else if (Math.Sqrt(cor2Squared - heightSquared) >= closestEdge)
-                *distance = cor2Dist;
+                *distance = Math.Min(cor1Dist, cor2Dist);
             else
                 *distance = height;
         }
