@@ -18,9 +18,9 @@ namespace Valvaren.Hrs.Common.Presentation.Tools
         /// <returns> The corresponding framework InputEvent. </returns>
         public static InputEvent MouseEventArgsToFrameworkEvent(UIElement inputElement, MouseEventArgs args)
         {
-            // Every mouse event maps to MouseDown whatever its WPF type, and the position is taken
+            // Every mouse event maps to MouseMove whatever its WPF type, and the position is taken
             // from the event args.
-            return new InputEvent(EventType.MouseDown, WpfToFrameworkPosition(inputElement, args), WpfToFrameworkModifierKeys(), 0);
+            return new InputEvent(EventType.MouseMove, WpfToFrameworkPosition(inputElement, args), WpfToFrameworkModifierKeys(), 0);
         }
 
         /// <summary> Convert the mouse leave event args into the framework equivalent. </summary>
