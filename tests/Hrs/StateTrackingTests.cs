@@ -1,4 +1,7 @@
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using Valvaren.Hrs.LinqTracking;
+using Valvaren.Hrs.LinqTracking.Internal;
 using Xunit;
 
 namespace Tests.Hrs
@@ -28,6 +31,18 @@ namespace Tests.Hrs
             var label = StateTracking.Track(new Reading(), r => r.Unit ?? (Label)"mm");
             Assert.Equal("mm", label.Value.Text);
             Assert.Equal("cm", StateTracking.Track(new Reading { Unit = "cm" }, r => r.Unit ?? (Label)"mm").Value.Text);
+        }
+
+        [Fact]
+        public void AnAggregateCountsAnItemAddedWhileNothingListens()
+        {
+            // Plain lists, so no weak event manager is needed; the change is handed over as the
+            // manager would hand it over.
+            var inner = new List<int> { 1, 2 };
+            var aggregate = new AggregateCollection<int>(new[] { new List<int> { 0 }, inner });
+            inner.Add(3);
+            aggregate.ReceiveWeakEvent(typeof(CollectionChangedEventManager), inner, new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, 3, 2));
+            Assert.Equal(4, aggregate.Count);
         }
     }
 }

@@ -409,22 +409,16 @@ namespace Valvaren.Hrs.LinqTracking.Internal
             Debug.Assert(managerType != null, "Manager type must be provided");
             Debug.Assert(e != null, "EventArgs must be provided");
 
-            // The presence of any listeners indicates connected state
-            if (_collectionChanged != null)
+            NotifyCollectionChangedEventArgs args = e as NotifyCollectionChangedEventArgs;
+            // The sender is compared by reference with the outer source to choose the handler;
+            // every other sender is treated as an inner collection.
+            if (sender == _source)
             {
-                // Changes that arrive while nothing is subscribed are not applied to the cached
-                // copies.
-                NotifyCollectionChangedEventArgs args = e as NotifyCollectionChangedEventArgs;
-                // The sender is compared by reference with the outer source to choose the handler;
-                // every other sender is treated as an inner collection.
-                if (sender == _source)
-                {
-                    HandleSourceChanged(args);
-                }
-                else
-                {
-                    HandleCollectionChanged(sender as IEnumerable<T>, args);
-                }
+                HandleSourceChanged(args);
+            }
+            else
+            {
+                HandleCollectionChanged(sender as IEnumerable<T>, args);
             }
 
             // Always true, because the weak event manager treats a false return as an error.
