@@ -1,4 +1,5 @@
 using Valvaren.Hrs.DomainObjects.Annotations;
+using Valvaren.Hrs.Framework.Cache;
 using System.Collections.Generic;
 
 namespace Valvaren.Hrs.Common.Cache
@@ -8,11 +9,10 @@ namespace Valvaren.Hrs.Common.Cache
 		private IReadOnlyState<Arrow> _annotation;
 
 		/// <summary>
-		/// This overload passes a null transform, which the base constructor rejects with
-		/// ArgumentNullException.
+		/// This overload takes the annotation's points as they are, through an identity transform.
 		/// </summary>
 		public ArrowAnnotationHandles(IReadOnlyState<Arrow> annotation)
-			: this(annotation, null)
+			: this(annotation, ConstantState.Create(Matrix44.Identity))
 		{
 
 		}
