@@ -48,13 +48,13 @@ namespace Valvaren.Hrs.Common.Control.Tools
             {
                 case (int)EllipseHandlePoint.Left:
                 case (int)EllipseHandlePoint.Right:
-                    // A Left or Right drag keeps the across-axis length, so only the up-axis
+                    // A Left or Right drag keeps the up-axis length, so only the across-axis
                     // changes during the drag.
-                    _otherAxisMagnitude = handleEllipseClone.AcrossAxisMagnitude;
+                    _otherAxisMagnitude = handleEllipseClone.UpAxisMagnitude;
                     break;
                 case (int)EllipseHandlePoint.Top:
                 case (int)EllipseHandlePoint.Bottom:
-                    _otherAxisMagnitude = handleEllipseClone.UpAxisMagnitude;
+                    _otherAxisMagnitude = handleEllipseClone.AcrossAxisMagnitude;
                     break;
                 default:
                     _otherAxisMagnitude = -1;
@@ -85,11 +85,11 @@ namespace Valvaren.Hrs.Common.Control.Tools
                 case (int)EllipseHandlePoint.Right:
                     // Resets the axis not being dragged to its drag-start length, so rounding in
                     // the axis rebuild cannot make it drift.
-                    newEllipse = newEllipse.WithSize(newEllipse.UpAxisMagnitude, _otherAxisMagnitude);
+                    newEllipse = newEllipse.WithSize(_otherAxisMagnitude, newEllipse.AcrossAxisMagnitude);
                     break;
                 case (int)EllipseHandlePoint.Top:
                 case (int)EllipseHandlePoint.Bottom:
-                    newEllipse = newEllipse.WithSize(_otherAxisMagnitude, newEllipse.AcrossAxisMagnitude);
+                    newEllipse = newEllipse.WithSize(newEllipse.UpAxisMagnitude, _otherAxisMagnitude);
                     break;
             }
             //we calc ellipsehandles to check whether the ellipse is still in view after moving the handle.
