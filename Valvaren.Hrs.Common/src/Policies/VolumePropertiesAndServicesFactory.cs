@@ -25,6 +25,7 @@ namespace Valvaren.Hrs.Common.Policies
     private readonly Func<IContextCommon, ISequence> _getSequence;
     private readonly Func<IContextApplication,GantryTiltValidationSettings> _getGantryTiltValidationSettings;
     private readonly Func<IVolume3d, VolumePropertiesAndServices> _getExistingInstanceForVolume;
+    private Reference<VolumePropertiesAndServices> _createdInstance;
 
     private VolumePropertiesAndServicesFactory(Func<IContextCommon, IVolume3d> getVolume, 
       Func<IContextCommon, ISequence> getSequence,
@@ -87,10 +88,11 @@ namespace Valvaren.Hrs.Common.Policies
       // in the lambdas.
       var weakVolume = new Reference<IVolume3d>(volume);
       var weakSequence = new Reference<ISequence>(sequence);
-      // This factory never reuses an existing instance, so every GetOrCreate call builds a new
-      // one.
-      return new VolumePropertiesAndServicesFactory(unused => weakVolume.RefersTo, unused => weakSequence.RefersTo,
-        GantryTiltValidationSettings.Create, unused => null);
+      // This factory reuses the instance its last GetOrCreate call built, while a view keeps it.
+      VolumePropertiesAndServicesFactory factory = null;
+      factory = new VolumePropertiesAndServicesFactory(unused => weakVolume.RefersTo, unused => weakSequence.RefersTo,
+        GantryTiltValidationSettings.Create, unused => factory._createdInstance.RefersTo);
+      return factory;
     }
 
     /// <summary>
@@ -124,11 +126,13 @@ namespace Valvaren.Hrs.Common.Policies
       {
         return existingVps;
       }
-      // A newly created instance is handed back without being recorded here, so reuse depends
-      // entirely on the getExistingInstanceForVolume delegate.
-      return VolumePropertiesAndServices.CreateForSelectedVolume(volume, _getSequence(volumeContext),
+      // A newly created instance is recorded here only weakly, so reuse depends on the
+      // getExistingInstanceForVolume delegate and on a view keeping the instance.
+      var createdInstance = VolumePropertiesAndServices.CreateForSelectedVolume(volume, _getSequence(volumeContext),
         _getGantryTiltValidationSettings(applicationContext), GetSegmentationThreadCount(applicationContext), 
         GetHuDimmingInterval(applicationContext));
+      _createdInstance = new Reference<VolumePropertiesAndServices>(createdInstance);
+      return createdInstance;
     }
 
     /// <summary>
