@@ -46,6 +46,7 @@ namespace Valvaren.Hrs.UILogic.KeyViewController
         private readonly WeakPropertyChangedEventListeners _listeners = new WeakPropertyChangedEventListeners();
         private Matrix44 secondaryCaptureTransform_;
         private Boolean hasSecondaryCaptureTransform_;
+        private Boolean pointAnnotation_;
         private EventHandler<PropertyChangedEventArgs> _imageChangedHandler;
 
         internal KeyView(IKeyViewState keyViewState, IVolume3d volume)
@@ -362,6 +363,7 @@ namespace Valvaren.Hrs.UILogic.KeyViewController
                     // non-MPR context gives false.
                     pointAnnotation = mprViewContext.SlabThicknessMm.Value == 0;
                 }
+                pointAnnotation_ = pointAnnotation;
                 Study.Add2DAnnotation(annotation, ImageId.SopInstanceUid, DerivedSeriesUid, pointAnnotation, secondaryCaptureTransform_);
 
                 // This covers the case where the annotation is stored but no image was added
@@ -423,7 +425,7 @@ namespace Valvaren.Hrs.UILogic.KeyViewController
 
             if (DerivedViewPolicy.ShouldAddAnnotation(newAnnotation, this))
             {
-                Study.Add2DAnnotation(newAnnotation, ImageId.SopInstanceUid, DerivedSeriesUid,true,secondaryCaptureTransform_);
+                Study.Add2DAnnotation(newAnnotation, ImageId.SopInstanceUid, DerivedSeriesUid,pointAnnotation_,secondaryCaptureTransform_);
             }
         }
 
