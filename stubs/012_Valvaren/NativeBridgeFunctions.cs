@@ -99,5 +99,5 @@ internal static partial class NativeMethods
   internal static extern void HideWindowLevelDlg();
   [SuppressUnmanagedCodeSecurity]
   [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-  internal static extern void UserSetPinState(int p0, int p1);
+  internal static extern unsafe void UserSetPinState(CValvaRenWindowLevelDialogController* p0, int p1);
 }

@@ -25,7 +25,7 @@ namespace Valvaren.Hrs.ImagePresentation.Wrappers
         /// <summary>
         /// controller is the dialog controller's address; pinned is 1 when the user pinned the presenter, 0 otherwise
         /// </summary>
-        public void UserSetPinState(Int32 controller, Int32 pinned)
+        public unsafe void UserSetPinState(CValvaRenWindowLevelDialogController* controller, Int32 pinned)
         {
             global::NativeMethods.UserSetPinState(controller, pinned);
         }

@@ -51,7 +51,7 @@ namespace Valvaren.Hrs.ImagePresentation.Wrappers
         }
         public unsafe void PinnedChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            HrcAnnotations.Instance.UserSetPinState((Int32)_pDlgController, _presenter.IsPinned ? 1 : 0);
+            HrcAnnotations.Instance.UserSetPinState(_pDlgController, _presenter.IsPinned ? 1 : 0);
             // Runs after the pin state is stored, so the location update follows the new state.
             HrcAnnotations.Instance.UpdateLocationInPinMode(_pDlgController);
         }
