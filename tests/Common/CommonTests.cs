@@ -75,6 +75,13 @@ namespace Tests.Common
         }
 
         [Fact]
+        public void ADemographicsGivesItsBottomCentreTextAtThatPosition()
+        {
+            var demographics = new Demographics("TL", "TR", "BL", "Not for diagnosis", "BR");
+            Assert.Equal("Not for diagnosis", demographics.GetText(TextOverlaysPosition.Bottom_Center));
+        }
+
+        [Fact]
         public void ScrollPositionsFollowTheVolumeAfterTheIntersectionLeftIt()
         {
             // A volume 10 mm deep along z, scrolled in 2 mm steps through z = 5.

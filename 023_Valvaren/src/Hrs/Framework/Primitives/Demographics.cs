@@ -42,10 +42,11 @@ namespace Valvaren.Hrs.Framework.Primitives
                     return TopRight;
                 case TextOverlaysPosition.Bottom_Left:
                     return BottomLeft;
+                case TextOverlaysPosition.Bottom_Center:
+                    return BottomCenter;
                 case TextOverlaysPosition.Bottom_Right:
                     return BottomRight;
-                // BottomCenter has no case here, so asking for it, or any other position, returns
-                // an empty string.
+                // Any other position returns an empty string.
                 default:
                     return string.Empty;
             }
