@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
@@ -6,8 +7,12 @@ using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
 using System.Threading;
 using Valvaren.Hrs;
+using Valvaren.Hrs.DomainObjects;
+using Valvaren.Hrs.Framework.Cache;
+using Valvaren.Hrs.Framework.Primitives;
 using Valvaren.Hrs.Framework.Services;
 using Xunit;
 
@@ -120,6 +125,26 @@ namespace Tests.VolumeService
             // The start line itself is what the start test waits for.
             Assert.False(isStart(null));
             Assert.False(isStart("Valvaren.Hrs.VolumeService:Started "));
+        }
+
+        [Fact]
+        public void AVolumeAskedForWithAnotherRequestGetsTheClientMadeForThatRequest()
+        {
+            // The pool needs a WPF application to start, so only its client list is set up: one
+            // client registered for the volume with one segmentation thread.
+            var pool = (VolumeProcessPool)FormatterServices.GetUninitializedObject(typeof(VolumeProcessPool));
+            var pairType = typeof(VolumeProcessPool).GetNestedType("ClientVolumeReferencePair", BindingFlags.NonPublic);
+            var clients = (IDictionary)Activator.CreateInstance(typeof(System.Collections.Generic.Dictionary<,>).MakeGenericType(typeof(string), pairType));
+            typeof(VolumeProcessPool).GetField("_clientDictionary", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pool, clients);
+            var region = new ReadWriteState<AnatomicalRegion>(AnatomicalRegion.Thorax);
+            Func<int, VolumeLoaderRequest> request = threads => new VolumeLoaderRequest(
+                new ReadWriteState<VolumeInformation>(null).Derived(), "volume", threads, region, new Range(-1000, -500));
+            var first = new VolumeServiceClient(call => { }, () => { });
+            clients["volume"] = Activator.CreateInstance(pairType, request(1), first);
+
+            var second = pool.GetVolumeService(request(2));
+            Assert.NotSame(first, second);
+            Assert.Same(second, pool.GetVolumeService(request(2)));
         }
     }
 }

@@ -430,7 +430,7 @@ namespace Valvaren.Hrs.Framework.Services
                     string key = volumeId;
                     ClientVolumeReferencePair replacementPair = new ClientVolumeReferencePair(loaderRequest,
                         orig.Client.WithServiceQueryMethod(processHostedServiceQueryMethod));
-                    clientDictionary[key] = replacementPair;
+                    clientDictionary[key] = orig = replacementPair;
                 }
 
                 client = orig.Client;
