@@ -116,6 +116,7 @@ namespace Valvaren.Hrs.Framework.Presentation
             {
                 _cachedOverlayBitmaps[overlay].Dispose();
                 _cachedOverlayBitmaps[overlay] = new GdiBitmap(viewSize.PixelSize, IntPtr.Zero);
+                _cachedOverlayValid[overlay] = false;
             }
 
             // Width and Height are in device-independent units, while PixelWidth and PixelHeight

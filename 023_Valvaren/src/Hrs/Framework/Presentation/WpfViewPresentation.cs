@@ -85,6 +85,7 @@ namespace Valvaren.Hrs.Framework.Presentation
                 // _cachedOverlayImages, otherwise the indexer throws KeyNotFoundException.
                 _cachedOverlayImages[guid].Source = overlayBitmap;
                 RenderOptions.SetEdgeMode(overlayBitmap, EdgeMode.Aliased);
+                _cachedOverlayValid[guid] = false;
             }
 
             // Freshly created bitmaps are cleared to transparent before anything is drawn into
