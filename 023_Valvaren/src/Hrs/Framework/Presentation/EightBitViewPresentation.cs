@@ -51,7 +51,7 @@ namespace Valvaren.Hrs.Framework.Presentation
                 {
                     using (var graphics = Graphics.FromImage(Bitmap.GdiPlusBitmap))
                         foreach (var cachedBitmap in CachedOverlayBitmaps.Values)
-                            graphics.DrawImageUnscaled(cachedBitmap.GdiPlusBitmap, eventArgs.ClipRectangle);
+                            graphics.DrawImage(cachedBitmap.GdiPlusBitmap, eventArgs.ClipRectangle, eventArgs.ClipRectangle, GraphicsUnit.Pixel);
 
                     // The whole frame is converted on every paint, even though only the clip
                     // rectangle is blitted.

@@ -93,14 +93,14 @@ namespace Valvaren.Hrs.Framework.Presentation
         }
 
         /// <summary>
-        /// Copies from the top-left corner without scaling; rect's size sets how much is copied.
+        /// Copies the bitmap's region under rect to the same place, without scaling.
         /// </summary>
         public void BlitTo(Graphics graphics, Rectangle rect)
         {
             IntPtr dstHdc = graphics.GetHdc();
 
             NativeMethods.BitBlt(
-                dstHdc, rect.X, rect.Y, rect.Width, rect.Height, _hdc, 0, 0,
+                dstHdc, rect.X, rect.Y, rect.Width, rect.Height, _hdc, rect.X, rect.Y,
                 NativeMethods.TernaryRasterOperations.SRCCOPY);
 
             graphics.ReleaseHdc(dstHdc);

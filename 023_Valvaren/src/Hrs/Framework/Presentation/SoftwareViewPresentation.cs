@@ -209,7 +209,7 @@ namespace Valvaren.Hrs.Framework.Presentation
                     // it until the next underlay copy overwrites it.
                     using (var graphics = Graphics.FromImage(_bitmap.GdiPlusBitmap))
                         foreach (var cachedBitmap in _cachedOverlayBitmaps.Values)
-                            graphics.DrawImageUnscaled(cachedBitmap.GdiPlusBitmap, eventArgs.ClipRectangle);
+                            graphics.DrawImage(cachedBitmap.GdiPlusBitmap, eventArgs.ClipRectangle, eventArgs.ClipRectangle, GraphicsUnit.Pixel);
 
                     // Only the clip rectangle is sent to the window.
                     _bitmap.BlitTo(eventArgs.Graphics, eventArgs.ClipRectangle);
