@@ -74,6 +74,16 @@ namespace Tests.Configuration
             Assert.Equal(true, spr["SprAutomaticallyCreateDerivedImages"].SerializedValue);
         }
 
+        [Fact]
+        public void ASegmentationStepWithoutItsEntriesIsLeftOut()
+        {
+            HrsConfiguration.Instance.TrySetConfigString("EMViewer", ConfigurationLevel.Base, "SEGMENTATION.PROCESSING_STEPS", _family);
+            SettingsPropertyValueCollection segmentation = new SegmentationConfigurationSettingsProvider().GetPropertyValues(null,
+                Properties("SegmentationProcessingSteps"));
+
+            Assert.Empty((IEnumerable<SegmentationProcessingItem>)segmentation["SegmentationProcessingSteps"].SerializedValue);
+        }
+
         private static SettingsPropertyCollection Properties(params string[] names)
         {
             SettingsPropertyCollection properties = new SettingsPropertyCollection();

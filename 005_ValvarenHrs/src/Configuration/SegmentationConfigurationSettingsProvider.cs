@@ -216,15 +216,15 @@ namespace Valvaren.Hrs.Configuration
         }
 
         /// <summary>
-        /// Returns false only when the lookup fails and leaves a non-null array. That array is then
-        /// replaced with an empty one.
+        /// Returns false only when the lookup fails and leaves no array. The array is then an
+        /// empty one.
         /// </summary>
         private bool GetConfigArray(string var, out string[] values)
         {
             if (!_hrsConfiguration.TryGetConfigVectorString(SegmentationConfigurationGroup.ConfigurationFile, ConfigurationLevel.Base,
                 var, out values))
             {
-                if (values != null)
+                if (values == null)
                 {
                     _log.WarnFormat(CultureInfo.InvariantCulture,
                         "SegmentationConfigurationSettingsProvider --> Failed to retrieve Property {0} setting SegmentationConfigurationSettingsProvider.",
