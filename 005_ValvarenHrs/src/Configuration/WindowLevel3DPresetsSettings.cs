@@ -377,7 +377,7 @@ namespace Valvaren.Hrs.Configuration
 
             // The merged dictionary is rebuilt in priority order. User presets go in first, base
             // presets fill the keys still free, and site presets are added last. A site preset
-            // only replaces an existing entry that is already Site or NotSet, so a user preset is
+            // only replaces an existing entry that is already Site or Base, so a user preset is
             // never overwritten. A replaced entry keeps its old Id and takes the new transfer
             // data.
             var tempDic = new Dictionary<KeyValuePair<string, PresetAltKey>, VRPresetCommonData>(all3DPresetsForThisUser_.Where(pair => pair.Value.ConfigLevel == ConfigFamilyFile.User).ToDictionary(e => e.Key, e => e.Value, PresetKeyComparer.Instance));
