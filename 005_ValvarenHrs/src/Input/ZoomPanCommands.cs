@@ -199,7 +199,7 @@ namespace Valvaren.Hrs.Input
                                                                 Localized._advancedZoomOnAuxScreenText,
                                                                 Localized._advancedZoomOnAuxScreenName);
 
-        private static RoutedHrsCommand _mprOnAuxiliaryScreen = new RoutedHrsCommand(new Guid("{090e25be-effb-4362-b08a-d3e5fc3a8fcc}"),
+        private static RoutedHrsCommand _mprOnAuxiliaryScreen = new RoutedHrsCommand(new Guid("{c29ae650-59bb-4e06-962c-98c5aa2e0a81}"),
                                                                 CommandCategories.ZoomPan,
                                                                 HrsCommandClassTypes.KeyDownClass,
                                                                 HrsCommandViewType.None,
