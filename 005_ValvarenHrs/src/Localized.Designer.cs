@@ -483,6 +483,18 @@ namespace Valvaren.Hrs {
             }
         }
         
+        internal static string _addImageWithDataName {
+            get {
+                return ResourceManager.GetString("_addImageWithDataName", resourceCulture);
+            }
+        }
+        
+        internal static string _addImageWithDataText {
+            get {
+                return ResourceManager.GetString("_addImageWithDataText", resourceCulture);
+            }
+        }
+        
         /// <summary>
         ///   Looks up a localized string similar to Add Stage To Aux Display Toolbar.
         /// </summary>

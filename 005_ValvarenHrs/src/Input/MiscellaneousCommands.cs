@@ -256,7 +256,7 @@ namespace Valvaren.Hrs.Input
         /// depends only on its own constructor arguments, so reordering the fields does not change
         /// any command.
         /// </summary>
-        private static RoutedHrsCommand _addImageWithData = new RoutedHrsCommand(new Guid("09F32E29-595D-4877-A4E5-871498B92106"), CommandCategories.Miscellaneous, HrsCommandClassTypes.ExplicitClass, HrsCommandViewType.None, Localized._deleteText, Localized._deleteName);
+        private static RoutedHrsCommand _addImageWithData = new RoutedHrsCommand(new Guid("09F32E29-595D-4877-A4E5-871498B92106"), CommandCategories.Miscellaneous, HrsCommandClassTypes.ExplicitClass, HrsCommandViewType.None, Localized._addImageWithDataText, Localized._addImageWithDataName);
         /// <summary>
         /// ExplicitClass with view type None means no key or mouse input maps to this command. It
         /// runs only when invoked directly.
