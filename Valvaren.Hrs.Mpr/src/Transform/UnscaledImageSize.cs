@@ -95,9 +95,9 @@ namespace Valvaren.Hrs.Mpr.Transform {
                     Math.Abs(patientToViewTransDim.Y),
                     Math.Abs(patientToViewTransDim.Z));
 
-            // Horizontal uses X by Y, Left uses X by Z, Posterior uses Y by Z. For example, a 300
-            // by 200 by 100 mm extent gives 300 by 200 for Horizontal and 200 by 100 for
-            // Posterior.
+            // Axial uses X by Y, Coronal uses X by Z, Sagittal uses Y by Z. For example, a 300
+            // by 200 by 100 mm extent gives 300 by 200 for Axial and 200 by 100 for
+            // Sagittal.
             switch (_primaryOrientation.Value) {
                 case Orientation.Axial:
                     return new Size2(patientToViewTransDim.X, patientToViewTransDim.Y);
