@@ -88,8 +88,14 @@ namespace Valvaren.Hrs.Mpr.Cache
         private static bool HasImageData(IImage image)
         {
             DomainObjects.IP.IImageData imageData;
-            // The out value is not used; only whether the data could be obtained matters.
-            return image.TryGetImageDataAndLock(out imageData);
+            // Only whether the data could be obtained matters, so the data is released at once.
+            bool hasImageData = image.TryGetImageDataAndLock(out imageData);
+            var disposable = imageData as IDisposable;
+            if (disposable != null)
+            {
+                disposable.Dispose();
+            }
+            return hasImageData;
         }
 
         private void OnImagePropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)

@@ -586,6 +586,12 @@ namespace Valvaren.Hrs.DomainObjects.VolumeGeneration
                 _rescaleType = rescaleSlopeIntercept.RescaleType;
                 _rescaleSlope = rescaleSlopeIntercept.Slope;
                 _rescaleIntercept = rescaleSlopeIntercept.Intercept;
+
+                var disposable = imageData as IDisposable;
+                if (disposable != null)
+                {
+                    disposable.Dispose();
+                }
             }
             else
             {

@@ -17,6 +17,10 @@ namespace Valvaren.Hrs.DomainObjects.IP {
 			if (image != null && image.TryGetImageDataAndLock(out imageData)) {
 				slope = imageData.SlopeIntercept.Slope;
 				intercept = imageData.SlopeIntercept.Intercept;
+				IDisposable disposable = imageData as IDisposable;
+				if (disposable != null) {
+					disposable.Dispose();
+				}
 			}
 			LutShapeDicomMonochrome monochrome = lut.Shape as LutShapeDicomMonochrome;
 			bool inverted = monochrome != null && monochrome.Inverted;
