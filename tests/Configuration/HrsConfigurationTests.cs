@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
+using System.Runtime.Serialization;
+using Valvaren.Hrs;
 using Valvaren.Hrs.Configuration;
 using Xunit;
 
@@ -109,6 +111,26 @@ namespace Tests.Configuration
             Assert.Null(streams[0]);
             Assert.Equal(new byte[] { 1, 2, 3 }, streams[1].ToArray());
             Assert.Null(streams[2]);
+        }
+
+        [Fact]
+        public void TheDefaultPresetIsTheOneOfTheConfiguredModalityAndViewType()
+        {
+            Guid mip = Guid.NewGuid(), svr = Guid.NewGuid();
+            Dictionary<KeyValuePair<string, PresetAltKey>, VRPresetCommonData> presets = new Dictionary<KeyValuePair<string, PresetAltKey>, VRPresetCommonData>();
+            presets.Add(new KeyValuePair<string, PresetAltKey>("Bone", new PresetAltKey("MIP", "MR")), new VRPresetData(mip, ConfigFamilyFile.Base, null));
+            presets.Add(new KeyValuePair<string, PresetAltKey>("Bone", new PresetAltKey("SVR", "MR")), new VRPresetData(svr, ConfigFamilyFile.Base, null));
+            using (MemoryStream stream = new MemoryStream())
+            {
+                new DataContractSerializer(typeof(Presets3DData), new[] { typeof(VRPresetData) }).WriteObject(stream, new Presets3DData(presets));
+                HrsConfiguration.Instance.SaveRawConfigurationFile(WindowLevel3DConfigurationGroup.ConfigurationFamily, 0, stream);
+            }
+            HrsConfiguration.Instance.TrySetConfigString("EMViewer", ConfigurationLevel.Base, WindowLevel3DConfigurationGroup.GetDefault3DPresets(false), "Bone.MR.SVR");
+
+            KeyValuePair<KeyValuePair<string, PresetAltKey>, VRPresetCommonData> chosen = Assert.Single(new WindowLevel3DPresetsSettings().Default3DPresetsWithoutSegmentation);
+
+            Assert.Equal("SVR", chosen.Key.Value.ViewType);
+            Assert.Equal(svr, chosen.Value.Id);
         }
 
         [Fact]

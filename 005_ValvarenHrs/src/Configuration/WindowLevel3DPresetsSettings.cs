@@ -688,10 +688,10 @@ namespace Valvaren.Hrs.Configuration
         private void Get3DDefaultPresetValue(string name, string view, string modality, Dictionary<KeyValuePair<string, PresetAltKey>, VRPresetCommonData> default3DPresets)
         {
             //We found a default for this moadlity and view type - try the site
-            if (!TryGet3DDefaultPresetValueFor(name, default3DPresets, this.site3DPresets_, ConfigFamilyFile.Site))
+            if (!TryGet3DDefaultPresetValueFor(name, view, modality, default3DPresets, this.site3DPresets_, ConfigFamilyFile.Site))
             {
                 //Try the base
-                if (!TryGet3DDefaultPresetValueFor(name, default3DPresets, this.base3DPresets_, ConfigFamilyFile.Base))
+                if (!TryGet3DDefaultPresetValueFor(name, view, modality, default3DPresets, this.base3DPresets_, ConfigFamilyFile.Base))
                 {
                     log_.WarnFormat(CultureInfo.InvariantCulture, "WL3DPresets: 3D Default Preset for {0},{1} '{2}' NOT FOUND", modality, view.ToString(), name);
                 }
@@ -706,15 +706,16 @@ namespace Valvaren.Hrs.Configuration
             }
         }
 
-        private static bool TryGet3DDefaultPresetValueFor(string name,
+        private static bool TryGet3DDefaultPresetValueFor(string name, string view, string modality,
                                                          Dictionary<KeyValuePair<string, PresetAltKey>, VRPresetCommonData> default3DPresets,
                                                          IDictionary<KeyValuePair<string, PresetAltKey>, VRPresetCommonData> presets,
                                                          ConfigFamilyFile family)
         {
-            // The match is on the preset name alone, ignoring case; view type and modality are not
-            // checked. If several presets share a name, whichever is enumerated first wins. A
+            // The match is on the preset name, view type and modality, each ignoring case, so a
+            // name shared by several modalities or view types gives the one configured. A
             // default(KeyValuePair) result means nothing was found.
-            var temp = presets.FirstOrDefault(kvp => kvp.Key.Key.Equals(name, StringComparison.InvariantCultureIgnoreCase));
+            var temp = presets.FirstOrDefault(kvp => kvp.Key.Key.Equals(name, StringComparison.InvariantCultureIgnoreCase) &&
+                string.Equals(kvp.Key.Value.ViewType, view, StringComparison.InvariantCultureIgnoreCase) && string.Equals(kvp.Key.Value.Modality, modality, StringComparison.InvariantCultureIgnoreCase));
             if (temp.Equals(new KeyValuePair<KeyValuePair<string, PresetAltKey>, VRPresetCommonData>()))
             {
                 return false;
