@@ -860,8 +860,9 @@ namespace Valvaren.Hrs
             // Only neighbouring duplicates are dropped, and each point is compared with the
             // previous raw point rather than the last one kept. A run of points, each closer than
             // SingleEpsilon to the next, collapses to its first point even when the run's ends lie
-            // far apart. A first point repeated at the end, as in A, B, C, A, is kept.
-            foreach (var point in points.Skip(1))
+            // far apart. A first point repeated at the end, as in A, B, C, A, is dropped, as
+            // the ring closes by itself.
+            foreach (var point in points.Skip(1).Reverse().SkipWhile(p => PointComparer.Equals(p, points.First())).Reverse())
             {
                 if (!PointComparer.Equals(initial, point))
                 {

@@ -55,6 +55,14 @@ namespace Tests.Hrs
         }
 
         [Fact]
+        public void AnOutlineClosedByItsFirstPointIsStillConvex()
+        {
+            var square = new Polygon(new[] { new Vector2(0, 0), new Vector2(0, 4), new Vector2(4, 4), new Vector2(4, 0), new Vector2(0, 0) });
+            Assert.True(square.IsConvex);
+            Assert.Equal(4, square.Points.Count);
+        }
+
+        [Fact]
         public void AVolumesBoundsCutByAPlaneGiveTheCutsCorners()
         {
             var volume = new Bounds3(0, 0, 0, 4, 4, 4);
