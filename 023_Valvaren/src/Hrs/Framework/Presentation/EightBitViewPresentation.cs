@@ -9,8 +9,9 @@ namespace Valvaren.Hrs.Framework.Presentation
     using Valvaren.Hrs.Framework.Dictionary;
 
     /// <summary>
-    /// Same compositing as the base class, but the colour frame is converted to 8-bit grayscale and
-    /// only the grayscale bitmap reaches the window. The base Paint is not called.
+    /// Same back buffer as the base class, but the cached overlays are blended into a copy of the
+    /// colour frame, which is converted to 8-bit grayscale, and only the grayscale bitmap reaches
+    /// the window. The base Paint is not called.
     /// </summary>
     public class EightBitViewPresentation : SoftwareViewPresentation
     {
@@ -49,13 +50,18 @@ namespace Valvaren.Hrs.Framework.Presentation
                 var height = tmp.Height;
                 using (new AutoTimedEvent(TimedEventIds.Blit))
                 {
-                    using (var graphics = Graphics.FromImage(Bitmap.GdiPlusBitmap))
-                        foreach (var cachedBitmap in CachedOverlayBitmaps.Values)
-                            graphics.DrawImage(cachedBitmap.GdiPlusBitmap, eventArgs.ClipRectangle, eventArgs.ClipRectangle, GraphicsUnit.Pixel);
+                    // The cached overlays are blended into a copy of the back buffer, so a repaint
+                    // without an underlay copy does not blend them twice.
+                    using (var frame = (Bitmap)Bitmap.GdiPlusBitmap.Clone())
+                    {
+                        using (var graphics = Graphics.FromImage(frame))
+                            foreach (var cachedBitmap in CachedOverlayBitmaps.Values)
+                                graphics.DrawImage(cachedBitmap.GdiPlusBitmap, eventArgs.ClipRectangle, eventArgs.ClipRectangle, GraphicsUnit.Pixel);
 
-                    // The whole frame is converted on every paint, even though only the clip
-                    // rectangle is blitted.
-                    Convert(Bitmap.GdiPlusBitmap, tmp);
+                        // The whole frame is converted on every paint, even though only the clip
+                        // rectangle is blitted.
+                        Convert(frame, tmp);
+                    }
 
                     _grayscaleBitmap.BlitTo(eventArgs.Graphics, eventArgs.ClipRectangle);
                 }

@@ -15,7 +15,7 @@ namespace Valvaren.Hrs.Framework.Presentation
     /// <summary>
     /// Software view: the underlay is copied into an off-screen GDI+ back buffer, uncached overlays
     /// are drawn straight into it, and each cached overlay keeps its own bitmap that is blended
-    /// over the back buffer on every paint before the result is blitted to the hosted window.
+    /// over the back buffer's image in the hosted window on every paint, after the blit.
     /// </summary>
     public class SoftwareViewPresentation : ViewPresentation, IPaintable
     {
@@ -205,14 +205,13 @@ namespace Valvaren.Hrs.Framework.Presentation
             {
                 using (new AutoTimedEvent(TimedEventIds.Blit))
                 {
-                    // The cached overlays are blended into the back buffer itself, so they stay in
-                    // it until the next underlay copy overwrites it.
-                    using (var graphics = Graphics.FromImage(_bitmap.GdiPlusBitmap))
-                        foreach (var cachedBitmap in _cachedOverlayBitmaps.Values)
-                            graphics.DrawImage(cachedBitmap.GdiPlusBitmap, eventArgs.ClipRectangle, eventArgs.ClipRectangle, GraphicsUnit.Pixel);
-
                     // Only the clip rectangle is sent to the window.
                     _bitmap.BlitTo(eventArgs.Graphics, eventArgs.ClipRectangle);
+
+                    // The cached overlays are blended over it in the window, not into the back
+                    // buffer, so a repaint without an underlay copy does not blend them twice.
+                    foreach (var cachedBitmap in _cachedOverlayBitmaps.Values)
+                        eventArgs.Graphics.DrawImage(cachedBitmap.GdiPlusBitmap, eventArgs.ClipRectangle, eventArgs.ClipRectangle, GraphicsUnit.Pixel);
                 }
             }
         }
