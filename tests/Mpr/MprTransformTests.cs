@@ -2,9 +2,12 @@ using System;
 using Valvaren.Hrs;
 using Valvaren.Hrs.Common.Transform;
 using Valvaren.Hrs.Common.Dictionary.Transform;
+using Valvaren.Hrs.Common.Model;
+using Valvaren.Hrs.Common.Tools;
 using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.DomainObjects.Annotations;
 using Valvaren.Hrs.Framework.Cache;
+using Valvaren.Hrs.Mpr.Cache;
 using Valvaren.Hrs.Mpr.Control;
 using Valvaren.Hrs.Mpr.Transform;
 using Xunit;
@@ -122,6 +125,17 @@ namespace Tests.Mpr
             Assert.True(rotation.Transform33(lineOfSight).Equals(lineOfSight, 1e-6));
             var across = patientToView.Invert().Transform33(new Vector3(1, 0, 0));
             Assert.Equal(Math.Cos(Math.PI / 6), rotation.Transform33(across).DotProduct(across), 6);
+        }
+
+        [Fact]
+        public void AnAnatomyDirectionAcrossTheViewPicksTheEdgeThatLiesThatWay()
+        {
+            var direction = new ReadWriteState<Vector2>(new Vector2(1, 0));
+            var edge = new DerivedAnatomyViewEdge(direction);
+            Assert.Equal(new Vector2(1, 0), ViewEdgeHelpers.NormalizedDirectionForViewEdge(edge.Value));
+
+            direction.Value = new Vector2(-1, 0);
+            Assert.Equal(new Vector2(-1, 0), ViewEdgeHelpers.NormalizedDirectionForViewEdge(edge.Value));
         }
     }
 }

@@ -28,16 +28,17 @@ namespace Valvaren.Hrs.Mpr.Cache
 
       double theta = anatomyDirectionVector.PolarAngle();
 
-      // The four quadrants are centred on the axes. For example, theta 0 gives Bottom, pi/2 gives
-      // Top, -pi/2 gives Left, and pi gives Right. Exactly plus or minus pi/4 goes to Bottom, and
-      // exactly plus or minus 3pi/4 goes to Right.
+      // The four quadrants are centred on the axes, and the edge is the one whose
+      // NormalizedDirectionForViewEdge is nearest. PolarAngle negates y, which grows downward in
+      // the view, so theta 0 gives Right, pi/2 gives Top, -pi/2 gives Bottom, and pi gives Left.
+      // Exactly plus or minus pi/4 goes to Right, and exactly plus or minus 3pi/4 goes to Left.
       value = -3 * System.Math.PI / 4 < theta && theta < -System.Math.PI / 4
-        ? ViewEdge.Left
-        : -System.Math.PI / 4 <= theta && theta <= System.Math.PI / 4
         ? ViewEdge.Bottom
+        : -System.Math.PI / 4 <= theta && theta <= System.Math.PI / 4
+        ? ViewEdge.Right
         : System.Math.PI / 4 < theta && theta < 3 * System.Math.PI / 4
         ? ViewEdge.Top
-        : ViewEdge.Right;
+        : ViewEdge.Left;
       return true;
     }
 
