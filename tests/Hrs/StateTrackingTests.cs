@@ -33,6 +33,18 @@ namespace Tests.Hrs
             Assert.Equal("cm", StateTracking.Track(new Reading { Unit = "cm" }, r => r.Unit ?? (Label)"mm").Value.Text);
         }
 
+        private static string UnitOr(string fallback)
+        {
+            return StateTracking.Track(new Reading(), r => r.Unit ?? (Label)fallback).Value.Text;
+        }
+
+        [Fact]
+        public void ALambdaWithACapturedLocalUsesTheValueOfItsOwnCall()
+        {
+            Assert.Equal("mm", UnitOr("mm"));
+            Assert.Equal("cm", UnitOr("cm"));
+        }
+
         [Fact]
         public void AnAggregateCountsAnItemAddedWhileNothingListens()
         {

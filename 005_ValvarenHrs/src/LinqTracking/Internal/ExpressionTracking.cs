@@ -59,21 +59,24 @@ namespace Valvaren.Hrs.LinqTracking.Internal
             Delegate result;
             //Generate a unique hash code for the expression.
             Hash hash = expression.GetSHA1Hash(delegateType);
+            //A captured object is compiled into the delegate, so a lambda holding one is never cached.
+            bool holdsObject = expression.HoldsObject();
 
             //We will need to lock here until we get confirmation about thread safety of the Compile method.
             //While it appears the call itself is thread safe, the amount of side effects are not well documented.
-            //By locking, we are ensuring an expression will only run through the compile routine once.
+            //By locking, we are ensuring a cached expression will only run through the compile routine once.
             lock (_compiledExpressionCache)
             {
                 //If we have this expression already cached, pull out the previous compilation instead.
-                if (!_compiledExpressionCache.TryGetValue(hash, out result))
+                if (holdsObject || !_compiledExpressionCache.TryGetValue(hash, out result))
                 {
                     // Conversion and compilation happen inside the lock, so concurrent callers
                     // wait rather than compile twice.
                     var convertedExp = ExpressionConverter.CreateTrackingExpression(expression, resultType);
 
                     result = convertedExp.Compile();
-                    _compiledExpressionCache[hash] = result;
+                    if (!holdsObject)
+                        _compiledExpressionCache[hash] = result;
                 }
             }
             return result;
