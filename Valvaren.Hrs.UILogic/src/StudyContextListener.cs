@@ -30,14 +30,14 @@ namespace Valvaren.Hrs.UILogic
         }
 
         /// <summary>
-        /// Unsubscribing happens only while a protocol listener exists. A context whose
-        /// DisplayProtocol stayed null keeps its handler after Terminate.
+        /// Unsubscribes from the study context whether or not a protocol listener exists, and
+        /// terminates the protocol listener if there is one.
         /// </summary>
         public void Terminate()
         {
+            _studyContext.PropertyChanged -= Update;
             if (_displayProtocolListener != null)
             {
-                _studyContext.PropertyChanged -= Update;
                 _displayProtocolListener.Terminate();
                 _displayProtocolListener = null;
             }
@@ -55,13 +55,13 @@ namespace Valvaren.Hrs.UILogic
 
         private void Update(object sender, PropertyChangedEventArgs e)
         {
-            // The old listener is terminated but not cleared. If the new protocol is null, the
-            // terminated listener stays in the field and still answers queries.
+            // The old listener is terminated and cleared, so a null protocol leaves no listener.
             if (e.PropertyName == "DisplayProtocol")
             {
                 if (_displayProtocolListener != null)
                 {
                     _displayProtocolListener.Terminate();
+                    _displayProtocolListener = null;
                 }
 
                 if (_studyContext.DisplayProtocol != null)
