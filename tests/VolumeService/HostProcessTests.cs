@@ -14,6 +14,7 @@ using Valvaren.Hrs.DomainObjects;
 using Valvaren.Hrs.Framework.Cache;
 using Valvaren.Hrs.Framework.Primitives;
 using Valvaren.Hrs.Framework.Services;
+using Valvaren.Hrs.Framework.Tools;
 using Xunit;
 
 namespace Tests.VolumeService
@@ -145,6 +146,59 @@ namespace Tests.VolumeService
             var second = pool.GetVolumeService(request(2));
             Assert.NotSame(first, second);
             Assert.Same(second, pool.GetVolumeService(request(2)));
+        }
+
+        private sealed class IdleProcess : IVolumeProcess
+        {
+            public void SetCallback(IVolumeEvents callbackObject) { }
+            public IVolumeServiceSessionClient VolumeServiceSessionChannel { get { return null; } }
+            public MemoryUsage MemoryUsage { get { return new MemoryUsage(); } }
+            public void Dispose() { }
+        }
+
+        /// <summary>
+        /// The pool needs a WPF application to start, so its fields are set as the constructor and
+        /// AllocateProcess would set them, with one volume "volume" last used a second ago.
+        /// </summary>
+        private static VolumeProcessPool PoolWithOneVolume(System.Windows.Threading.Dispatcher dispatcher)
+        {
+            var pool = (VolumeProcessPool)FormatterServices.GetUninitializedObject(typeof(VolumeProcessPool));
+            Func<string, FieldInfo> field = name => typeof(VolumeProcessPool).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+            foreach (var name in new[] { "_activePool", "_pendingDeallocationPool", "_observableProcesses", "_lastUsed", "_volumeServiceStateClients", "_volumeLockDictionary", "_clientDictionary" })
+                field(name).SetValue(pool, Activator.CreateInstance(field(name).FieldType.IsInterface
+                    ? typeof(System.Collections.Generic.Dictionary<,>).MakeGenericType(field(name).FieldType.GetGenericArguments()) : field(name).FieldType));
+            field("_activePoolLock").SetValue(pool, new ReaderWriterLockSlim(LockRecursionPolicy.SupportsRecursion));
+            field("_getProcessReentranceLock").SetValue(pool, new ReentranceLock(ReentranceLockPolicy.NoReentranceOnSameThread));
+            field("_dispatcher").SetValue(pool, dispatcher);
+            ((IDictionary)field("_activePool").GetValue(pool))["volume"] = Activator.CreateInstance(
+                typeof(VolumeProcessPool).GetNestedType("ProcessInfo", BindingFlags.NonPublic), new IdleProcess(), null);
+            ((IList)field("_observableProcesses").GetValue(pool)).Add("volume");
+            ((IDictionary)field("_lastUsed").GetValue(pool))["volume"] = Ticks.TickCountInMilliseconds - 1000;
+            return pool;
+        }
+
+        [Fact]
+        public void AVolumeWhoseServiceCallIsStillRunningIsNotReleasedAsUnused()
+        {
+            var pool = PoolWithOneVolume(System.Windows.Threading.Dispatcher.CurrentDispatcher);
+            var request = new VolumeLoaderRequest(new ReadWriteState<VolumeInformation>(null).Derived(), "volume", 1,
+                new ReadWriteState<AnatomicalRegion>(AnatomicalRegion.Thorax), new Range(-1000, -500));
+            using (var inCall = new ManualResetEvent(false))
+            using (var endCall = new ManualResetEvent(false))
+            {
+                Action<IVolumeServiceSessionClient> serviceCall = session => { inCall.Set(); endCall.WaitOne(2000); };
+                var call = new Thread(() => typeof(VolumeProcessPool).GetMethod("CallServiceProcess", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(pool, new object[] { request, serviceCall })) { IsBackground = true };
+                call.Start();
+                Assert.True(inCall.WaitOne(2000));
+                // The volume was last used a second ago, longer than the pass allows.
+                var pass = new Thread(() => pool.ReleaseUnusedProcesses(TimeSpan.FromMilliseconds(100))) { IsBackground = true };
+                pass.Start();
+                pass.Join(500);
+                endCall.Set();
+                Assert.True(call.Join(2000) && pass.Join(2000), "the call or the pass did not end");
+            }
+            Assert.True(pool.IsProcessAllocatedAndNotReleased("volume"), "the volume was released");
         }
     }
 }

@@ -311,8 +311,9 @@ namespace Valvaren.Hrs.Framework.Services
                 _activePoolLock.ExitReadLock();
             }
             // The second pass rechecks each volume under its locks, because a call may have used
-            // it or released it since the snapshot was taken. A missing key means it was already
-            // released.
+            // it or released it since the snapshot was taken, or may still be running (a reader of
+            // the volume lock; no new call can start while the upgradeable lock is held here). A
+            // missing key means it was already released.
             foreach (string volumeId in toRelease)
             {
                 ReaderWriterLockSlim volumeLock = GetLock(volumeId);
@@ -322,10 +323,10 @@ namespace Valvaren.Hrs.Framework.Services
                     _activePoolLock.EnterUpgradeableReadLock();
                     try
                     {
-                        // make sure the volume hasn't been used in the meantime (or already released)
+                        // make sure the volume isn't in use, hasn't been used in the meantime (or already released)
                         try
                         {
-                            if (_lastUsed[volumeId] > maxTicksSinceLastUsed)
+                            if (volumeLock.CurrentReadCount > 0 || _lastUsed[volumeId] > maxTicksSinceLastUsed)
                             {
                                 continue;
                             }
@@ -565,22 +566,23 @@ namespace Valvaren.Hrs.Framework.Services
                     try
                     {
                         serviceCall(volumeProcess.VolumeServiceSessionChannel);
+
+                        // The time is stamped after the call, so a long-running call does not make
+                        // the volume look idle to ReleaseUnusedProcesses, and before the read lock is
+                        // left, so no release can come between the call's end and its stamp.
+                        _activePoolLock.EnterWriteLock();
+                        try
+                        {
+                            _lastUsed[loaderRequest.VolumeId] = Ticks.TickCountInMilliseconds;
+                        }
+                        finally
+                        {
+                            _activePoolLock.ExitWriteLock();
+                        }
                     }
                     finally
                     {
                         volumeLock.ExitReadLock();
-                    }
-
-                    // The time is stamped after the call, so a long-running call does not make the
-                    // volume look idle to ReleaseUnusedProcesses.
-                    _activePoolLock.EnterWriteLock();
-                    try
-                    {
-                        _lastUsed[loaderRequest.VolumeId] = Ticks.TickCountInMilliseconds;
-                    }
-                    finally
-                    {
-                        _activePoolLock.ExitWriteLock();
                     }
 
                 }
