@@ -173,6 +173,8 @@ namespace Tests.VolumeService
             ((IDictionary)field("_activePool").GetValue(pool))["volume"] = Activator.CreateInstance(
                 typeof(VolumeProcessPool).GetNestedType("ProcessInfo", BindingFlags.NonPublic), new IdleProcess(), null);
             ((IList)field("_observableProcesses").GetValue(pool)).Add("volume");
+            field("_readOnlyObservableProcesses").SetValue(pool, new System.Collections.ObjectModel.ReadOnlyObservableCollection<string>(
+                (System.Collections.ObjectModel.ObservableCollection<string>)field("_observableProcesses").GetValue(pool)));
             ((IDictionary)field("_lastUsed").GetValue(pool))["volume"] = Ticks.TickCountInMilliseconds - 1000;
             return pool;
         }
@@ -199,6 +201,32 @@ namespace Tests.VolumeService
                 Assert.True(call.Join(2000) && pass.Join(2000), "the call or the pass did not end");
             }
             Assert.True(pool.IsProcessAllocatedAndNotReleased("volume"), "the volume was released");
+        }
+
+        [Fact]
+        public void AProcessReleasedFromAWorkerThreadLeavesTheProcessListOnTheDispatcherThread()
+        {
+            System.Windows.Threading.Dispatcher dispatcher = null;
+            using (var started = new ManualResetEvent(false))
+            using (var changed = new ManualResetEvent(false))
+            {
+                new Thread(() => { dispatcher = System.Windows.Threading.Dispatcher.CurrentDispatcher; started.Set(); System.Windows.Threading.Dispatcher.Run(); }) { IsBackground = true }.Start();
+                Assert.True(started.WaitOne(2000));
+                var pool = PoolWithOneVolume(dispatcher);
+                bool onDispatcherThread = false;
+                ((System.Collections.Specialized.INotifyCollectionChanged)pool.Processes).CollectionChanged += (sender, e) => { onDispatcherThread = dispatcher.CheckAccess(); changed.Set(); };
+                try
+                {
+                    Assert.True(pool.ReleaseProcess("volume"));
+                    Assert.True(changed.WaitOne(2000));
+                    Assert.True(onDispatcherThread, "the list was changed on the releasing thread");
+                    Assert.Empty(pool.Processes);
+                }
+                finally
+                {
+                    dispatcher.InvokeShutdown();
+                }
+            }
         }
     }
 }

@@ -792,7 +792,8 @@ namespace Valvaren.Hrs.Framework.Services
 
             processInfo.Process.Dispose();
 
-            _observableProcesses.Remove(volumeId);
+            // As in AllocateProcess, the observable collection is changed on its dispatcher's thread.
+            _dispatcher.ExecuteOnDispatcherThread(() => _observableProcesses.Remove(volumeId));
         }
 
         /// <summary>
@@ -896,7 +897,7 @@ namespace Valvaren.Hrs.Framework.Services
                         _volumeLockDictionary.Clear();
                     }
 
-                    _observableProcesses.Clear();
+                    _dispatcher.ExecuteOnDispatcherThread(() => _observableProcesses.Clear());
 
                     lock (_pendingDeallocationTimer)
                     {
