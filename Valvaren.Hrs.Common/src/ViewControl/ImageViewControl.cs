@@ -559,7 +559,6 @@ namespace Valvaren.Hrs.Common.ViewControl
 
       // Started before the reset and the overlay refresh so that their cost is part of the
       // measured sample. If nothing is dirty the stopwatch is never stopped in this call.
-      double startMilliseconds = _stopwatch.Elapsed.TotalMilliseconds;
       _stopwatch.Start();
       // The monitor density is snapshotted here on the foreground thread, so MonitorPixelsPerMM
       // keeps a stable value between renders even if the source changes.
@@ -628,7 +627,7 @@ namespace Valvaren.Hrs.Common.ViewControl
               // The sample covers the whole foreground step from the start of the stopwatch,
               // including reset and overlay update. It is only recorded when something was
               // actually redrawn.
-              _updateTimes[resolution].Add( _stopwatch.Elapsed.TotalMilliseconds - startMilliseconds );
+              _updateTimes[resolution].Add( _stopwatch.Elapsed.TotalMilliseconds );
             }
           }
         }
