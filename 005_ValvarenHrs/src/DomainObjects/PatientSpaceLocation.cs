@@ -42,7 +42,7 @@ namespace Valvaren.Hrs.DomainObjects
             }
             // Points match only within one frame: equal coordinates under different frame IDs are
             // different locations.
-            if (object.Equals(FrameId(this), FrameId(other)))
+            if (string.Equals(FrameOfReference?.ID, other.FrameOfReference?.ID))
             {
                 return Location.Equals(other.Location);
             }
@@ -52,13 +52,7 @@ namespace Valvaren.Hrs.DomainObjects
         public override int GetHashCode()
         {
             // Hashes the same two values Equals compares, so equal locations hash alike.
-            object frameId = FrameId(this);
-            return 13 + 17 * (frameId == null ? 0 : frameId.GetHashCode()) + 19 * Location.GetHashCode();
-        }
-
-        private static object FrameId(PatientSpaceLocation location)
-        {
-            return location.FrameOfReference == null ? null : (object)location.FrameOfReference.ID;
+            return 13 + 17 * (FrameOfReference?.ID?.GetHashCode() ?? 0) + 19 * Location.GetHashCode();
         }
 
         public static bool operator ==(PatientSpaceLocation first, PatientSpaceLocation second)

@@ -78,12 +78,7 @@ namespace Valvaren.Hrs.DomainObjects
 			// Identity is the frame of reference's ID plus the plane. Identifier is ignored, so
 			// planes that differ only in Identifier are equal. The frame-of-reference objects
 			// themselves are not compared, only their IDs.
-			return object.Equals(GetFrameId(FrameOfReference), GetFrameId(other.FrameOfReference)) && ViewPlane.Equals(other.ViewPlane);
-		}
-
-		private static object GetFrameId(IFrameOfReference frame)
-		{
-			return frame == null ? null : (object)frame.ID;
+			return string.Equals(FrameOfReference?.ID, other.FrameOfReference?.ID) && ViewPlane.Equals(other.ViewPlane);
 		}
 
 		/// <summary>
@@ -95,7 +90,7 @@ namespace Valvaren.Hrs.DomainObjects
 		public override int GetHashCode()
 		{
 			// Built from the same two values Equals compares, so equal planes hash alike.
-			return 13 + 17 * (GetFrameId(FrameOfReference) ?? 0).GetHashCode() + 19 * ViewPlane.GetHashCode();
+			return 13 + 17 * (FrameOfReference?.ID?.GetHashCode() ?? 0) + 19 * ViewPlane.GetHashCode();
 		}
 
 		/// <summary>
