@@ -63,7 +63,7 @@ namespace Valvaren.Hrs.Common.Model
         {
             if ((other.CornerCoordinates == null) && (CornerCoordinates != null)) return false;
             if ((other.CornerCoordinates != null) && (CornerCoordinates == null)) return false;
-            if ((other.CornerCoordinates == null) && (CornerCoordinates == null)) return true;
+            if ((other.CornerCoordinates == null) && (CornerCoordinates == null)) return string.Equals(other.Label, Label);
             if (other.CornerCoordinates.Count != CornerCoordinates.Count) return false;
             // Corners must match one by one in the same order, and then the label must match by
             // ordinal, case-sensitive string comparison.
