@@ -30,7 +30,7 @@ namespace Valvaren.Hrs.WpfViewControls.PresetEditor
 
             updateTimer.Enabled = true;
 
-            // The timer runs only while the bar is in the visual tree.
+            // Unloading the bar stops the timer, and loading it again restarts it.
             Loaded += (s, e) => updateTimer.Enabled = true;
             Unloaded += (s, e) => updateTimer.Enabled = false;
         }
